@@ -1,0 +1,5 @@
+internal struct CodeEntry
+{
+    public int Value;
+    public int Length;
+}

@@ -1,0 +1,855 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Electrical;
+using Autodesk.Revit.DB.Mechanical;
+using Autodesk.Revit.DB.Plumbing;
+using CodeTracker;
+using CommonUtils;
+
+internal partial class CodeItemSelectors2
+{
+    public bool TryAssignCompClass(CodeStructure codeStructure)
+    {
+        if (!UseBuiltInDetection)
+        {
+            return false;
+        }
+
+        ElementCodes = new Dictionary<ElementId, string>();
+        var parameterStatus = codeStructure.ParameterStatus;
+        parameterStatus.RefCompClassLocked = false;
+        CodeText = string.Empty;
+        var elementId1 = codeStructure.ElementType == null
+            ? codeStructure.Element.Category.Id
+            : codeStructure.ElementType.Category.Id;
+        if (elementId1 == new ElementId(BuiltInCategory.OST_Doors))
+        {
+            if (CodeTrackerUtils.GetParameterDataValue(codeStructure, Settings.IdDoorFireRating, out var source1) &&
+                source1.Count(c => c == ':') > 1)
+            {
+                codeStructure.RefCompClass = ResourceStrings.LookupString(114863);
+                return true;
+            }
+
+            if (CodeTrackerUtils.GetFireRating(codeStructure, out var source2))
+            {
+                codeStructure.RefCompClass = ResourceStrings.LookupString(114863);
+                return true;
+            }
+        }
+        else
+        {
+            var elementType = codeStructure.ElementType as WallType;
+            if (elementType != null)
+            {
+                if (elementType.Kind == WallKind.Basic &&
+                    UnitUtils.ConvertToInternalUnits(65.0, UnitTypeId.Millimeters) > elementType.Width)
+                {
+                    var str2 = elementType.Name.ToUpper();
+                    if (str2.Contains(ResourceStrings.LookupString(32958)) ||
+                        str2.Contains(ResourceStrings.LookupString(179778)))
+                    {
+                        codeStructure.RefCompClass = ResourceStrings.LookupString(179783);
+                    }
+                    else
+                    {
+                        codeStructure.RefCompClass = ResourceStrings.LookupString(179787);
+                    }
+
+                    return true;
+                }
+            }
+            else
+            {
+                if (codeStructure.ElementType is FloorType floorType)
+                {
+                    var compoundStructure = floorType.GetCompoundStructure();
+                    if (compoundStructure != null)
+                    {
+                        var width = compoundStructure.GetWidth();
+                        if (65.0 > UnitUtils.ConvertFromInternalUnits(width, UnitTypeId.Millimeters))
+                        {
+                            codeStructure.RefCompClass = ResourceStrings.LookupString(179791);
+                            return true;
+                        }
+                    }
+                }
+                else
+                {
+                    if (codeStructure.Element is DuctInsulation || codeStructure.Element is PipeInsulation)
+                    {
+                        codeStructure.RefCompClass = ResourceStrings.LookupString(179763);
+                        return true;
+                    }
+
+                    if (codeStructure.Element.Category.Id == new ElementId(BuiltInCategory.OST_DuctTerminal) &&
+                        codeStructure.Element is FamilyInstance)
+                    {
+                        if (CodeTrackerUtils.GetDuctSystemType(codeStructure.Element, Domain.DomainHvac,
+                                out var ductSystemType))
+                        {
+                            if (ductSystemType == DuctSystemType.ExhaustAir)
+                            {
+                                codeStructure.RefCompClass = ResourceStrings.LookupString(179767);
+                                return true;
+                            }
+
+                            if (ductSystemType == DuctSystemType.ReturnAir)
+                            {
+                                codeStructure.RefCompClass = ResourceStrings.LookupString(179771);
+                                return true;
+                            }
+
+                            if (ductSystemType == DuctSystemType.SupplyAir)
+                            {
+                                codeStructure.RefCompClass = ResourceStrings.LookupString(179771);
+                                return true;
+                            }
+                        }
+
+                        return true;
+                    }
+                }
+            }
+        }
+
+        var id = codeStructure.ElementType?.Id ?? ElementId.InvalidElementId;
+        if (ElementCodes.ContainsKey(id))
+        {
+            codeStructure.RefCompClass = ElementCodes[id];
+            return true;
+        }
+
+        var str3 = codeStructure.FamilyAndType.ToUpper();
+        if (string.IsNullOrEmpty(str3))
+        {
+            str3 = "";
+        }
+
+        if (str3.Contains(ResourceStrings.LookupString(179775)))
+        {
+            codeStructure.RefCompClass = ResourceStrings.LookupString(179783);
+            return true;
+        }
+
+        var integerValue = elementId1.IntegerValue;
+        switch (integerValue)
+        {
+            case -2009017:
+            case -2009016:
+            case -2009000:
+                CodeText = ResourceStrings.LookupString(179928);
+                break;
+            case -2008149:
+            case -2008132:
+            case -2008128:
+                CodeText = ResourceStrings.LookupString(179908);
+                break;
+            case -2008130:
+            case -2008126:
+                CodeText = ResourceStrings.LookupString(179904);
+                break;
+            case -2008099:
+                CodeText = ResourceStrings.LookupString(179900);
+                break;
+            case -2008087:
+            case -2008085:
+            case -2008083:
+            case -2008081:
+            case -2008079:
+            case -2001350:
+            case -2001060:
+            case -2001040:
+                CodeText = ClassifyFromName(str3);
+                break;
+            case -2008050:
+                CodeText = ResourceStrings.LookupString(179936);
+                break;
+            case -2008049:
+            case -2008044:
+                if (str3.Contains(ResourceStrings.LookupString(35803)))
+                {
+                    CodeText = ResourceStrings.LookupString(179912);
+                    break;
+                }
+
+                if (str3.Contains(ResourceStrings.LookupString(179916)))
+                {
+                    CodeText = ResourceStrings.LookupString(179896);
+                    break;
+                }
+
+                CodeText = ResourceStrings.LookupString(179936);
+                break;
+            case -2008043:
+                if (codeStructure.Element is PipingSystem pipingSystem)
+                {
+                    if (pipingSystem.SystemType != PipeSystemType.FireProtectDry)
+                    {
+                        CodeText = ResourceStrings.LookupString(179936);
+                        break;
+                    }
+
+                    CodeText = ResourceStrings.LookupString(179912);
+                }
+
+                break;
+            case -2008039:
+                if (codeStructure.Element is Wire wire && wire.MEPSystem != null)
+                {
+                    CodeText = CodeTrackerUtils.GetWireRefPriSysComp(wire.MEPSystem);
+                }
+                else
+                {
+                    CodeText = ResourceStrings.LookupString(115645);
+                }
+
+                break;
+            case -2008037:
+                if (codeStructure.Element is ElectricalSystem electricalSystem)
+                {
+                    if (electricalSystem.SystemType == ElectricalSystemType.Data ||
+                        electricalSystem.SystemType == ElectricalSystemType.Telephone ||
+                        electricalSystem.SystemType == ElectricalSystemType.Security)
+                    {
+                        CodeText = ResourceStrings.LookupString(115645);
+                        break;
+                    }
+
+                    CodeText = ResourceStrings.LookupString(115617);
+                }
+
+                break;
+            case -2008020:
+            case -2008010:
+            case -2008000:
+                CodeText = ResourceStrings.LookupString(179956);
+                break;
+            case -2008015:
+                if (codeStructure.Element is MechanicalSystem mechanicalSystem &&
+                    mechanicalSystem.SystemType != DuctSystemType.OtherAir)
+                {
+                    CodeText = ResourceStrings.LookupString(179956);
+                }
+
+                break;
+            case -2001393:
+            case -2001390:
+                CodeText = ResourceStrings.LookupString(179724);
+                break;
+            case -2001392:
+                CodeText = ResourceStrings.LookupString(179952);
+                break;
+            case -2001391:
+                CodeText = ResourceStrings.LookupString(179924);
+                break;
+            case -2001360:
+                CodeText = ResourceStrings.LookupString(179964);
+                break;
+            case -2001354:
+                if (str3.Contains(ResourceStrings.LookupString(122812)) ||
+                    str3.Contains(ResourceStrings.LookupString(122785)) ||
+                    str3.Contains(ResourceStrings.LookupString(122794)))
+                {
+                    CodeText = ResourceStrings.LookupString(179932);
+                }
+
+                break;
+            case -2001340:
+            case -2001263:
+                CodeText = ResourceStrings.LookupString(179960);
+                break;
+            case -2001330:
+                CodeText = ResourceStrings.LookupString(179748);
+                break;
+            case -2001327:
+            case -2001320:
+                CodeText = ResourceStrings.LookupString(179756);
+                break;
+            case -2001300:
+                CodeText = ClassifySiteElement(codeStructure);
+                break;
+            case -2001160:
+                if (str3.Contains(ResourceStrings.LookupString(34480)) ||
+                    str3.Contains(ResourceStrings.LookupString(34487)) ||
+                    str3.Contains(ResourceStrings.LookupString(34453)) ||
+                    str3.Contains(ResourceStrings.LookupString(34495)) ||
+                    str3.Contains(ResourceStrings.LookupString(34470)))
+                {
+                    CodeText = ResourceStrings.LookupString(179872);
+                }
+
+                if (str3.Contains(ResourceStrings.LookupString(34460)) ||
+                    str3.Contains(ResourceStrings.LookupString(34436)) ||
+                    str3.Contains(ResourceStrings.LookupString(34683)) ||
+                    str3.Contains(ResourceStrings.LookupString(34687)))
+                {
+                    CodeText = ResourceStrings.LookupString(179876);
+                }
+
+                if (str3.Contains(ResourceStrings.LookupString(34656)) ||
+                    str3.Contains(ResourceStrings.LookupString(34661)) ||
+                    str3.Contains(ResourceStrings.LookupString(34642)))
+                {
+                    CodeText = ResourceStrings.LookupString(179880);
+                }
+
+                if (str3.Contains(ResourceStrings.LookupString(179884)) ||
+                    str3.Contains(ResourceStrings.LookupString(179857)))
+                {
+                    CodeText = ResourceStrings.LookupString(179867);
+                }
+
+                break;
+            case -2001120:
+                CodeText = ClassifyFromName(str3);
+                if (!string.IsNullOrEmpty(CodeText))
+                {
+                    break;
+                }
+
+                CodeText = ResourceStrings.LookupString(179871);
+                break;
+            case -2001100:
+            case -2001043:
+            case -2001000:
+            case -2000080:
+                CodeText = ClassifyByKeyword(str3);
+                break;
+            case -2000948:
+            case -2000947:
+            case -2000946:
+            case -2000175:
+            case -2000126:
+                CodeText = ResourceStrings.LookupString(179948);
+                break;
+            case -2000920:
+                CodeText = ResourceStrings.LookupString(179920);
+                break;
+            case -2000919:
+            case -2000123:
+            case -2000120:
+                CodeText = ResourceStrings.LookupString(179944);
+                break;
+            case -2000340:
+                CodeText = ResourceStrings.LookupString(179716);
+                break;
+            case -2000180:
+                CodeText = ResourceStrings.LookupString(179940);
+                break;
+            case -2000171:
+                CodeText = ResourceStrings.LookupString(179720);
+                break;
+            case -2000170:
+                var parameters = codeStructure.Element.GetMaterialIds(false);
+                CodeText = ResourceStrings.LookupString(179712);
+                foreach (var id2 in parameters)
+                {
+                    if (Document.GetElement(id2) is Material material && material.Transparency > 0)
+                    {
+                        CodeText = ResourceStrings.LookupString(179716);
+                        break;
+                    }
+                }
+
+                if (!ElementCodes.ContainsKey(codeStructure.IdType))
+                {
+                    ElementCodes.Add(codeStructure.IdType, CodeText);
+                }
+
+                break;
+            case -2000100:
+                CodeText = ResourceStrings.LookupString(179752);
+                break;
+            case -2000038:
+                if (CodeTrackerUtils.IsDimensionalFormat(str3) ||
+                    str3.Contains(ResourceStrings.LookupString(122857)) ||
+                    str3.Contains(ResourceStrings.LookupString(122832)))
+                {
+                    CodeText = ResourceStrings.LookupString(179732);
+                }
+                else if (str3.Contains(ResourceStrings.LookupString(122845)) ||
+                         str3.Contains(ResourceStrings.LookupString(122624)))
+                {
+                    CodeText = ResourceStrings.LookupString(179736);
+                }
+                else if (codeStructure.SignificantMaterial != null)
+                {
+                    if (Document.GetElement(codeStructure.SignificantMaterial.SurfaceForegroundPatternId) is
+                        FillPatternElement fillPattern)
+                    {
+                        var patternName = fillPattern.Name.ToUpper();
+                        if (CodeTrackerUtils.IsDimensionalFormat(patternName) ||
+                            patternName.Contains(ResourceStrings.LookupString(122857)) ||
+                            patternName.Contains(ResourceStrings.LookupString(122832)))
+                        {
+                            CodeText = ResourceStrings.LookupString(179732);
+                        }
+                        else if (patternName.Contains(ResourceStrings.LookupString(122845)) ||
+                                 patternName.Contains(ResourceStrings.LookupString(122624)))
+                        {
+                            CodeText = ResourceStrings.LookupString(179736);
+                        }
+                    }
+                }
+
+                if (string.IsNullOrEmpty(CodeText))
+                {
+                    CodeText = ResourceStrings.LookupString(179740);
+                }
+
+                break;
+            case -2000035:
+                CodeText = GetSystemLabel(codeStructure);
+                break;
+            case -2000032:
+                if (codeStructure.ElementType is FloorType slabType && slabType.IsFoundationSlab)
+                {
+                    CodeText = ResourceStrings.LookupString(179728);
+                    break;
+                }
+
+                CodeText = ClassifyName(codeStructure.FamilyAndType);
+                break;
+            case -2000023:
+            case -2000014:
+                CodeText = GetFamilyLabel(codeStructure);
+                break;
+            case -2000011:
+                CodeText = ClassifyWallByFunction(codeStructure);
+                break;
+        }
+
+        if (!string.IsNullOrEmpty(CodeText) && !ElementCodes.ContainsKey(id))
+        {
+            ElementCodes.Add(id, CodeText);
+        }
+
+        codeStructure.RefCompClass = CodeText;
+        return !string.IsNullOrEmpty(codeStructure.RefCompClass);
+    }
+
+    private string ClassifyFromName(string familyAndType)
+    {
+        if (string.IsNullOrEmpty(familyAndType))
+        {
+            return string.Empty;
+        }
+
+        var upper = familyAndType.ToUpper();
+        if (upper.Contains(ResourceStrings.LookupString(35407)) ||
+            upper.Contains(ResourceStrings.LookupString(35376)))
+        {
+            return ResourceStrings.LookupString(179843);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(35357)) &&
+            upper.Contains(ResourceStrings.LookupString(35336)))
+        {
+            return ResourceStrings.LookupString(179847);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(35550)) ||
+            upper.Contains(ResourceStrings.LookupString(35522)))
+        {
+            return ResourceStrings.LookupString(179851);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(34637)) &&
+            !upper.Contains(ResourceStrings.LookupString(34615)))
+        {
+            return ResourceStrings.LookupString(179855);
+        }
+
+        if (!upper.Contains(ResourceStrings.LookupString(34637)) &&
+            upper.Contains(ResourceStrings.LookupString(34615)))
+        {
+            return ResourceStrings.LookupString(180083);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(34572)) ||
+            upper.Contains(ResourceStrings.LookupString(34811)))
+        {
+            return ResourceStrings.LookupString(180087);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(35494)) ||
+            upper.Contains(ResourceStrings.LookupString(35336)) ||
+            upper.Contains(ResourceStrings.LookupString(35473)))
+        {
+            return ResourceStrings.LookupString(180091);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(35695)) ||
+            upper.Contains(ResourceStrings.LookupString(180095)) ||
+            upper.Contains(ResourceStrings.LookupString(35665)))
+        {
+            return ResourceStrings.LookupString(180070);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(35633)) ||
+            upper.Contains(ResourceStrings.LookupString(35647)))
+        {
+            return ResourceStrings.LookupString(180074);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(35586)))
+        {
+            return ResourceStrings.LookupString(180078);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(35830)))
+        {
+            return ResourceStrings.LookupString(180050);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(35822)) ||
+            upper.Contains(ResourceStrings.LookupString(35793)))
+        {
+            return ResourceStrings.LookupString(179851);
+        }
+
+        var hasSizeMark = upper.Contains(ResourceStrings.LookupString(35804)) ||
+                          upper.Contains(ResourceStrings.LookupString(35781)) ||
+                          upper.Contains(ResourceStrings.LookupString(35788));
+        if (upper.Contains(ResourceStrings.LookupString(35803)) && hasSizeMark)
+        {
+            return ResourceStrings.LookupString(180054);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(35759)) && hasSizeMark)
+        {
+            return ResourceStrings.LookupString(180058);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(35741)))
+        {
+            return ResourceStrings.LookupString(180062);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(35716)) && hasSizeMark)
+        {
+            return ResourceStrings.LookupString(180034);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(33909)) && hasSizeMark)
+        {
+            return ResourceStrings.LookupString(180038);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(35357)))
+        {
+            return ResourceStrings.LookupString(179847);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(33899)) && hasSizeMark)
+        {
+            return ResourceStrings.LookupString(180046);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(33856)))
+        {
+            return ResourceStrings.LookupString(180018);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(33810)))
+        {
+            return ResourceStrings.LookupString(180022);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(34039)) ||
+            upper.Contains(ResourceStrings.LookupString(34018)))
+        {
+            return ResourceStrings.LookupString(180026);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(34026)))
+        {
+            return ResourceStrings.LookupString(180030);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(34004)) &&
+            upper.Contains(ResourceStrings.LookupString(34014)))
+        {
+            return ResourceStrings.LookupString(180002);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(33976)))
+        {
+            return ResourceStrings.LookupString(180002);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(33959)) ||
+            upper.Contains(ResourceStrings.LookupString(33961)) ||
+            upper.Contains(ResourceStrings.LookupString(34004)))
+        {
+            return ResourceStrings.LookupString(180006);
+        }
+
+        var hasPanelMark = upper.Contains(ResourceStrings.LookupString(33925)) ||
+                           upper.Contains(ResourceStrings.LookupString(33934)) ||
+                           upper.Contains(ResourceStrings.LookupString(34164));
+        if (upper.Contains(ResourceStrings.LookupString(33949)) && hasPanelMark)
+        {
+            return ResourceStrings.LookupString(180010);
+        }
+
+        if (hasPanelMark)
+        {
+            return ResourceStrings.LookupString(180014);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(34158)))
+        {
+            return ResourceStrings.LookupString(179986);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(34014)))
+        {
+            return ResourceStrings.LookupString(180002);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(34133)) &&
+            upper.Contains(ResourceStrings.LookupString(34141)))
+        {
+            return ResourceStrings.LookupString(179985);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(34102)))
+        {
+            return ResourceStrings.LookupString(179989);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(34091)))
+        {
+            return ResourceStrings.LookupString(179993);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(34298)))
+        {
+            return ResourceStrings.LookupString(179997);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(34282)) &&
+            upper.Contains(ResourceStrings.LookupString(34284)))
+        {
+            return ResourceStrings.LookupString(179976);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(34224)))
+        {
+            return ResourceStrings.LookupString(179980);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(34237)))
+        {
+            return ResourceStrings.LookupString(180208);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(34218)))
+        {
+            return ResourceStrings.LookupString(180212);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(180216)) ||
+            upper.Contains(ResourceStrings.LookupString(180195)))
+        {
+            return ResourceStrings.LookupString(180196);
+        }
+
+        var hasPipeMark = upper.Contains(ResourceStrings.LookupString(34199)) ||
+                          upper.Contains(ResourceStrings.LookupString(34201));
+        if (upper.Contains(ResourceStrings.LookupString(34195)) && hasPipeMark)
+        {
+            return ResourceStrings.LookupString(180200);
+        }
+
+        if (hasPipeMark)
+        {
+            return ResourceStrings.LookupString(180204);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(34426)) &&
+            upper.Contains(ResourceStrings.LookupString(35822)))
+        {
+            return ResourceStrings.LookupString(180176);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(34374)))
+        {
+            return ResourceStrings.LookupString(180180);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(180184)))
+        {
+            return ResourceStrings.LookupString(180164);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(34359)))
+        {
+            return ResourceStrings.LookupString(180168);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(34322)))
+        {
+            return ResourceStrings.LookupString(180172);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(34329)) ||
+            upper.Contains(ResourceStrings.LookupString(34310)))
+        {
+            return ResourceStrings.LookupString(180144);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(34538)))
+        {
+            return ResourceStrings.LookupString(179904);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(34502)) ||
+            upper.Contains(ResourceStrings.LookupString(34510)))
+        {
+            return ResourceStrings.LookupString(180148);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(180152)) ||
+            upper.Contains(ResourceStrings.LookupString(180129)))
+        {
+            return ResourceStrings.LookupString(180137);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(34783)))
+        {
+            return ResourceStrings.LookupString(180141);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(34746)))
+        {
+            return ResourceStrings.LookupString(180113);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(180117)))
+        {
+            return ResourceStrings.LookupString(179843);
+        }
+
+        if (upper.Contains(ResourceStrings.LookupString(180126)))
+        {
+            return ResourceStrings.LookupString(180102);
+        }
+
+        return string.Empty;
+    }
+
+    private string ClassifyWallByFunction(CodeStructure codeStructure)
+    {
+        var familyAndType = "";
+        if (codeStructure.RefPriSysClass == ResourceStrings.LookupString(120992))
+        {
+            return ResourceStrings.LookupString(180106);
+        }
+
+        if (codeStructure.RefPriSysClass == ResourceStrings.LookupString(122634))
+        {
+            return ResourceStrings.LookupString(179932);
+        }
+
+        if (codeStructure.RefPriSysClass == ResourceStrings.LookupString(121006))
+        {
+            return ResourceStrings.LookupString(180110);
+        }
+
+        if (codeStructure.RefPriSysClass == ResourceStrings.LookupString(122864))
+        {
+            return ResourceStrings.LookupString(178290);
+        }
+
+        if (codeStructure.RefPriSysClass == ResourceStrings.LookupString(121023))
+        {
+            return ResourceStrings.LookupString(179787);
+        }
+
+        var elementType = codeStructure.ElementType;
+        var function = WallFunction.Interior;
+        string str;
+        if (elementType is WallType wallType1)
+        {
+            familyAndType = wallType1.Name.ToUpper();
+            function = wallType1.Function;
+        }
+        else if (codeStructure.ElementType != null)
+        {
+            familyAndType = codeStructure.ElementType.Name.ToUpper();
+            if (SharedParameterFactory.GetStringValueStringSafe(codeStructure.ElementType,
+                    BuiltInParameter.FUNCTION_PARAM, out str))
+            {
+                function = (WallFunction) Enum.Parse(typeof(WallFunction), str);
+            }
+        }
+
+        var isStructural = string.Empty;
+        if (elementType is WallType curtainType && curtainType.Kind == WallKind.Curtain)
+        {
+            if (function == WallFunction.Exterior)
+            {
+                isStructural = ResourceStrings.LookupString(179932);
+            }
+            else
+            {
+                isStructural = ResourceStrings.LookupString(178290);
+            }
+        }
+        else if (function.Equals(WallFunction.Foundation))
+        {
+            isStructural = ResourceStrings.LookupString(179952);
+        }
+        else if (function.Equals(WallFunction.Retaining))
+        {
+            isStructural = ResourceStrings.LookupString(180106);
+        }
+        else if (familyAndType.Contains(ResourceStrings.LookupString(121055)))
+        {
+            isStructural = ResourceStrings.LookupString(180106);
+        }
+        else if (familyAndType.Contains(ResourceStrings.LookupString(35131)))
+        {
+            isStructural = ResourceStrings.LookupString(179932);
+        }
+
+        if (!string.IsNullOrEmpty(isStructural))
+        {
+            return isStructural;
+        }
+
+        var isStructural1 = CodeTrackerUtils.WallIsStructural(codeStructure.Element as Wall);
+        if (!isStructural1)
+        {
+            var battern = new List<string>
+            {
+                ResourceStrings.LookupString(35165),
+                ResourceStrings.LookupString(121031),
+                ResourceStrings.LookupString(121036),
+                ResourceStrings.LookupString(121014),
+                ResourceStrings.LookupString(121019),
+                ResourceStrings.LookupString(35140)
+            };
+            if (CodeTrackerUtils.MatchName(battern, familyAndType, ""))
+            {
+                isStructural1 = true;
+            }
+        }
+
+        if (function == WallFunction.Exterior || function == WallFunction.Soffit)
+        {
+            return isStructural1
+                ? ResourceStrings.LookupString(180106)
+                : ResourceStrings.LookupString(179932);
+        }
+
+        return isStructural1
+            ? ResourceStrings.LookupString(180110)
+            : ResourceStrings.LookupString(178290);
+    }
+}

@@ -1,0 +1,715 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Architecture;
+using Autodesk.Revit.DB.Electrical;
+using Autodesk.Revit.DB.Mechanical;
+using Autodesk.Revit.DB.Plumbing;
+using Autodesk.Revit.DB.Structure;
+using ElementTransformUtils = Autodesk.Revit.DB.ElementTransformUtils;
+using Parameter = Autodesk.Revit.DB.Parameter;
+using Task = System.Threading.Tasks.Task;
+using Transform = Autodesk.Revit.DB.Transform;
+using UnitTypeId = Autodesk.Revit.DB.ForgeTypeId;
+namespace CodeTracker
+{
+    public static partial class CodeTrackerUtils
+    {
+        public static readonly string _Auto = "_Auto";
+        public static readonly string _None = "_None";
+        public static readonly string _SubDivision = "_SubDivision";
+        public static readonly string _UseMapping = "_UseMapping";
+        public static readonly string _ElementName = "_ElementName";
+        public static readonly string _Default = "_Default";
+        public static readonly string _LocationElem = "Location of Element";
+        public static readonly string _LocationProject = "Location of Project";
+        public static readonly string _CurtainWalls = "_CurtainWalls";
+        public static readonly string _Global = "_Global";
+        public static readonly string AppFolder = Path.Combine(Path.GetTempPath(), Shared.Utils.AssemblyInformation.GetAssemblyInformation().Company, Shared.Utils.AssemblyInformation.GetAssemblyInformation().Product);
+        public static readonly string _NamePrefix = "_CT_";
+        public static readonly string _FilterPrefix = "_CT_Filter";
+        public static readonly string _ElectricalSystemPrefix = "_CTES_";
+        private static List<ElementId> ExcludedCategoryIds;
+        private static int cachedIndex = 0;
+        public static Dictionary<MEPSystemClassification, Type> MEPSystemClassifications = new Dictionary<MEPSystemClassification, Type>()
+        {
+            {MEPSystemClassification.DomesticColdWater, typeof(PipingSystemType)},
+            {MEPSystemClassification.DomesticHotWater, typeof(PipingSystemType)},
+            {MEPSystemClassification.FireProtectWet, typeof(PipingSystemType)},
+            {MEPSystemClassification.SupplyHydronic, typeof(PipingSystemType)},
+            {MEPSystemClassification.ReturnHydronic, typeof(PipingSystemType)},
+            {MEPSystemClassification.Sanitary, typeof(PipingSystemType)},
+            {MEPSystemClassification.OtherPipe, typeof(PipingSystemType)},
+            {MEPSystemClassification.SupplyAir, typeof(DuctSystemType)},
+            {MEPSystemClassification.ReturnAir, typeof(DuctSystemType)},
+            {MEPSystemClassification.ExhaustAir, typeof(DuctSystemType)},
+            {MEPSystemClassification.OtherAir, typeof(DuctSystemType)},
+            {MEPSystemClassification.PowerCircuit, typeof(ElectricalSystemType)},
+            {MEPSystemClassification.DataCircuit, typeof(ElectricalSystemType)},
+            {MEPSystemClassification.Telephone, typeof(ElectricalSystemType)},
+            {MEPSystemClassification.Security, typeof(ElectricalSystemType)},
+            {MEPSystemClassification.FireAlarm, typeof(ElectricalSystemType)},
+            {MEPSystemClassification.NurseCall, typeof(ElectricalSystemType)},
+            {MEPSystemClassification.Controls, typeof(ElectricalSystemType)},
+            {MEPSystemClassification.Communication, typeof(ElectricalSystemType)},
+        };
+
+        public static List<int> HostedCategories = new List<int>()
+        {
+            (int)BuiltInCategory.OST_CurtaSystem,
+            (int)BuiltInCategory.OST_Walls,
+            (int)BuiltInCategory.OST_Floors,
+            (int)BuiltInCategory.OST_Ramps,
+            (int)BuiltInCategory.OST_Ceilings,
+            (int)BuiltInCategory.OST_Roofs,
+            (int)BuiltInCategory.OST_Railings,
+            (int)BuiltInCategory.OST_StairsLandings,
+            (int)BuiltInCategory.OST_StairsRailing,
+            (int)BuiltInCategory.OST_StairsRuns,
+            (int)BuiltInCategory.OST_Stairs,
+        };
+
+        private static ParameterData DefaultPriSysClassData =
+            new ParameterData() {Name = CodeTrackerUtils.activeDocumentPath, Instance = true, ParameterType = SpecTypeId.Boolean.YesNo };
+        private static ParameterData DefaultCompClassData = new ParameterData(){Name = CodeTrackerUtils._Location, ParameterType = SpecTypeId.String.Text };
+
+        public static List<string> ReadOnlySystemParameters = new List<string>()
+            { "Category", "Structural", "IfcSemantic" };
+        private static string activeDocumentPath;
+
+        public static List<Type> CompoundStructuralTypes = new List<Type>()
+        {
+            typeof(Floor),
+            typeof(Wall),
+            typeof(RoofBase),
+            typeof(CeilingAndFloor),
+        };
+        public static List<Type> CompoundNonStructuralTypes = new List<Type>()
+        {
+            typeof(Floor),
+            typeof(Wall),
+            typeof(RoofBase),
+            typeof(CeilingAndFloor),
+        };
+
+        public static List<ElementId> NoMEPNameCategories = new List<ElementId>()
+        {
+            new ElementId(BuiltInCategory.OST_FabricAreas),
+            new ElementId(BuiltInCategory.OST_Rebar),
+            new ElementId(BuiltInCategory.OST_GenericModel),
+            new ElementId(BuiltInCategory.OST_Mass),
+            new ElementId(BuiltInCategory.OST_Windows),
+            new ElementId(BuiltInCategory.OST_GenericModel),
+            new ElementId(BuiltInCategory.OST_Assemblies),
+        };
+
+        public static List<BuiltInCategory> CabletrayConduitCategories = new
+            List<BuiltInCategory>()
+        {
+            BuiltInCategory.OST_Conduit, BuiltInCategory.OST_CableTray,
+        };
+
+        public static List<BuiltInCategory> DependentCategories = new List<BuiltInCategory>()
+        {
+            BuiltInCategory.OST_ElectricalEquipment,
+            BuiltInCategory.OST_ElectricalFixtures,
+            BuiltInCategory.OST_FabricAreas,
+            BuiltInCategory.OST_Conduit,
+            BuiltInCategory.OST_ConduitFitting,
+            BuiltInCategory.OST_CableTray,
+            BuiltInCategory.OST_CableTrayFitting,
+            BuiltInCategory.OST_PipeCurves,
+            BuiltInCategory.OST_PipeFitting,
+            BuiltInCategory.OST_PipeAccessory,
+            BuiltInCategory.OST_MechanicalEquipment,
+            BuiltInCategory.OST_FlexPipeCurves,
+            BuiltInCategory.OST_FabricationHangers,
+            BuiltInCategory.OST_FabricationPipework,
+            BuiltInCategory.OST_FabricationHangerAssemblies,
+            BuiltInCategory.OST_FabricationDuctwork,
+            BuiltInCategory.OST_FabricationDuctworkInsulation,
+            BuiltInCategory.OST_FabricationHangerAssemblies,
+            BuiltInCategory.OST_FabricationPipeworkInsulation,
+            BuiltInCategory.OST_FabricationPipeworkTags,
+            BuiltInCategory.OST_FabricationDuctworkTags,
+        };
+
+        public static List<BuiltInCategory> SystemDependentCategories = new List<BuiltInCategory>()
+        {
+            BuiltInCategory.OST_ElectricalEquipment,
+            BuiltInCategory.OST_FabricAreas,
+            BuiltInCategory.OST_PipeCurves,
+            BuiltInCategory.OST_PipeFitting,
+            BuiltInCategory.OST_PipeAccessory,
+            BuiltInCategory.OST_FlexPipeCurves,
+            BuiltInCategory.OST_FabricationHangers,
+            BuiltInCategory.OST_FabricationHangerAssemblies,
+            BuiltInCategory.OST_FabricationPipework,
+            BuiltInCategory.OST_FabricationDuctwork,
+            BuiltInCategory.OST_FabricationDuctworkTags,
+            BuiltInCategory.OST_FabricationPipeworkTags,
+            BuiltInCategory.OST_FabricationDuctworkInsulation,
+            BuiltInCategory.OST_FabricationPipeworkInsulation,
+            BuiltInCategory.OST_MechanicalEquipment,
+
+        };
+
+        public static ICollection<BuiltInCategory> SystemCategories = new []
+        {
+            BuiltInCategory.OST_ElectricalCircuit,
+            BuiltInCategory.OST_PipingSystem,
+            BuiltInCategory.OST_DuctSystem
+        };
+        
+        public static ICollection<BuiltInCategory> ValidCategories = new []
+        {
+            BuiltInCategory.OST_DuctCurves,
+            BuiltInCategory.OST_DuctAccessory,
+            BuiltInCategory.OST_DuctFitting,
+            BuiltInCategory.OST_FlexDuctCurves,
+            BuiltInCategory.OST_FabricationHangers,
+            BuiltInCategory.OST_FabricationHangerAssemblies,
+            BuiltInCategory.OST_FabricationDuctwork,
+            BuiltInCategory.OST_FabricationPipework,
+            BuiltInCategory.OST_MechanicalEquipment,
+            BuiltInCategory.OST_PipeAccessory,
+            BuiltInCategory.OST_PipeFitting,
+            BuiltInCategory.OST_PipeCurves,
+            BuiltInCategory.OST_FlexPipeCurves,
+        };
+
+        private static readonly List<ElementId> excludedCategoryIds = new List<ElementId>()
+        {
+            new ElementId((int)BuiltInCategory.OST_StructuralFraming),
+            new ElementId((int)BuiltInCategory.OST_StructuralFoundation),
+            new ElementId((int)BuiltInCategory.OST_StructuralColumns),
+            new ElementId((int)BuiltInCategory.OST_Floors),
+        };
+
+        public static List<ElementId> UnSupportedZoneCategories =
+            new List<ElementId>()
+            {
+            };
+
+        public static List<ElementId> ExcludedInDropDowns =
+            new List<ElementId>()
+            {
+                new ElementId(BuiltInCategory.INVALID),
+                new ElementId(BuiltInCategory.OST_FabricationDuctwork),
+                new ElementId(BuiltInCategory.OST_FabricationPipework),
+                new ElementId(BuiltInCategory.OST_FabricationDuctworkTags),
+                new ElementId(BuiltInCategory.OST_FabricationPipeworkTags),
+            };
+
+        private static int CachedIndexValue
+        {
+            get { return cachedIndex; }
+            set { cachedIndex = value; }
+        }
+
+        public static bool ActiveProjectUnChanged(string currentDocPath, string docPath)
+        {
+            return currentDocPath == docPath;
+        }
+
+        public static bool UseBuiltInDetection(ClassificationMode mode)
+        {
+            return mode == ClassificationMode.Ludicrous ||
+                   mode == ClassificationMode.BuiltInOnly;
+        }
+
+        public static bool UseRuleSetDetection(ClassificationMode mode)
+        {
+            return mode == ClassificationMode.Ludicrous ||
+                   mode == ClassificationMode.RuleSetsOnly;
+        }
+
+        public static bool GetParameterFilterElement(Document doc, int id,
+            out ParameterFilterElement pfe)
+        {
+            pfe = doc.GetElement(new ElementId(id)) as ParameterFilterElement;
+            return pfe != null;
+        }
+
+        public static bool GetCategories(Document doc, CodeTrackerStorageEx Settings,
+            out List<BuiltInCategory> BuiltInCats)
+        {
+            BuiltInCats = new List<BuiltInCategory>();
+            var selectionId = Settings.CategoryItem.SelectionId;
+            var ruleInt = 0;
+            if (selectionId < ruleInt)
+            {
+                BuiltInCats = new List<BuiltInCategory>()
+                {
+                    (BuiltInCategory) Settings.CategoryItem.SelectionId
+                };
+            }
+            else if (Settings.CategoryItem.Name ==
+                     typeof(CableTrayConduitBase).Name)
+            {
+                BuiltInCats = CabletrayConduitCategories;
+            }
+            else if (GetFilterCategories(doc, Settings.CategoryItem.SelectionId,
+                out var bics, out _))
+            {
+                BuiltInCats = bics;
+            }
+            else
+            {
+                return false;
+            }
+
+            return true;
+        }
+
+        public static bool IsCurtainMember(Element elem)
+        {
+            var category = elem.Category;
+            var builtInCategory = (BuiltInCategory) category.Id.IntegerValue;
+            switch (builtInCategory)
+            {
+                case BuiltInCategory.OST_Doors:
+                case BuiltInCategory.OST_Windows:
+
+                    if (builtInCategory == BuiltInCategory.OST_Doors
+                        || builtInCategory == BuiltInCategory.OST_Windows)
+                    {
+                        if (elem is FamilyInstance fi
+                            && fi.Host is Wall w)
+                        {
+                            return w.WallType.Kind == WallKind.Curtain;
+                        }
+                    }
+
+                    return false;
+                default:
+                    if (category.Id == new ElementId(BuiltInCategory.OST_CurtainWallPanels))
+                    {
+                        return true;
+                    }
+
+                    if (GetCurtainPanelCategories().Contains(builtInCategory))
+                    {
+                       return HasRailingHost(elem);
+                    }
+                    break;
+            }
+
+            return false;
+        }
+
+        private static List<BuiltInCategory> GetCurtainPanelCategories()
+        {
+            return new List<BuiltInCategory>()
+            {
+                BuiltInCategory.OST_RailingHandRail,
+                BuiltInCategory.OST_RailingTopRail,
+                BuiltInCategory.OST_StairsRailing,
+                BuiltInCategory.OST_StairsRailingBaluster,
+                BuiltInCategory.OST_RailingSupport,
+            };
+        }
+
+        private static bool HasRailingHost(Element a)
+        {
+            if (a is ContinuousRail cr)
+            {
+                if (cr.HostRailingId != null)
+                {
+                    return true;
+                }
+
+                if (cr.HostRailingId != ElementId.InvalidElementId)
+                {
+                    return true;
+                }
+            }
+
+            if (a is Railing r)
+            {
+                if (r.HasHost)
+                {
+                    return true;
+                }
+            }
+
+            if (a is TopRail tr)
+            {
+                if (tr.HostRailingId != null || tr.HostRailingId != ElementId.InvalidElementId)
+                {
+                    return true;
+                }
+            }
+            if (a is HandRail hr)
+            {
+                if (hr.HostRailingId != null)
+                {
+                    return true;
+                }
+
+                if (hr.HostRailingId != ElementId.InvalidElementId)
+                {
+                    return true;
+                }
+            }
+            
+            var r1 = false;
+            return r1;
+        }
+
+        public static bool IsDoorWinCurtainMember(Element elem)
+        {
+            var category = elem.Category;
+            var builtInCategory = (BuiltInCategory) category.Id.IntegerValue;
+            switch (builtInCategory)
+            {
+                case BuiltInCategory.OST_Doors:
+                case BuiltInCategory.OST_Windows:
+
+                    if (builtInCategory == BuiltInCategory.OST_Doors
+                        || builtInCategory == BuiltInCategory.OST_Windows)
+                    {
+                        if (elem is FamilyInstance fi
+                            && fi.Host is Wall w)
+                        {
+                            return w.WallType.Kind == WallKind.Curtain;
+                        }
+                    }
+
+                    return false;
+                default:
+                    return false;
+            }
+
+        }
+
+        public static bool IsWallCurtainMember(CodeStructure item)
+        {
+            long iid = item.Element.Category.Id.IntegerValue;
+            var iidCurtainPanels = (long) BuiltInCategory.OST_CurtainWallPanels;
+            if (iid != iidCurtainPanels)
+            {
+                return true;
+            }
+
+            if (item.Element is Wall wall)
+            {
+                var param = wall.WallType.LookupParameter("CT_Mullion Member");
+                if (param != null)
+                {
+                    return param.AsInteger() == 1;
+                }
+
+                return false;
+            }
+
+            return true;
+        }
+
+        public static bool GetFilterCategories(Document doc, int iid,
+            out List<BuiltInCategory> bics, out ParameterFilterElement pfe)
+        {
+            bics = new List<BuiltInCategory>();
+            var id = new ElementId(iid);
+            if (!(doc.GetElement(id) is ParameterFilterElement elem))
+            {
+                pfe = null;
+
+                return false;
+            }
+
+            pfe = elem;
+
+            var ids = pfe.GetCategories();
+
+            foreach (var lid in ids)
+            {
+                var iidLong = lid.IntegerValue;
+                var bic = (BuiltInCategory) iidLong;
+                if (!ValidCategories.Contains(bic))
+                {
+                    continue;
+                }
+
+                bics.Add(bic);
+            }
+
+            return bics.Any();
+        }
+
+        public static List<Element> GetElementsEqualsValue(Document doc,
+            ElementId idParameter, string value)
+        {
+            var paramFilter = GetStringEqualsFilter(idParameter, value);
+            return GetFilteredElements(doc, paramFilter);
+        }
+
+        public static List<Element> GetElementsHasValue(Document doc,
+            ElementId idParameter)
+        {
+            var paramFilter = GetHasValueFilter(idParameter);
+            return GetFilteredElements(doc, paramFilter);
+        }
+
+        public static ElementParameterFilter GetHasValueFilter(
+            ElementId idParameter)
+        {
+            var rule = new HasValueFilterRule(idParameter);
+            return new ElementParameterFilter(rule);
+        }
+
+        public static ElementParameterFilter GetStringEqualsFilter(
+            ElementId idParameter, string value)
+        {
+            var vp = new ParameterValueProvider(idParameter);
+            FilterStringRuleEvaluator fe = new FilterStringEquals();
+            var frule = new FilterStringRule(vp, fe, value);
+
+            return new ElementParameterFilter(frule, true);
+        }
+
+        public static List<Element> GetFilteredElements(Document doc,
+            ElementFilter filter)
+        {
+            return new FilteredElementCollector(doc).WhereElementIsNotElementType()
+                .WherePasses(filter).ToList();
+        }
+
+        public static List<BuiltInCategory> HiddenCategories()
+        {
+            return new List<BuiltInCategory>()
+            {
+                BuiltInCategory.OST_StairsLandings,
+                BuiltInCategory.OST_StairsRuns,
+                BuiltInCategory.OST_StairsStringerCarriage,
+                BuiltInCategory.OST_RailingHandRail,
+                BuiltInCategory.OST_CurtaSystem,
+            };
+        }
+
+        public static bool GetHost(Element element, out Element host)
+        {
+            Element result = null;
+            host = result;
+            switch (element)
+            {
+                case null:
+                    host = result;
+                    return false;
+
+                case Panel p:
+                    host = p.Host;
+                    return host != null;
+
+                case Rebar r:
+                    if (GetRebarHost(element, out host))
+                    {
+                        return true;
+                    }
+
+                    break;
+                case Wall w:
+                    ElementId id = w.StackedWallOwnerId;
+                    if (id != null)
+                    {
+                        host = element.Document.GetElement(id);
+                        return host != null;
+                    }
+
+                    break;
+                case Railing r:
+                    if (r.HasHost)
+                    {
+                        host = element.Document.GetElement(r.HostId);
+                        return host != null;
+                    }
+
+                    break;
+                case ContinuousRail cr:
+                    var railing = element.Document.GetElement(cr.HostRailingId) as Railing;
+                    if (railing != null && railing.HostId != null)
+                    {
+                        host = element.Document.GetElement(railing.HostId);
+                        return host != null;
+                    }
+
+                    break;
+                case StairsRun sr:
+                    host = sr.GetStairs();
+                    return host != null;
+                case StairsLanding sl:
+                    host = sl.GetStairs();
+                    return host != null;
+                default:
+                    if (IsNamedFamilyType(element))
+                    {
+                        return host != null;
+                    }
+
+                    break;
+            }
+
+            return false;
+        }
+
+        private static bool IsNamedFamilyType(Element a)
+        {
+            var b1 = a.Category.Id != new ElementId(BuiltInCategory.OST_StairsStringerCarriage);
+            if (b1)
+            {
+                return false;
+            }
+
+            var type = a.Document.GetElement(a.GetTypeId()) as ElementType;
+            if (type == null)
+            {
+                return false;
+            }
+
+            return type.FamilyName == "P_Elbow";
+        }
+
+        public static bool GetRebarHost(Element elem, out Element host)
+        {
+            var doc = elem.Document;
+            Element result = null;
+            host = result;
+            switch (elem)
+            {
+                case null:
+                    host = result;
+                    break;
+                case Rebar rebar:
+                    host = doc.GetElement(rebar.GetHostId());
+                    break;
+                case RebarInSystem ris:
+                    host = doc.GetElement(ris.GetHostId());
+                    break;
+                case AreaReinforcement area:
+                    host = doc.GetElement(area.GetHostId());
+                    break;
+                case FabricSheet sheet:
+                    host = doc.GetElement(sheet.HostId);
+                    break;
+                default:
+                    return false;
+            }
+
+            return host != null;
+        }
+
+        public static bool GetDuctSystemType(Element elem, Domain domain,
+            out DuctSystemType dst)
+        {
+            switch (elem)
+            {
+                case FamilyInstance fi:
+                    if (fi.MEPModel == null || fi.MEPModel.ConnectorManager == null)
+                    {
+                        break;
+                    }
+
+                    var connectors = fi.MEPModel.ConnectorManager.Connectors.Cast<Connector>()
+                        .Select(c => c)
+                        .ToList().Where(co => co.Domain == domain);
+                    if (connectors.Any())
+                    {
+                        dst = connectors.First().DuctSystemType;
+                        return dst != DuctSystemType.UndefinedSystemType;
+                    }
+
+                    break;
+            }
+
+            dst = DuctSystemType.UndefinedSystemType;
+            return false;
+        }
+
+        public static List<ParameterItem> GetParameterItems(Document doc,
+            List<ElementId> parameterIds)
+        {
+            var parameters = new List<ParameterItem>();
+            foreach (var parameterId in parameterIds)
+            {
+                if (parameterId.IntegerValue < 0)
+                {
+                    BuiltInParameter bip = 0;
+                    var label = "";
+                    bip = (BuiltInParameter) parameterId.IntegerValue;
+                    try
+                    {
+                        label = LabelUtils.GetLabelFor(bip);
+                    }
+                    catch
+                    {
+                        continue;
+                    }
+
+                    var pi = new ParameterItem(parameterId.IntegerValue, label);
+                    parameters.Add(pi);
+                }
+                else
+                {
+                    var name = doc.GetElement(parameterId).Name;
+                    var pi = new ParameterItem(parameterId.IntegerValue, name);
+                    parameters.Add(pi);
+                }
+            }
+
+            parameters = parameters.OrderBy(p => p.Name).ToList();
+            return parameters;
+        }
+
+        public static ParameterData GetBuiltInData(BuiltInParameter bip, bool instance,
+            ForgeTypeId specTypeId)
+        {
+            return new ParameterData()
+            {
+                Name = LabelUtils.GetLabelFor(bip),
+                ParameterKey = ((int) bip).ToString(),
+                Instance = instance,
+                ParameterType = specTypeId
+            };
+        }
+
+        private static List<ParameterData> GetStringParameterDefaults()
+        {
+            List<ParameterData> list = new List<ParameterData>();
+            ParameterData pad1 = GetBuiltInData(BuiltInParameter.UNIFORMAT_CODE, false, SpecTypeId.String.Text);
+            list.Add(pad1);
+            ParameterData pad21 = GetBuiltInData(BuiltInParameter.ELEM_CATEGORY_PARAM, false, SpecTypeId.String.Text);
+            list.Add(pad21);
+            
+            ParameterData padg = GetBuiltInData(BuiltInParameter.ALL_MODEL_DESCRIPTION, false, SpecTypeId.String.Text);
+            list.Add(padg);
+            ParameterData pad2 = GetBuiltInData(BuiltInParameter.WINDOW_TYPE_ID, false, SpecTypeId.String.Text);
+            list.Add(pad2);
+            ParameterData pad3 = GetBuiltInData(BuiltInParameter.ALL_MODEL_TYPE_NAME, false, SpecTypeId.String.Text);
+            list.Add(pad3);
+            ParameterData pad4 = GetBuiltInData(BuiltInParameter.ELEM_TYPE_PARAM, false, SpecTypeId.String.Text);
+            list.Add(pad4);
+            ParameterData pad5 = GetBuiltInData(BuiltInParameter.ELEM_FAMILY_PARAM, false, SpecTypeId.String.Text);
+            list.Add(pad5);
+            ParameterData pad6 = GetBuiltInData(BuiltInParameter.ALL_MODEL_TYPE_COMMENTS, false, SpecTypeId.String.Text);
+            list.Add(pad6);
+            return list;
+        }
+
+        private static List<ParameterData> GetInstanceParameterDefaults()
+        {
+            return new List<ParameterData>()
+            {
+                GetBuiltInData(BuiltInParameter.ALL_MODEL_MARK, true, SpecTypeId.String.Text),
+                GetBuiltInData(BuiltInParameter.ALL_MODEL_INSTANCE_COMMENTS, true, SpecTypeId.String.Text)
+            };
+        }
+
+        public static List<ParameterData> GetParameters(Document Doc, BuiltInCategory bic)
+        {
+            var iidBic = (int) bic;
+            return GetParameters(Doc, iidBic);
+        }
+    }
+}

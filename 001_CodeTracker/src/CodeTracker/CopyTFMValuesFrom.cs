@@ -1,0 +1,41 @@
+using Autodesk.Revit.Attributes;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+
+using CommonUtils;
+
+namespace CodeTracker
+{
+    [Transaction( TransactionMode.Manual )]
+    public class CopyTFMValuesFrom : IExternalCommand
+    {
+        public Result Execute(
+          ExternalCommandData commandData,
+          ref string message,
+          ElementSet elements )
+        {
+
+            Document doc = commandData.Application.ActiveUIDocument.Document;
+
+            ParameterIds bfh = new ParameterIds( doc );
+            bool isTFinfoExist = bfh.IsTFMrojectParameterExist();
+            while ( !isTFinfoExist )
+            {
+                TaskDialog.Show( Language.GetFunctionLabel( 360 ), Language.GetCommonMessage( 2338 ) );
+                return Result.Failed;
+            }
+
+            using ( CopyFromUI copyFromUI = new CopyFromUI( commandData.Application ) )
+            {
+                copyFromUI.ShowDialog();
+            }
+
+
+            return Result.Succeeded;
+        }
+
+
+
+
+    }
+}

@@ -1,0 +1,29 @@
+using Autodesk.Revit.Attributes;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using CommonUtils;
+
+namespace CodeTracker
+{
+	[Transaction(TransactionMode.Manual)]
+	public class CreateDefaultParameterFilterElement : IExternalCommand
+	{
+        public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+        {
+			var doc = commandData.Application.ActiveUIDocument.Document;
+			SharedParameterElement paramsfile = SharedParameterElement.Lookup(doc, ParameterIds.cxq);
+            if (paramsfile == null)
+            {
+				TaskDialogResult tResult = TaskDialog.Show("Error!", "Parameters File Not Found. Closing.");
+				return Result.Succeeded;
+			}
+			string name = "CodeTracker";
+			int fFindex = 1;
+            while (!FilterElement.IsNameUnique(doc, name))
+            {
+                name = name + "-" + fFindex.ToString();
+            }
+			return Result.Succeeded;
+        }
+    }
+}

@@ -1,0 +1,93 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.Attributes;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.UI;
+using Autodesk.Revit.UI.Selection;
+
+namespace CodeTracker
+{
+	[Transaction(TransactionMode.Manual)]
+	public class CreateTFMSchedules : IExternalCommand
+	{
+		public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+		{
+			var uidoc = commandData.Application.ActiveUIDocument;
+			var doc = uidoc.Document;
+			if (doc.IsFamilyDocument) return Result.Succeeded;
+			using (TransactionGroup tg = new TransactionGroup(doc, "Create TFM Schedules"))
+			{
+				tg.Start();
+				var dropArray = new ParameterIds(doc);
+				dropArray.bhg();
+				using (Transaction t = new Transaction(doc, "Create TFM Schedules"))
+				{
+					t.Start();
+					CreateValuesSchedule(doc);
+					t.Commit();
+				}
+				
+				tg.Assimilate();
+			}
+			return Result.Succeeded;
+		}
+
+		private ViewSchedule CreateValuesSchedule(Document doc)
+		{
+			var systemValues = new List<ElementId>();
+			ElementId targetParameter = ElementId.InvalidElementId;
+			if (CodeTrackerUtils.GetSharedParameterSource(doc, ParameterIds.cxq, out ElementId compparamid))
+			{
+				systemValues.Add(compparamid);
+				targetParameter = compparamid;
+			}
+			if (CodeTrackerUtils.GetSharedParameterSource(doc, ParameterIds.cxj, out ElementId paramid)) systemValues.Add(paramid);
+			if (CodeTrackerUtils.GetSharedParameterSource(doc, ParameterIds.cxk, out paramid)) systemValues.Add(paramid);
+			if (CodeTrackerUtils.GetSharedParameterSource(doc, ParameterIds.cxl, out paramid)) systemValues.Add(paramid);
+			if (CodeTrackerUtils.GetSharedParameterSource(doc, ParameterIds.cxn, out paramid)) systemValues.Add(paramid);
+			if (CodeTrackerUtils.GetSharedParameterSource(doc, ParameterIds.cxm, out paramid)) systemValues.Add(paramid);
+			if (CodeTrackerUtils.GetSharedParameterSource(doc, ParameterIds.cxo, out paramid)) systemValues.Add(paramid);
+			if (CodeTrackerUtils.GetSharedParameterSource(doc, ParameterIds.cxp, out paramid)) systemValues.Add(paramid);
+			var schedule = ViewSchedule.CreateSchedule(doc, ElementId.InvalidElementId);
+			var fields = schedule.Definition.GetSchedulableFields().Select(a => a.ParameterId);
+			var addid = new ElementId((BuiltInParameter)(-1140362));
+			schedule.Definition.AddField(ScheduleFieldType.Instance, addid);
+			var addid2 = new ElementId((BuiltInParameter)(-1002052));
+			schedule.Definition.AddField(ScheduleFieldType.Instance, addid2);
+			ScheduleFieldId scheduleSortFieldId = null;
+			foreach (ElementId sv in systemValues)
+			{
+				if (fields.Contains(sv))
+				{
+					try
+					{
+						var sfield = schedule.Definition.AddField(ScheduleFieldType.Instance, sv);
+						if (sv == targetParameter) scheduleSortFieldId = sfield.FieldId;
+					}
+					catch
+					{
+						try
+						{
+							schedule.Definition.AddField(ScheduleFieldType.ElementType, sv);
+						}
+						catch { }
+					}
+				}
+			}
+			try
+			{
+				schedule.Name = "TFM Schedule Data.";
+			}
+			catch { }
+			schedule.Definition.AddField(ScheduleFieldType.Count);
+			schedule.Definition.IsItemized = false;
+			if (scheduleSortFieldId != null)
+			{
+				var sortGroupField = new ScheduleSortGroupField(scheduleSortFieldId);
+				schedule.Definition.AddSortGroupField(sortGroupField);
+			}
+			return schedule;
+		}
+	}
+}

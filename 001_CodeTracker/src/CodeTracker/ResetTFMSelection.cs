@@ -1,0 +1,110 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.Attributes;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Architecture;
+using Autodesk.Revit.UI;
+using CommonUtils;
+
+namespace CodeTracker
+{
+	[Transaction(TransactionMode.Manual)]
+	public class ResetTFMSelection : IExternalCommand
+	{
+        public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
+        {
+			var doc = commandData.Application.ActiveUIDocument.Document;
+			if (doc.IsFamilyDocument) return Result.Failed;
+			var selids = commandData.Application.ActiveUIDocument.Selection.GetElementIds();
+			if (!selids.Any())
+			{
+				TaskDialog.Show("Nothing selected.", "Please select a group of walls to reset TFM parameters for that set.");
+				return Result.Succeeded;
+			}
+			var fec = new FilteredElementCollector(doc, selids)
+							.WhereElementIsNotElementType()
+							.WherePasses(new ElementMulticategoryFilter(CodeTrackerUtils.ValidCategories));
+
+			if (!fec.Any())
+			{
+				TaskDialog.Show("Selection conains no currently valid elements.", "Please select a group of walls to reset TFM parameters for that set.");
+				return Result.Succeeded;
+			}
+			var tdiag = new TaskDialog("Proceed?") { MainInstruction = fec.Count().ToString() + " Elements currently valid.", CommonButtons= TaskDialogCommonButtons.No| TaskDialogCommonButtons.Yes, VerificationText = "Set as Valid."};
+			if (tdiag.Show() != TaskDialogResult.Yes) return Result.Succeeded;
+			
+			using (var tx = new Transaction(doc, "Reset TFM Parameters"))
+			{
+				tx.Start();
+				foreach (var ele in fec)
+				{
+					ResetParameters(ele);
+					// Are we resetting a soft wall?
+					if (ele is Wall wall && wall.WallType.FamilyName == "Soft Wall")
+					{
+						var compnew = GetSubwallTerminations(doc, ele);
+						foreach (var ele2 in compnew)
+						{
+							ResetParameters(ele2);
+						}
+					}
+					// Set TFM parameter checked to true.
+					if (tdiag.WasVerificationChecked())
+					{
+						CommonUtils.SharedParameterFactory.SetBooleanParameter(true, ele, ParameterIds.cxz);
+					}
+				}
+				tx.Commit();
+			}
+			return Result.Succeeded;
+		}
+		private List<Autodesk.Revit.DB.Element> GetSubwallTerminations(Document doc, Element element)
+		{
+			var varielem = new ElementMulticategoryFilter(new List<BuiltInCategory>
+				{ BuiltInCategory.OST_CurtainWallPanels, BuiltInCategory.OST_Doors, BuiltInCategory.OST_Windows });
+			var varids = element.GetDependentElements(varielem);
+			var newelems = new List<Autodesk.Revit.DB.Element>();
+			foreach (var varid in varids)
+			{
+				var varitem = doc.GetElement(varid);
+				if (varitem is Panel panel)
+				{
+					if (panel.PanelType is PanelType panelType && panelType.FamilyName == "Basic Glass Panel") continue;
+					var hostid = panel.FindHostPanel();
+					if (hostid != ElementId.InvalidElementId)
+					{
+						varitem = doc.GetElement(hostid);
+						if (varitem is Wall wall2 && wall2.WallType.Kind != WallKind.Basic) continue;
+					}
+				}
+				else if (varitem is FamilyInstance) { }
+				else continue;
+				var param = varitem.get_Parameter((BuiltInParameter)(-1010301));
+				if (param != null)
+				{
+					if (param.AsDouble() != 0) continue;
+				}
+				newelems.Add(varitem);
+			}
+			return newelems;
+		}
+		private void ResetParameters(Element ele)
+		{
+			_ = CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.cxq);
+			_ = CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.cxv);
+			_ = CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.cxw);
+			CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.cxu);
+			CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.cxt);
+			CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.cxr);
+			CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.cxi);
+			CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.cxj);
+			CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.cxk);
+			CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.cxl);
+			CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.cxn);
+			CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.cxm);
+			CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.cxo);
+			CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.cxp);
+		}
+	}
+}

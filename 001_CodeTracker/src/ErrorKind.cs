@@ -1,0 +1,7 @@
+internal enum ErrorKind
+{
+    None = 0,
+    Invalid = 1,
+    Truncated = 2,
+    Overflow = 3,
+}

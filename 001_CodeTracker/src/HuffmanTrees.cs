@@ -1,0 +1,5 @@
+internal sealed class HuffmanTrees
+{
+    internal HuffmanNode LengthTree;
+    internal HuffmanNode DistanceTree;
+}

@@ -1,0 +1,9 @@
+namespace RealLifeObjectMapping
+{
+    public enum OrderBy
+    {
+        IFCType,
+        System,
+        Component
+    }
+}
