@@ -1,0 +1,24 @@
+// Stands in for Autodesk Revit's API (RevitAPI.dll): see README.md.
+using Autodesk.Revit.DB;
+
+namespace Autodesk.Revit.Creation
+{
+    public class Application
+    {
+        internal Application() { }
+
+        public CategorySet NewCategorySet() => new CategorySet();
+
+        public InstanceBinding NewInstanceBinding(CategorySet categorySet) => new InstanceBinding(categorySet);
+
+        public InstanceBinding NewInstanceBinding() => new InstanceBinding();
+
+        public TypeBinding NewTypeBinding(CategorySet categorySet) => new TypeBinding(categorySet);
+
+        public TypeBinding NewTypeBinding() => new TypeBinding();
+
+        public XYZ NewXYZ(double x, double y, double z) => new XYZ(x, y, z);
+
+        public ElementSet NewElementSet() => new ElementSet();
+    }
+}

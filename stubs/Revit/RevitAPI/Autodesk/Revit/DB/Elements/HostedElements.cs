@@ -1,0 +1,56 @@
+// Stands in for Autodesk Revit's API (RevitAPI.dll): see README.md.
+namespace Autodesk.Revit.DB
+{
+    public abstract class HostObject : Element
+    {
+    }
+
+    public class Wall : HostObject
+    {
+        internal Wall() { }
+
+        public WallType WallType => Document.GetElement(GetTypeId()) as WallType;
+    }
+
+    public class Floor : HostObject
+    {
+        internal Floor() { }
+    }
+
+    public class FamilyInstance : Element
+    {
+        internal FamilyInstance() { }
+
+        public FamilySymbol Symbol => Document.GetElement(GetTypeId()) as FamilySymbol;
+
+        public Element Host => Document.GetElement(HostId);
+    }
+
+    public class RevitLinkInstance : Element
+    {
+        // The linked model file, relative to the linking model's file.
+        internal string LinkPath;
+        private Document _linked;
+
+        internal RevitLinkInstance() { }
+
+        public Document GetLinkDocument()
+        {
+            if (_linked == null && !string.IsNullOrEmpty(LinkPath))
+            {
+                string dir = System.IO.Path.GetDirectoryName(Document.PathName) ?? string.Empty;
+                string path = System.IO.Path.Combine(dir, LinkPath);
+                if (System.IO.File.Exists(path))
+                {
+                    _linked = Autodesk.Revit.StandIn.ModelFile.Open(path, Document.Application);
+                    _linked.IsLinked = true;
+                }
+            }
+            return _linked;
+        }
+
+        public Transform GetTotalTransform() => Transform.Identity;
+
+        public Transform GetTransform() => Transform.Identity;
+    }
+}

@@ -1,0 +1,41 @@
+// Stands in for Autodesk Revit's API (RevitAPI.dll): see README.md.
+namespace Autodesk.Revit.DB
+{
+    public class BoundingBoxXYZ
+    {
+        public XYZ Min { get; set; } = XYZ.Zero;
+        public XYZ Max { get; set; } = XYZ.Zero;
+        public Transform Transform { get; set; } = Transform.Identity;
+        public bool Enabled { get; set; } = true;
+    }
+
+    public class Outline
+    {
+        public Outline(XYZ minimumPoint, XYZ maximumPoint)
+        {
+            MinimumPoint = minimumPoint;
+            MaximumPoint = maximumPoint;
+        }
+
+        public XYZ MinimumPoint { get; set; }
+        public XYZ MaximumPoint { get; set; }
+
+        public bool IsEmpty => MinimumPoint.X > MaximumPoint.X || MinimumPoint.Y > MaximumPoint.Y || MinimumPoint.Z > MaximumPoint.Z;
+
+        public bool Contains(XYZ point, double tolerance) =>
+            point.X >= MinimumPoint.X - tolerance && point.X <= MaximumPoint.X + tolerance &&
+            point.Y >= MinimumPoint.Y - tolerance && point.Y <= MaximumPoint.Y + tolerance &&
+            point.Z >= MinimumPoint.Z - tolerance && point.Z <= MaximumPoint.Z + tolerance;
+
+        public bool Intersects(Outline outline, double tolerance) =>
+            outline.MinimumPoint.X <= MaximumPoint.X + tolerance && outline.MaximumPoint.X >= MinimumPoint.X - tolerance &&
+            outline.MinimumPoint.Y <= MaximumPoint.Y + tolerance && outline.MaximumPoint.Y >= MinimumPoint.Y - tolerance &&
+            outline.MinimumPoint.Z <= MaximumPoint.Z + tolerance && outline.MaximumPoint.Z >= MinimumPoint.Z - tolerance;
+
+        public void AddPoint(XYZ point)
+        {
+            MinimumPoint = new XYZ(System.Math.Min(MinimumPoint.X, point.X), System.Math.Min(MinimumPoint.Y, point.Y), System.Math.Min(MinimumPoint.Z, point.Z));
+            MaximumPoint = new XYZ(System.Math.Max(MaximumPoint.X, point.X), System.Math.Max(MaximumPoint.Y, point.Y), System.Math.Max(MaximumPoint.Z, point.Z));
+        }
+    }
+}

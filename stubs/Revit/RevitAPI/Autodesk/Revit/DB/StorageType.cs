@@ -1,0 +1,12 @@
+// Stands in for Autodesk Revit's API (RevitAPI.dll): see README.md.
+namespace Autodesk.Revit.DB
+{
+    public enum StorageType
+    {
+        None = 0,
+        Integer = 1,
+        Double = 2,
+        String = 3,
+        ElementId = 4,
+    }
+}

@@ -1,4 +1,0 @@
-// Stands in for Autodesk Revit's API: see README.md.
-namespace Autodesk.Revit.DB
-{
-}
