@@ -92,6 +92,32 @@ namespace CommonUtils
             return result;
         }
 
+        /// <summary>
+        /// Finds the first unused curve that continues at the end point (reversed or snapped to it as needed).
+        /// </summary>
+        private bool CheckNext(List<Curve> curves, int currentIndex, List<int> usedIndexes, XYZ endPoint, out Curve next, out int nextIndex)
+        {
+            for (var k = 0; k < curves.Count; k++)
+            {
+                if (k == currentIndex || usedIndexes.Contains(k))
+                {
+                    continue;
+                }
+
+                var curve = curves[k];
+                if (CheckNext(endPoint, ref curve))
+                {
+                    next = curve;
+                    nextIndex = k;
+                    return true;
+                }
+            }
+
+            next = null;
+            nextIndex = -1;
+            return false;
+        }
+
         private bool CheckNext(XYZ point, ref Curve nextCurve)
         {
             var flag = Utils.IsZero(point.DistanceTo(nextCurve.GetEndPoint(0)));

@@ -9,6 +9,7 @@ using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.DB.Plumbing;
 using Autodesk.Revit.ApplicationServices;
 using System.IO;
+using System.Linq;
 
 namespace CommonUtils
 {
@@ -25,6 +26,20 @@ namespace CommonUtils
             set { _CodePage = value; }
         }
         string temFile = StringLookup.ajz(7981);
+
+        /// <summary>
+        /// Writes the shared-parameter file with every parameter the add-in uses, as text parameters.
+        /// </summary>
+        public bool CreateParameterFile(Autodesk.Revit.ApplicationServices.Application app, string fileName)
+        {
+            List<SharedParameterSpec> definitions = new List<SharedParameterSpec>();
+            foreach (KeyValuePair<string, Guid> p in DRARELIO_GUIDs().Concat(GetExtraGuids()))
+            {
+                definitions.Add(new SharedParameterSpec { Name = p.Key, Guid = p.Value, Spec = SpecTypeId.String.Text, Description = string.Empty });
+            }
+
+            return ModifySharedParams(app, definitions, fileName);
+        }
 
         private bool ModifySharedParams(Autodesk.Revit.ApplicationServices.Application app, List<SharedParameterSpec> definitions, string fullFileName)
         {
@@ -375,19 +390,20 @@ namespace CommonUtils
         { StringLookup.ajz(4321), new Guid(StringLookup.ajz(7944)) }};
         }
 
-        internal class SharedParameterSpec
+    }
+
+    public class SharedParameterSpec
+    {
+        public SharedParameterSpec()
         {
-            public SharedParameterSpec()
-            {
-            }
-
-            public string Name { get; set; }
-
-            public string Description { get; set; }
-
-            public ForgeTypeId Spec { get; set; }
-
-            public Guid Guid { get; set; }
         }
+
+        public string Name { get; set; }
+
+        public string Description { get; set; }
+
+        public ForgeTypeId Spec { get; set; }
+
+        public Guid Guid { get; set; }
     }
 }

@@ -111,11 +111,22 @@ namespace Autodesk.Revit.DB
         public GeometryElement get_Geometry(Options options)
         {
             var objects = new List<GeometryObject>();
-            if (Height > 0 && BoundaryLoops.Count > 0)
+            if (CategoryId == new ElementId(BuiltInCategory.OST_VolumeOfInterest) && Box != null)
+                objects.AddRange(BoxEdges(Box));
+            else if (Height > 0 && BoundaryLoops.Count > 0)
                 objects.Add(GeometryCreationUtilities.CreateExtrusionGeometry(BoundaryLoops, XYZ.BasisZ, Height));
             else if (Box != null)
                 objects.Add(Solid.CreateBox(Box));
             return objects.Count == 0 ? null : new GeometryElement(objects);
+        }
+
+        // A scope box shows as the twelve edges of its box.
+        private static IEnumerable<GeometryObject> BoxEdges(BoundingBoxXYZ box)
+        {
+            XYZ P(int i) => box.Transform.OfPoint(new XYZ((i & 1) == 0 ? box.Min.X : box.Max.X, (i & 2) == 0 ? box.Min.Y : box.Max.Y, (i & 4) == 0 ? box.Min.Z : box.Max.Z));
+            for (int i = 0; i < 8; i++)
+                for (int bit = 1; bit < 8; bit <<= 1)
+                    if ((i & bit) == 0) yield return Line.CreateBound(P(i), P(i | bit));
         }
 
         public Entity GetEntity(Schema schema)
