@@ -8,7 +8,7 @@ namespace CodeTracker.Properties {
         
         private static Settings defaultInstance = ((Settings)(global::System.Configuration.ApplicationSettingsBase.Synchronized(new Settings())));
         
-        public static Settings DefaultInstance {
+        public static Settings Default {
             get {
                 return defaultInstance;
             }
@@ -95,6 +95,102 @@ namespace CodeTracker.Properties {
             }
             set {
                 this["TypeParameter"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("TFMRuleset.xml")]
+        public string TFMRulesetPath {
+            get {
+                return ((string)(this["TFMRulesetPath"]));
+            }
+            set {
+                this["TFMRulesetPath"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("STCRuleset.xml")]
+        public string STCRulesetPath {
+            get {
+                return ((string)(this["STCRulesetPath"]));
+            }
+            set {
+                this["STCRulesetPath"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("+")]
+        public string PrefixSource {
+            get {
+                return ((string)(this["PrefixSource"]));
+            }
+            set {
+                this["PrefixSource"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute(".")]
+        public string SeparatePartOcc {
+            get {
+                return ((string)(this["SeparatePartOcc"]));
+            }
+            set {
+                this["SeparatePartOcc"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("-")]
+        public string PrefixComp {
+            get {
+                return ((string)(this["PrefixComp"]));
+            }
+            set {
+                this["PrefixComp"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("*")]
+        public string WildChar {
+            get {
+                return ((string)(this["WildChar"]));
+            }
+            set {
+                this["WildChar"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("Yes")]
+        public string labelYes {
+            get {
+                return ((string)(this["labelYes"]));
+            }
+            set {
+                this["labelYes"] = value;
+            }
+        }
+        
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("No")]
+        public string labelNo {
+            get {
+                return ((string)(this["labelNo"]));
+            }
+            set {
+                this["labelNo"] = value;
             }
         }
     }
