@@ -30,7 +30,9 @@ namespace Microsoft.VisualBasic.FileIO
             {
                 if (next == null)
                 {
-                    next = Parser.Read();
+                    // blank lines are no records
+                    do { next = Parser.Read(); }
+                    while (next != null && next.Length == 1 && next[0].Length == 0);
                 }
                 return next == null;
             }
