@@ -735,7 +735,7 @@ internal class ClassificationPresenter
       }
       else if (settings.CategoryItem.SelectionId == -2008037)
       {
-        string[] array = Enumerable.ToArray<string>((IEnumerable<string>) this.Storage.CategoryItem.Name.Split(':'));
+        string[] array = Enumerable.ToArray<string>((IEnumerable<string>) this.Storage.CategoryItem.Name.Split(':', '.'));
         string pipingSystemName = Enumerable.Count<string>((IEnumerable<string>) array) == 2 ? array[1].Trim() : string.Empty;
         source = this.GetElectricalSystems(pipingSystemName);
       }

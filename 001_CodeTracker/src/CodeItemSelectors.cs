@@ -180,7 +180,7 @@ internal partial class CodeItemSelectors
                 ApplyElectricalSystemComponent(tagged, me);
             }
             else if (CodeTrackerUtils.GetParameterDataValue(tagged, Storage.IdRefPriSysNo2, out data) &&
-                     data1.Length < 5)
+                     data.Length < 5)
             {
                 tagged.RefPriSysNo2 = data;
                 tagged.ParameterStatus.RefPriSysNo2Locked =

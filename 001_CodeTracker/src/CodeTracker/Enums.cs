@@ -53,16 +53,22 @@ namespace CodeTracker
         None = 0,
         OverrideRefPriSysClass = 1,
         OverrideRefCompClass = 2,
+        OverrideNone = 3,
         OverrideRefPriSysComp = 4,
         Accept = 5,
         CopyDown = 6,
+        RefStringOverrideFormat = 7,
         TFMAnalyze = 8,
+        AutoNumber = 9,
+        SelectAllElements = 10,
         ResetSysNo1 = 11,
         ResetSysNo2 = 12,
         ResetCompOccNo = 13,
         ResetCompNo1 = 14,
         ResetCompNo2 = 15,
         CloseDialog = 16,
+        GetCurrentView = 17,
+        RefreshView = 18,
     }
 
     public enum RuleSetSortOrder
