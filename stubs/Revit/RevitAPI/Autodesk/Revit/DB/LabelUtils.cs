@@ -1,13 +1,95 @@
 // Stands in for Autodesk Revit's API (RevitAPI.dll): see README.md.
+using System.Collections.Generic;
 using System.Text.RegularExpressions;
 
 namespace Autodesk.Revit.DB
 {
     public static class LabelUtils
     {
-        // The label is made from the member's name: OST_StructuralColumns → "Structural Columns".
+        // Revit's labels where they differ from the member's name.
+        private static readonly Dictionary<BuiltInCategory, string> CategoryLabels = new Dictionary<BuiltInCategory, string>
+        {
+            { BuiltInCategory.OST_Rebar, "Structural Rebar" },
+            { BuiltInCategory.OST_AreaRein, "Structural Area Reinforcement" },
+            { BuiltInCategory.OST_PathRein, "Structural Path Reinforcement" },
+            { BuiltInCategory.OST_FabricAreas, "Structural Fabric Areas" },
+            { BuiltInCategory.OST_FabricReinforcement, "Structural Fabric Reinforcement" },
+            { BuiltInCategory.OST_Coupler, "Structural Rebar Couplers" },
+            { BuiltInCategory.OST_StructConnections, "Structural Connections" },
+            { BuiltInCategory.OST_FabricationContainment, "MEP Fabrication Containment" },
+            { BuiltInCategory.OST_FabricationPipework, "MEP Fabrication Pipework" },
+            { BuiltInCategory.OST_FabricationHangers, "MEP Fabrication Hangers" },
+            { BuiltInCategory.OST_FabricationDuctwork, "MEP Fabrication Ductwork" },
+            { BuiltInCategory.OST_AnalyticSpaces, "Analytical Spaces" },
+            { BuiltInCategory.OST_AnalyticSurfaces, "Analytical Surfaces" },
+            { BuiltInCategory.OST_PlaceHolderPipes, "Pipe Placeholders" },
+            { BuiltInCategory.OST_PlaceHolderDucts, "Duct Placeholders" },
+            { BuiltInCategory.OST_ElectricalInternalCircuits, "Electrical Spare/Space Circuits" },
+            { BuiltInCategory.OST_CableTrayRun, "Cable Tray Runs" },
+            { BuiltInCategory.OST_ConduitRun, "Conduit Runs" },
+            { BuiltInCategory.OST_Conduit, "Conduits" },
+            { BuiltInCategory.OST_CableTray, "Cable Trays" },
+            { BuiltInCategory.OST_ConduitFitting, "Conduit Fittings" },
+            { BuiltInCategory.OST_CableTrayFitting, "Cable Tray Fittings" },
+            { BuiltInCategory.OST_PipeAccessory, "Pipe Accessories" },
+            { BuiltInCategory.OST_FlexPipeCurves, "Flex Pipes" },
+            { BuiltInCategory.OST_PipeFitting, "Pipe Fittings" },
+            { BuiltInCategory.OST_PipeCurves, "Pipes" },
+            { BuiltInCategory.OST_PipingSystem, "Piping Systems" },
+            { BuiltInCategory.OST_Wire, "Wires" },
+            { BuiltInCategory.OST_ElectricalCircuit, "Electrical Circuits" },
+            { BuiltInCategory.OST_FlexDuctCurves, "Flex Ducts" },
+            { BuiltInCategory.OST_DuctAccessory, "Duct Accessories" },
+            { BuiltInCategory.OST_DuctSystem, "Duct Systems" },
+            { BuiltInCategory.OST_DuctTerminal, "Air Terminals" },
+            { BuiltInCategory.OST_DuctFitting, "Duct Fittings" },
+            { BuiltInCategory.OST_DuctCurves, "Ducts" },
+            { BuiltInCategory.OST_BridgeBearings, "Bearings" },
+            { BuiltInCategory.OST_BridgePiers, "Piers" },
+            { BuiltInCategory.OST_BridgeAbutments, "Abutments" },
+            { BuiltInCategory.OST_VolumeOfInterest, "Scope Boxes" },
+            { BuiltInCategory.OST_MEPSpaces, "Spaces" },
+            { BuiltInCategory.OST_DetailComponents, "Detail Items" },
+            { BuiltInCategory.OST_RvtLinks, "RVT Links" },
+            { BuiltInCategory.OST_SpecialityEquipment, "Specialty Equipment" },
+            { BuiltInCategory.OST_StructuralTruss, "Structural Trusses" },
+            { BuiltInCategory.OST_StructuralFramingSystem, "Structural Beam Systems" },
+            { BuiltInCategory.OST_StructuralFoundation, "Structural Foundations" },
+            { BuiltInCategory.OST_StructuralStiffener, "Structural Stiffeners" },
+            { BuiltInCategory.OST_TemporaryStructure, "Temporary Structures" },
+            { BuiltInCategory.OST_MEPAnalyticalWaterLoop, "Water Loops" },
+            { BuiltInCategory.OST_MEPAnalyticalAirLoop, "Air Systems" },
+            { BuiltInCategory.OST_MEPSystemZone, "System-Zones" },
+            { BuiltInCategory.OST_ShaftOpening, "Shaft Openings" },
+            { BuiltInCategory.OST_MechanicalEquipmentSet, "Mechanical Equipment Sets" },
+            { BuiltInCategory.OST_StairsPaths, "Stair Paths" },
+            { BuiltInCategory.OST_Elev, "Elevations" },
+            { BuiltInCategory.OST_CLines, "Reference Planes" },
+            { BuiltInCategory.OST_CurtaSystem, "Curtain Systems" },
+            { BuiltInCategory.OST_CurtainWallPanels, "Curtain Panels" },
+            { BuiltInCategory.OST_GenericModel, "Generic Models" },
+            { BuiltInCategory.OST_GenericAnnotation, "Generic Annotations" },
+            { BuiltInCategory.OST_StairsRailing, "Railings" },
+            { BuiltInCategory.OST_IOSModelGroups, "Model Groups" },
+            { BuiltInCategory.OST_FilledRegion, "Filled region" },
+            { BuiltInCategory.OST_SectionHeads, "Section Marks" },
+            { BuiltInCategory.OST_Camera_Lines, "Cameras" },
+            { BuiltInCategory.OST_ViewportLabel, "View Titles" },
+            { BuiltInCategory.OST_CropBoundary, "Crop Boundaries" },
+            { BuiltInCategory.OST_SectionBox, "Section Boxes" },
+            { BuiltInCategory.OST_SpecialityEquipmentTags, "Specialty Equipment Tags" },
+            { BuiltInCategory.OST_DetailComponentTags, "Detail Item Tags" },
+            { BuiltInCategory.OST_CurtainWallPanelTags, "Curtain Panel Tags" },
+            { BuiltInCategory.OST_DuctTerminalTags, "Air Terminal Tags" },
+            { BuiltInCategory.OST_StairsRailingTags, "Railing Tags" },
+            { BuiltInCategory.OST_StairsTags, "Stair Tags" },
+            { BuiltInCategory.OST_TrussTags, "Structural Truss Tags" },
+        };
+
+        // Else the label is made from the member's name: OST_StructuralColumns → "Structural Columns".
         public static string GetLabelFor(BuiltInCategory builtInCategory)
         {
+            if (CategoryLabels.TryGetValue(builtInCategory, out string label)) return label;
             string name = builtInCategory.ToString();
             if (name.StartsWith("OST_")) name = name.Substring(4);
             return Regex.Replace(name.Replace('_', ' '), "(?<=[a-z])(?=[A-Z])", " ");
