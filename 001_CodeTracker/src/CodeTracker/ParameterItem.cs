@@ -30,7 +30,7 @@ namespace CodeTracker
 
         /// <summary>The item itself, the value member of the grid's combo column.</summary>
         [XmlIgnore]
-        public ParameterItem Item => this;
+        public ParameterItem Self => this;
 
         public override bool Equals(object obj)
         {
