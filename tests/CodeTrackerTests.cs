@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
+using Autodesk.Revit.DB;
+using Autodesk.Revit.StandIn;
 using CodeTracker;
 using Xunit;
 
