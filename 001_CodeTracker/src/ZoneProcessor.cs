@@ -102,7 +102,7 @@ internal class ZoneProcessor
 
             if (logicalFilter == null)
             {
-                System.Windows.MessageBox.Show(ResourceStrings.LookupString(108320), ResourceStrings.LookupString(110842));
+                System.Windows.Forms.MessageBox.Show(ResourceStrings.LookupString(108320), ResourceStrings.LookupString(110842));
                 return;
             }
 
@@ -615,7 +615,7 @@ internal class ZoneProcessor
         boundary = null;
         if (ZoneStorage.ElementFilter == -1)
         {
-            var flag1 = BoundingBoxUtil.GetScopeBoxFootprint(element, ref boundary);
+            var flag1 = BoundingBoxUtil.GetScopeBoxFootprint(element, out boundary);
             if (flag1)
             {
                 return true;

@@ -13,7 +13,7 @@ using Autodesk.Revit.DB.ExtensibleStorage;
 namespace Autodesk.Revit.StandIn
 {
     // The model file: <Model> with <Schema>, <Element> and <Binding> children (README.md describes the format).
-    public static class ModelFile
+    public static partial class ModelFile
     {
         private static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
 
@@ -136,6 +136,7 @@ namespace Autodesk.Revit.StandIn
                     break;
                 case RevitLinkInstance link:
                     link.LinkPath = (string)x.Attribute("link");
+                    link.LinkTransform = ReadLinkTransform(x);
                     break;
             }
             return element;
@@ -307,6 +308,7 @@ namespace Autodesk.Revit.StandIn
                     break;
                 case RevitLinkInstance link when link.LinkPath != null:
                     x.Add(new XAttribute("link", link.LinkPath));
+                    WriteLinkTransform(x, link.LinkTransform);
                     break;
             }
 

@@ -49,8 +49,11 @@ namespace Autodesk.Revit.DB
             return _linked;
         }
 
-        public Transform GetTotalTransform() => Transform.Identity;
+        // Where the linked model stands in this one.
+        internal Transform LinkTransform = Transform.Identity;
 
-        public Transform GetTransform() => Transform.Identity;
+        public Transform GetTotalTransform() => new Transform(LinkTransform);
+
+        public Transform GetTransform() => new Transform(LinkTransform);
     }
 }

@@ -8,6 +8,9 @@ namespace Autodesk.Revit.DB
     public abstract class FilterRule
     {
         internal abstract bool ElementPasses(Element element);
+
+        // The parameter the rule tests (invalid for rules on no parameter).
+        public virtual ElementId GetRuleParameter() => ElementId.InvalidElementId;
     }
 
     public class ParameterValueProvider
@@ -25,7 +28,7 @@ namespace Autodesk.Revit.DB
 
         internal ParameterValueProvider ValueProvider { get; }
 
-        public ElementId GetRuleParameter() => ValueProvider.Parameter;
+        public override ElementId GetRuleParameter() => ValueProvider.Parameter;
     }
 
     public class FilterStringRule : FilterValueRule
@@ -126,6 +129,8 @@ namespace Autodesk.Revit.DB
 
         public FilterRule GetInnerRule() => _inner;
 
+        public override ElementId GetRuleParameter() => _inner.GetRuleParameter();
+
         internal override bool ElementPasses(Element element) => !_inner.ElementPasses(element);
     }
 
@@ -134,6 +139,8 @@ namespace Autodesk.Revit.DB
         private readonly ParameterValueProvider _provider;
 
         public HasValueFilterRule(ElementId parameter) { _provider = new ParameterValueProvider(parameter); }
+
+        public override ElementId GetRuleParameter() => _provider.Parameter;
 
         internal override bool ElementPasses(Element element)
         {
@@ -147,6 +154,8 @@ namespace Autodesk.Revit.DB
         private readonly HasValueFilterRule _hasValue;
 
         public HasNoValueFilterRule(ElementId parameter) { _hasValue = new HasValueFilterRule(parameter); }
+
+        public override ElementId GetRuleParameter() => _hasValue.GetRuleParameter();
 
         internal override bool ElementPasses(Element element) => !_hasValue.ElementPasses(element);
     }
