@@ -65,6 +65,8 @@ namespace Autodesk.Revit.DB
 
         private IEnumerable<Element> Elements()
         {
+            if (_filters.Count == 0 && _ids == null)
+                throw new Autodesk.Revit.Exceptions.InvalidOperationException("The collector does not have a filter applied. Extraction or iteration of elements is not permitted without a filter.");
             IEnumerable<Element> source = _ids == null ? _document.AllElements().ToList() : _ids.Select(_document.GetElement).Where(e => e != null).ToList();
             return source.Where(e => _filters.All(f => f.PassesElement(e)));
         }

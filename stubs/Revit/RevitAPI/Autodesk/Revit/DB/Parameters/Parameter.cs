@@ -85,11 +85,11 @@ namespace Autodesk.Revit.DB
 
         private bool SetValue(StorageType storageType, object value)
         {
-            if (storageType != StorageType)
-                throw new Autodesk.Revit.Exceptions.InvalidOperationException("The storage type of the parameter is not " + storageType + ".");
             if (IsReadOnly)
                 throw new Autodesk.Revit.Exceptions.InvalidOperationException("The parameter is read-only.");
             Element.Document.EnsureModifiable();
+            // A value of another storage type is refused, as Revit does.
+            if (storageType != StorageType) return false;
             Value = value;
             return true;
         }
