@@ -132,6 +132,21 @@ namespace Tests
         }
 
         [Fact]
+        public void ScopeBoxFootprintIsTheClosedLoopOfItsBottomEdges()
+        {
+            var doc = ModelFile.Parse("<Model><Element id='20' class='Element' category='OST_VolumeOfInterest' name='Zone A'>" +
+                "<BoundingBox min='0,0,3' max='10,20,8' /></Element></Model>");
+            CurveLoop footprint = null;
+            Assert.True(BoundingBoxUtil.GetScopeBoxFootprint(doc.GetElement(new ElementId(20)), ref footprint));
+
+            Assert.False(footprint.IsOpen());
+            var points = footprint.ToPoints().ToList();
+            Assert.Equal(4, points.Count);
+            Assert.All(points, p => Assert.Equal(3.0, p.Z));
+            Assert.Equal(new XYZ(5, 10, 3).ToString(), footprint.Center().ToString());
+        }
+
+        [Fact]
         public void ReportListsOneRowPerError()
         {
             using (var report = new Report(new List<string> { "first error", "second error" }))
