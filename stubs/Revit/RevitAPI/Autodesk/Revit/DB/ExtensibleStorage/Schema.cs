@@ -36,8 +36,14 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
         {
             lock (Registry)
             {
-                if (Registry.ContainsKey(schema.GUID))
-                    throw new Autodesk.Revit.Exceptions.InvalidOperationException("A schema with this GUID exists already.");
+                // The same schema built again (say for another document) is the one registered; a different one is refused.
+                if (Registry.TryGetValue(schema.GUID, out var registered))
+                {
+                    if (registered.SchemaName == schema.SchemaName && registered.FieldList.Select(f => f.FieldName + f.ContainerType + f.KeyType + f.ValueType)
+                            .SequenceEqual(schema.FieldList.Select(f => f.FieldName + f.ContainerType + f.KeyType + f.ValueType)))
+                        return registered;
+                    throw new Autodesk.Revit.Exceptions.InvalidOperationException("A different schema with this GUID exists already.");
+                }
                 Registry.Add(schema.GUID, schema);
                 return schema;
             }
