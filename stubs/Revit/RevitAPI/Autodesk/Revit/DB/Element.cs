@@ -150,7 +150,7 @@ namespace Autodesk.Revit.DB
 
         public virtual ICollection<ElementId> GetMaterialIds(bool returnPaintMaterials) => new List<ElementId>();
 
-        public virtual ICollection<ElementId> GetDependentElements(ElementFilter filter)
+        public virtual IList<ElementId> GetDependentElements(ElementFilter filter)
         {
             return Document.AllElements().Where(e => e.HostId == Id && (filter == null || filter.PassesElement(e))).Select(e => e.Id).ToList();
         }

@@ -24,6 +24,16 @@ namespace Autodesk.Revit.DB
         public FamilySymbol Symbol => Document.GetElement(GetTypeId()) as FamilySymbol;
 
         public Element Host => Document.GetElement(HostId);
+
+        // The family's front (+Y) turned by the instance's rotation.
+        public XYZ FacingOrientation
+        {
+            get
+            {
+                double angle = (Location as LocationPoint)?.Rotation ?? 0.0;
+                return new XYZ(-System.Math.Sin(angle), System.Math.Cos(angle), 0);
+            }
+        }
     }
 
     public class RevitLinkInstance : Element

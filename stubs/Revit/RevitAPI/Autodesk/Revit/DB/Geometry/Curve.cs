@@ -34,6 +34,16 @@ namespace Autodesk.Revit.DB
 
         public Curve Clone() => CreateTransformed(Transform.Identity);
 
+        // Moves the curve by offsetDist to its right, the reference vector taken as up (tangent × referenceVector); the
+        // stand-in offsets lines.
+        public Curve CreateOffset(double offsetDist, XYZ referenceVector)
+        {
+            if (!(this is Line line)) throw new NotSupportedException("The stand-in offsets lines only.");
+            XYZ right = line.Direction.CrossProduct(referenceVector);
+            if (right.IsZeroLength()) throw new Autodesk.Revit.Exceptions.InvalidOperationException("Failed to create the offset.");
+            return CreateTransformed(Transform.CreateTranslation(right.Normalize() * offsetDist));
+        }
+
         public double Distance(XYZ point)
         {
             IList<XYZ> points = Tessellate();
