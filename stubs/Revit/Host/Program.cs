@@ -51,6 +51,12 @@ namespace RevitHost
             {
                 result = Result.Cancelled;
             }
+            catch (Exception ex)
+            {
+                // Revit reports a command that throws as failed, with the exception's text.
+                result = Result.Failed;
+                message = ex.ToString();
+            }
 
             // A modeless window of the add-in keeps the host's message loop running until it closes.
             if (System.Windows.Forms.Application.OpenForms.Count > 0)
