@@ -137,7 +137,7 @@ namespace Tests
             var doc = ModelFile.Parse("<Model><Element id='20' class='Element' category='OST_VolumeOfInterest' name='Zone A'>" +
                 "<BoundingBox min='0,0,3' max='10,20,8' /></Element></Model>");
             CurveLoop footprint = null;
-            Assert.True(BoundingBoxUtil.GetScopeBoxFootprint(doc.GetElement(new ElementId(20)), ref footprint));
+            Assert.True(BoundingBoxUtil.GetScopeBoxFootprint(doc.GetElement(new ElementId(20)), out footprint));
 
             Assert.False(footprint.IsOpen());
             var points = footprint.ToPoints().ToList();

@@ -120,7 +120,7 @@ namespace CommonUtils
             return true;
         }
 
-        public static bool GetScopeBoxFootprint(Element scopeBox, ref CurveLoop footprint)
+        public static bool GetScopeBoxFootprint(Element scopeBox, out CurveLoop footprint)
         {
 
             footprint = null;
