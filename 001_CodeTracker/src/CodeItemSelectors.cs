@@ -23,10 +23,10 @@ internal partial class CodeItemSelectors
 
     private string projectCodeText = string.Empty;
     private string fallbackCodeText = string.Empty;
-    public static List<CodeItem> PrimaryCodeItems;
-    public static List<CodeItem> SecondaryCodeItems;
-    public static List<CodeItem> SubCodeItems;
-    public static List<CodeItem> MainCodeItems;
+    public static List<CodeItem> PrimaryCodeItems = CodeItem.Load("SystemCodes.txt");
+    public static List<CodeItem> SecondaryCodeItems = CodeItem.Load("SystemCodes.txt");
+    public static List<CodeItem> SubCodeItems = CodeItem.Load("SystemCodes.txt");
+    public static List<CodeItem> MainCodeItems = CodeItem.Load("SystemCodes.txt");
 
 
     private Document Document

@@ -315,6 +315,19 @@ internal partial class CodeItemSelectors2
 		return this.TryAssignCompClass(cs);
 	}
 
+	/// <summary>
+	/// Component class of a structural foundation: a foundation slab (floor type) like the slabs,
+	/// other foundations (piles, footings) by their family and type name.
+	/// </summary>
+	private string ClassifySiteElement(CodeStructure codeStructure)
+	{
+		if (codeStructure.ElementType is FloorType)
+		{
+			return ResourceStrings.LookupString(179728);
+		}
+		return this.ClassifyName(codeStructure.FamilyAndType);
+	}
+
 	public bool IsTargetCategory(int categoryId)
 	{
 		bool flag = categoryId <= -1;
@@ -506,7 +519,7 @@ internal partial class CodeItemSelectors2
 
 	private bool useBuiltInDetection;
 
-	private static List<CodeItem> builtInItems;
+	private static List<CodeItem> builtInItems = CodeItem.Load("ComponentCodes.txt");
 
-	private static List<CodeItem> ruleSetItems;
+	private static List<CodeItem> ruleSetItems = CodeItem.Load("ComponentCodes.txt");
 }

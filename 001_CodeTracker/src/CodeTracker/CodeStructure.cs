@@ -119,8 +119,7 @@ namespace CodeTracker
         public string RefCompClassVisible => Visible(RefCompClass, CodeItemSelectors2.RuleSetCodeMap);
 
         public bool HasConnectors =>
-            (Element as FamilyInstance)?.MEPModel?.ConnectorManager?.Connectors.Cast<Connector>().Any() == true
-            || Element is MEPCurve;
+            (Element as FamilyInstance)?.MEPModel?.ConnectorManager?.Connectors.Cast<Connector>().Any() == true;
 
         public bool Invalid => Element == null || !Element.IsValidObject;
 

@@ -9,6 +9,9 @@ namespace CodeTracker
 {
     public static partial class CodeTrackerUtils
     {
+        /// <summary>the characters that separate the tokens of a name</summary>
+        private static readonly string separatorText = " -_.,;:/\\";
+
         /// <summary>
         /// Extracts either two or three codes from supplied string based on value following 
         /// equals "=" sign. 
