@@ -24,6 +24,16 @@ namespace Autodesk.Revit.DB
         public FamilySymbol Symbol => Document.GetElement(GetTypeId()) as FamilySymbol;
 
         public Element Host => Document.GetElement(HostId);
+
+        // The family's front (+Y) turned by the instance's rotation.
+        public XYZ FacingOrientation
+        {
+            get
+            {
+                double angle = (Location as LocationPoint)?.Rotation ?? 0.0;
+                return new XYZ(-System.Math.Sin(angle), System.Math.Cos(angle), 0);
+            }
+        }
     }
 
     public class RevitLinkInstance : Element
@@ -49,8 +59,11 @@ namespace Autodesk.Revit.DB
             return _linked;
         }
 
-        public Transform GetTotalTransform() => Transform.Identity;
+        // Where the linked model stands in this one.
+        internal Transform LinkTransform = Transform.Identity;
 
-        public Transform GetTransform() => Transform.Identity;
+        public Transform GetTotalTransform() => new Transform(LinkTransform);
+
+        public Transform GetTransform() => new Transform(LinkTransform);
     }
 }
