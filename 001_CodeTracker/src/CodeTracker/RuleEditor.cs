@@ -55,7 +55,7 @@ namespace CodeTracker
         {
             dgvRules.Rows.Clear();
             IEnumerable<Rule> shown = rules;
-            if (cbSortOrder.SelectedItem is RuleSetSortOrder.ByClassification)
+            if ((cbSortOrder.SelectedItem as RuleSetSortOrder?) == RuleSetSortOrder.ByClassification)
             {
                 shown = rules.OrderBy(r => r.Classification, new SortByStringComparer());
             }
