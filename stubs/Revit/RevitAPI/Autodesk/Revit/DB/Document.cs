@@ -34,6 +34,16 @@ namespace Autodesk.Revit.DB
 
         public string PathName { get; internal set; } = string.Empty;
 
+        private View _activeView;
+
+        // The view the model file names first among its 3D views, else its first view.
+        public View ActiveView
+        {
+            get => _activeView ?? (_activeView = new FilteredElementCollector(this).OfClass(typeof(View3D)).Cast<View>().FirstOrDefault()
+                ?? new FilteredElementCollector(this).OfClass(typeof(View)).Cast<View>().FirstOrDefault());
+            internal set => _activeView = value;
+        }
+
         public bool IsFamilyDocument { get; internal set; }
 
         public bool IsWorkshared { get; internal set; }

@@ -104,6 +104,9 @@ namespace Autodesk.Revit.DB
 
         public BoundingBoxXYZ get_BoundingBox(View view)
         {
+            // An element given by its boundary loops and height (a room) is boxed by the prism they make.
+            if (Box == null && Height > 0 && BoundaryLoops.Count > 0)
+                return GeometryCreationUtilities.CreateExtrusionGeometry(BoundaryLoops, XYZ.BasisZ, Height).GetBoundingBox();
             if (Box == null) return null;
             return new BoundingBoxXYZ { Min = Box.Min, Max = Box.Max, Transform = Box.Transform };
         }

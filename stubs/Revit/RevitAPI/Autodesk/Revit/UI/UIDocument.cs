@@ -8,7 +8,6 @@ namespace Autodesk.Revit.UI
 {
     public class UIDocument
     {
-        private View _activeView;
 
         public UIDocument(Document document)
         {
@@ -20,12 +19,10 @@ namespace Autodesk.Revit.UI
 
         public Autodesk.Revit.UI.Selection.Selection Selection { get; }
 
-        // The view the model file names first among its 3D views, else its first view.
         public View ActiveView
         {
-            get => _activeView ?? (_activeView = new FilteredElementCollector(Document).OfClass(typeof(View3D)).Cast<View>().FirstOrDefault()
-                ?? new FilteredElementCollector(Document).OfClass(typeof(View)).Cast<View>().FirstOrDefault());
-            set => _activeView = value;
+            get => Document.ActiveView;
+            set => Document.ActiveView = value;
         }
 
         public View ActiveGraphicalView => ActiveView;

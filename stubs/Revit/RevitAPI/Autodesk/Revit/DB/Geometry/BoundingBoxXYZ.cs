@@ -32,6 +32,9 @@ namespace Autodesk.Revit.DB
             outline.MinimumPoint.Y <= MaximumPoint.Y + tolerance && outline.MaximumPoint.Y >= MinimumPoint.Y - tolerance &&
             outline.MinimumPoint.Z <= MaximumPoint.Z + tolerance && outline.MaximumPoint.Z >= MinimumPoint.Z - tolerance;
 
+        public bool ContainsOtherOutline(Outline other, double tolerance) =>
+            Contains(other.MinimumPoint, tolerance) && Contains(other.MaximumPoint, tolerance);
+
         public void AddPoint(XYZ point)
         {
             MinimumPoint = new XYZ(System.Math.Min(MinimumPoint.X, point.X), System.Math.Min(MinimumPoint.Y, point.Y), System.Math.Min(MinimumPoint.Z, point.Z));
