@@ -37,6 +37,13 @@ namespace RevitHost
             ExternalCommandData data = Session.Activate(document, selection);
 
             Assembly addin = Assembly.LoadFrom(positional[1]);
+            // The add-in's dependencies come from its folder, whichever version its resources name (as Revit loads them).
+            string addinFolder = System.IO.Path.GetDirectoryName(addin.Location);
+            AppDomain.CurrentDomain.AssemblyResolve += (sender, e) =>
+            {
+                string path = System.IO.Path.Combine(addinFolder, new AssemblyName(e.Name).Name + ".dll");
+                return System.IO.File.Exists(path) ? Assembly.LoadFrom(path) : null;
+            };
             Type type = addin.GetType(positional[2], true);
             var command = (IExternalCommand)Activator.CreateInstance(type);
 
