@@ -149,9 +149,6 @@ internal partial class RevitDocumentContext
         }
     }
 
-    private readonly string groupName;
-    private Dictionary<string, List<string>> categoryMap;
-    private List<SharedParameterSpec> boundParameters;
     private static readonly List<ForgeTypeId> nonVaryingTypes = new List<ForgeTypeId>() {
         SpecTypeId.Angle,
         SpecTypeId.Int.Integer,

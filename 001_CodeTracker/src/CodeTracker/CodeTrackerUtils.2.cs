@@ -3,7 +3,6 @@ namespace CodeTracker
   using Autodesk.Revit.DB;
   using Autodesk.Revit.DB.ExtensibleStorage;
   using Autodesk.Revit.UI.Selection;
-  using CoBieUI;
   using CommonUtils;
   using System;
   using System.Collections.Generic;

@@ -353,7 +353,7 @@ namespace CodeTracker
                             return new List<ZoneData>();
                         }
                         break;
-                    case ZoneHeight.BoundingBoxHeight:
+                    case ZoneHeight.ActualHeight:
                         {
                             var bbox = zones[i].get_BoundingBox(null);
                             if (bbox != null)

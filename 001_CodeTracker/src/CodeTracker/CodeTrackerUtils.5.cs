@@ -24,7 +24,7 @@ namespace CodeTracker
 			ret = null;
 			if (item.ZoneFilter == -1)
 			{
-				return BoundingBoxUtil.GetScopeBoxFootprint(element, ref ret);
+				return BoundingBoxUtil.GetScopeBoxFootprint(element, out ret);
 			}
 			Autodesk.Revit.DB.SpatialElement spatialElement = element as Autodesk.Revit.DB.SpatialElement;
 			if (spatialElement != null)

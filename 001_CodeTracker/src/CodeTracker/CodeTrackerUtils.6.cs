@@ -7,7 +7,7 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Electrical;
-using ef.properties;
+using CodeTracker.Properties;
 
 namespace CodeTracker
 {

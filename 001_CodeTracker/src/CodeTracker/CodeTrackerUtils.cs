@@ -17,191 +17,39 @@ namespace CodeTracker
 {
     public static partial class CodeTrackerUtils
     {
-        public static readonly string _Auto = "_Auto";
-        public static readonly string _None = "_None";
-        public static readonly string _SubDivision = "_SubDivision";
-        public static readonly string _UseMapping = "_UseMapping";
-        public static readonly string _ElementName = "_ElementName";
-        public static readonly string _Default = "_Default";
-        public static readonly string _LocationElem = "Location of Element";
-        public static readonly string _LocationProject = "Location of Project";
-        public static readonly string _CurtainWalls = "_CurtainWalls";
-        public static readonly string _Global = "_Global";
-        public static readonly string AppFolder = Path.Combine(Path.GetTempPath(), Shared.Utils.AssemblyInformation.GetAssemblyInformation().Company, Shared.Utils.AssemblyInformation.GetAssemblyInformation().Product);
-        public static readonly string _NamePrefix = "_CT_";
-        public static readonly string _FilterPrefix = "_CT_Filter";
-        public static readonly string _ElectricalSystemPrefix = "_CTES_";
+        public static readonly string _Auto;
+        public static readonly string _None;
+        public static readonly string _SubDivision;
+        public static readonly string _UseMapping;
+        public static readonly string _ElementName;
+        public static readonly string _Default;
+        public static readonly string _LocationElem;
+        public static readonly string _LocationProject;
+        public static readonly string _CurtainWalls;
+        public static readonly string _Global;
+        public static readonly string AppFolder;
+        public static readonly string _NamePrefix;
+        public static readonly string _FilterPrefix;
+        public static readonly string _ElectricalSystemPrefix;
         private static List<ElementId> ExcludedCategoryIds;
-        private static int cachedIndex = 0;
-        public static Dictionary<MEPSystemClassification, Type> MEPSystemClassifications = new Dictionary<MEPSystemClassification, Type>()
-        {
-            {MEPSystemClassification.DomesticColdWater, typeof(PipingSystemType)},
-            {MEPSystemClassification.DomesticHotWater, typeof(PipingSystemType)},
-            {MEPSystemClassification.FireProtectWet, typeof(PipingSystemType)},
-            {MEPSystemClassification.SupplyHydronic, typeof(PipingSystemType)},
-            {MEPSystemClassification.ReturnHydronic, typeof(PipingSystemType)},
-            {MEPSystemClassification.Sanitary, typeof(PipingSystemType)},
-            {MEPSystemClassification.OtherPipe, typeof(PipingSystemType)},
-            {MEPSystemClassification.SupplyAir, typeof(DuctSystemType)},
-            {MEPSystemClassification.ReturnAir, typeof(DuctSystemType)},
-            {MEPSystemClassification.ExhaustAir, typeof(DuctSystemType)},
-            {MEPSystemClassification.OtherAir, typeof(DuctSystemType)},
-            {MEPSystemClassification.PowerCircuit, typeof(ElectricalSystemType)},
-            {MEPSystemClassification.DataCircuit, typeof(ElectricalSystemType)},
-            {MEPSystemClassification.Telephone, typeof(ElectricalSystemType)},
-            {MEPSystemClassification.Security, typeof(ElectricalSystemType)},
-            {MEPSystemClassification.FireAlarm, typeof(ElectricalSystemType)},
-            {MEPSystemClassification.NurseCall, typeof(ElectricalSystemType)},
-            {MEPSystemClassification.Controls, typeof(ElectricalSystemType)},
-            {MEPSystemClassification.Communication, typeof(ElectricalSystemType)},
-        };
-
-        public static List<int> HostedCategories = new List<int>()
-        {
-            (int)BuiltInCategory.OST_CurtaSystem,
-            (int)BuiltInCategory.OST_Walls,
-            (int)BuiltInCategory.OST_Floors,
-            (int)BuiltInCategory.OST_Ramps,
-            (int)BuiltInCategory.OST_Ceilings,
-            (int)BuiltInCategory.OST_Roofs,
-            (int)BuiltInCategory.OST_Railings,
-            (int)BuiltInCategory.OST_StairsLandings,
-            (int)BuiltInCategory.OST_StairsRailing,
-            (int)BuiltInCategory.OST_StairsRuns,
-            (int)BuiltInCategory.OST_Stairs,
-        };
-
-        private static ParameterData DefaultPriSysClassData =
-            new ParameterData() {Name = CodeTrackerUtils.activeDocumentPath, Instance = true, ParameterType = SpecTypeId.Boolean.YesNo };
-        private static ParameterData DefaultCompClassData = new ParameterData(){Name = CodeTrackerUtils._Location, ParameterType = SpecTypeId.String.Text };
-
-        public static List<string> ReadOnlySystemParameters = new List<string>()
-            { "Category", "Structural", "IfcSemantic" };
+        private static int cachedIndex;
+        public static Dictionary<MEPSystemClassification, Type> MEPSystemClassifications;
+        public static List<int> HostedCategories;
+        private static ParameterData DefaultPriSysClassData;
+        private static ParameterData DefaultCompClassData;
+        public static List<string> ReadOnlySystemParameters;
         private static string activeDocumentPath;
-
-        public static List<Type> CompoundStructuralTypes = new List<Type>()
-        {
-            typeof(Floor),
-            typeof(Wall),
-            typeof(RoofBase),
-            typeof(CeilingAndFloor),
-        };
-        public static List<Type> CompoundNonStructuralTypes = new List<Type>()
-        {
-            typeof(Floor),
-            typeof(Wall),
-            typeof(RoofBase),
-            typeof(CeilingAndFloor),
-        };
-
-        public static List<ElementId> NoMEPNameCategories = new List<ElementId>()
-        {
-            new ElementId(BuiltInCategory.OST_FabricAreas),
-            new ElementId(BuiltInCategory.OST_Rebar),
-            new ElementId(BuiltInCategory.OST_GenericModel),
-            new ElementId(BuiltInCategory.OST_Mass),
-            new ElementId(BuiltInCategory.OST_Windows),
-            new ElementId(BuiltInCategory.OST_GenericModel),
-            new ElementId(BuiltInCategory.OST_Assemblies),
-        };
-
-        public static List<BuiltInCategory> CabletrayConduitCategories = new
-            List<BuiltInCategory>()
-        {
-            BuiltInCategory.OST_Conduit, BuiltInCategory.OST_CableTray,
-        };
-
-        public static List<BuiltInCategory> DependentCategories = new List<BuiltInCategory>()
-        {
-            BuiltInCategory.OST_ElectricalEquipment,
-            BuiltInCategory.OST_ElectricalFixtures,
-            BuiltInCategory.OST_FabricAreas,
-            BuiltInCategory.OST_Conduit,
-            BuiltInCategory.OST_ConduitFitting,
-            BuiltInCategory.OST_CableTray,
-            BuiltInCategory.OST_CableTrayFitting,
-            BuiltInCategory.OST_PipeCurves,
-            BuiltInCategory.OST_PipeFitting,
-            BuiltInCategory.OST_PipeAccessory,
-            BuiltInCategory.OST_MechanicalEquipment,
-            BuiltInCategory.OST_FlexPipeCurves,
-            BuiltInCategory.OST_FabricationHangers,
-            BuiltInCategory.OST_FabricationPipework,
-            BuiltInCategory.OST_FabricationHangerAssemblies,
-            BuiltInCategory.OST_FabricationDuctwork,
-            BuiltInCategory.OST_FabricationDuctworkInsulation,
-            BuiltInCategory.OST_FabricationHangerAssemblies,
-            BuiltInCategory.OST_FabricationPipeworkInsulation,
-            BuiltInCategory.OST_FabricationPipeworkTags,
-            BuiltInCategory.OST_FabricationDuctworkTags,
-        };
-
-        public static List<BuiltInCategory> SystemDependentCategories = new List<BuiltInCategory>()
-        {
-            BuiltInCategory.OST_ElectricalEquipment,
-            BuiltInCategory.OST_FabricAreas,
-            BuiltInCategory.OST_PipeCurves,
-            BuiltInCategory.OST_PipeFitting,
-            BuiltInCategory.OST_PipeAccessory,
-            BuiltInCategory.OST_FlexPipeCurves,
-            BuiltInCategory.OST_FabricationHangers,
-            BuiltInCategory.OST_FabricationHangerAssemblies,
-            BuiltInCategory.OST_FabricationPipework,
-            BuiltInCategory.OST_FabricationDuctwork,
-            BuiltInCategory.OST_FabricationDuctworkTags,
-            BuiltInCategory.OST_FabricationPipeworkTags,
-            BuiltInCategory.OST_FabricationDuctworkInsulation,
-            BuiltInCategory.OST_FabricationPipeworkInsulation,
-            BuiltInCategory.OST_MechanicalEquipment,
-
-        };
-
-        public static ICollection<BuiltInCategory> SystemCategories = new []
-        {
-            BuiltInCategory.OST_ElectricalCircuit,
-            BuiltInCategory.OST_PipingSystem,
-            BuiltInCategory.OST_DuctSystem
-        };
-        
-        public static ICollection<BuiltInCategory> ValidCategories = new []
-        {
-            BuiltInCategory.OST_DuctCurves,
-            BuiltInCategory.OST_DuctAccessory,
-            BuiltInCategory.OST_DuctFitting,
-            BuiltInCategory.OST_FlexDuctCurves,
-            BuiltInCategory.OST_FabricationHangers,
-            BuiltInCategory.OST_FabricationHangerAssemblies,
-            BuiltInCategory.OST_FabricationDuctwork,
-            BuiltInCategory.OST_FabricationPipework,
-            BuiltInCategory.OST_MechanicalEquipment,
-            BuiltInCategory.OST_PipeAccessory,
-            BuiltInCategory.OST_PipeFitting,
-            BuiltInCategory.OST_PipeCurves,
-            BuiltInCategory.OST_FlexPipeCurves,
-        };
-
-        private static readonly List<ElementId> excludedCategoryIds = new List<ElementId>()
-        {
-            new ElementId((int)BuiltInCategory.OST_StructuralFraming),
-            new ElementId((int)BuiltInCategory.OST_StructuralFoundation),
-            new ElementId((int)BuiltInCategory.OST_StructuralColumns),
-            new ElementId((int)BuiltInCategory.OST_Floors),
-        };
-
-        public static List<ElementId> UnSupportedZoneCategories =
-            new List<ElementId>()
-            {
-            };
-
-        public static List<ElementId> ExcludedInDropDowns =
-            new List<ElementId>()
-            {
-                new ElementId(BuiltInCategory.INVALID),
-                new ElementId(BuiltInCategory.OST_FabricationDuctwork),
-                new ElementId(BuiltInCategory.OST_FabricationPipework),
-                new ElementId(BuiltInCategory.OST_FabricationDuctworkTags),
-                new ElementId(BuiltInCategory.OST_FabricationPipeworkTags),
-            };
+        public static List<Type> CompoundStructuralTypes;
+        public static List<Type> CompoundNonStructuralTypes;
+        public static List<ElementId> NoMEPNameCategories;
+        public static List<BuiltInCategory> CabletrayConduitCategories;
+        public static List<BuiltInCategory> DependentCategories;
+        public static List<BuiltInCategory> SystemDependentCategories;
+        public static ICollection<BuiltInCategory> SystemCategories;
+        public static ICollection<BuiltInCategory> ValidCategories;
+        private static readonly List<ElementId> excludedCategoryIds;
+        public static List<ElementId> UnSupportedZoneCategories;
+        public static List<ElementId> ExcludedInDropDowns;
 
         private static int CachedIndexValue
         {

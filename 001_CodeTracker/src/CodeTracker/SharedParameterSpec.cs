@@ -9,13 +9,13 @@ namespace CodeTracker
         public SharedParameterSpec( Guid a, string c, ForgeTypeId e, bool h, IEnumerable<BuiltInCategory> p )
         {
             Name = c;
-            ParameterGuid = a;
+            Guid = a;
             DataType = e;
             SpecId = e.ToString();
             IsInstance = h;
             Categories = p;
         }
-        public Guid ParameterGuid
+        public Guid Guid
         {
             get; set;
         }
