@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using CodeTracker;
 
 internal partial class RevitDocumentContext
 {

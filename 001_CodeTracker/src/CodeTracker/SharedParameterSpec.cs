@@ -9,13 +9,13 @@ namespace CodeTracker
         public SharedParameterSpec( Guid a, string c, ForgeTypeId e, bool h, IEnumerable<BuiltInCategory> p )
         {
             Name = c;
-            Guid = a;
+            ParameterGuid = a;
             DataType = e;
             SpecId = e.ToString();
             IsInstance = h;
             Categories = p;
         }
-        public Guid Guid
+        public Guid ParameterGuid
         {
             get; set;
         }
