@@ -485,8 +485,8 @@ namespace CodeTracker
 
             foreach ( ElectricalSystemType sysType in tempSysTypes )
             {
-                if ( sysType == ElectricalSystemType.QuadripleXFed
-                     || sysType == ElectricalSystemType.TripleXFed
+                if ( sysType == ElectricalSystemType.PowerUnBalanced
+                     || sysType == ElectricalSystemType.PowerBalanced
                      || sysType == ElectricalSystemType.UndefinedSystemType )
                 {
                     continue;
