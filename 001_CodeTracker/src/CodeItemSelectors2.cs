@@ -238,8 +238,8 @@ internal partial class CodeItemSelectors2
 				bool flag11 = CodeTrackerUtils.GetParameterDataValue(cs, this.Storage.IdRefCompTypeNo1, out text);
 				if (flag11)
 				{
-					string text5;
-					string text6;
+					string text5 = null;
+					string text6 = null;
 					string text4;
 					bool flag12 = this.Storage.IdRefCompTypeNo1.Name == CodeTrackerUtils._SubDivision && CodeTrackerUtils.DecomposeString(text, out text5, out text6, out text4);
 					if (flag12)

@@ -1,6 +1,7 @@
 using Autodesk.Revit.DB;
 using CodeTracker;
 using CommonUtils;
+using RealLifeObjectMapping;
 using System;
 using System.Collections.Generic;
 using System.Linq;

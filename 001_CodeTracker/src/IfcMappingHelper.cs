@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Autodesk.Revit.DB;
 using CodeTracker;
 using CommonUtils;
+using RealLifeObjectMapping;
 
 internal partial class IfcMappingHelper
 {
@@ -76,9 +77,9 @@ internal partial class IfcMappingHelper
         CodeTrackerStorage = storage;
         List<IFCMapItem> ifcSchemaitems;
         LoadIfcMapItems(out ifcSchemaitems);
-        MapItemsByKeyOne = ifcSchemaitems.ToLookup(i => i.DataTag);
-        MapItemsByKeyTwo = ifcSchemaitems.ToLookup(i => i.ManufacturerCode);
-        MapItemsByKeyThree = ifcSchemaitems.ToLookup(i => i.ProductCode);
+        MapItemsByKeyOne = ifcSchemaitems.ToLookup(i => i.Component);
+        MapItemsByKeyTwo = ifcSchemaitems.ToLookup(i => i.System);
+        MapItemsByKeyThree = ifcSchemaitems.ToLookup(i => i.IFCType);
     }
 
     /// <summary>

@@ -4,6 +4,7 @@ using System.Linq;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.IFC;
 using Autodesk.Revit.UI;
+using CodeTracker;
 using CommonUtils;
 
 internal class IfcParameterExporter

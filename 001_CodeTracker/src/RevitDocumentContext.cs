@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using CommonUtils;
 
 internal partial class RevitDocumentContext
 {

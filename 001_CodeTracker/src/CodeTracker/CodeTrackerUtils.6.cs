@@ -7,7 +7,7 @@ using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Electrical;
-using CodeTracker.Properties;
+using Settings = CodeTracker.Properties.Settings;
 
 namespace CodeTracker
 {

@@ -8,7 +8,6 @@ using Autodesk.Revit.DB.Electrical;
 using Autodesk.Revit.DB.Mechanical;
 using Autodesk.Revit.DB.Plumbing;
 using Autodesk.Revit.DB.Structure;
-using ElementTransformUtils = Autodesk.Revit.DB.ElementTransformUtils;
 using Parameter = Autodesk.Revit.DB.Parameter;
 using Task = System.Threading.Tasks.Task;
 using Transform = Autodesk.Revit.DB.Transform;
@@ -50,6 +49,8 @@ namespace CodeTracker
         private static readonly List<ElementId> excludedCategoryIds;
         public static List<ElementId> UnSupportedZoneCategories;
         public static List<ElementId> ExcludedInDropDowns;
+        internal static readonly Guid[] InitParameterDefs = { ParameterIds.cxq };
+        internal const int INT_IDX_CODE_CHECK_PARAM_SP_DEF_IDX = 0;
 
         private static int CachedIndexValue
         {

@@ -15,6 +15,7 @@ namespace Autodesk.Revit.DB
         internal Transaction OpenTransaction;
         internal readonly Stack<SubTransaction> OpenSubTransactions = new Stack<SubTransaction>();
         internal TransactionGroup OpenGroup;
+        private readonly WorksetTable _worksets = new WorksetTable();
         internal readonly string UniqueIdPrefix = Guid.NewGuid().ToString();
 
         internal Document(Application application)
@@ -88,6 +89,20 @@ namespace Autodesk.Revit.DB
             foreach (Element dependent in _elements.Values.Where(e => e.HostId == id || e.TypeId == id).ToList())
                 DeleteWithDependents(dependent.Id, deleted);
             IsModified = true;
+        }
+
+        public WorksetTable GetWorksetTable() => _worksets;
+
+        public Units GetUnits() => new Units();
+
+        // The in-memory model has nothing to regenerate.
+        public void Regenerate() { }
+
+        // An element's workset is the number its Workset parameter holds.
+        public WorksetId GetWorksetId(ElementId id)
+        {
+            Parameter p = GetElement(id)?.get_Parameter(BuiltInParameter.ELEM_PARTITION_PARAM);
+            return p == null ? WorksetId.InvalidWorksetId : new WorksetId(p.AsInteger());
         }
 
         public bool Save()

@@ -157,6 +157,9 @@ namespace Autodesk.Revit.StandIn
                     element.Location = new LocationCurve(ReadCurve(location.Elements().First()));
             }
 
+            if (element is ViewSchedule schedule && x.Element("Schedule") != null) schedule.FromXml(x.Element("Schedule"));
+            if (element is MEPSystem system) system.Members.AddRange(x.Elements("Member").Select(m => Id(m.Attribute("id"))));
+
             XElement boundary = x.Element("Boundary");
             if (boundary != null)
             {
@@ -329,6 +332,8 @@ namespace Autodesk.Revit.StandIn
                 x.Add(new XElement("Location", new XAttribute("point", Text(lp.Point)), new XAttribute("rotation", lp.Rotation)));
             else if (e.Location is LocationCurve lc)
                 x.Add(new XElement("Location", WriteCurve(lc.Curve)));
+            if (e is ViewSchedule schedule) x.Add(schedule.ToXml());
+            if (e is MEPSystem system) x.Add(system.Members.Select(m => new XElement("Member", new XAttribute("id", m))));
             if (e.BoundaryLoops.Count > 0)
                 x.Add(new XElement("Boundary", new XAttribute("height", e.Height), e.BoundaryLoops.Select(l => new XElement("Loop", l.Select(WriteCurve)))));
 

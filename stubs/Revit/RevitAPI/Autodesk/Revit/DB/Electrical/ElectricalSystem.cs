@@ -4,5 +4,11 @@ namespace Autodesk.Revit.DB.Electrical
     public class ElectricalSystem : MEPSystem
     {
         internal ElectricalSystem() { }
+
+        public ElectricalSystemType SystemType { get; internal set; } = ElectricalSystemType.PowerCircuit;
+
+        public string CircuitNumber => Name;
+
+        public ElementSet Elements => MemberSet();
     }
 }

@@ -10,9 +10,13 @@ namespace Autodesk.Revit.DB
         internal Wall() { }
 
         public WallType WallType => Document.GetElement(GetTypeId()) as WallType;
+
+        public Structure.StructuralWallUsage StructuralUsage { get; set; } = Structure.StructuralWallUsage.NonBearing;
+
+        public ElementId StackedWallOwnerId => ElementId.InvalidElementId;
     }
 
-    public class Floor : HostObject
+    public class Floor : CeilingAndFloor
     {
         internal Floor() { }
     }
@@ -24,6 +28,8 @@ namespace Autodesk.Revit.DB
         public FamilySymbol Symbol => Document.GetElement(GetTypeId()) as FamilySymbol;
 
         public Element Host => Document.GetElement(HostId);
+
+        public MEPModel MEPModel => new MEPModel(this);
     }
 
     public class RevitLinkInstance : Element

@@ -9,6 +9,8 @@ namespace Autodesk.Revit.DB
 
         public int Transparency { get; set; }
 
+        public ElementId SurfaceForegroundPatternId { get; set; } = ElementId.InvalidElementId;
+
         public bool UseRenderAppearanceForShading { get; set; }
 
         public string MaterialClass { get; set; } = string.Empty;

@@ -8,6 +8,8 @@ namespace Autodesk.Revit.DB
     public abstract class FilterRule
     {
         internal abstract bool ElementPasses(Element element);
+
+        public virtual ElementId GetRuleParameter() => ElementId.InvalidElementId;
     }
 
     public class ParameterValueProvider
@@ -25,7 +27,7 @@ namespace Autodesk.Revit.DB
 
         internal ParameterValueProvider ValueProvider { get; }
 
-        public ElementId GetRuleParameter() => ValueProvider.Parameter;
+        public override ElementId GetRuleParameter() => ValueProvider.Parameter;
     }
 
     public class FilterStringRule : FilterValueRule
@@ -64,6 +66,8 @@ namespace Autodesk.Revit.DB
 
         public int RuleValue { get; set; }
 
+        public FilterNumericRuleEvaluator GetEvaluator() => _evaluator;
+
         internal override bool ElementPasses(Element element)
         {
             Parameter p = ValueProvider.Find(element);
@@ -88,6 +92,8 @@ namespace Autodesk.Revit.DB
 
         public double Epsilon { get; set; }
 
+        public FilterNumericRuleEvaluator GetEvaluator() => _evaluator;
+
         internal override bool ElementPasses(Element element)
         {
             Parameter p = ValueProvider.Find(element);
@@ -110,6 +116,8 @@ namespace Autodesk.Revit.DB
 
         public ElementId RuleValue { get; set; }
 
+        public FilterNumericRuleEvaluator GetEvaluator() => _evaluator;
+
         internal override bool ElementPasses(Element element)
         {
             Parameter p = ValueProvider.Find(element);
@@ -125,6 +133,8 @@ namespace Autodesk.Revit.DB
         public FilterInverseRule(FilterRule innerRule) { _inner = innerRule; }
 
         public FilterRule GetInnerRule() => _inner;
+
+        public override ElementId GetRuleParameter() => _inner.GetRuleParameter();
 
         internal override bool ElementPasses(Element element) => !_inner.ElementPasses(element);
     }

@@ -4,5 +4,9 @@ namespace Autodesk.Revit.DB.Plumbing
     public class PipingSystem : MEPSystem
     {
         internal PipingSystem() { }
+
+        public PipeSystemType SystemType { get; internal set; } = PipeSystemType.UndefinedSystemType;
+
+        public ElementSet PipingNetwork => MemberSet();
     }
 }
