@@ -30,6 +30,16 @@ namespace Autodesk.Revit.DB
         public Element Host => Document.GetElement(HostId);
 
         public MEPModel MEPModel => new MEPModel(this);
+
+        // The family's front (+Y) turned by the instance's rotation.
+        public XYZ FacingOrientation
+        {
+            get
+            {
+                double angle = (Location as LocationPoint)?.Rotation ?? 0.0;
+                return new XYZ(-System.Math.Sin(angle), System.Math.Cos(angle), 0);
+            }
+        }
     }
 
     public class RevitLinkInstance : Element
@@ -55,8 +65,11 @@ namespace Autodesk.Revit.DB
             return _linked;
         }
 
-        public Transform GetTotalTransform() => Transform.Identity;
+        // Where the linked model stands in this one.
+        internal Transform LinkTransform = Transform.Identity;
 
-        public Transform GetTransform() => Transform.Identity;
+        public Transform GetTotalTransform() => new Transform(LinkTransform);
+
+        public Transform GetTransform() => new Transform(LinkTransform);
     }
 }

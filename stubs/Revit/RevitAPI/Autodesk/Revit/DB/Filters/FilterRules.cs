@@ -9,6 +9,7 @@ namespace Autodesk.Revit.DB
     {
         internal abstract bool ElementPasses(Element element);
 
+        // The parameter the rule tests (invalid for rules on no parameter).
         public virtual ElementId GetRuleParameter() => ElementId.InvalidElementId;
     }
 
@@ -145,6 +146,8 @@ namespace Autodesk.Revit.DB
 
         public HasValueFilterRule(ElementId parameter) { _provider = new ParameterValueProvider(parameter); }
 
+        public override ElementId GetRuleParameter() => _provider.Parameter;
+
         internal override bool ElementPasses(Element element)
         {
             Parameter p = _provider.Find(element);
@@ -157,6 +160,8 @@ namespace Autodesk.Revit.DB
         private readonly HasValueFilterRule _hasValue;
 
         public HasNoValueFilterRule(ElementId parameter) { _hasValue = new HasValueFilterRule(parameter); }
+
+        public override ElementId GetRuleParameter() => _hasValue.GetRuleParameter();
 
         internal override bool ElementPasses(Element element) => !_hasValue.ElementPasses(element);
     }
