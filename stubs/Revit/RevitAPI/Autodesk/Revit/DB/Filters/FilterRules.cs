@@ -67,6 +67,8 @@ namespace Autodesk.Revit.DB
 
         public int RuleValue { get; set; }
 
+        public FilterNumericRuleEvaluator GetEvaluator() => _evaluator;
+
         internal override bool ElementPasses(Element element)
         {
             Parameter p = ValueProvider.Find(element);
@@ -91,6 +93,8 @@ namespace Autodesk.Revit.DB
 
         public double Epsilon { get; set; }
 
+        public FilterNumericRuleEvaluator GetEvaluator() => _evaluator;
+
         internal override bool ElementPasses(Element element)
         {
             Parameter p = ValueProvider.Find(element);
@@ -112,6 +116,8 @@ namespace Autodesk.Revit.DB
         }
 
         public ElementId RuleValue { get; set; }
+
+        public FilterNumericRuleEvaluator GetEvaluator() => _evaluator;
 
         internal override bool ElementPasses(Element element)
         {
