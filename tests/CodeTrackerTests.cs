@@ -16,5 +16,145 @@ namespace Tests
             var sorted = codes.OrderBy(c => c, new SortByStringComparer()).ToList();
             Assert.Equal(new List<string> { "", "36", "360", "360.1.5", "360.2", "360.10", "361" }, sorted);
         }
+
+        [Fact]
+        public void CodeStructureComposesTheReferenceStringsFromItsParts()
+        {
+            var item = new CodeStructure(new CodeTrackerStorageEx(), null, null)
+            {
+                RefPriSysLoc = "B1", RefPriSysClass = "360", RefPriSysNo1 = "001", RefPriSysNo2 = "02",
+                RefCompClass = "RB", RefCompOccNo = "003", RefCompTypeNo1 = "01",
+                RefCompClass2b = "RB", RefPriSysClassPA = "360", RefPriSysCompPA = "AB",
+            };
+            Assert.Equal("+B1.360.001.02.RB003-RB.01", item.RefString);
+            Assert.Equal("360.001.02", item.RefPriSysOcc);
+            Assert.Equal("RB003", item.RefCompOcc);
+            Assert.Equal("RB.01", item.RefCompType);
+            Assert.Equal("-360.001-AB02", item.RefStringHist1);
+            Assert.Equal("-360.001-RB01*", item.RefStringHist2);
+
+            item.RefPriSysClass = null;
+            Assert.Equal("", item.RefString);
+            Assert.Equal("", item.RefPriSysOcc);
+        }
+
+        private static bool Evaluate(Operator op, CompareType compare, string text, params string[] values)
+        {
+            var rules = new List<Rule> { new Rule { Classification = "RB", Operator = op, CompareType = compare, Values = values.ToList() } };
+            return Rule.Evaluate(rules, text, out _);
+        }
+
+        [Fact]
+        public void RuleEvaluateAppliesEachOperator()
+        {
+            Assert.True(Evaluate(Operator.OR, CompareType.Equals, "steel", "GLASS", "STEEL"));
+            Assert.False(Evaluate(Operator.OR, CompareType.Equals, "STEEL BEAM", "GLASS", "STEEL"));
+            Assert.True(Evaluate(Operator.AND, CompareType.Contains, "CONCRETE WALL", "CONCRETE", "WALL"));
+            Assert.False(Evaluate(Operator.AND, CompareType.Contains, "CONCRETE FLOOR", "CONCRETE", "WALL"));
+            Assert.True(Evaluate(Operator.NOT, CompareType.BeginsWith, "TIMBER BEAM", "STEEL"));
+            Assert.False(Evaluate(Operator.NOT, CompareType.BeginsWith, "STEEL BEAM", "STEEL"));
+            Assert.True(Evaluate(Operator.RGX, CompareType.None, "600X600", @"^\d+X\d+$"));
+            Assert.True(Evaluate(Operator.OR, CompareType.EndsWith, "DOOR 90", "90"));
+            Assert.True(Evaluate(Operator.OR, CompareType.IsNotEqual, "DOOR", "WINDOW"));
+
+            var rules = new List<Rule>
+            {
+                new Rule { Classification = "AB", Values = { "BEAM" } },
+                new Rule { Classification = "AC", Values = { "STEEL" } },
+            };
+            Assert.True(Rule.Evaluate(rules, "STEEL BEAM", out string first));
+            Assert.Equal("AB", first);
+        }
+
+        [Fact]
+        public void RuleEvaluateOnAnEmptyRuleListGivesNoClassification()
+        {
+            Assert.False(Rule.Evaluate(new List<Rule>(), "STEEL BEAM", out string classification));
+            Assert.Equal(string.Empty, classification);
+            var item = new CodeStructure(new CodeTrackerStorageEx(), null, null);
+            Assert.False(Rule.Evaluate(new List<Rule>(), item, out classification));
+            Assert.Equal(string.Empty, classification);
+        }
+
+        [Fact]
+        public void StoredSettingsReadBackAsWritten()
+        {
+            Document doc = ModelFile.NewDocument();
+            var settings = new CodeTrackerStorageEx
+            {
+                IncludeDependents = true,
+                StartInRefPriSysNo1 = 201,
+                IdRefPriSysNo1 = new ParameterData { Name = "TFM_RefPriSysNo1", ParameterKey = ParameterIds.cxk.ToString(), Instance = false },
+                CategoryItem = new CategoryItem { Name = "Walls", SelectionId = (int)BuiltInCategory.OST_Walls },
+            };
+            using (var t = new Transaction(doc, "settings"))
+            {
+                t.Start();
+                Assert.True(CodeTrackerStorageEx.SaveSettings(doc, "Walls", settings));
+                Assert.True(GlobalSettingsEx.SetSettings(new GlobalSettingsEx { UpdateIfcName = true, IdElementFilter = 42, FilterIsExclusive = false }, doc));
+                t.Commit();
+            }
+
+            CodeTrackerStorageEx read = CodeTrackerStorageEx.GetSettings(doc, "Walls", false);
+            Assert.True(read.IncludeDependents);
+            Assert.Equal(201, read.StartInRefPriSysNo1);
+            Assert.Equal(ParameterIds.cxk.ToString(), read.IdRefPriSysNo1.ParameterKey);
+            Assert.False(read.IdRefPriSysNo1.Instance);
+            Assert.Equal((int)BuiltInCategory.OST_Walls, read.CategoryItem.SelectionId);
+            Assert.Equal(CodeTrackerUtils._Auto, read.IdRefPriSysNo2.Name);
+            GlobalSettingsEx global = GlobalSettingsEx.GetSettings(doc, false);
+            Assert.True(global.UpdateIfcName);
+            Assert.False(global.UpdateIfcReference);
+            Assert.Equal(42, global.IdElementFilter);
+            Assert.False(global.FilterIsExclusive);
+        }
+
+        [Fact]
+        public void StorageInitializerWritesTheDefaultsOnceAndKeepsEditedSettings()
+        {
+            Document doc = ModelFile.Parse("<Model><Element id=\"500\" class=\"Stairs\" category=\"OST_Stairs\" name=\"S\" /></Model>");
+            var initializer = new StorageInitializer(doc);
+            initializer.InitDefaultStorage();
+
+            Assert.True(CodeTrackerStorageEx.GetAllSettings(doc, out var all));
+            Assert.Equal(new[] { CodeTrackerUtils._Global, "Stairs" }, all.Keys.OrderBy(k => k));
+            CodeTrackerStorageEx global = all[CodeTrackerUtils._Global];
+            Assert.Equal(((int)BuiltInParameter.SYMBOL_FAMILY_AND_TYPE_NAMES_PARAM).ToString(), global.IdGroupByRefCompTypeNo1X.Single().ParameterKey);
+            CodeTrackerStorageEx stairs = all["Stairs"];
+            Assert.True(stairs.IncludeDependents);
+            Assert.Equal((int)BuiltInCategory.OST_Stairs, stairs.CategoryItem.SelectionId);
+            Assert.Equal(CodeTrackerUtils._None, stairs.IdRefPriSysNo2.Name);
+            Assert.Equal(((int)BuiltInParameter.IFC_TYPE_GUID).ToString(), stairs.IdGroupByRefCompTypeNo1X.Single().ParameterKey);
+
+            global.IdGroupByRefCompTypeNo1X.Clear();
+            using (var t = new Transaction(doc, "edit"))
+            {
+                t.Start();
+                CodeTrackerStorageEx.SaveSettings(doc, CodeTrackerUtils._Global, global);
+                t.Commit();
+            }
+            new StorageInitializer(doc).InitDefaultStorage();
+            Assert.Empty(CodeTrackerStorageEx.GetSettings(doc, CodeTrackerUtils._Global, false).IdGroupByRefCompTypeNo1X);
+        }
+
+        [Fact]
+        public void ParameterIdsBindTheTFMParametersIntoADocumentThatLacksThem()
+        {
+            Document doc = ModelFile.Parse(
+                "<Model><Element id=\"400\" class=\"WallType\" category=\"OST_Walls\" name=\"W\" family=\"Basic Wall\" />" +
+                "<Element id=\"500\" class=\"Wall\" category=\"OST_Walls\" name=\"W\" type=\"400\" /></Model>");
+            var parameterIds = new ParameterIds(doc);
+            Assert.False(parameterIds.IsTFMrojectParameterExist());
+
+            Assert.True(parameterIds.bhg());
+
+            Assert.True(parameterIds.IsTFMrojectParameterExist());
+            Element wall = doc.GetElement(new ElementId(500));
+            Assert.Equal(StorageType.String, wall.get_Parameter(ParameterIds.cxq).StorageType);
+            Assert.Equal(StorageType.Integer, wall.get_Parameter(ParameterIds.ExcludedInstance).StorageType);
+            Assert.Null(wall.get_Parameter(ParameterIds.ExcludedType));
+            Assert.NotNull(doc.GetElement(new ElementId(400)).get_Parameter(ParameterIds.ExcludedType));
+            Assert.NotNull(doc.ProjectInformation.get_Parameter(ParameterIds.cxh));
+        }
     }
 }
