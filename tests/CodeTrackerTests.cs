@@ -156,5 +156,13 @@ namespace Tests
             Assert.NotNull(doc.GetElement(new ElementId(400)).get_Parameter(ParameterIds.ExcludedType));
             Assert.NotNull(doc.ProjectInformation.get_Parameter(ParameterIds.cxh));
         }
+
+        [Fact]
+        public void CodeTablesLoadIntoTheLookupsWithUniqueCodes()
+        {
+            Assert.Equal("Elkraftfordeling til alminnelig forbruk", CodeItemSelectors.CodeLookup["433"]);
+            Assert.True(CodeItemSelectors2.RuleSetCodeMap.ContainsKey("ABA"));
+            Assert.Equal(CodeItemSelectors2.RuleSetCodeMap.Count, CodeItemSelectors2.BuiltInCodeMap.Count);
+        }
     }
 }
