@@ -8,6 +8,18 @@ namespace Autodesk.Revit.DB
         public bool IsTemplate { get; internal set; }
 
         public ViewType ViewType { get; internal set; } = ViewType.Undefined;
+
+        // Views' names are unique in a document.
+        public override string Name
+        {
+            get => base.Name;
+            set
+            {
+                if (Document != null && System.Linq.Enumerable.Any(Document.AllElements(), e => e is View && e != this && e.Name == value))
+                    throw new Autodesk.Revit.Exceptions.ArgumentException("The name is already in use by another view.");
+                base.Name = value;
+            }
+        }
     }
 
     public class View3D : View
