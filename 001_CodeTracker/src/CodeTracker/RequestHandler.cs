@@ -21,6 +21,7 @@ using Autodesk.Revit.UI.Selection;
 using CommonUtils;
 
 using XmlElement = System.Xml.XmlElement;
+using Color = System.Drawing.Color;
 
 namespace CodeTracker
 {

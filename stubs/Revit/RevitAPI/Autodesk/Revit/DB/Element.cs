@@ -50,6 +50,9 @@ namespace Autodesk.Revit.DB
 
         public ElementId LevelId { get; internal set; } = ElementId.InvalidElementId;
 
+        // The design option the element belongs to; null for the main model.
+        public DesignOption DesignOption { get; internal set; }
+
         public virtual Location Location { get; internal set; }
 
         public bool Pinned { get; set; }

@@ -1,0 +1,19 @@
+// Stands in for Autodesk Revit's API (RevitAPIUI.dll): see README.md.
+using System;
+using Autodesk.Revit.DB;
+
+namespace Autodesk.Revit.UI.Events
+{
+    public class ViewActivatedEventArgs : EventArgs
+    {
+        public ViewActivatedEventArgs(View previousActiveView, View currentActiveView)
+        {
+            PreviousActiveView = previousActiveView;
+            CurrentActiveView = currentActiveView;
+        }
+
+        public View PreviousActiveView { get; }
+
+        public View CurrentActiveView { get; }
+    }
+}
