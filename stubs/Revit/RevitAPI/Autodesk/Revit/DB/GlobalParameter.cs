@@ -3,7 +3,7 @@ using System.Linq;
 
 namespace Autodesk.Revit.DB
 {
-    // A global parameter: its value is the one parameter the model file gives the element.
+    // A global parameter: its value is the one parameter the model file gives the element (integer values only so far).
     public class GlobalParameter : Element
     {
         internal GlobalParameter() { }
@@ -11,14 +11,7 @@ namespace Autodesk.Revit.DB
         public ParameterValue GetValue()
         {
             Parameter p = OwnParameters.FirstOrDefault();
-            if (p == null) return null;
-            switch (p.StorageType)
-            {
-                case StorageType.Integer: return new IntegerParameterValue(p.AsInteger());
-                case StorageType.Double: return new DoubleParameterValue(p.AsDouble());
-                case StorageType.String: return new StringParameterValue(p.AsString());
-                default: return new ElementIdParameterValue(p.AsElementId());
-            }
+            return p != null && p.StorageType == StorageType.Integer ? new IntegerParameterValue(p.AsInteger()) : null;
         }
     }
 
@@ -37,26 +30,5 @@ namespace Autodesk.Revit.DB
         public IntegerParameterValue(int value) { Value = value; }
 
         public int Value { get; set; }
-    }
-
-    public class DoubleParameterValue : ParameterValue
-    {
-        public DoubleParameterValue(double value) { Value = value; }
-
-        public double Value { get; set; }
-    }
-
-    public class StringParameterValue : ParameterValue
-    {
-        public StringParameterValue(string value) { Value = value; }
-
-        public string Value { get; set; }
-    }
-
-    public class ElementIdParameterValue : ParameterValue
-    {
-        public ElementIdParameterValue(ElementId value) { Value = value; }
-
-        public ElementId Value { get; set; }
     }
 }

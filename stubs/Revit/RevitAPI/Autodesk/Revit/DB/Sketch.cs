@@ -17,15 +17,11 @@ namespace Autodesk.Revit.DB
     {
         private readonly List<Curve> _curves;
 
-        public CurveArray() { _curves = new List<Curve>(); }
-
         internal CurveArray(IEnumerable<Curve> curves) { _curves = curves.ToList(); }
 
         public int Size => _curves.Count;
 
         public Curve this[int index] => _curves[index];
-
-        public void Append(Curve curve) => _curves.Add(curve);
 
         public IEnumerator GetEnumerator() => _curves.GetEnumerator();
     }
@@ -35,10 +31,6 @@ namespace Autodesk.Revit.DB
         private readonly List<CurveArray> _arrays;
 
         internal CurveArrArray(IEnumerable<CurveArray> arrays) { _arrays = arrays.ToList(); }
-
-        public int Size => _arrays.Count;
-
-        public CurveArray this[int index] => _arrays[index];
 
         public IEnumerator GetEnumerator() => _arrays.GetEnumerator();
     }

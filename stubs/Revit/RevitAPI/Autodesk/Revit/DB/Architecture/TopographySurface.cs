@@ -20,8 +20,6 @@ namespace Autodesk.Revit.DB.Architecture
 
         internal SiteSubRegion(TopographySurface surface) { _surface = surface; }
 
-        public TopographySurface TopographySurface => _surface;
-
         public IList<CurveLoop> GetBoundary() => _surface.BoundaryLoops.ToList();
     }
 

@@ -56,8 +56,6 @@ namespace Autodesk.Revit.DB
         public bool IsCoreLayer(int layerIdx) => layerIdx >= _firstCore && layerIdx <= _lastCore;
 
         public double GetWidth() => _layers.Sum(l => l.Width);
-
-        public ElementId GetMaterialId(int layerIdx) => _layers[layerIdx].MaterialId;
     }
 
     public class CompoundStructureLayer

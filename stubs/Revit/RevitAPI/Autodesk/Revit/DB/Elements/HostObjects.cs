@@ -6,21 +6,11 @@ namespace Autodesk.Revit.DB
         protected internal CeilingAndFloor() { }
     }
 
-    public class Ceiling : CeilingAndFloor
-    {
-        internal Ceiling() { }
-    }
-
     public abstract class RoofBase : HostObject
     {
         protected internal RoofBase() { }
 
         public RoofType RoofType => Document.GetElement(GetTypeId()) as RoofType;
-    }
-
-    public class FootPrintRoof : RoofBase
-    {
-        internal FootPrintRoof() { }
     }
 
     public class SlabEdge : HostObject

@@ -35,24 +35,16 @@ namespace Autodesk.Revit.DB
     {
         internal readonly List<Connector> Items = new List<Connector>();
 
-        public int Size => Items.Count;
-
-        public bool IsEmpty => Items.Count == 0;
-
         public IEnumerator GetEnumerator() => Items.GetEnumerator();
     }
 
     public class Connector
     {
-        internal Connector(Domain domain, DuctSystemType ductSystemType)
-        {
-            Domain = domain;
-            DuctSystemType = ductSystemType;
-        }
+        internal Connector() { }
 
-        public Domain Domain { get; }
+        public Domain Domain { get; internal set; }
 
-        public DuctSystemType DuctSystemType { get; }
+        public DuctSystemType DuctSystemType { get; internal set; }
     }
 
     // A duct, pipe, wire, cable tray or conduit: the system whose members hold it.

@@ -19,7 +19,5 @@ namespace Autodesk.Revit.DB
     public class Family : Element
     {
         internal Family() { }
-
-        public bool IsInPlace { get; internal set; }
     }
 }

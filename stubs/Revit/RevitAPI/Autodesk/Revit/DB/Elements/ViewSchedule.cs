@@ -112,10 +112,6 @@ namespace Autodesk.Revit.DB
             return field;
         }
 
-        public int GetFieldCount() => Fields.Count;
-
-        public ScheduleField GetField(int index) => Fields[index];
-
         public void AddSortGroupField(ScheduleSortGroupField sortGroupField)
         {
             _schedule.Document.EnsureModifiable();
