@@ -55,6 +55,8 @@ namespace Autodesk.Revit.DB
 
         public bool IsCoreLayer(int layerIdx) => layerIdx >= _firstCore && layerIdx <= _lastCore;
 
+        public ElementId GetMaterialId(int layerIdx) => _layers[layerIdx].MaterialId;
+
         public double GetWidth() => _layers.Sum(l => l.Width);
     }
 
