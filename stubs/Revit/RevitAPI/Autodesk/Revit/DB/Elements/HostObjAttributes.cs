@@ -55,9 +55,9 @@ namespace Autodesk.Revit.DB
 
         public bool IsCoreLayer(int layerIdx) => layerIdx >= _firstCore && layerIdx <= _lastCore;
 
-        public double GetWidth() => _layers.Sum(l => l.Width);
-
         public ElementId GetMaterialId(int layerIdx) => _layers[layerIdx].MaterialId;
+
+        public double GetWidth() => _layers.Sum(l => l.Width);
     }
 
     public class CompoundStructureLayer
