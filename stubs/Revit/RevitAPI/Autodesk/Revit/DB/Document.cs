@@ -16,7 +16,7 @@ namespace Autodesk.Revit.DB
         internal readonly Stack<SubTransaction> OpenSubTransactions = new Stack<SubTransaction>();
         internal TransactionGroup OpenGroup;
         private readonly WorksetTable _worksets = new WorksetTable();
-        internal readonly string UniqueIdPrefix = Guid.NewGuid().ToString();
+        internal string UniqueIdPrefix = Guid.NewGuid().ToString();
 
         internal Document(Application application)
         {
@@ -88,6 +88,13 @@ namespace Autodesk.Revit.DB
             deleted.Add(id);
             foreach (Element dependent in _elements.Values.Where(e => e.HostId == id || e.TypeId == id).ToList())
                 DeleteWithDependents(dependent.Id, deleted);
+            // A deleted parameter takes its binding and its values with it.
+            if (element is ParameterElement)
+            {
+                ParameterBindings.Entries.RemoveAll(b => (b.Key as InternalDefinition)?.Id == id);
+                foreach (Element e in _elements.Values)
+                    e.OwnParameters.RemoveAll(p => (p.Definition as InternalDefinition)?.Id == id);
+            }
             IsModified = true;
         }
 

@@ -59,6 +59,8 @@ namespace Autodesk.Revit.StandIn
                 IsWorkshared = (bool?)root.Attribute("workshared") ?? false,
                 IsFamilyDocument = (bool?)root.Attribute("family") ?? false,
             };
+            // The model's elements keep their UniqueIds from file to file (a copy of the model has the same ones).
+            if (root.Attribute("episode") != null) document.UniqueIdPrefix = (string)root.Attribute("episode");
             foreach (XElement s in root.Elements("Schema")) ReadSchema(s);
 
             // Elements first (parameter definitions among them), then what refers to them.
@@ -256,6 +258,7 @@ namespace Autodesk.Revit.StandIn
             var root = new XElement("Model", new XAttribute("title", document.Title));
             if (document.IsWorkshared) root.Add(new XAttribute("workshared", true));
             if (document.IsFamilyDocument) root.Add(new XAttribute("family", true));
+            root.Add(new XAttribute("episode", document.UniqueIdPrefix));
 
             foreach (Guid guid in document.AllElements().SelectMany(e => e.Entities.Keys).Distinct())
             {
