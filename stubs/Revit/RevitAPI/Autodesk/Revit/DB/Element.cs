@@ -50,6 +50,9 @@ namespace Autodesk.Revit.DB
 
         public ElementId LevelId { get; internal set; } = ElementId.InvalidElementId;
 
+        // The design option the element belongs to; null for the main model.
+        public DesignOption DesignOption { get; internal set; }
+
         public virtual Location Location { get; internal set; }
 
         public bool Pinned { get; set; }
@@ -104,6 +107,9 @@ namespace Autodesk.Revit.DB
 
         public BoundingBoxXYZ get_BoundingBox(View view)
         {
+            // An element given by its boundary loops and height (a room) is boxed by the prism they make.
+            if (Box == null && Height > 0 && BoundaryLoops.Count > 0)
+                return GeometryCreationUtilities.CreateExtrusionGeometry(BoundaryLoops, XYZ.BasisZ, Height).GetBoundingBox();
             if (Box == null) return null;
             return new BoundingBoxXYZ { Min = Box.Min, Max = Box.Max, Transform = Box.Transform };
         }
