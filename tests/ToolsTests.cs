@@ -113,16 +113,16 @@ namespace Tests
             var schedule = new FilteredElementCollector(doc).OfClass(typeof(ViewSchedule)).Cast<ViewSchedule>().Single();
             Assert.Equal("TFM Schedule Data.", schedule.Name);
             Assert.False(schedule.Definition.IsItemized);
-            var fields = Enumerable.Range(0, schedule.Definition.GetFieldCount()).Select(i => schedule.Definition.GetField(i)).ToList();
-            var parameters = fields.Select(f => f.ParameterId).ToList();
-            Assert.Equal(new ElementId(BuiltInParameter.ELEM_CATEGORY_PARAM), parameters[0]);
-            Assert.Equal(new ElementId(BuiltInParameter.ELEM_FAMILY_AND_TYPE_PARAM), parameters[1]);
-            Assert.Equal(SharedParameterElement.Lookup(doc, RefString).Id, parameters[2]);
-            Assert.Equal(SharedParameterElement.Lookup(doc, RefPriSysClass).Id, parameters[3]);
+            // the saved model: <Schedule category itemized><Field type parameter/>..<Sort field/></Schedule>
+            XElement saved = ModelFile.ToXml(doc).Descendants("Schedule").Single();
+            var fields = saved.Elements("Field").Select(f => (string)f.Attribute("type") + " " + (string)f.Attribute("parameter")).ToList();
+            Assert.Equal("Instance " + (int)BuiltInParameter.ELEM_CATEGORY_PARAM, fields[0]);
+            Assert.Equal("Instance " + (int)BuiltInParameter.ELEM_FAMILY_AND_TYPE_PARAM, fields[1]);
+            Assert.Equal("Instance " + SharedParameterElement.Lookup(doc, RefString).Id, fields[2]);
+            Assert.Equal("Instance " + SharedParameterElement.Lookup(doc, RefPriSysClass).Id, fields[3]);
             Assert.Equal(11, fields.Count);   // the two above, the eight TFM values, the count
-            Assert.Equal(ScheduleFieldType.Count, fields.Last().FieldType);
-            var sort = ModelFile.ToXml(doc).Descendants("Sort").Single();
-            Assert.Equal(fields[2].FieldId.IntegerValue, (int)sort.Attribute("field"));
+            Assert.StartsWith("Count", fields.Last());
+            Assert.Equal(2, (int)saved.Element("Sort").Attribute("field"));
         }
 
         [Fact]
