@@ -17,6 +17,7 @@ namespace CodeTracker
             var LocalAppDataFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), CodeTrackerUtils.AppFolder, "Maps");
             var JSON1 = Path.Combine(LocalAppDataFolder, "JSON1.txt");
             var JSON2 = Path.Combine(LocalAppDataFolder, "JSON2.txt");
+            Directory.CreateDirectory(LocalAppDataFolder);
 
             CodeExporter devTool = new CodeExporter();
             devTool.WriteCodeSheet(JSON1);
