@@ -92,6 +92,8 @@ namespace CodeTracker
         public static readonly Guid SequenceID = new Guid("47719113-5224-45e5-828d-acbeed267301");
         public static readonly Guid Parameter_Set = new Guid("708a3810-c16b-45ef-bd9e-b85863865b39");
         public static readonly Guid NGA_Global_SR_Possible = new Guid("1db2792d-4c52-4aaf-8fcd-be016642c3f3");
+        /// <summary>MMI (model maturity index) level, set by the MMI Status buttons</summary>
+        public static readonly Guid MMI = new Guid("c9f1d5a2-3b7e-4e0a-9a61-5d2f8e4b7c13");
 
         // the same parameters under the names other callers use
         public static readonly Guid ComplexReference = cym;
@@ -177,6 +179,7 @@ namespace CodeTracker
             new TFMParameter(TFIsPaid, "TFIsPaid", SpecTypeId.String.Text, BindingKind.Instance),
             new TFMParameter(TFhasWarning, "TFHasWarning", SpecTypeId.String.Text, BindingKind.Instance),
             new TFMParameter(TFPaymentInfoCounter, "TFPaymentInfoCounter", SpecTypeId.String.Text, BindingKind.Instance),
+            new TFMParameter(MMI, "MMI", SpecTypeId.String.Text, BindingKind.Instance),
         };
 
         /// <summary>The parameters of manual codes and of other tools.</summary>

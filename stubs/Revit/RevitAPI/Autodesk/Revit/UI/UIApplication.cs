@@ -1,5 +1,8 @@
 // Stands in for Autodesk Revit's API (RevitAPIUI.dll): see README.md.
 using System;
+using System.Collections.Generic;
+using System.Linq;
+using Autodesk.Revit.UI.Events;
 using Autodesk.Revit.ApplicationServices;
 
 namespace Autodesk.Revit.UI
@@ -32,7 +35,41 @@ namespace Autodesk.Revit.UI
 
     public class UIControlledApplication
     {
-        internal UIControlledApplication() { }
+        private readonly List<RibbonPanel> panels = new List<RibbonPanel>();
+        private readonly List<string> tabs = new List<string>();
+
+        internal UIControlledApplication(ControlledApplication controlledApplication)
+        {
+            ControlledApplication = controlledApplication;
+        }
+
+        public ControlledApplication ControlledApplication { get; }
+
+        public event EventHandler<ViewActivatedEventArgs> ViewActivated;
+
+        public void CreateRibbonTab(string tabName)
+        {
+            if (tabs.Contains(tabName))
+            {
+                throw new Autodesk.Revit.Exceptions.ArgumentException("A tab named " + tabName + " already exists.");
+            }
+            tabs.Add(tabName);
+        }
+
+        public RibbonPanel CreateRibbonPanel(string tabName, string panelName)
+        {
+            if (!tabs.Contains(tabName))
+            {
+                throw new Autodesk.Revit.Exceptions.ArgumentException("There is no tab named " + tabName + ".");
+            }
+            var panel = new RibbonPanel(tabName, panelName);
+            panels.Add(panel);
+            return panel;
+        }
+
+        public List<RibbonPanel> GetRibbonPanels(string tabName) => panels.Where(p => p.TabName == tabName).ToList();
+
+        internal void OnViewActivated(ViewActivatedEventArgs args) => ViewActivated?.Invoke(this, args);
     }
 
     public class RevitCommandId
