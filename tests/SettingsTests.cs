@@ -1,6 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using Autodesk.Revit.UI;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.StandIn;
 using CodeTracker;
@@ -168,6 +172,52 @@ namespace Tests
                 Assert.NotEqual("Type", form.tbRefPriSysClass.Text);
                 Assert.True(form.SetParameter(PropertyId.RefPriSysComp, auto));
                 Assert.Equal(CodeTrackerUtils._Auto, form.tbRefPriSysComp.Text);
+            }
+        }
+        // The TFM window's test model, with a fire rating on door 600 in a shared parameter of its own.
+        private static Document TfmModel([CallerFilePath] string source = "")
+        {
+            string xml = File.ReadAllText(Path.Combine(Path.GetDirectoryName(source), "TfmWindow.rvt.xml"))
+                .Replace("<Location point=\"6,0,0\" rotation=\"0\" />", "<Location point=\"6,0,0\" rotation=\"0\" /><Parameter guid=\"" + FireRating.ParameterKey + "\" name=\"Brannklasse\" storage=\"String\">EI2 30:Sa:C</Parameter>")
+                .Replace("</Model>", "<Element id=\"730\" class=\"SharedParameterElement\" name=\"Brannklasse\" guid=\"" + FireRating.ParameterKey + "\" spec=\"autodesk.spec:spec.string-2.0.0\" /></Model>");
+            return ModelFile.Parse(xml);
+        }
+
+        [Fact]
+        public void SettingsSavedInBothWindowsAreWhatTheNextTfmRunUses()
+        {
+            var doc = TfmModel();
+            new StorageInitializer(doc).InitDefaultStorage();
+            var doorParameters = CodeTrackerUtils.GetParameters(doc, BuiltInCategory.OST_Doors);
+
+            using (var form = new SourceSettingsUI(doc))
+            {
+                form.Show();
+                CodeTrackerUtils.SetCategoryIndex(form.cbCategory, new CategoryItem { Name = "Doors" });
+                Assert.True(form.SetParameter(PropertyId.RefPriSysComp, new ParameterData { Name = CodeTrackerUtils._Auto, Instance = true }));
+                form.btnSave.PerformClick();
+            }
+            using (var form = new ResourceDialog(doc))
+            {
+                form.Show();
+                Assert.True(form.SetDoorFireRating(doorParameters.Single(p => p.Name == "Brannklasse")));
+                form.btnOK.PerformClick();
+            }
+
+            string message = string.Empty;
+            Assert.Equal(Result.Succeeded, new TFMNS_3457().Execute(Session.Activate(doc, new List<ElementId>()), ref message, new ElementSet()));
+            using (var tfm = System.Windows.Forms.Application.OpenForms.OfType<CodeUI>().Last())
+            {
+                var categories = (ComboBox)tfm.Controls.Find("cbCategory", true).Single();
+                categories.SelectedItem = categories.Items.Cast<CategoryItem>().Single(c => c.Name == "Doors");
+                ((ComboBox)tfm.Controls.Find("cbMode", true).Single()).SelectedItem = ClassificationMode.BuiltInOnly;
+                ((Button)tfm.Controls.Find("btnAnalyze", true).Single()).PerformClick();
+
+                Assert.Equal("Doors", tfm.lbSettingsName.Text);
+                Assert.True(tfm.dataGridView1.Columns.Contains(ResourceStrings.LookupString(107126)));
+                var doors = tfm.dataGridView1.Rows.Cast<DataGridViewRow>().Select(r => (CodeStructure)r.Tag).ToDictionary(c => c.Element.Id.IntegerValue);
+                Assert.Equal(ResourceStrings.LookupString(114863), doors[600].RefCompClass);
+                Assert.NotEqual(ResourceStrings.LookupString(114863), doors[601].RefCompClass);
             }
         }
     }
