@@ -16,6 +16,7 @@ namespace Tests
     {
         private static readonly Guid RefPriSysClass = new Guid("933beed3-d1a1-4e37-bf3d-861d982d06b1");
         private static readonly Guid RefPriSysNo1 = new Guid("0cfc9e9e-e865-48cb-95bb-4126c8800dec");
+        private static readonly Guid RefPriSysNo2 = new Guid("ba9df185-3e17-4074-b7b0-6f8585861b5c");
         private static readonly Guid RefCompClass = new Guid("8e6a5801-aab6-4ff2-8d75-7613780c9245");
         private static readonly Guid RefCompOccNo = new Guid("8e341016-db52-488e-bd18-7e00b05fccdf");
         private static readonly Guid RefCompTypeNo1 = new Guid("e3ae2971-5b08-4370-9c6b-04caaff6e845");
@@ -98,16 +99,105 @@ namespace Tests
             }
         }
 
-        [Fact]
-        public void AnalyzeGivesTheCodesAndNumbersOfWallsAndDoors()
+        private static string Row(CodeStructure c)
         {
-            CodeUI form = OpenWindow(out Document doc);
-            using (form)
+            return string.Join(" ", c.Element.Id.IntegerValue, c.RefPriSysClass, c.RefPriSysNo1, c.RefPriSysNo2, c.RefCompClass, c.RefCompOccNo, c.RefCompTypeNo1, c.RefCompTypeNo2);
+        }
+
+        [Fact]
+        public void AnalyzeGivesTheDoorsTheirSystemAndComponentCodesAndNumbers()
+        {
+            using (CodeUI form = OpenWindow(out Document doc))
+            using (var boxes = new MessageBoxCloser())
             {
                 Analyze(form, "Doors");
-                var rows = Rows(form);
-                Assert.Equal(new[] { 600, 601, 602 }, rows.Select(r => r.Element.Id.IntegerValue).OrderBy(i => i));
-                Assert.Equal("GLOBAL", form.lbSettingsName.Text);
+                Assert.Equal(new[]
+                {
+                    "600 244 101 101 BDA 001 101 101",
+                    "601 244 101 102 BDA 001 101 102",
+                    "602 234 101 101 BDB 001 101 101",
+                }, Rows(form).Select(Row).OrderBy(r => r));
+                Assert.Equal(CodeTrackerUtils._Global, form.lbSettingsName.Text);
+                Assert.Empty(boxes.Texts);
+            }
+        }
+
+        [Fact]
+        public void AcceptWritesTheTfmParametersOfEveryRow()
+        {
+            using (CodeUI form = OpenWindow(out Document doc))
+            using (var boxes = new MessageBoxCloser())
+            {
+                Analyze(form, "Doors");
+                Assert.Null(Value(doc, 601, RefPriSysClass));
+                Find<Button>(form, "btnAccept").PerformClick();
+                Assert.Equal(new[] { "244", "101", "BDA", "001", "101" },
+                    new[] { RefPriSysClass, RefPriSysNo1, RefCompClass, RefCompOccNo, RefCompTypeNo1 }.Select(p => Value(doc, 601, p)));
+                Assert.Equal(Rows(form).Single(r => r.Element.Id.IntegerValue == 601).RefString, Value(doc, 601, RefString));
+                Assert.Equal("234", Value(doc, 602, RefPriSysClass));
+                Assert.Single(boxes.Texts);
+            }
+        }
+
+        [Fact]
+        public void NumbersStayWhileTheirParametersHoldThemAndAResetGivesTheNextFreeOne()
+        {
+            using (CodeUI form = OpenWindow(out Document doc))
+            using (var boxes = new MessageBoxCloser())
+            {
+                Analyze(form, "Walls");
+                Find<Button>(form, "btnAccept").PerformClick();
+                using (var t = new Transaction(doc, "exclude"))
+                {
+                    t.Start();
+                    doc.GetElement(new ElementId(500)).get_Parameter(new Guid("034189ba-6475-4cb0-9dde-0f5940fcbfb2")).Set(1);
+                    t.Commit();
+                }
+                Analyze(form, "Walls");
+                Assert.Equal("501 235 101 102 AKA 001 101 102", Row(Rows(form).Single()));
+
+                Select(form, 501);
+                MenuClick(form, "resetSysNo2ToolStripMenuItem");
+                var wall = Rows(form).Single();
+                Assert.Equal("", wall.RefPriSysNo2);
+                Assert.Equal("", Value(doc, 501, RefPriSysNo2));
+                Assert.Equal("", form.dataGridView1.Rows[0].Cells["RefPriSysNo2"].Value);
+
+                Analyze(form, "Walls");
+                Assert.Equal("501 235 101 101 AKA 001 101 102", Row(Rows(form).Single()));
+                Assert.Single(boxes.Texts);
+            }
+        }
+
+        [Fact]
+        public void OverrideOfTheSystemClassWritesItIntoItsSourceParameter()
+        {
+            using (CodeUI form = OpenWindow(out Document doc))
+            using (var boxes = new MessageBoxCloser())
+            {
+                Analyze(form, "Walls");
+                Select(form, 501);
+                MenuClick(form, "overrideRefPriSysClassToolStripMenuItem");
+                Assert.Equal("235", doc.GetElement(new ElementId(400)).get_Parameter(BuiltInParameter.UNIFORMAT_CODE).AsString());
+                Assert.True(Rows(form).Single(r => r.Element.Id.IntegerValue == 501).ParameterStatus.RefPriSysClassLocked);
+
+                Analyze(form, "Walls");
+                Assert.All(Rows(form), r => Assert.True(r.ParameterStatus.RefPriSysClassLocked));
+                Assert.Empty(boxes.Texts);
+            }
+        }
+
+        [Fact]
+        public void AnElementExcludedByItsTfmParameterIsLeftOutAndItsCodesCleared()
+        {
+            using (CodeUI form = OpenWindow(out Document doc))
+            using (var boxes = new MessageBoxCloser())
+            {
+                Assert.Equal("+=231.101-AB001", Value(doc, 502, RefString));
+                Analyze(form, "Walls");
+                Assert.Equal(new[] { 500, 501 }, Rows(form).Select(r => r.Element.Id.IntegerValue).OrderBy(i => i));
+                Assert.Equal("", Value(doc, 502, RefString));
+                Assert.Empty(boxes.Texts);
             }
         }
     }

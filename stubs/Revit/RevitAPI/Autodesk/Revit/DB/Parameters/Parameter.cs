@@ -59,6 +59,8 @@ namespace Autodesk.Revit.DB
                 case StorageType.Integer:
                     if (Value == null) return null;
                     if (Definition.GetDataType() == SpecTypeId.Boolean.YesNo) return AsInteger() != 0 ? "Yes" : "No";
+                    // An enumerated built-in parameter shows its member's label (a type's function: Interior, Exterior ...).
+                    if (((InternalDefinition)Definition).BuiltInParameter == BuiltInParameter.FUNCTION_PARAM) return ((WallFunction)AsInteger()).ToString();
                     return AsInteger().ToString(CultureInfo.InvariantCulture);
                 case StorageType.Double:
                     if (Value == null) return null;
