@@ -10,6 +10,9 @@ using Autodesk.Revit.UI;
 using CodeTracker;
 using Xunit;
 
+// Revit's API is single-threaded: the stand-in's session and schema registry are process-wide, so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Tests
 {
     public class TfmWindowTests
