@@ -59,6 +59,8 @@ namespace Autodesk.Revit.StandIn
                 IsWorkshared = (bool?)root.Attribute("workshared") ?? false,
                 IsFamilyDocument = (bool?)root.Attribute("family") ?? false,
             };
+            // The model's elements keep their UniqueIds from file to file (a copy of the model has the same ones).
+            if (root.Attribute("episode") != null) document.UniqueIdPrefix = (string)root.Attribute("episode");
             foreach (XElement s in root.Elements("Schema")) ReadSchema(s);
 
             // Elements first (parameter definitions among them), then what refers to them.
@@ -133,6 +135,9 @@ namespace Autodesk.Revit.StandIn
                     break;
                 case Level level:
                     level.Elevation = (double?)x.Attribute("elevation") ?? 0.0;
+                    break;
+                case View view when x.Attribute("viewtype") != null:
+                    view.ViewType = (ViewType)Enum.Parse(typeof(ViewType), (string)x.Attribute("viewtype"));
                     break;
                 case RevitLinkInstance link:
                     link.LinkPath = (string)x.Attribute("link");
@@ -256,6 +261,7 @@ namespace Autodesk.Revit.StandIn
             var root = new XElement("Model", new XAttribute("title", document.Title));
             if (document.IsWorkshared) root.Add(new XAttribute("workshared", true));
             if (document.IsFamilyDocument) root.Add(new XAttribute("family", true));
+            root.Add(new XAttribute("episode", document.UniqueIdPrefix));
 
             foreach (Guid guid in document.AllElements().SelectMany(e => e.Entities.Keys).Distinct())
             {
@@ -308,6 +314,9 @@ namespace Autodesk.Revit.StandIn
                     break;
                 case Level level:
                     x.Add(new XAttribute("elevation", level.Elevation));
+                    break;
+                case View view:
+                    x.Add(new XAttribute("viewtype", view.ViewType));
                     break;
                 case RevitLinkInstance link when link.LinkPath != null:
                     x.Add(new XAttribute("link", link.LinkPath));
