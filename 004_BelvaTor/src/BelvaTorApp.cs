@@ -61,6 +61,10 @@ namespace BelvaTor
 
         public Result OnStartup(UIControlledApplication uiConApp)
         {
+            uiConApp.ControlledApplication.DocumentOpened += DocumentOpened;
+            uiConApp.ControlledApplication.DocumentCreated += DocumentCreated;
+            uiConApp.ViewActivated += OnDocumentSwitch;
+
             // Create a custom ribbon tab
             uiConApp.CreateRibbonTab(RenbeviaTabName);
 
@@ -350,6 +354,14 @@ namespace BelvaTor
                 newString1 += inputString[i];
             }
             return newString1 + "\n" + newString2;
+        }
+
+        /// <summary>
+        /// Handles the synchronization of a pulldown with the item last picked in it. The Revit API offers that only for a
+        /// SplitButton (IsSynchronizedWithCurrentItem); a PulldownButton keeps its own text and image, so nothing is set here.
+        /// </summary>
+        private void SetSynchronize(RibbonPanel panel, PulldownButton button)
+        {
         }
 
         private void AddMMI(RibbonPanel panel)
