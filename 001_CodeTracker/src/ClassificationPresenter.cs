@@ -466,6 +466,7 @@ internal class ClassificationPresenter
             ClassifyComponent(datax[index].Members[index2]);
           }
           Progress.ProgressText = ResourceStrings.LookupString(110648);
+          Progress.ProgressIncrement(1);
         }
         if (Progress.CancelPending)
           return false;
