@@ -14,7 +14,7 @@ namespace Tests
     public class NoButtonCommandsTests
     {
         // Walls 500, 501 and doors 600, 601 with the TFM manual parameters bound; area schemes 900 (with an area
-        // plan) and 901 (none), areas 920 and 921 in them.
+        // plan) and 901 (none), areas 920 and 921 in them; the filters 950 "Dører" (doors) and 951 "Vegger" (walls).
         private static Document Model([CallerFilePath] string source = "")
         {
             return ModelFile.Open(Path.Combine(Path.GetDirectoryName(source), "NoButtonCommands.rvt.xml"));
@@ -61,13 +61,6 @@ namespace Tests
         public void FilterSelectorSelectsTheElementsOfTheChosenFilter()
         {
             var doc = Model();
-            using (var t = new Transaction(doc, "filters"))
-            {
-                t.Start();
-                ParameterFilterElement.Create(doc, "Vegger", new[] { new ElementId(BuiltInCategory.OST_Walls) });
-                ParameterFilterElement.Create(doc, "Dører", new[] { new ElementId(BuiltInCategory.OST_Doors) });
-                t.Commit();
-            }
             var data = Session.Activate(doc, new List<ElementId>());
             using (var form = new FilterSelector(data.Application))
             {

@@ -136,6 +136,9 @@ namespace Autodesk.Revit.StandIn
                 case Level level:
                     level.Elevation = (double?)x.Attribute("elevation") ?? 0.0;
                     break;
+                case ParameterFilterElement filter:
+                    filter._categories = x.Elements("Category").Select(c => CategoryId(c.Value)).ToList();
+                    break;
                 case View view when x.Attribute("viewtype") != null:
                     view.ViewType = (ViewType)Enum.Parse(typeof(ViewType), (string)x.Attribute("viewtype"));
                     break;
@@ -317,6 +320,9 @@ namespace Autodesk.Revit.StandIn
                     break;
                 case View view:
                     x.Add(new XAttribute("viewtype", view.ViewType));
+                    break;
+                case ParameterFilterElement filter:
+                    x.Add(filter.GetCategories().Select(c => new XElement("Category", (BuiltInCategory)c.IntegerValue)));
                     break;
                 case RevitLinkInstance link when link.LinkPath != null:
                     x.Add(new XAttribute("link", link.LinkPath));

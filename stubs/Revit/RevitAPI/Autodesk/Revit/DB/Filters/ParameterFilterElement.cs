@@ -15,7 +15,7 @@ namespace Autodesk.Revit.DB
     // A view filter: the categories it applies to and the rules (an element filter) the elements must pass.
     public class ParameterFilterElement : FilterElement
     {
-        private List<ElementId> _categories = new List<ElementId>();
+        internal List<ElementId> _categories = new List<ElementId>();
         private ElementFilter _filter;
 
         internal ParameterFilterElement() { }
