@@ -13,7 +13,7 @@ namespace CodeTracker
     public partial class ResourceDialog : Form
     {
         private Document Doc { get; set; }
-        internal GlobalSettingsEx Settings { get; private set; }
+        private GlobalSettingsEx Settings { get; set; }
         private List<FilterItem> filterItems;
 
         public ResourceDialog(Document doc)

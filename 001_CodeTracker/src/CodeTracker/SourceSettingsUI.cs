@@ -14,7 +14,7 @@ namespace CodeTracker
     public partial class SourceSettingsUI : Form
     {
         private Document Doc { get; set; }
-        internal CodeTrackerStorageEx Settings { get; private set; }
+        private CodeTrackerStorageEx Settings { get; set; }
         private List<ParameterData> Parameters { get; set; } = new List<ParameterData>();
 
         public SourceSettingsUI(Document doc)
