@@ -161,6 +161,8 @@ namespace Autodesk.Revit.StandIn
             if (element is ViewSchedule schedule && x.Element("Schedule") != null) schedule.FromXml(x.Element("Schedule"));
             if (element is MEPSystem system) system.Members.AddRange(x.Elements("Member").Select(m => Id(m.Attribute("id"))));
 
+            if (element is ParameterFilterElement filter) ReadFilter(x, filter);
+
             XElement boundary = x.Element("Boundary");
             if (boundary != null)
             {
@@ -312,6 +314,9 @@ namespace Autodesk.Revit.StandIn
                 case RevitLinkInstance link when link.LinkPath != null:
                     x.Add(new XAttribute("link", link.LinkPath));
                     WriteLinkTransform(x, link.LinkTransform);
+                    break;
+                case ParameterFilterElement filter:
+                    WriteFilter(x, filter);
                     break;
             }
 

@@ -15,8 +15,8 @@ namespace Autodesk.Revit.DB
     // A view filter: the categories it applies to and the rules (an element filter) the elements must pass.
     public class ParameterFilterElement : FilterElement
     {
-        private List<ElementId> _categories = new List<ElementId>();
-        private ElementFilter _filter;
+        internal List<ElementId> _categories = new List<ElementId>();
+        internal ElementFilter _filter;
 
         internal ParameterFilterElement() { }
 
@@ -54,6 +54,21 @@ namespace Autodesk.Revit.DB
         {
             var filterable = new HashSet<ElementId>(GetAllFilterableCategories());
             return categories.Where(filterable.Contains).ToList();
+        }
+
+        // The parameters a filter can test on every one of the categories: those the model's elements of each category carry
+        // (built-in ones from the model file, project and shared ones through their bindings).
+        public static ICollection<ElementId> GetFilterableParametersInCommon(Document aDoc, ICollection<ElementId> categories)
+        {
+            HashSet<ElementId> common = null;
+            foreach (ElementId category in categories)
+            {
+                var ids = new HashSet<ElementId>(aDoc.AllElements().Where(e => e.CategoryId == category && !(e is ElementType))
+                    .SelectMany(e => e.AllParameters()).Select(p => p.Id));
+                if (common == null) common = ids;
+                else common.IntersectWith(ids);
+            }
+            return common?.ToList() ?? new List<ElementId>();
         }
 
         // The parameters of the list that some of the categories do not have: a project or shared parameter is applicable
