@@ -13,6 +13,7 @@ namespace Autodesk.Revit.StandIn
         // make one ElementParameterFilter inside a LogicalAndFilter, as a filter made in Revit's dialog does.
         private static void ReadFilter(XElement x, ParameterFilterElement filter)
         {
+            foreach (XElement c in x.Elements("Category")) filter._categories.Add(CategoryId(c.Value));
             var rules = x.Elements("Rule").Select(ReadRule).ToList();
             if (rules.Count > 0)
                 filter._filter = new LogicalAndFilter(new List<ElementFilter> { new ElementParameterFilter(rules) });
@@ -34,6 +35,8 @@ namespace Autodesk.Revit.StandIn
 
         private static void WriteFilter(XElement x, ParameterFilterElement filter)
         {
+            foreach (ElementId c in filter._categories)
+                x.Add(new XElement("Category", Enum.IsDefined(typeof(BuiltInCategory), c.IntegerValue) ? ((BuiltInCategory)c.IntegerValue).ToString() : c.ToString()));
             IEnumerable<ElementFilter> parts = filter._filter is ElementLogicalFilter logical ? logical.GetFilters() : new List<ElementFilter> { filter._filter };
             foreach (ElementParameterFilter part in parts.OfType<ElementParameterFilter>())
                 foreach (FilterRule rule in part.GetRules())
