@@ -169,6 +169,8 @@ namespace Autodesk.Revit.StandIn
             if (element is ViewSchedule schedule && x.Element("Schedule") != null) schedule.FromXml(x.Element("Schedule"));
             if (element is MEPSystem system) system.Members.AddRange(x.Elements("Member").Select(m => Id(m.Attribute("id"))));
 
+            if (element is ParameterFilterElement filter) ReadFilter(x, filter);
+
             XElement boundary = x.Element("Boundary");
             if (boundary != null)
             {
@@ -323,6 +325,7 @@ namespace Autodesk.Revit.StandIn
                     break;
                 case ParameterFilterElement filter:
                     x.Add(filter.GetCategories().Select(c => new XElement("Category", (BuiltInCategory)c.IntegerValue)));
+                    WriteFilter(x, filter);
                     break;
                 case RevitLinkInstance link when link.LinkPath != null:
                     x.Add(new XAttribute("link", link.LinkPath));

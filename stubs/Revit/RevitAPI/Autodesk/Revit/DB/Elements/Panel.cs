@@ -19,5 +19,7 @@ namespace Autodesk.Revit.DB
     public class Family : Element
     {
         internal Family() { }
+
+        public bool IsInPlace { get; internal set; }
     }
 }
