@@ -203,5 +203,32 @@ namespace Tests
                 Assert.Empty(boxes.Texts);
             }
         }
+
+        [Fact]
+        public void ResetOfSystemNumber1WhereTheSettingsLeaveSystemNumber2Out()
+        {
+            using (CodeUI form = OpenWindow(out Document doc))
+            using (var boxes = new MessageBoxCloser())
+            {
+                using (var t = new Transaction(doc, "settings"))
+                {
+                    t.Start();
+                    CodeTrackerStorageEx.SaveSettings(doc, "Doors", new CodeTrackerStorageEx
+                    {
+                        IdRefPriSysNo2 = new ParameterData { Name = CodeTrackerUtils._None, Instance = true },
+                        CategoryItem = new CategoryItem { Name = "Doors", SelectionId = (int)BuiltInCategory.OST_Doors }
+                    });
+                    t.Commit();
+                }
+                Analyze(form, "Doors");
+                Assert.Equal("Doors", form.lbSettingsName.Text);
+                Assert.Equal(-1, form.dataGridView1.Columns.IndexOf(form.dataGridView1.Columns["RefPriSysNo2"]));
+                Select(form, 600);
+                MenuClick(form, "resetSysNo1ToolStripMenuItem");
+                Assert.Equal("", Rows(form).Single(r => r.Element.Id.IntegerValue == 600).RefPriSysNo1);
+                Assert.Equal("", form.dataGridView1.SelectedRows[0].Cells["RefPriSysNo1"].Value);
+                Assert.Empty(boxes.Texts);
+            }
+        }
     }
 }
