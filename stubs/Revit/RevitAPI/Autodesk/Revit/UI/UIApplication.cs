@@ -85,5 +85,8 @@ namespace Autodesk.Revit.UI
         public int Id { get; }
 
         public static RevitCommandId LookupCommandId(string name) => new RevitCommandId(name, -1);
+
+        public static RevitCommandId LookupPostableCommandId(PostableCommand postableCommand) =>
+            new RevitCommandId(postableCommand.ToString(), (int)postableCommand);
     }
 }
