@@ -136,6 +136,9 @@ namespace Autodesk.Revit.StandIn
                 case Level level:
                     level.Elevation = (double?)x.Attribute("elevation") ?? 0.0;
                     break;
+                case ParameterFilterElement filter:
+                    filter._categories = x.Elements("Category").Select(c => CategoryId(c.Value)).ToList();
+                    break;
                 case View view when x.Attribute("viewtype") != null:
                     view.ViewType = (ViewType)Enum.Parse(typeof(ViewType), (string)x.Attribute("viewtype"));
                     break;
@@ -165,6 +168,8 @@ namespace Autodesk.Revit.StandIn
 
             if (element is ViewSchedule schedule && x.Element("Schedule") != null) schedule.FromXml(x.Element("Schedule"));
             if (element is MEPSystem system) system.Members.AddRange(x.Elements("Member").Select(m => Id(m.Attribute("id"))));
+
+            if (element is ParameterFilterElement filter) ReadFilter(x, filter);
 
             XElement boundary = x.Element("Boundary");
             if (boundary != null)
@@ -317,6 +322,10 @@ namespace Autodesk.Revit.StandIn
                     break;
                 case View view:
                     x.Add(new XAttribute("viewtype", view.ViewType));
+                    break;
+                case ParameterFilterElement filter:
+                    x.Add(filter.GetCategories().Select(c => new XElement("Category", (BuiltInCategory)c.IntegerValue)));
+                    WriteFilter(x, filter);
                     break;
                 case RevitLinkInstance link when link.LinkPath != null:
                     x.Add(new XAttribute("link", link.LinkPath));
