@@ -34,6 +34,11 @@ namespace Tests
         private static CodeUI OpenWindow(out Document doc)
         {
             doc = ModelFile.Open(ModelPath());
+            return OpenWindow(doc);
+        }
+
+        private static CodeUI OpenWindow(Document doc)
+        {
             ExternalCommandData data = Session.Activate(doc, new List<ElementId>());
             string message = string.Empty;
             Assert.Equal(Result.Succeeded, new TFMNS_3457().Execute(data, ref message, new ElementSet()));
@@ -227,6 +232,23 @@ namespace Tests
                 MenuClick(form, "resetSysNo1ToolStripMenuItem");
                 Assert.Equal("", Rows(form).Single(r => r.Element.Id.IntegerValue == 600).RefPriSysNo1);
                 Assert.Equal("", form.dataGridView1.SelectedRows[0].Cells["RefPriSysNo1"].Value);
+                Assert.Empty(boxes.Texts);
+            }
+        }
+
+        [Fact]
+        public void CircuitSettingsTakeOnlyTheCircuitsOfTheirSystemType()
+        {
+            var doc = ModelFile.Parse("<Model>" +
+                "<Element id='10' class='ElectricalSystem' category='OST_ElectricalCircuit' name='1' systemtype='PowerCircuit'/>" +
+                "<Element id='11' class='ElectricalSystem' category='OST_ElectricalCircuit' name='2' systemtype='Data'/>" +
+                "</Model>");
+            using (CodeUI form = OpenWindow(doc))
+            using (var boxes = new MessageBoxCloser())
+            {
+                Analyze(form, "ElectricalSystem.PowerCircuit");
+                Assert.Equal("ElectricalSystem.PowerCircuit", form.lbSettingsName.Text);
+                Assert.Equal(new[] { 10 }, Rows(form).Select(r => r.Element.Id.IntegerValue));
                 Assert.Empty(boxes.Texts);
             }
         }

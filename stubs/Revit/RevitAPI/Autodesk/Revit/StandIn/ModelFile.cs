@@ -136,6 +136,9 @@ namespace Autodesk.Revit.StandIn
                 case Level level:
                     level.Elevation = (double?)x.Attribute("elevation") ?? 0.0;
                     break;
+                case Autodesk.Revit.DB.Electrical.ElectricalSystem circuit when x.Attribute("systemtype") != null:
+                    circuit.SystemType = (Autodesk.Revit.DB.Electrical.ElectricalSystemType)Enum.Parse(typeof(Autodesk.Revit.DB.Electrical.ElectricalSystemType), (string)x.Attribute("systemtype"));
+                    break;
                 case ParameterFilterElement filter:
                     filter._categories = x.Elements("Category").Select(c => CategoryId(c.Value)).ToList();
                     break;
@@ -319,6 +322,9 @@ namespace Autodesk.Revit.StandIn
                     break;
                 case Level level:
                     x.Add(new XAttribute("elevation", level.Elevation));
+                    break;
+                case Autodesk.Revit.DB.Electrical.ElectricalSystem circuit:
+                    x.Add(new XAttribute("systemtype", circuit.SystemType));
                     break;
                 case View view:
                     x.Add(new XAttribute("viewtype", view.ViewType));
