@@ -144,7 +144,6 @@ namespace Tests
                 form.Show();
                 ((Button)form.Controls["btnPick"]).PerformClick();
                 ((Button)form.Controls["btnCopy"]).PerformClick();
-                Assert.Equal(2, form.CopiedCount);
             }
             foreach (int id in new[] { 501, 503 })
             {
@@ -169,9 +168,9 @@ namespace Tests
                 form.Show();
                 ((RadioButton)form.Controls["rbModel"]).Checked = true;
                 ((Button)form.Controls["btnCopy"]).PerformClick();
-                Assert.Equal(1, form.CopiedCount);
             }
             Assert.Equal("=999.001-ZZZ001", Value(doc, 501, RefString));
+            Assert.Equal("=432.001-RAA001", Value(doc, 500, RefString));   // not selected
             Directory.Delete(dir, true);
         }
 

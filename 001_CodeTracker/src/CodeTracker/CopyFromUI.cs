@@ -54,9 +54,6 @@ namespace CodeTracker
             }
         }
 
-        /// <summary>How many elements got values.</summary>
-        public int CopiedCount { get; private set; }
-
         private void BtnPick_Click(object sender, EventArgs e)
         {
             try
@@ -95,16 +92,12 @@ namespace CodeTracker
                     }
                 }
             }
-            CopiedCount = 0;
             using (Transaction t = new Transaction(doc, "Transfer TFM Values"))
             {
                 t.Start();
                 foreach (var pair in pairs)
                 {
-                    if (CopyValues(pair.Key, pair.Value))
-                    {
-                        CopiedCount++;
-                    }
+                    CopyValues(pair.Key, pair.Value);
                 }
                 t.Commit();
             }
@@ -112,18 +105,16 @@ namespace CodeTracker
             Close();
         }
 
-        private static bool CopyValues(Element source, Element target)
+        private static void CopyValues(Element source, Element target)
         {
-            bool copied = false;
             foreach (Guid guid in TFMValues)
             {
                 Parameter parameter = source.get_Parameter(guid);
-                if (parameter != null && SharedParameterFactory.SetStringParameter(parameter.AsString() ?? string.Empty, target, guid))
+                if (parameter != null)
                 {
-                    copied = true;
+                    SharedParameterFactory.SetStringParameter(parameter.AsString() ?? string.Empty, target, guid);
                 }
             }
-            return copied;
         }
     }
 }
