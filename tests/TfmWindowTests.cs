@@ -34,6 +34,11 @@ namespace Tests
         private static CodeUI OpenWindow(out Document doc)
         {
             doc = ModelFile.Open(ModelPath());
+            return OpenWindow(doc);
+        }
+
+        private static CodeUI OpenWindow(Document doc)
+        {
             ExternalCommandData data = Session.Activate(doc, new List<ElementId>());
             string message = string.Empty;
             Assert.Equal(Result.Succeeded, new TFMNS_3457().Execute(data, ref message, new ElementSet()));
@@ -200,6 +205,50 @@ namespace Tests
                 Analyze(form, "Walls");
                 Assert.Equal(new[] { 500, 501 }, Rows(form).Select(r => r.Element.Id.IntegerValue).OrderBy(i => i));
                 Assert.Equal("", Value(doc, 502, RefString));
+                Assert.Empty(boxes.Texts);
+            }
+        }
+
+        [Fact]
+        public void ResetOfSystemNumber1WhereTheSettingsLeaveSystemNumber2Out()
+        {
+            using (CodeUI form = OpenWindow(out Document doc))
+            using (var boxes = new MessageBoxCloser())
+            {
+                using (var t = new Transaction(doc, "settings"))
+                {
+                    t.Start();
+                    CodeTrackerStorageEx.SaveSettings(doc, "Doors", new CodeTrackerStorageEx
+                    {
+                        IdRefPriSysNo2 = new ParameterData { Name = CodeTrackerUtils._None, Instance = true },
+                        CategoryItem = new CategoryItem { Name = "Doors", SelectionId = (int)BuiltInCategory.OST_Doors }
+                    });
+                    t.Commit();
+                }
+                Analyze(form, "Doors");
+                Assert.Equal("Doors", form.lbSettingsName.Text);
+                Assert.Equal(-1, form.dataGridView1.Columns.IndexOf(form.dataGridView1.Columns["RefPriSysNo2"]));
+                Select(form, 600);
+                MenuClick(form, "resetSysNo1ToolStripMenuItem");
+                Assert.Equal("", Rows(form).Single(r => r.Element.Id.IntegerValue == 600).RefPriSysNo1);
+                Assert.Equal("", form.dataGridView1.SelectedRows[0].Cells["RefPriSysNo1"].Value);
+                Assert.Empty(boxes.Texts);
+            }
+        }
+
+        [Fact]
+        public void CircuitSettingsTakeOnlyTheCircuitsOfTheirSystemType()
+        {
+            var doc = ModelFile.Parse("<Model>" +
+                "<Element id='10' class='ElectricalSystem' category='OST_ElectricalCircuit' name='1' systemtype='PowerCircuit'/>" +
+                "<Element id='11' class='ElectricalSystem' category='OST_ElectricalCircuit' name='2' systemtype='Data'/>" +
+                "</Model>");
+            using (CodeUI form = OpenWindow(doc))
+            using (var boxes = new MessageBoxCloser())
+            {
+                Analyze(form, "ElectricalSystem.PowerCircuit");
+                Assert.Equal("ElectricalSystem.PowerCircuit", form.lbSettingsName.Text);
+                Assert.Equal(new[] { 10 }, Rows(form).Select(r => r.Element.Id.IntegerValue));
                 Assert.Empty(boxes.Texts);
             }
         }
