@@ -74,6 +74,14 @@ namespace Tests
         }
 
         [Fact]
+        public void SelectFilterOpensNoWindowInAFamilyDocument()
+        {
+            var family = ModelFile.Parse("<Model family='true'/>");
+            Assert.Equal(Result.Succeeded, Run(new SelectFilter(), family));
+            Assert.Empty(System.Windows.Forms.Application.OpenForms.OfType<FilterSelector>());
+        }
+
+        [Fact]
         public void DeleteUnusedAreasDeletesTheAreasAndSchemesWithNoAreaPlan()
         {
             var doc = Model();
