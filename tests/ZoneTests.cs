@@ -98,6 +98,19 @@ namespace Tests
             }
         }
 
+        // A filter made with categories only has no element filter (Revit gives null): its zones are all rooms.
+        [Fact]
+        public void AZoneFilterWithoutRulesTakesEveryRoom()
+        {
+            Document doc = ModelFile.Parse(Model(Rooms, Chairs()).Replace("<Rule parameter='ROOM_NUMBER' evaluator='HasValue' />", string.Empty));
+            Choose(doc, ZoneHeight.ActualHeight);
+
+            PressOk(doc);
+
+            Assert.Equal("Kitchen", Zone(doc, Chair1));
+            Assert.Equal("Bath", Zone(doc, Chair2));
+        }
+
         // A chair 10 ft up in the Bath is above the room (8 ft) but below level 2 (12 ft); one 15 ft up in the Kitchen is
         // below only the rooms' "Use Zone-Height" (20 ft).
         [Theory]
@@ -124,7 +137,7 @@ namespace Tests
             {
                 transaction.Start();
                 var zones = new RefComplexStorageEx { ZoneFilter = 300, SpatialHeight = height };
-                zones.Parameters.Add(new ParameterItem((int)BuiltInParameter.ROOM_NAME, "Name"));
+                zones.Parameters.Add(new ParameterItem((int)BuiltInParameter.ROOM_NAME, "Room Name"));
                 RefComplexStorageEx.SetFilterSettings(zones, doc, (ParameterFilterElement)doc.GetElement(new ElementId(300)));
                 var elements = new RefComplexStorageEx { ElementFilter = 301 };
                 elements.Parameters.Add(new ParameterItem(30, "Zone"));

@@ -289,7 +289,7 @@ namespace CodeTracker
                 ElementFilter filter = comboListItem.FilterElement.GetElementFilter();
                 ElementMulticategoryFilter catFilter = new ElementMulticategoryFilter(categories);
 
-                hybridFilter = new LogicalAndFilter(filter, catFilter);
+                hybridFilter = filter == null ? (ElementFilter)catFilter : new LogicalAndFilter(filter, catFilter);
             }
             else
             {
@@ -299,7 +299,7 @@ namespace CodeTracker
                 if (filterMapper.TryConvertFilter(comboListItem.FilterElement, out linkFilter))
                 {
                     ElementMulticategoryFilter catFilter = new ElementMulticategoryFilter(categories);
-                    hybridFilter = new LogicalAndFilter(linkFilter, catFilter);
+                    hybridFilter = linkFilter == null ? (ElementFilter)catFilter : new LogicalAndFilter(linkFilter, catFilter);
                 }
             }
 
