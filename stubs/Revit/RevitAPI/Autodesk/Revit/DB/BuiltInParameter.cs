@@ -10,8 +10,8 @@ namespace Autodesk.Revit.DB
         PROJECT_NAME = -1006317,
         ROOM_NUMBER = -1001401,
         ROOM_NAME = -1001402,
-        FROM_ROOM_ELEMENT_ID = -1150400,
-        WINDOW_ROOM_ELEMENT_ID = -1150401,
+        FROM_ROOM_ELEMENT_ID = -1150400, // value not confirmed against Revit
+        WINDOW_ROOM_ELEMENT_ID = -1150401, // value not confirmed against Revit
         ALL_MODEL_INSTANCE_COMMENTS = -1010106,
         ELEM_PARTITION_PARAM = -1002067,
         WALL_ATTR_WIDTH_PARAM = -1001000,
