@@ -252,5 +252,40 @@ namespace Tests
                 Assert.Empty(boxes.Texts);
             }
         }
+
+        [Fact]
+        public void SystemNumber2IsReadFromItsParameterWhateverTheLengthOfNumber1()
+        {
+            var doc = ModelFile.Parse("<Model>" +
+                "<Element id='401' class='FamilySymbol' category='OST_Doors' name='D' family='Single-Flush'><Parameter bip='FUNCTION_PARAM' storage='Integer'>0</Parameter></Element>" +
+                "<Element id='600' class='FamilyInstance' category='OST_Doors' name='D' type='401'>" +
+                "<Parameter guid='5a0c2a6e-0b4e-4a8e-9d55-1f0c3d6b7a01' name='SysNo1' storage='String'>12345</Parameter>" +
+                "<Parameter guid='5a0c2a6e-0b4e-4a8e-9d55-1f0c3d6b7a02' name='SysNo2' storage='String'>07</Parameter></Element>" +
+                "<Element id='700' class='SharedParameterElement' name='SysNo1' guid='5a0c2a6e-0b4e-4a8e-9d55-1f0c3d6b7a01' spec='autodesk.spec:spec.string-2.0.0'/>" +
+                "<Element id='701' class='SharedParameterElement' name='SysNo2' guid='5a0c2a6e-0b4e-4a8e-9d55-1f0c3d6b7a02' spec='autodesk.spec:spec.string-2.0.0'/>" +
+                "<Binding parameter='700' kind='Instance'><Category>OST_Doors</Category></Binding>" +
+                "<Binding parameter='701' kind='Instance'><Category>OST_Doors</Category></Binding>" +
+                "</Model>");
+            using (CodeUI form = OpenWindow(doc))
+            using (var boxes = new MessageBoxCloser())
+            {
+                using (var t = new Transaction(doc, "settings"))
+                {
+                    t.Start();
+                    CodeTrackerStorageEx.SaveSettings(doc, "Doors", new CodeTrackerStorageEx
+                    {
+                        IdRefPriSysNo1 = new ParameterData { Name = "SysNo1", ParameterKey = "5a0c2a6e-0b4e-4a8e-9d55-1f0c3d6b7a01", Instance = true },
+                        IdRefPriSysNo2 = new ParameterData { Name = "SysNo2", ParameterKey = "5a0c2a6e-0b4e-4a8e-9d55-1f0c3d6b7a02", Instance = true },
+                        CategoryItem = new CategoryItem { Name = "Doors", SelectionId = (int)BuiltInCategory.OST_Doors }
+                    });
+                    t.Commit();
+                }
+                Analyze(form, "Doors");
+                var door = Rows(form).Single();
+                Assert.Equal("07", door.RefPriSysNo2);
+                Assert.True(door.ParameterStatus.RefPriSysNo2Locked);
+                Assert.Empty(boxes.Texts);
+            }
+        }
     }
 }
