@@ -9,8 +9,5 @@ namespace RealLifeObjectMapping
         public string System { get; set; }
         public string IFCType { get; set; }
         public string Comment { get; set; }
-        public string DataTag { get; set; }
-        public string ManufacturerCode { get; set; }
-        public string ProductCode { get; set; }
     }
 }
