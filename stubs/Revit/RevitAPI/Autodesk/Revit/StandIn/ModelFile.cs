@@ -136,6 +136,9 @@ namespace Autodesk.Revit.StandIn
                 case Level level:
                     level.Elevation = (double?)x.Attribute("elevation") ?? 0.0;
                     break;
+                case Autodesk.Revit.DB.Electrical.ElectricalSystem circuit when x.Attribute("systemtype") != null:
+                    circuit.SystemType = (Autodesk.Revit.DB.Electrical.ElectricalSystemType)Enum.Parse(typeof(Autodesk.Revit.DB.Electrical.ElectricalSystemType), (string)x.Attribute("systemtype"));
+                    break;
                 case ParameterFilterElement filter:
                     filter._categories = x.Elements("Category").Select(c => CategoryId(c.Value)).ToList();
                     break;
@@ -168,6 +171,8 @@ namespace Autodesk.Revit.StandIn
 
             if (element is ViewSchedule schedule && x.Element("Schedule") != null) schedule.FromXml(x.Element("Schedule"));
             if (element is MEPSystem system) system.Members.AddRange(x.Elements("Member").Select(m => Id(m.Attribute("id"))));
+
+            if (element is ParameterFilterElement filter) ReadFilter(x, filter);
 
             XElement boundary = x.Element("Boundary");
             if (boundary != null)
@@ -318,11 +323,15 @@ namespace Autodesk.Revit.StandIn
                 case Level level:
                     x.Add(new XAttribute("elevation", level.Elevation));
                     break;
+                case Autodesk.Revit.DB.Electrical.ElectricalSystem circuit:
+                    x.Add(new XAttribute("systemtype", circuit.SystemType));
+                    break;
                 case View view:
                     x.Add(new XAttribute("viewtype", view.ViewType));
                     break;
                 case ParameterFilterElement filter:
                     x.Add(filter.GetCategories().Select(c => new XElement("Category", (BuiltInCategory)c.IntegerValue)));
+                    WriteFilter(x, filter);
                     break;
                 case RevitLinkInstance link when link.LinkPath != null:
                     x.Add(new XAttribute("link", link.LinkPath));
