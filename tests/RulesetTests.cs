@@ -86,5 +86,16 @@ namespace Tests
             Assert.Equal(new[] { "Støtte", "Vegg" }, rules[1].Values);
             File.Delete(csv);
         }
+
+        [Fact]
+        public void RulesetFilesKeepTheirNamesAfterTheSettingsAreSaved()
+        {
+            var settings = CodeTracker.Properties.Settings.Default;
+            settings.LastCategoryInSettings = settings.LastCategoryInSettings;
+            settings.Save();
+            settings.Reload();
+            Assert.EndsWith("TFMRuleset.xml", CodeTrackerUtils.GetDefaultRulesetPath(SourceType.TFMComponentType));
+            Assert.EndsWith("STCRuleset.xml", CodeTrackerUtils.GetDefaultRulesetPath(SourceType.TFMSystem));
+        }
     }
 }
