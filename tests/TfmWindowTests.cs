@@ -141,7 +141,7 @@ namespace Tests
                 Find<Button>(form, "btnAccept").PerformClick();
                 Assert.Equal(new[] { "244", "101", "BDA", "001", "101" },
                     new[] { RefPriSysClass, RefPriSysNo1, RefCompClass, RefCompOccNo, RefCompTypeNo1 }.Select(p => Value(doc, 601, p)));
-                Assert.Equal(Rows(form).Single(r => r.Element.Id.IntegerValue == 601).RefString, Value(doc, 601, RefString));
+                Assert.Equal("+B1.244.101.102.BDA001-BDA.101.102", Value(doc, 601, RefString));
                 Assert.Equal("234", Value(doc, 602, RefPriSysClass));
                 Assert.Single(boxes.Texts);
             }
