@@ -235,9 +235,6 @@ namespace CodeTracker
             defaults.ClassMode = ((int)ClassificationMode).ToString();
             if (CategoryItem != null)
                 defaults.LastCategoryInSettings = CategoryItem.Name;
-            // Mono saves a setting that still has its default value as an empty one: give each its own value first
-            foreach (System.Configuration.SettingsProperty property in defaults.Properties)
-                defaults[property.Name] = defaults[property.Name];
             defaults.Save();
             exEvent.Dispose();
         }
