@@ -210,28 +210,36 @@ namespace Tests
         }
 
         [Fact]
-        public void ResetOfSystemNumber1WhereTheSettingsLeaveSystemNumber2Out()
+        public void ResetsOfNumbersTheSettingsLeaveOut()
         {
             using (CodeUI form = OpenWindow(out Document doc))
             using (var boxes = new MessageBoxCloser())
             {
+                var none = new ParameterData { Name = CodeTrackerUtils._None, Instance = true };
                 using (var t = new Transaction(doc, "settings"))
                 {
                     t.Start();
                     CodeTrackerStorageEx.SaveSettings(doc, "Doors", new CodeTrackerStorageEx
                     {
-                        IdRefPriSysNo2 = new ParameterData { Name = CodeTrackerUtils._None, Instance = true },
+                        IdRefPriSysNo2 = none,
+                        IdRefCompOccNo = none,
+                        IdRefCompTypeNo2 = none,
                         CategoryItem = new CategoryItem { Name = "Doors", SelectionId = (int)BuiltInCategory.OST_Doors }
                     });
                     t.Commit();
                 }
                 Analyze(form, "Doors");
                 Assert.Equal("Doors", form.lbSettingsName.Text);
-                Assert.Equal(-1, form.dataGridView1.Columns.IndexOf(form.dataGridView1.Columns["RefPriSysNo2"]));
+                Assert.False(form.dataGridView1.Columns["RefPriSysNo2"].Visible);
                 Select(form, 600);
-                MenuClick(form, "resetSysNo1ToolStripMenuItem");
-                Assert.Equal("", Rows(form).Single(r => r.Element.Id.IntegerValue == 600).RefPriSysNo1);
-                Assert.Equal("", form.dataGridView1.SelectedRows[0].Cells["RefPriSysNo1"].Value);
+                DataGridViewRow row = form.dataGridView1.SelectedRows[0];
+                Assert.Equal(new[] { "244", "101", "BDA", "101" },
+                    new[] { "RefPriSysClass", "RefPriSysNo1", "RefCompClass", "RefCompTypeNo1" }.Select(c => ((string)row.Cells[c].Value).Split(' ')[0]));
+                foreach (string item in new[] { "resetSysNo2", "resetCompOccNo", "resetCompNo2", "resetSysNo1", "resetCompNo1" })
+                    MenuClick(form, item + "ToolStripMenuItem");
+                CodeStructure door = Rows(form).Single(r => r.Element.Id.IntegerValue == 600);
+                Assert.Equal("", door.RefPriSysNo1 + door.RefPriSysNo2 + door.RefCompOccNo + door.RefCompTypeNo1 + door.RefCompTypeNo2);
+                Assert.Equal("", row.Cells["RefPriSysNo1"].Value);
                 Assert.Empty(boxes.Texts);
             }
         }

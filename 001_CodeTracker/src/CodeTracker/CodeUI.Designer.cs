@@ -34,8 +34,6 @@ namespace CodeTracker
             this.resetCompOccNoToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.resetCompNo1ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.resetCompNo2ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.toolStripSeparator2 = new System.Windows.Forms.ToolStripSeparator();
-            this.copyDownToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.btnAnalyze = new System.Windows.Forms.Button();
             this.btnAccept = new System.Windows.Forms.Button();
             this.btnClose = new System.Windows.Forms.Button();
@@ -135,11 +133,9 @@ namespace CodeTracker
             this.resetSysNo2ToolStripMenuItem,
             this.resetCompOccNoToolStripMenuItem,
             this.resetCompNo1ToolStripMenuItem,
-            this.resetCompNo2ToolStripMenuItem,
-            this.toolStripSeparator2,
-            this.copyDownToolStripMenuItem});
+            this.resetCompNo2ToolStripMenuItem});
             this.contextMenuStrip1.Name = "contextMenuStrip1";
-            this.contextMenuStrip1.Size = new System.Drawing.Size(230, 214);
+            this.contextMenuStrip1.Size = new System.Drawing.Size(230, 186);
             // 
             // overrideRefPriSysClassToolStripMenuItem
             // 
@@ -201,18 +197,6 @@ namespace CodeTracker
             this.resetCompNo2ToolStripMenuItem.Size = new System.Drawing.Size(229, 22);
             this.resetCompNo2ToolStripMenuItem.Text = "Reset component type number 2";
             this.resetCompNo2ToolStripMenuItem.Click += new System.EventHandler(this.resetCompNo2ToolStripMenuItem_Click);
-            // 
-            // toolStripSeparator2
-            // 
-            this.toolStripSeparator2.Name = "toolStripSeparator2";
-            this.toolStripSeparator2.Size = new System.Drawing.Size(226, 6);
-            // 
-            // copyDownToolStripMenuItem
-            // 
-            this.copyDownToolStripMenuItem.Name = "copyDownToolStripMenuItem";
-            this.copyDownToolStripMenuItem.Size = new System.Drawing.Size(229, 22);
-            this.copyDownToolStripMenuItem.Text = "Copy down";
-            this.copyDownToolStripMenuItem.Click += new System.EventHandler(this.copyDownToolStripMenuItem_Click);
             // 
             // btnAnalyze
             // 
@@ -290,8 +274,6 @@ namespace CodeTracker
         private System.Windows.Forms.ToolStripMenuItem resetCompOccNoToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem resetCompNo1ToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem resetCompNo2ToolStripMenuItem;
-        private System.Windows.Forms.ToolStripSeparator toolStripSeparator2;
-        private System.Windows.Forms.ToolStripMenuItem copyDownToolStripMenuItem;
         private System.Windows.Forms.Button btnAnalyze;
         private System.Windows.Forms.Button btnAccept;
         private System.Windows.Forms.Button btnClose;

@@ -125,7 +125,7 @@ namespace CodeTracker
                 SetColumns();
         }
 
-        /// <summary>the columns in the order ClassificationPresenter fills them; the optional ones when their part is in use</summary>
+        /// <summary>every column, in the order ClassificationPresenter fills them; the optional ones shown when their part is in use</summary>
         private void SetColumns()
         {
             dataGridView1.Rows.Clear();
@@ -142,12 +142,12 @@ namespace CodeTracker
             AddColumn(107193, settings.IdRefCompTypeNo2.Name != CodeTrackerUtils._None);
         }
 
+        /// <summary>a row's values fill the shown columns in order: a hidden one goes after them</summary>
         private void AddColumn(int id, bool shown)
         {
-            if (!shown)
-                return;
             string name = ResourceStrings.LookupString(id);
-            dataGridView1.Columns.Add(new DataGridViewTextBoxColumn { Name = name, HeaderText = name, ReadOnly = true });
+            int index = shown ? dataGridView1.Columns.Cast<DataGridViewColumn>().Count(c => c.Visible) : dataGridView1.Columns.Count;
+            dataGridView1.Columns.Insert(index, new DataGridViewTextBoxColumn { Name = name, HeaderText = name, ReadOnly = true, Visible = shown });
         }
 
         private void MakeRequest(RequestId request)
@@ -221,11 +221,6 @@ namespace CodeTracker
         private void resetCompNo2ToolStripMenuItem_Click(object sender, EventArgs e)
         {
             MakeRequest(RequestId.ResetCompNo2);
-        }
-
-        private void copyDownToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-            MakeRequest(RequestId.CopyDown);
         }
 
         private void CodeUI_FormClosed(object sender, FormClosedEventArgs e)

@@ -302,14 +302,8 @@ namespace CodeTracker
 								SharedParameterFactory.SetStringParameter(string.Empty, tag2.Element, ParameterIds.cxl);
 								tag2.RefPriSysNo1 = "";
 								tag2.RefPriSysNo2 = "";
-								if (num6 != -1)
-								{
-									this.Form.SelectedRows[u].Cells[num6].Value = string.Empty;
-								}
-								if (dataGridColumnIndex4 != -1)
-								{
-									this.Form.SelectedRows[u].Cells[dataGridColumnIndex4].Value = string.Empty;
-								}
+								this.Form.SelectedRows[u].Cells[num6].Value = string.Empty;
+								this.Form.SelectedRows[u].Cells[dataGridColumnIndex4].Value = string.Empty;
 								this.Form.SelectedRows[u].Tag = tag2;
 							}
 						}
@@ -370,14 +364,8 @@ namespace CodeTracker
 								SharedParameterFactory.SetStringParameter(string.Empty, tag5.Element, ParameterIds.cxp);
 								tag5.RefCompTypeNo1 = "";
 								tag5.RefCompTypeNo2 = "";
-								if (dataGridColumnIndex7 != -1)
-								{
-									this.Form.SelectedRows[x].Cells[dataGridColumnIndex7].Value = string.Empty;
-								}
-								if (num9 != -1)
-								{
-									this.Form.SelectedRows[x].Cells[num9].Value = string.Empty;
-								}
+								this.Form.SelectedRows[x].Cells[dataGridColumnIndex7].Value = string.Empty;
+								this.Form.SelectedRows[x].Cells[num9].Value = string.Empty;
 								this.Form.SelectedRows[x].Tag = tag5;
 							}
 						}
