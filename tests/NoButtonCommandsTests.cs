@@ -125,5 +125,16 @@ namespace Tests
             Assert.Equal(Result.Succeeded, Run(new CreateDefaultParameterFilterElement(), doc));
             Assert.Empty(new FilteredElementCollector(doc).OfClass(typeof(ParameterFilterElement)));
         }
+
+        [Fact]
+        public void CreateDefaultParameterFilterElementMakesANumberedHasValueFilterOnTheRefString()
+        {
+            var doc = Model();
+            Assert.Equal(Result.Succeeded, Run(new CreateDefaultParameterFilterElement(), doc));
+            Assert.Equal(Result.Succeeded, Run(new CreateDefaultParameterFilterElement(), doc));
+            var filters = new FilteredElementCollector(doc).OfClass(typeof(ParameterFilterElement)).Cast<ParameterFilterElement>().Where(f => f.Name.StartsWith("CodeTracker")).ToList();
+            Assert.Equal(new[] { "CodeTracker", "CodeTracker-2" }, filters.Select(f => f.Name));
+            Assert.Equal(new[] { 500, 501, 600 }, CodeTrackerUtils.GetElementsByFilter(filters[1]).Select(e => e.Id.IntegerValue).OrderBy(i => i));
+        }
     }
 }

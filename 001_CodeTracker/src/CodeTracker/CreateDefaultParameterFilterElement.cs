@@ -2,6 +2,7 @@ using Autodesk.Revit.Attributes;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using CommonUtils;
+using System.Linq;
 
 namespace CodeTracker
 {
@@ -21,7 +22,13 @@ namespace CodeTracker
 			int fFindex = 1;
             while (!FilterElement.IsNameUnique(doc, name))
             {
-                name = name + "-" + fFindex.ToString();
+                name = "CodeTracker-" + (++fFindex).ToString();
+            }
+            using (Transaction t = new Transaction(doc, "Create CodeTracker Filter"))
+            {
+                t.Start();
+                CodeTrackerUtils.CreateParameterFilterElement(doc, ParameterFilterUtilities.RemoveUnfilterableCategories(CodeTrackerUtils.ValidCategories.Select(c => new ElementId(c)).ToList()), name, new HasValueFilterRule(paramsfile.Id));
+                t.Commit();
             }
 			return Result.Succeeded;
         }
