@@ -89,7 +89,8 @@ namespace CodeTracker
 				"/Resources/2024 - Resource List INTERNAL v7.xlsx";
 			if (File.Exists(filepath))
 			{
-				System.Diagnostics.Process.Start(filepath);
+				if (Environment.OSVersion.Platform == PlatformID.Unix) System.Diagnostics.Process.Start("xdg-open", "\"" + filepath + "\"");
+				else System.Diagnostics.Process.Start(filepath);
 				return Result.Succeeded;
 			}
 			else MessageBox.Show(filepath, "File Not Found");
