@@ -83,5 +83,22 @@ namespace Tests
             Assert.All(items, i => Assert.Equal("HVAC", i.Domain));
             File.Delete(path);
         }
+
+        [Fact]
+        public void ConvertAfterASchemaLoadWritesTheLoadedDomain()
+        {
+            string path = WriteCsv("HVAC;IfcDuctSegment.RIGIDSEGMENT;Stiv kanal");
+            string output = @"C:\Dev\ClassificationEditor\RevitIFCSchema.cs";
+            using (ClassificationMapping form = new ClassificationMapping())
+            {
+                form.Show();
+                Find<TextBox>(form, "tbSchemaFile").Text = path;
+                Find<Button>(form, "btnLoadSchema").PerformClick();
+                Find<Button>(form, "btnConvertSchemaClass").PerformClick();
+            }
+            Assert.Contains("Domain=\"HVAC\", Code= \"IfcDuctSegmentType.RIGIDSEGMENT\", ShortDescription= \"Stiv kanal\"", File.ReadAllText(output));
+            File.Delete(path);
+            File.Delete(output);
+        }
     }
 }

@@ -72,6 +72,7 @@ namespace RealLifeObjectMapping
             { MessageBox.Show(this, "Could not read " + tbSchemaFile.Text, Text); }
 
             dgvSchema.DataSource = schemaItems;
+            IFCEntities.IFCSchema = schemaItems;
         }
 
         private void BtnCreateSchemaClass_Click(object sender, EventArgs e)
