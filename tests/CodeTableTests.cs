@@ -49,27 +49,33 @@ namespace Tests
         public void ACodeOutsideTheTablesIsShownAsInvalid()
         {
             string path = CodeTrackerUtils.GetDefaultRulesetPath(SourceType.TFMComponentType);
-            Directory.CreateDirectory(Path.GetDirectoryName(path));
-            CodeTrackerUtils.SaveXML(new List<Rule>
+            try
             {
-                new Rule { Classification = "QQA", CompareType = CompareType.BeginsWith, Values = { "DOUBLE-FLUSH" } },
-            }, path);
-            Document doc = ModelFile.Open(ModelPath());
-            string message = string.Empty;
-            new TFMNS_3457().Execute(Session.Activate(doc, new List<ElementId>()), ref message, new ElementSet());
-            using (CodeUI form = System.Windows.Forms.Application.OpenForms.OfType<CodeUI>().Last())
-            {
-                var categories = (ComboBox)form.Controls.Find("cbCategory", true).Single();
-                categories.SelectedItem = categories.Items.Cast<CategoryItem>().Single(c => c.Name == "Doors");
-                ((ComboBox)form.Controls.Find("cbMode", true).Single()).SelectedItem = ClassificationMode.Ludicrous;
-                ((Button)form.Controls.Find("btnAnalyze", true).Single()).PerformClick();
+                Directory.CreateDirectory(Path.GetDirectoryName(path));
+                CodeTrackerUtils.SaveXML(new List<Rule>
+                {
+                    new Rule { Classification = "QQA", CompareType = CompareType.BeginsWith, Values = { "DOUBLE-FLUSH" } },
+                }, path);
+                Document doc = ModelFile.Open(ModelPath());
+                string message = string.Empty;
+                new TFMNS_3457().Execute(Session.Activate(doc, new List<ElementId>()), ref message, new ElementSet());
+                using (CodeUI form = System.Windows.Forms.Application.OpenForms.OfType<CodeUI>().Last())
+                {
+                    var categories = (ComboBox)form.Controls.Find("cbCategory", true).Single();
+                    categories.SelectedItem = categories.Items.Cast<CategoryItem>().Single(c => c.Name == "Doors");
+                    ((ComboBox)form.Controls.Find("cbMode", true).Single()).SelectedItem = ClassificationMode.Ludicrous;
+                    ((Button)form.Controls.Find("btnAnalyze", true).Single()).PerformClick();
 
-                var invalid = form.dataGridView1.Rows.Cast<DataGridViewRow>()
-                    .Where(r => r.Cells.Cast<DataGridViewCell>().Any(c => c.Style.BackColor == System.Drawing.Color.PaleVioletRed))
-                    .Select(r => ((CodeStructure)r.Tag).RefCompClass);
-                Assert.Equal(new[] { "QQA" }, invalid);
+                    var invalid = form.dataGridView1.Rows.Cast<DataGridViewRow>()
+                        .Where(r => r.Cells.Cast<DataGridViewCell>().Any(c => c.Style.BackColor == System.Drawing.Color.PaleVioletRed))
+                        .Select(r => ((CodeStructure)r.Tag).RefCompClass);
+                    Assert.Equal(new[] { "QQA" }, invalid);
+                }
             }
-            File.Delete(path);
+            finally
+            {
+                File.Delete(path);
+            }
         }
 
         private static string ModelPath([System.Runtime.CompilerServices.CallerFilePath] string source = "")

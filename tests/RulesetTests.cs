@@ -41,26 +41,32 @@ namespace Tests
         {
             Document doc = Model();
             string path = CodeTrackerUtils.GetDefaultRulesetPath(SourceType.TFMComponentType);
-            if (File.Exists(path)) File.Delete(path);
-            using (var editor = new RuleEditor(doc, SourceType.TFMComponentType))
+            try
             {
-                editor.Show();
-                Find<TextBox>(editor, "tbClassification").Text = "QQA";
-                Find<ComboBox>(editor, "cbCompareType").SelectedItem = CompareType.BeginsWith;
-                Find<TextBox>(editor, "tbValues").Lines = new[] { "CURTAIN PANEL" };
-                Find<Button>(editor, "btnAdd").PerformClick();
-                Find<Button>(editor, "btnOK").PerformClick();
-            }
-            // opened again, the editor shows the saved rule and keeps it
-            using (var editor = new RuleEditor(doc, SourceType.TFMComponentType))
-            {
-                editor.Show();
-                Assert.Equal("QQA", Find<DataGridView>(editor, "dgvRules").Rows.Cast<DataGridViewRow>().Single().Cells[0].Value);
-                Find<Button>(editor, "btnOK").PerformClick();
-            }
+                if (File.Exists(path)) File.Delete(path);
+                using (var editor = new RuleEditor(doc, SourceType.TFMComponentType))
+                {
+                    editor.Show();
+                    Find<TextBox>(editor, "tbClassification").Text = "QQA";
+                    Find<ComboBox>(editor, "cbCompareType").SelectedItem = CompareType.BeginsWith;
+                    Find<TextBox>(editor, "tbValues").Lines = new[] { "CURTAIN PANEL" };
+                    Find<Button>(editor, "btnAdd").PerformClick();
+                    Find<Button>(editor, "btnOK").PerformClick();
+                }
+                // opened again, the editor shows the saved rule and keeps it
+                using (var editor = new RuleEditor(doc, SourceType.TFMComponentType))
+                {
+                    editor.Show();
+                    Assert.Equal("QQA", Find<DataGridView>(editor, "dgvRules").Rows.Cast<DataGridViewRow>().Single().Cells[0].Value);
+                    Find<Button>(editor, "btnOK").PerformClick();
+                }
 
-            Assert.Equal("QQA", ClassifyComponent(doc));
-            File.Delete(path);
+                Assert.Equal("QQA", ClassifyComponent(doc));
+            }
+            finally
+            {
+                File.Delete(path);
+            }
         }
 
         [Fact]

@@ -29,9 +29,6 @@ namespace CodeTracker
         /// <summary>The parameter whose value is tested.</summary>
         public ParameterData Source { get; set; }
 
-        /// <summary>The categories (BuiltInCategory values) the rule applies to; empty: all.</summary>
-        public List<int> Categories { get; set; } = new List<int>();
-
         /// <summary>The classification of the first rule that matches the element.</summary>
         public static bool Evaluate(List<Rule> rules, CodeStructure item, out string classification)
         {
@@ -40,13 +37,8 @@ namespace CodeTracker
             {
                 return false;
             }
-            int category = item.Element.Category?.Id.IntegerValue ?? 0;
             foreach (Rule rule in rules)
             {
-                if (rule.Categories.Count > 0 && !rule.Categories.Contains(category))
-                {
-                    continue;
-                }
                 string text;
                 if (rule.Source == null || rule.Source.NotSet)
                 {

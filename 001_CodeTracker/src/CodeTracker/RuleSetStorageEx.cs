@@ -1,7 +1,6 @@
 using Autodesk.Revit.DB;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 
 namespace CodeTracker
 {
@@ -18,27 +17,25 @@ namespace CodeTracker
 
         public Document Document { get; }
 
-        /// <summary>The system rules that apply to the categories.</summary>
+        /// <summary>The system rules.</summary>
         public List<Rule> GetSystemRuleSet(Document doc, List<BuiltInCategory> categories)
         {
-            return GetRuleSet(SourceType.TFMSystem, categories.Select(c => (int)c));
+            return GetRuleSet(SourceType.TFMSystem);
         }
 
-        /// <summary>The component rules that apply to the categories.</summary>
+        /// <summary>The component rules.</summary>
         public List<Rule> GetComponentRuleSet(Document doc, List<BuiltInCategory> categories)
         {
-            return GetRuleSet(SourceType.TFMComponentType, categories.Select(c => (int)c));
+            return GetRuleSet(SourceType.TFMComponentType);
         }
 
-        /// <summary>The component rules that apply to the categories of the elements.</summary>
+        /// <summary>The component rules.</summary>
         public List<Rule> GetComponentRuleSet(Document doc, List<ElementId> elements)
         {
-            var categories = elements.Select(id => doc.GetElement(id)?.Category)
-                .Where(c => c != null).Select(c => c.Id.IntegerValue).Distinct();
-            return GetRuleSet(SourceType.TFMComponentType, categories);
+            return GetRuleSet(SourceType.TFMComponentType);
         }
 
-        private static List<Rule> GetRuleSet(SourceType sourceType, IEnumerable<int> categories)
+        private static List<Rule> GetRuleSet(SourceType sourceType)
         {
             string path = CodeTrackerUtils.GetDefaultRulesetPath(sourceType);
             if (!File.Exists(path))
@@ -49,8 +46,7 @@ namespace CodeTracker
             {
                 return new List<Rule>();
             }
-            var wanted = categories.ToList();
-            return rules.Where(r => r.Categories.Count == 0 || r.Categories.Any(wanted.Contains)).ToList();
+            return rules;
         }
     }
 }
