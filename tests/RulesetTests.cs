@@ -88,6 +88,22 @@ namespace Tests
         }
 
         [Fact]
+        public void ConvertedCsvReadsAQuoteInsideAFieldAsAPlainCharacter()
+        {
+            string csv = Path.GetTempFileName();
+            File.WriteAllText(csv,
+                "QQB;;Contains;OR;Luke 12\" x\r\n" +
+                "QQC;;;;GLASS\r\n",
+                Encoding.GetEncoding(1252));
+
+            List<Rule> rules = ImportRuleUI.ConvertCsv(Model(), csv);
+
+            Assert.Equal(new[] { "QQB", "QQC" }, rules.Select(r => r.Classification));
+            Assert.Equal(new[] { "Luke 12\" x" }, rules[0].Values);
+            File.Delete(csv);
+        }
+
+        [Fact]
         public void RulesetFilesKeepTheirNamesAfterTheSettingsAreSaved()
         {
             var settings = CodeTracker.Properties.Settings.Default;

@@ -59,7 +59,9 @@ namespace Microsoft.VisualBasic.FileIO
                     {
                         Delimiter = Delimiters[0],
                         HasHeaderRecord = false,
-                        TrimOptions = TrimOptions.Trim
+                        TrimOptions = TrimOptions.Trim,
+                        // a quote inside an unquoted field is a plain character, as the framework reads it
+                        BadDataFound = null
                     };
                     parser = new CsvParser(reader, configuration);
                 }
