@@ -254,6 +254,35 @@ namespace Tests
         }
 
         [Fact]
+        public void ACurtainPanelOfATransparentMaterialIsGlazed()
+        {
+            var doc = ModelFile.Parse("<Model>" +
+                "<Element id='300' class='Material' category='OST_Materials' name='Glass' transparency='90'/>" +
+                "<Element id='301' class='Material' category='OST_Materials' name='Aluminium' transparency='0'/>" +
+                "<Element id='400' class='PanelType' category='OST_CurtainWallPanels' name='Panel' family='System Panel'/>" +
+                "<Element id='500' class='Panel' category='OST_CurtainWallPanels' name='Panel' type='400' materials='300'/>" +
+                "<Element id='501' class='Panel' category='OST_CurtainWallPanels' name='Panel' type='400' materials='301'/>" +
+                "</Model>");
+            using (CodeUI form = OpenWindow(doc))
+            using (var boxes = new MessageBoxCloser())
+            {
+                using (var t = new Transaction(doc, "settings"))
+                {
+                    t.Start();
+                    CodeTrackerStorageEx.SaveSettings(doc, "Curtain Panels", new CodeTrackerStorageEx
+                    {
+                        CategoryItem = new CategoryItem { Name = "Curtain Panels", SelectionId = (int)BuiltInCategory.OST_CurtainWallPanels }
+                    });
+                    t.Commit();
+                }
+                Analyze(form, "Curtain Panels");
+                Assert.Equal(new[] { "500 BVB", "501 BFA" },
+                    Rows(form).Select(r => r.Element.Id.IntegerValue + " " + r.RefCompClass).OrderBy(r => r));
+                Assert.Empty(boxes.Texts);
+            }
+        }
+
+        [Fact]
         public void SystemNumber2IsReadFromItsParameterWhateverTheLengthOfNumber1()
         {
             var doc = ModelFile.Parse("<Model>" +

@@ -19,6 +19,8 @@ namespace Autodesk.Revit.DB
         internal readonly List<CurveLoop> BoundaryLoops = new List<CurveLoop>();
         // The height of the prism that the boundary loops make (0: no solid).
         internal double Height;
+        // The ids of the Material elements the element is made of.
+        internal readonly List<ElementId> MaterialIds = new List<ElementId>();
         private string _name = string.Empty;
         // Worksharing: the user who owns the element, and how it stands against the central model.
         internal string Owner = string.Empty;
@@ -154,7 +156,7 @@ namespace Autodesk.Revit.DB
 
         public IList<Guid> GetEntitySchemaGuids() => Entities.Keys.ToList();
 
-        public virtual ICollection<ElementId> GetMaterialIds(bool returnPaintMaterials) => new List<ElementId>();
+        public virtual ICollection<ElementId> GetMaterialIds(bool returnPaintMaterials) => returnPaintMaterials ? new List<ElementId>() : new List<ElementId>(MaterialIds);
 
         public virtual IList<ElementId> GetDependentElements(ElementFilter filter)
         {

@@ -121,6 +121,8 @@ namespace Autodesk.Revit.StandIn
             element.Owner = (string)x.Attribute("owner") ?? string.Empty;
             if (x.Attribute("updates") != null)
                 element.UpdatesStatus = (ModelUpdatesStatus)Enum.Parse(typeof(ModelUpdatesStatus), (string)x.Attribute("updates"));
+            if (x.Attribute("materials") != null)
+                element.MaterialIds.AddRange(((string)x.Attribute("materials")).Split(',').Select(s => new ElementId(long.Parse(s.Trim(), Inv))));
 
             switch (element)
             {
@@ -135,6 +137,9 @@ namespace Autodesk.Revit.StandIn
                     break;
                 case Level level:
                     level.Elevation = (double?)x.Attribute("elevation") ?? 0.0;
+                    break;
+                case Material material:
+                    material.Transparency = (int?)x.Attribute("transparency") ?? 0;
                     break;
                 case Autodesk.Revit.DB.Electrical.ElectricalSystem circuit when x.Attribute("systemtype") != null:
                     circuit.SystemType = (Autodesk.Revit.DB.Electrical.ElectricalSystemType)Enum.Parse(typeof(Autodesk.Revit.DB.Electrical.ElectricalSystemType), (string)x.Attribute("systemtype"));
@@ -309,6 +314,7 @@ namespace Autodesk.Revit.StandIn
             if (e.HostId != ElementId.InvalidElementId) x.Add(new XAttribute("host", e.HostId));
             if (e.Owner.Length > 0) x.Add(new XAttribute("owner", e.Owner));
             if (e.UpdatesStatus != ModelUpdatesStatus.CurrentWithCentral) x.Add(new XAttribute("updates", e.UpdatesStatus));
+            if (e.MaterialIds.Count > 0) x.Add(new XAttribute("materials", string.Join(",", e.MaterialIds)));
             switch (e)
             {
                 case SharedParameterElement sp:
@@ -322,6 +328,9 @@ namespace Autodesk.Revit.StandIn
                     break;
                 case Level level:
                     x.Add(new XAttribute("elevation", level.Elevation));
+                    break;
+                case Material material:
+                    x.Add(new XAttribute("transparency", material.Transparency));
                     break;
                 case Autodesk.Revit.DB.Electrical.ElectricalSystem circuit:
                     x.Add(new XAttribute("systemtype", circuit.SystemType));
