@@ -76,6 +76,7 @@ namespace RevitHost
             Console.WriteLine("Result: " + result);
             if (!string.IsNullOrEmpty(message)) Console.WriteLine("Message: " + message);
             foreach (Element e in elements) Console.WriteLine("Element: " + e.Id + " " + e.Name);
+            Console.WriteLine("Selection: " + string.Join(",", data.Application.ActiveUIDocument.Selection.GetElementIds()));
 
             if (saveAs != null) document.SaveAs(saveAs);
             else if (document.IsModified) document.Save();
