@@ -129,6 +129,25 @@ namespace Tests
             Assert.Equal(at15Feet, Zone(doc, HighChair));
         }
 
+        // A new model: choosing the zone filter offers its parameters in the first row of the zones' grid.
+        [Fact]
+        public void ChoosingTheZoneFilterOffersItsParametersInTheFirstRow()
+        {
+            Document doc = ModelFile.Parse(Model(Rooms, Chairs()));
+            using (var dialog = new RefCompLocHorDialog(Session.Activate(doc).Application))
+            {
+                dialog.Show();
+                var zones = Get<ComboBox>(dialog, "refZoneComboX");
+                zones.SelectedIndex = zones.FindStringExact("Rooms");
+                var grid = Get<DataGridView>(dialog, "compParametersDataGrid");
+                grid.CurrentCell = grid.Rows[0].Cells[0];
+                grid.BeginEdit(false);
+
+                Assert.Contains("Room Name", ((ComboBox)grid.EditingControl).Items.Cast<object>().Select(i => i.ToString()));
+                dialog.Close();
+            }
+        }
+
         // What the user chose before: the zones of the filter "Rooms" pass on their name, the elements of the filter
         // "Furniture" take it in "Zone".
         private static void Choose(Document doc, ZoneHeight height)

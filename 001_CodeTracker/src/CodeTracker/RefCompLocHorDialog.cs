@@ -513,6 +513,10 @@ namespace CodeTracker
             {
                 var comboColumn = dataGrid.Columns[0] as DataGridViewComboBoxColumn;
                 comboColumn.DataSource = availableItems;
+                foreach (DataGridViewRow row in dataGrid.Rows)
+                {
+                    (row.Cells[0] as DataGridViewComboBoxCell).DataSource = availableItems;
+                }
             }
 
             // _noParameter, let old files work
