@@ -477,6 +477,7 @@ namespace CodeTracker
             if (combo != null)
             {
                 combo.SelectedIndexChanged -= new EventHandler(refCombo_SelectedIndexChanged);
+                combo.SelectedItem = refParametersDataGrid.CurrentCell.Tag;
                 combo.SelectedIndexChanged += new EventHandler(refCombo_SelectedIndexChanged);
             }
         }
@@ -488,6 +489,7 @@ namespace CodeTracker
             if (combo != null)
             {
                 combo.SelectedIndexChanged -= new EventHandler(compCombo_SelectedIndexChanged);
+                combo.SelectedItem = compParametersDataGrid.CurrentCell.Tag;
                 combo.SelectedIndexChanged += new EventHandler(compCombo_SelectedIndexChanged);
             }
         }
@@ -540,6 +542,8 @@ namespace CodeTracker
                     dataGrid.Rows[idx].Cells[0].Tag = storedItems[i];
                 }
             }
+            dataGrid.CancelEdit(); // the edit began with the first row, before its value was set
+            dataGrid.BeginEdit(false);
         }
 
         private List<ParameterItem> GetComponentParameterForSchema(ParameterFilterElement schemaFilter)
