@@ -149,6 +149,9 @@ namespace Autodesk.Revit.StandIn
                     link.LinkPath = (string)x.Attribute("link");
                     link.LinkTransform = ReadLinkTransform(x);
                     break;
+                case CurveElement curve:
+                    curve.SketchPlaneId = Id(x.Attribute("sketchplane")) ?? ElementId.InvalidElementId;
+                    break;
             }
             return element;
         }
@@ -336,6 +339,9 @@ namespace Autodesk.Revit.StandIn
                 case RevitLinkInstance link when link.LinkPath != null:
                     x.Add(new XAttribute("link", link.LinkPath));
                     WriteLinkTransform(x, link.LinkTransform);
+                    break;
+                case CurveElement curve when curve.SketchPlaneId != ElementId.InvalidElementId:
+                    x.Add(new XAttribute("sketchplane", curve.SketchPlaneId));
                     break;
             }
 
