@@ -7,13 +7,6 @@ namespace Autodesk.Revit.ApplicationServices
     // The application as an external application sees it at start-up: the stand-in keeps the handlers it is given.
     public class ControlledApplication
     {
-        internal ControlledApplication(Application application)
-        {
-            Application = application;
-        }
-
-        internal Application Application { get; }
-
         public event EventHandler<DocumentOpenedEventArgs> DocumentOpened;
 
         public event EventHandler<DocumentCreatedEventArgs> DocumentCreated;

@@ -11,14 +11,6 @@ namespace Autodesk.Revit.Creation
 
         public InstanceBinding NewInstanceBinding(CategorySet categorySet) => new InstanceBinding(categorySet);
 
-        public InstanceBinding NewInstanceBinding() => new InstanceBinding();
-
         public TypeBinding NewTypeBinding(CategorySet categorySet) => new TypeBinding(categorySet);
-
-        public TypeBinding NewTypeBinding() => new TypeBinding();
-
-        public XYZ NewXYZ(double x, double y, double z) => new XYZ(x, y, z);
-
-        public ElementSet NewElementSet() => new ElementSet();
     }
 }

@@ -5,11 +5,8 @@ namespace Autodesk.Revit.DB
 {
     public class Category
     {
-        private readonly Document _document;
-
-        internal Category(Document document, BuiltInCategory builtInCategory)
+        internal Category(BuiltInCategory builtInCategory)
         {
-            _document = document;
             BuiltInCategory = builtInCategory;
             Id = new ElementId(builtInCategory);
         }
@@ -22,15 +19,7 @@ namespace Autodesk.Revit.DB
 
         public CategoryType CategoryType => BuiltInCategoryInfo.TypeOf(BuiltInCategory);
 
-        public Category Parent => null;
-
-        public CategoryNameMap SubCategories => new CategoryNameMap();
-
         public bool AllowsBoundParameters => CategoryType == CategoryType.Model;
-
-        public bool IsCuttable => false;
-
-        public bool HasMaterialQuantities => CategoryType == CategoryType.Model;
 
         public static Category GetCategory(Document document, ElementId categoryId) => document.GetCategory(categoryId);
 

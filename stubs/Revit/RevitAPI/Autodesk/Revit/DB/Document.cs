@@ -14,7 +14,6 @@ namespace Autodesk.Revit.DB
         private int _nextId = 100000;
         internal Transaction OpenTransaction;
         internal readonly Stack<SubTransaction> OpenSubTransactions = new Stack<SubTransaction>();
-        internal TransactionGroup OpenGroup;
         private readonly WorksetTable _worksets = new WorksetTable();
         internal string UniqueIdPrefix = Guid.NewGuid().ToString();
 
@@ -22,7 +21,6 @@ namespace Autodesk.Revit.DB
         {
             Application = application;
             ParameterBindings = new BindingMap(this);
-            Settings = new Settings(this);
             Create = new Autodesk.Revit.Creation.Document(this);
             application?.Documents.Insert(this);
         }
@@ -42,7 +40,6 @@ namespace Autodesk.Revit.DB
         {
             get => _activeView ?? (_activeView = new FilteredElementCollector(this).OfClass(typeof(View3D)).Cast<View>().FirstOrDefault()
                 ?? new FilteredElementCollector(this).OfClass(typeof(View)).Cast<View>().FirstOrDefault());
-            internal set => _activeView = value;
         }
 
         public bool IsFamilyDocument { get; internal set; }
@@ -51,15 +48,11 @@ namespace Autodesk.Revit.DB
 
         public bool IsLinked { get; internal set; }
 
-        public bool IsReadOnly { get; internal set; }
-
         public bool IsModifiable => OpenTransaction != null;
 
         public bool IsModified { get; internal set; }
 
         public BindingMap ParameterBindings { get; }
-
-        public Settings Settings { get; }
 
         public ProjectInfo ProjectInformation => _elements.Values.OfType<ProjectInfo>().FirstOrDefault();
 
@@ -133,13 +126,6 @@ namespace Autodesk.Revit.DB
             Autodesk.Revit.StandIn.ModelFile.Save(this, filepath);
         }
 
-        public bool Close(bool saveModified)
-        {
-            if (saveModified && IsModified) Save();
-            Application?.Documents.Erase(this);
-            return true;
-        }
-
         // The stand-in's own model operations (no Revit member).
         internal IEnumerable<Element> AllElements() => _elements.Values;
 
@@ -167,16 +153,10 @@ namespace Autodesk.Revit.DB
             if (!_categories.TryGetValue(id, out var category))
             {
                 if (!Enum.IsDefined(typeof(BuiltInCategory), id.IntegerValue)) return null;
-                category = new Category(this, (BuiltInCategory)id.IntegerValue);
+                category = new Category((BuiltInCategory)id.IntegerValue);
                 _categories.Add(id, category);
             }
             return category;
-        }
-
-        internal IEnumerable<Category> KnownCategories()
-        {
-            foreach (BuiltInCategory bic in Enum.GetValues(typeof(BuiltInCategory)))
-                if (bic != BuiltInCategory.INVALID) yield return GetCategory(new ElementId(bic));
         }
 
         // Gives an element the parameters that the document's bindings bind to its category.

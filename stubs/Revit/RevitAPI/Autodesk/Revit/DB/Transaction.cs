@@ -20,8 +20,6 @@ namespace Autodesk.Revit.DB
         private readonly Document _document;
         private TransactionStatus _status = TransactionStatus.Uninitialized;
 
-        public Transaction(Document document) : this(document, string.Empty) { }
-
         public Transaction(Document document, string name)
         {
             _document = document;
@@ -29,8 +27,6 @@ namespace Autodesk.Revit.DB
         }
 
         public string Name { get; private set; }
-
-        public bool IsValidObject => true;
 
         public TransactionStatus Start()
         {
@@ -40,12 +36,6 @@ namespace Autodesk.Revit.DB
                 throw new Autodesk.Revit.Exceptions.InvalidOperationException("The transaction has no name.");
             _document.OpenTransaction = this;
             return _status = TransactionStatus.Started;
-        }
-
-        public TransactionStatus Start(string transactionName)
-        {
-            Name = transactionName;
-            return Start();
         }
 
         public TransactionStatus Commit() => End(TransactionStatus.Committed);
@@ -61,16 +51,6 @@ namespace Autodesk.Revit.DB
             _document.OpenTransaction = null;
             return _status = status;
         }
-
-        public TransactionStatus GetStatus() => _status;
-
-        public bool HasStarted() => _status != TransactionStatus.Uninitialized;
-
-        public bool HasEnded() => _status == TransactionStatus.Committed || _status == TransactionStatus.RolledBack;
-
-        public string GetName() => Name;
-
-        public void SetName(string name) => Name = name;
 
         public void Dispose()
         {
@@ -105,12 +85,6 @@ namespace Autodesk.Revit.DB
             return _status = status;
         }
 
-        public TransactionStatus GetStatus() => _status;
-
-        public bool HasStarted() => _status != TransactionStatus.Uninitialized;
-
-        public bool HasEnded() => _status == TransactionStatus.Committed || _status == TransactionStatus.RolledBack;
-
         public void Dispose()
         {
             if (_status == TransactionStatus.Started) RollBack();
@@ -122,15 +96,10 @@ namespace Autodesk.Revit.DB
         private readonly Document _document;
         private TransactionStatus _status = TransactionStatus.Uninitialized;
 
-        public TransactionGroup(Document document) : this(document, string.Empty) { }
-
         public TransactionGroup(Document document, string name)
         {
             _document = document;
-            Name = name;
         }
-
-        public string Name { get; private set; }
 
         public TransactionStatus Start()
         {
@@ -139,17 +108,7 @@ namespace Autodesk.Revit.DB
             return _status = TransactionStatus.Started;
         }
 
-        public TransactionStatus Start(string name)
-        {
-            Name = name;
-            return Start();
-        }
-
-        public TransactionStatus Commit() => End(TransactionStatus.Committed);
-
         public TransactionStatus Assimilate() => End(TransactionStatus.Committed);
-
-        public TransactionStatus RollBack() => End(TransactionStatus.RolledBack);
 
         private TransactionStatus End(TransactionStatus status)
         {
@@ -159,12 +118,6 @@ namespace Autodesk.Revit.DB
                 throw new Autodesk.Revit.Exceptions.InvalidOperationException("A transaction of the group is still open.");
             return _status = status;
         }
-
-        public TransactionStatus GetStatus() => _status;
-
-        public bool HasStarted() => _status != TransactionStatus.Uninitialized;
-
-        public bool HasEnded() => _status == TransactionStatus.Committed || _status == TransactionStatus.RolledBack;
 
         public void Dispose()
         {

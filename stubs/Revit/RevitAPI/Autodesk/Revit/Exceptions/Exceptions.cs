@@ -3,13 +3,11 @@ namespace Autodesk.Revit.Exceptions
 {
     public class ApplicationException : System.ApplicationException
     {
-        public ApplicationException() { }
         public ApplicationException(string message) : base(message) { }
     }
 
     public class InvalidOperationException : ApplicationException
     {
-        public InvalidOperationException() { }
         public InvalidOperationException(string message) : base(message) { }
     }
 
@@ -21,25 +19,11 @@ namespace Autodesk.Revit.Exceptions
 
     public class ArgumentException : ApplicationException
     {
-        public ArgumentException() { }
         public ArgumentException(string message) : base(message) { }
-    }
-
-    public class ArgumentNullException : ArgumentException
-    {
-        public ArgumentNullException() { }
-        public ArgumentNullException(string message) : base(message) { }
-    }
-
-    public class ArgumentOutOfRangeException : ArgumentException
-    {
-        public ArgumentOutOfRangeException() { }
-        public ArgumentOutOfRangeException(string message) : base(message) { }
     }
 
     public class OperationCanceledException : ApplicationException
     {
-        public OperationCanceledException() { }
         public OperationCanceledException(string message) : base(message) { }
     }
 }
@@ -48,7 +32,6 @@ namespace Autodesk.Revit.Exceptions
 {
     public class ArgumentsInconsistentException : ArgumentException
     {
-        public ArgumentsInconsistentException() { }
         public ArgumentsInconsistentException(string message) : base(message) { }
     }
 }

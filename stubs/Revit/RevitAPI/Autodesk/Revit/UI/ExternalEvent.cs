@@ -27,8 +27,6 @@ namespace Autodesk.Revit.UI
 
         public static ExternalEvent Create(IExternalEventHandler handler) => new ExternalEvent(handler);
 
-        public bool IsPending => false;
-
         public ExternalEventRequest Raise()
         {
             _handler.Execute(Autodesk.Revit.StandIn.Session.Current);

@@ -22,11 +22,6 @@ namespace Autodesk.Revit.UI
         Result OnShutdown(UIControlledApplication application);
     }
 
-    public interface IExternalCommandAvailability
-    {
-        bool IsCommandAvailable(UIApplication applicationData, CategorySet selectedCategories);
-    }
-
     public class ExternalCommandData
     {
         internal ExternalCommandData(UIApplication application)
@@ -35,9 +30,5 @@ namespace Autodesk.Revit.UI
         }
 
         public UIApplication Application { get; }
-
-        public System.Collections.Generic.IDictionary<string, string> JournalData { get; set; } = new System.Collections.Generic.Dictionary<string, string>();
-
-        public View View => Application.ActiveUIDocument?.ActiveView;
     }
 }

@@ -6,27 +6,9 @@ namespace Autodesk.Revit.UI
 {
     public class RibbonPanel
     {
-        private readonly List<RibbonItem> items = new List<RibbonItem>();
-
-        internal RibbonPanel(string tabName, string name)
-        {
-            TabName = tabName;
-            Name = name;
-        }
-
-        internal string TabName { get; }
-
-        public string Name { get; }
-
-        public bool Enabled { get; set; } = true;
-
-        public bool Visible { get; set; } = true;
-
         public RibbonItem AddItem(RibbonItemData itemData)
         {
-            RibbonItem item = itemData.CreateItem();
-            items.Add(item);
-            return item;
+            return itemData.CreateItem();
         }
 
         public IList<RibbonItem> AddStackedItems(RibbonItemData item1, RibbonItemData item2, RibbonItemData item3)
@@ -37,21 +19,11 @@ namespace Autodesk.Revit.UI
         public void AddSeparator()
         {
         }
-
-        public IList<RibbonItem> GetItems() => items;
     }
 
     public abstract class RibbonItemData
     {
-        protected RibbonItemData(string name, string text)
-        {
-            Name = name;
-            Text = text;
-        }
-
-        public string Name { get; }
-
-        public string Text { get; set; }
+        protected RibbonItemData(string name, string text) { }
 
         public string ToolTip { get; set; }
 
@@ -62,22 +34,12 @@ namespace Autodesk.Revit.UI
     {
         protected ButtonData(string name, string text) : base(name, text) { }
 
-        public ImageSource Image { get; set; }
-
         public ImageSource LargeImage { get; set; }
     }
 
     public class PushButtonData : ButtonData
     {
-        public PushButtonData(string name, string text, string assemblyName, string className) : base(name, text)
-        {
-            AssemblyName = assemblyName;
-            ClassName = className;
-        }
-
-        public string AssemblyName { get; set; }
-
-        public string ClassName { get; set; }
+        public PushButtonData(string name, string text, string assemblyName, string className) : base(name, text) { }
 
         internal override RibbonItem CreateItem() => new PushButton(this);
     }
@@ -100,27 +62,16 @@ namespace Autodesk.Revit.UI
     {
         internal RibbonItem(RibbonItemData data)
         {
-            Name = data.Name;
-            ItemText = data.Text;
             ToolTip = data.ToolTip;
         }
 
-        public string Name { get; }
-
-        public string ItemText { get; set; }
-
         public string ToolTip { get; set; }
-
-        public bool Enabled { get; set; } = true;
-
-        public bool Visible { get; set; } = true;
     }
 
     public abstract class RibbonButton : RibbonItem
     {
         internal RibbonButton(ButtonData data) : base(data)
         {
-            Image = data.Image;
             LargeImage = data.LargeImage;
         }
 
@@ -131,37 +82,21 @@ namespace Autodesk.Revit.UI
 
     public class PushButton : RibbonButton
     {
-        internal PushButton(PushButtonData data) : base(data)
-        {
-            AssemblyName = data.AssemblyName;
-            ClassName = data.ClassName;
-        }
-
-        public string AssemblyName { get; set; }
-
-        public string ClassName { get; }
+        internal PushButton(PushButtonData data) : base(data) { }
     }
 
     public class PulldownButton : RibbonButton
     {
-        private readonly List<PushButton> buttons = new List<PushButton>();
-
         internal PulldownButton(PulldownButtonData data) : base(data) { }
 
         public PushButton AddPushButton(PushButtonData buttonData)
         {
-            var button = new PushButton(buttonData);
-            buttons.Add(button);
-            return button;
+            return new PushButton(buttonData);
         }
-
-        public IList<PushButton> GetItems() => buttons;
     }
 
     public class SplitButton : PulldownButton
     {
         internal SplitButton(SplitButtonData data) : base(data) { }
-
-        public bool IsSynchronizedWithCurrentItem { get; set; } = true;
     }
 }

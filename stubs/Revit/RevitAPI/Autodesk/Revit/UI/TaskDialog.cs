@@ -22,11 +22,6 @@ namespace Autodesk.Revit.UI
         public string VerificationText { get; set; } = string.Empty;
         public TaskDialogCommonButtons CommonButtons { get; set; } = TaskDialogCommonButtons.None;
         public TaskDialogResult DefaultButton { get; set; } = TaskDialogResult.None;
-        public TaskDialogIcon MainIcon { get; set; } = TaskDialogIcon.TaskDialogIconNone;
-        public bool AllowCancellation { get; set; } = true;
-        public bool TitleAutoPrefix { get; set; } = true;
-        public bool EnableMarqueeProgressBar { get; set; }
-        public string Id { get; set; } = string.Empty;
 
         public void AddCommandLink(TaskDialogCommandLinkId id, string mainContent) => AddCommandLink(id, mainContent, string.Empty);
 
@@ -42,9 +37,6 @@ namespace Autodesk.Revit.UI
 
         public static TaskDialogResult Show(string title, string mainInstruction, TaskDialogCommonButtons buttons) =>
             new TaskDialog(title) { MainInstruction = mainInstruction, CommonButtons = buttons }.Show();
-
-        public static TaskDialogResult Show(string title, string mainInstruction, TaskDialogCommonButtons buttons, TaskDialogResult defaultButton) =>
-            new TaskDialog(title) { MainInstruction = mainInstruction, CommonButtons = buttons, DefaultButton = defaultButton }.Show();
 
         public TaskDialogResult Show()
         {
@@ -113,14 +105,5 @@ namespace Autodesk.Revit.UI
         CommandLink2 = 1002,
         CommandLink3 = 1003,
         CommandLink4 = 1004,
-    }
-
-    public enum TaskDialogIcon
-    {
-        TaskDialogIconNone = 0,
-        TaskDialogIconWarning = 1,
-        TaskDialogIconError = 2,
-        TaskDialogIconInformation = 3,
-        TaskDialogIconShield = 4,
     }
 }

@@ -18,14 +18,6 @@ namespace Autodesk.Revit.UI
 
         public UIDocument ActiveUIDocument { get; internal set; }
 
-        public IntPtr MainWindowHandle => IntPtr.Zero;
-
-        public UIDocument OpenAndActivateDocument(string fileName)
-        {
-            ActiveUIDocument = new UIDocument(Application.OpenDocumentFile(fileName));
-            return ActiveUIDocument;
-        }
-
         // The posted command runs after the add-in's command in Revit; the stand-in prints it.
         public void PostCommand(RevitCommandId commandId)
         {
@@ -35,7 +27,6 @@ namespace Autodesk.Revit.UI
 
     public class UIControlledApplication
     {
-        private readonly List<RibbonPanel> panels = new List<RibbonPanel>();
         private readonly List<string> tabs = new List<string>();
 
         internal UIControlledApplication(ControlledApplication controlledApplication)
@@ -62,31 +53,20 @@ namespace Autodesk.Revit.UI
             {
                 throw new Autodesk.Revit.Exceptions.ArgumentException("There is no tab named " + tabName + ".");
             }
-            var panel = new RibbonPanel(tabName, panelName);
-            panels.Add(panel);
-            return panel;
+            return new RibbonPanel();
         }
-
-        public List<RibbonPanel> GetRibbonPanels(string tabName) => panels.Where(p => p.TabName == tabName).ToList();
-
-        internal void OnViewActivated(ViewActivatedEventArgs args) => ViewActivated?.Invoke(this, args);
     }
 
     public class RevitCommandId
     {
-        internal RevitCommandId(string name, int id)
+        internal RevitCommandId(string name)
         {
             Name = name;
-            Id = id;
         }
 
         public string Name { get; }
 
-        public int Id { get; }
-
-        public static RevitCommandId LookupCommandId(string name) => new RevitCommandId(name, -1);
-
         public static RevitCommandId LookupPostableCommandId(PostableCommand postableCommand) =>
-            new RevitCommandId(postableCommand.ToString(), (int)postableCommand);
+            new RevitCommandId(postableCommand.ToString());
     }
 }

@@ -19,18 +19,8 @@ namespace Autodesk.Revit.UI
 
         public Autodesk.Revit.UI.Selection.Selection Selection { get; }
 
-        public View ActiveView
-        {
-            get => Document.ActiveView;
-            set => Document.ActiveView = value;
-        }
+        public View ActiveView => Document.ActiveView;
 
         public View ActiveGraphicalView => ActiveView;
-
-        public void ShowElements(ElementId elementId) => Console.WriteLine("ShowElements: " + elementId);
-
-        public void ShowElements(ICollection<ElementId> elementIds) => Console.WriteLine("ShowElements: " + string.Join(",", elementIds));
-
-        public void RefreshActiveView() { }
     }
 }

@@ -52,24 +52,6 @@ namespace Autodesk.Revit.UI.Selection
             }
         }
 
-        public IList<Reference> PickObjects(ObjectType objectType) => PickObjects(objectType, null, string.Empty);
-
-        public IList<Reference> PickObjects(ObjectType objectType, string statusPrompt) => PickObjects(objectType, null, statusPrompt);
-
-        public IList<Reference> PickObjects(ObjectType objectType, ISelectionFilter selectionFilter) => PickObjects(objectType, selectionFilter, string.Empty);
-
-        public IList<Reference> PickObjects(ObjectType objectType, ISelectionFilter selectionFilter, string statusPrompt)
-        {
-            return Read(selectionFilter, statusPrompt + " (element ids, comma separated; empty = Esc)").Select(e => new Reference(e)).ToList();
-        }
-
-        public IList<Element> PickElementsByRectangle(string statusPrompt) => PickElementsByRectangle(null, statusPrompt);
-
-        public IList<Element> PickElementsByRectangle(ISelectionFilter selectionFilter, string statusPrompt)
-        {
-            return Read(selectionFilter, statusPrompt + " (element ids, comma separated; empty = Esc)");
-        }
-
         private List<Element> Read(ISelectionFilter filter, string prompt)
         {
             Console.WriteLine("[Pick] " + prompt);
