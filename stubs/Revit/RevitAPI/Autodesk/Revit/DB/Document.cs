@@ -46,8 +46,6 @@ namespace Autodesk.Revit.DB
 
         public bool IsWorkshared { get; internal set; }
 
-        public bool IsLinked { get; internal set; }
-
         public bool IsModifiable => OpenTransaction != null;
 
         public bool IsModified { get; internal set; }

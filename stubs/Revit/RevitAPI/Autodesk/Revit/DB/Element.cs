@@ -57,16 +57,7 @@ namespace Autodesk.Revit.DB
 
         public virtual Location Location { get; internal set; }
 
-        public bool Pinned { get; set; }
-
         public ElementId GetTypeId() => TypeId;
-
-        public ElementId ChangeTypeId(ElementId typeId)
-        {
-            Document.EnsureModifiable();
-            TypeId = typeId;
-            return Id;
-        }
 
         // Parameters: the element's own ones, then those its document's bindings give it.
         internal IEnumerable<Parameter> AllParameters()
@@ -75,13 +66,9 @@ namespace Autodesk.Revit.DB
             return OwnParameters;
         }
 
-        public ParameterSet Parameters => new ParameterSet(AllParameters());
-
         public IList<Parameter> GetOrderedParameters() => AllParameters().ToList();
 
         public Parameter LookupParameter(string name) => AllParameters().FirstOrDefault(p => p.Definition.Name == name);
-
-        public IList<Parameter> GetParameters(string name) => AllParameters().Where(p => p.Definition.Name == name).ToList();
 
         public Parameter get_Parameter(BuiltInParameter parameterId) =>
             AllParameters().FirstOrDefault(p => ((InternalDefinition)p.Definition).BuiltInParameter == parameterId);
@@ -153,8 +140,6 @@ namespace Autodesk.Revit.DB
             Document.EnsureModifiable();
             return Entities.Remove(schema.GUID);
         }
-
-        public IList<Guid> GetEntitySchemaGuids() => Entities.Keys.ToList();
 
         public virtual ICollection<ElementId> GetMaterialIds(bool returnPaintMaterials) => returnPaintMaterials ? new List<ElementId>() : new List<ElementId>(MaterialIds);
 

@@ -18,13 +18,10 @@ namespace Autodesk.Revit.DB
 
     public class Workset
     {
-        internal Workset(WorksetId id, string name)
+        internal Workset(string name)
         {
-            Id = id;
             Name = name;
         }
-
-        public WorksetId Id { get; }
 
         public string Name { get; }
     }

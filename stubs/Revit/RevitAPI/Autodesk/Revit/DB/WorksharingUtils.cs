@@ -4,11 +4,6 @@ namespace Autodesk.Revit.DB
     // Ownership and updates come from the model file (an element's owner and updates attributes).
     public static class WorksharingUtils
     {
-        public static CheckoutStatus GetCheckoutStatus(Document document, ElementId elementId)
-        {
-            return GetCheckoutStatus(document, elementId, out string _);
-        }
-
         public static CheckoutStatus GetCheckoutStatus(Document document, ElementId elementId, out string owner)
         {
             Element e = document.GetElement(elementId);

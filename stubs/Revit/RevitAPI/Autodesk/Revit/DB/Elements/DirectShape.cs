@@ -6,8 +6,6 @@ namespace Autodesk.Revit.DB
 {
     public class DirectShape : Element
     {
-        private readonly List<GeometryObject> _shape = new List<GeometryObject>();
-
         internal DirectShape() { }
 
         public string ApplicationId { get; set; } = string.Empty;
@@ -25,17 +23,12 @@ namespace Autodesk.Revit.DB
         public void SetShape(IList<GeometryObject> shape)
         {
             Document.EnsureModifiable();
-            _shape.Clear();
-            _shape.AddRange(shape);
             Box = shape.OfType<Solid>().Select(s => s.GetBoundingBox()).FirstOrDefault();
         }
 
         public void AppendShape(IList<GeometryObject> shape)
         {
             Document.EnsureModifiable();
-            _shape.AddRange(shape);
         }
-
-        internal IList<GeometryObject> Shape => _shape;
     }
 }

@@ -8,22 +8,12 @@ namespace Autodesk.Revit.DB
     {
         private readonly List<Element> _items = new List<Element>();
 
-        public int Size => _items.Count;
-
-        public bool IsEmpty => _items.Count == 0;
-
         public bool Insert(Element item)
         {
             if (_items.Contains(item)) return false;
             _items.Add(item);
             return true;
         }
-
-        public bool Erase(Element item) => _items.Remove(item);
-
-        public bool Contains(Element item) => _items.Contains(item);
-
-        public void Clear() => _items.Clear();
 
         public IEnumerator GetEnumerator() => _items.GetEnumerator();
     }

@@ -59,7 +59,6 @@ namespace Autodesk.Revit.DB
                 if (System.IO.File.Exists(path))
                 {
                     _linked = Autodesk.Revit.StandIn.ModelFile.Open(path, Document.Application);
-                    _linked.IsLinked = true;
                 }
             }
             return _linked;
@@ -69,7 +68,5 @@ namespace Autodesk.Revit.DB
         internal Transform LinkTransform = Transform.Identity;
 
         public Transform GetTotalTransform() => new Transform(LinkTransform);
-
-        public Transform GetTransform() => new Transform(LinkTransform);
     }
 }

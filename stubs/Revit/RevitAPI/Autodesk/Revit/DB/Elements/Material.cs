@@ -13,8 +13,6 @@ namespace Autodesk.Revit.DB
 
         public bool UseRenderAppearanceForShading { get; set; }
 
-        public string MaterialClass { get; set; } = string.Empty;
-
         public static bool IsNameUnique(Document document, string name)
         {
             foreach (Element e in document.AllElements())
@@ -36,15 +34,5 @@ namespace Autodesk.Revit.DB
     public class GraphicsStyle : Element
     {
         internal GraphicsStyle() { }
-
-        public GraphicsStyleType GraphicsStyleType { get; internal set; } = GraphicsStyleType.Projection;
-
-        public Category GraphicsStyleCategory => Category;
-    }
-
-    public enum GraphicsStyleType
-    {
-        Projection = 1,
-        Cut = 2,
     }
 }

@@ -3,8 +3,6 @@ namespace Autodesk.Revit.DB
 {
     public abstract class CurveElement : Element
     {
-        public Curve GeometryCurve => (Location as LocationCurve)?.Curve;
-
         public ElementId SketchPlaneId { get; internal set; } = ElementId.InvalidElementId;
 
         public SketchPlane SketchPlane => Document.GetElement(SketchPlaneId) as SketchPlane;

@@ -8,12 +8,6 @@ namespace Autodesk.Revit.DB
             ElementId = element.Id;
         }
 
-        internal Reference(ElementId id) { ElementId = id; }
-
         public ElementId ElementId { get; }
-
-        public ElementId LinkedElementId => ElementId.InvalidElementId;
-
-        public XYZ GlobalPoint { get; internal set; }
     }
 }

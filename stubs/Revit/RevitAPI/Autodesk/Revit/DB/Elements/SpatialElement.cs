@@ -9,7 +9,5 @@ namespace Autodesk.Revit.DB
 
         // The area the first boundary loop encloses less the others.
         public double Area => BoundaryLoops.Count == 0 ? 0.0 : BoundaryLoops[0].Area() - BoundaryLoops.Skip(1).Sum(l => l.Area());
-
-        public string Number => get_Parameter(BuiltInParameter.ROOM_NUMBER)?.AsString() ?? string.Empty;
     }
 }

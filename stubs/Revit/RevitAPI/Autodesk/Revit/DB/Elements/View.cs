@@ -24,19 +24,11 @@ namespace Autodesk.Revit.DB
 
     public class View3D : View
     {
-        private BoundingBoxXYZ _sectionBox;
-
         internal View3D() { ViewType = ViewType.ThreeD; }
-
-        public bool IsSectionBoxActive { get; set; }
-
-        public BoundingBoxXYZ GetSectionBox() => _sectionBox;
 
         public void SetSectionBox(BoundingBoxXYZ boundingBox)
         {
             Document.EnsureModifiable();
-            _sectionBox = boundingBox;
-            IsSectionBoxActive = true;
         }
     }
 
