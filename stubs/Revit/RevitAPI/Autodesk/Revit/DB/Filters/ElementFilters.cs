@@ -15,8 +15,6 @@ namespace Autodesk.Revit.DB
 
         public bool PassesFilter(Element element) => PassesElement(element);
 
-        public bool PassesFilter(Document document, ElementId id) => PassesElement(document.GetElement(id));
-
         internal bool PassesElement(Element element) => element != null && Passes(element) != Inverted;
 
         protected abstract bool Passes(Element element);
@@ -30,7 +28,6 @@ namespace Autodesk.Revit.DB
 
     public abstract class ElementSlowFilter : ElementFilter
     {
-        protected ElementSlowFilter() { }
         protected ElementSlowFilter(bool inverted) : base(inverted) { }
     }
 
@@ -42,8 +39,6 @@ namespace Autodesk.Revit.DB
         public ElementCategoryFilter(BuiltInCategory category, bool inverted) : this(new ElementId(category), inverted) { }
         public ElementCategoryFilter(ElementId categoryId) : this(categoryId, false) { }
         public ElementCategoryFilter(ElementId categoryId, bool inverted) : base(inverted) { _categoryId = categoryId; }
-
-        public ElementId CategoryId => _categoryId;
 
         protected override bool Passes(Element element) => element.CategoryId == _categoryId;
     }
@@ -63,8 +58,6 @@ namespace Autodesk.Revit.DB
             _categoryIds = new HashSet<ElementId>(categoryIds);
         }
 
-        public ICollection<ElementId> GetCategoryIds() => _categoryIds.ToList();
-
         protected override bool Passes(Element element) => _categoryIds.Contains(element.CategoryId);
     }
 
@@ -74,8 +67,6 @@ namespace Autodesk.Revit.DB
 
         public ElementClassFilter(Type type) : this(type, false) { }
         public ElementClassFilter(Type type, bool inverted) : base(inverted) { _type = type; }
-
-        public Type ElementClass => _type;
 
         protected override bool Passes(Element element) => _type.IsInstanceOfType(element);
     }
@@ -109,16 +100,6 @@ namespace Autodesk.Revit.DB
         protected override bool Passes(Element element) => !_ids.Contains(element.Id);
     }
 
-    public class ElementLevelFilter : ElementQuickFilter
-    {
-        private readonly ElementId _levelId;
-
-        public ElementLevelFilter(ElementId levelId) : this(levelId, false) { }
-        public ElementLevelFilter(ElementId levelId, bool inverted) : base(inverted) { _levelId = levelId; }
-
-        protected override bool Passes(Element element) => element.LevelId == _levelId;
-    }
-
     public abstract class ElementLogicalFilter : ElementFilter
     {
         protected readonly List<ElementFilter> Filters;
@@ -126,12 +107,6 @@ namespace Autodesk.Revit.DB
         protected ElementLogicalFilter(IList<ElementFilter> filters) { Filters = filters.ToList(); }
 
         public IList<ElementFilter> GetFilters() => Filters.ToList();
-
-        public void SetFilters(IList<ElementFilter> filters)
-        {
-            Filters.Clear();
-            Filters.AddRange(filters);
-        }
     }
 
     public class LogicalAndFilter : ElementLogicalFilter
@@ -156,7 +131,6 @@ namespace Autodesk.Revit.DB
         private readonly double _tolerance;
 
         public BoundingBoxIntersectsFilter(Outline outline) : this(outline, 0.0, false) { }
-        public BoundingBoxIntersectsFilter(Outline outline, bool inverted) : this(outline, 0.0, inverted) { }
         public BoundingBoxIntersectsFilter(Outline outline, double tolerance) : this(outline, tolerance, false) { }
         public BoundingBoxIntersectsFilter(Outline outline, double tolerance, bool inverted) : base(inverted)
         {
@@ -177,7 +151,6 @@ namespace Autodesk.Revit.DB
         private readonly double _tolerance;
 
         public BoundingBoxIsInsideFilter(Outline outline) : this(outline, 0.0, false) { }
-        public BoundingBoxIsInsideFilter(Outline outline, bool inverted) : this(outline, 0.0, inverted) { }
         public BoundingBoxIsInsideFilter(Outline outline, double tolerance) : this(outline, tolerance, false) { }
         public BoundingBoxIsInsideFilter(Outline outline, double tolerance, bool inverted) : base(inverted)
         {
@@ -189,25 +162,6 @@ namespace Autodesk.Revit.DB
         {
             BoundingBoxXYZ box = element.get_BoundingBox(null);
             return box != null && _outline.Contains(box.Min, _tolerance) && _outline.Contains(box.Max, _tolerance);
-        }
-    }
-
-    public class BoundingBoxContainsPointFilter : ElementQuickFilter
-    {
-        private readonly XYZ _point;
-        private readonly double _tolerance;
-
-        public BoundingBoxContainsPointFilter(XYZ point) : this(point, 0.0, false) { }
-        public BoundingBoxContainsPointFilter(XYZ point, double tolerance, bool inverted) : base(inverted)
-        {
-            _point = point;
-            _tolerance = tolerance;
-        }
-
-        protected override bool Passes(Element element)
-        {
-            BoundingBoxXYZ box = element.get_BoundingBox(null);
-            return box != null && new Outline(box.Min, box.Max).Contains(_point, _tolerance);
         }
     }
 

@@ -5,12 +5,7 @@ namespace Autodesk.Revit.DB
 {
     public class ElementIntersectsElementFilter : ElementSlowFilter
     {
-        private readonly Element _element;
-
-        public ElementIntersectsElementFilter(Element element) : this(element, false) { }
-        public ElementIntersectsElementFilter(Element element, bool inverted) : base(inverted) { _element = element; }
-
-        public ElementId GetElement() => _element.Id;
+        public ElementIntersectsElementFilter(Element element, bool inverted) : base(inverted) { }
 
         protected override bool Passes(Element element) =>
             throw new NotSupportedException("The stand-in does not intersect element solids.");

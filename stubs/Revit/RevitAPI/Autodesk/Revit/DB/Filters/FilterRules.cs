@@ -127,19 +127,6 @@ namespace Autodesk.Revit.DB
         }
     }
 
-    public class FilterInverseRule : FilterRule
-    {
-        private readonly FilterRule _inner;
-
-        public FilterInverseRule(FilterRule innerRule) { _inner = innerRule; }
-
-        public FilterRule GetInnerRule() => _inner;
-
-        public override ElementId GetRuleParameter() => _inner.GetRuleParameter();
-
-        internal override bool ElementPasses(Element element) => !_inner.ElementPasses(element);
-    }
-
     public class HasValueFilterRule : FilterRule
     {
         private readonly ParameterValueProvider _provider;
@@ -172,8 +159,6 @@ namespace Autodesk.Revit.DB
 
         public FilterCategoryRule(ICollection<ElementId> categories) { _categories = new HashSet<ElementId>(categories); }
 
-        public ICollection<ElementId> GetCategories() => _categories.ToList();
-
         internal override bool ElementPasses(Element element) => _categories.Contains(element.CategoryId);
     }
 
@@ -201,34 +186,9 @@ namespace Autodesk.Revit.DB
         internal override bool Evaluate(string value, string rule) => value.StartsWith(rule, StringComparison.OrdinalIgnoreCase);
     }
 
-    public class FilterStringEndsWith : FilterStringRuleEvaluator
-    {
-        internal override bool Evaluate(string value, string rule) => value.EndsWith(rule, StringComparison.OrdinalIgnoreCase);
-    }
-
     public class FilterStringContains : FilterStringRuleEvaluator
     {
         internal override bool Evaluate(string value, string rule) => value.IndexOf(rule, StringComparison.OrdinalIgnoreCase) >= 0;
-    }
-
-    public class FilterStringGreater : FilterStringRuleEvaluator
-    {
-        internal override bool Evaluate(string value, string rule) => string.Compare(value, rule, StringComparison.OrdinalIgnoreCase) > 0;
-    }
-
-    public class FilterStringGreaterOrEqual : FilterStringRuleEvaluator
-    {
-        internal override bool Evaluate(string value, string rule) => string.Compare(value, rule, StringComparison.OrdinalIgnoreCase) >= 0;
-    }
-
-    public class FilterStringLess : FilterStringRuleEvaluator
-    {
-        internal override bool Evaluate(string value, string rule) => string.Compare(value, rule, StringComparison.OrdinalIgnoreCase) < 0;
-    }
-
-    public class FilterStringLessOrEqual : FilterStringRuleEvaluator
-    {
-        internal override bool Evaluate(string value, string rule) => string.Compare(value, rule, StringComparison.OrdinalIgnoreCase) <= 0;
     }
 
     // Numeric evaluators judge the sign of (value compared with the rule's value).
@@ -240,25 +200,5 @@ namespace Autodesk.Revit.DB
     public class FilterNumericEquals : FilterNumericRuleEvaluator
     {
         internal override bool Evaluate(int comparison) => comparison == 0;
-    }
-
-    public class FilterNumericGreater : FilterNumericRuleEvaluator
-    {
-        internal override bool Evaluate(int comparison) => comparison > 0;
-    }
-
-    public class FilterNumericGreaterOrEqual : FilterNumericRuleEvaluator
-    {
-        internal override bool Evaluate(int comparison) => comparison >= 0;
-    }
-
-    public class FilterNumericLess : FilterNumericRuleEvaluator
-    {
-        internal override bool Evaluate(int comparison) => comparison < 0;
-    }
-
-    public class FilterNumericLessOrEqual : FilterNumericRuleEvaluator
-    {
-        internal override bool Evaluate(int comparison) => comparison <= 0;
     }
 }

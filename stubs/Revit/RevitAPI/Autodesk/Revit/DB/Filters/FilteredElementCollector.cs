@@ -45,24 +45,6 @@ namespace Autodesk.Revit.DB
 
         public FilteredElementCollector WhereElementIsNotElementType() => WherePasses(new ElementIsElementTypeFilter(true));
 
-        public FilteredElementCollector WhereElementIsViewIndependent() => this;
-
-        public FilteredElementCollector Excluding(ICollection<ElementId> idsToExclude) => WherePasses(new ExclusionFilter(idsToExclude));
-
-        public FilteredElementCollector UnionWith(FilteredElementCollector other)
-        {
-            var ids = new HashSet<ElementId>(this.Select(e => e.Id).Concat(other.Select(e => e.Id)));
-            _filters.Clear();
-            _filters.Add(new IdSetFilter(ids));
-            return this;
-        }
-
-        public FilteredElementCollector IntersectWith(FilteredElementCollector other)
-        {
-            var ids = new HashSet<ElementId>(other.Select(e => e.Id));
-            return WherePasses(new IdSetFilter(ids));
-        }
-
         private IEnumerable<Element> Elements()
         {
             if (_filters.Count == 0 && _ids == null)
@@ -77,26 +59,11 @@ namespace Autodesk.Revit.DB
 
         public Element FirstElement() => Elements().FirstOrDefault();
 
-        public ElementId FirstElementId() => FirstElement()?.Id ?? ElementId.InvalidElementId;
-
-        public int GetElementCount() => Elements().Count();
-
         public FilteredElementIterator GetElementIterator() => new FilteredElementIterator(Elements().ToList());
-
-        public FilteredElementIdIterator GetElementIdIterator() => new FilteredElementIdIterator(Elements().Select(e => e.Id).ToList());
 
         public IEnumerator<Element> GetEnumerator() => Elements().GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
-
-        private class IdSetFilter : ElementFilter
-        {
-            private readonly HashSet<ElementId> _ids;
-
-            internal IdSetFilter(HashSet<ElementId> ids) { _ids = ids; }
-
-            protected override bool Passes(Element element) => _ids.Contains(element.Id);
-        }
     }
 
     public class FilteredElementIterator : IEnumerator<Element>
@@ -107,20 +74,6 @@ namespace Autodesk.Revit.DB
         internal FilteredElementIterator(List<Element> items) { _items = items; }
 
         public Element Current => _items[_index];
-        object IEnumerator.Current => Current;
-        public bool MoveNext() => ++_index < _items.Count;
-        public void Reset() => _index = -1;
-        public void Dispose() { }
-    }
-
-    public class FilteredElementIdIterator : IEnumerator<ElementId>
-    {
-        private readonly List<ElementId> _items;
-        private int _index = -1;
-
-        internal FilteredElementIdIterator(List<ElementId> items) { _items = items; }
-
-        public ElementId Current => _items[_index];
         object IEnumerator.Current => Current;
         public bool MoveNext() => ++_index < _items.Count;
         public void Reset() => _index = -1;
