@@ -4,17 +4,7 @@ namespace Autodesk.Revit.DB
     // The volume of a room, area or space: the prism its boundary loops make with its height.
     public class SpatialElementGeometryCalculator
     {
-        public SpatialElementGeometryCalculator(Document aDoc, SpatialElementBoundaryOptions options)
-        {
-            Document = aDoc;
-            Options = options;
-        }
-
-        public SpatialElementGeometryCalculator(Document aDoc) : this(aDoc, new SpatialElementBoundaryOptions()) { }
-
-        internal Document Document { get; }
-
-        internal SpatialElementBoundaryOptions Options { get; }
+        public SpatialElementGeometryCalculator(Document aDoc, SpatialElementBoundaryOptions options) { }
 
         public SpatialElementGeometryResults CalculateSpatialElementGeometry(SpatialElement spatialElement)
         {

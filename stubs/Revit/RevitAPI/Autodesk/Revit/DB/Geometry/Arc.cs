@@ -14,13 +14,9 @@ namespace Autodesk.Revit.DB
         public double Radius { get; private set; }
         public XYZ XDirection { get; private set; }
         public XYZ YDirection { get; private set; }
-        public XYZ Normal => XDirection.CrossProduct(YDirection);
 
         public static Arc Create(Plane plane, double radius, double startAngle, double endAngle) =>
             new Arc { Center = plane.Origin, Radius = radius, XDirection = plane.XVec, YDirection = plane.YVec, _start = startAngle, _end = endAngle };
-
-        public static Arc Create(XYZ center, double radius, double startAngle, double endAngle, XYZ xAxis, XYZ yAxis) =>
-            new Arc { Center = center, Radius = radius, XDirection = xAxis.Normalize(), YDirection = yAxis.Normalize(), _start = startAngle, _end = endAngle };
 
         // The arc from end0 to end1 through pointOnArc.
         public static Arc Create(XYZ end0, XYZ end1, XYZ pointOnArc)

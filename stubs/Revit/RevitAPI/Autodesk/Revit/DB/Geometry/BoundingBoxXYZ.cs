@@ -6,7 +6,6 @@ namespace Autodesk.Revit.DB
         public XYZ Min { get; set; } = XYZ.Zero;
         public XYZ Max { get; set; } = XYZ.Zero;
         public Transform Transform { get; set; } = Transform.Identity;
-        public bool Enabled { get; set; } = true;
     }
 
     public class Outline
@@ -20,8 +19,6 @@ namespace Autodesk.Revit.DB
         public XYZ MinimumPoint { get; set; }
         public XYZ MaximumPoint { get; set; }
 
-        public bool IsEmpty => MinimumPoint.X > MaximumPoint.X || MinimumPoint.Y > MaximumPoint.Y || MinimumPoint.Z > MaximumPoint.Z;
-
         public bool Contains(XYZ point, double tolerance) =>
             point.X >= MinimumPoint.X - tolerance && point.X <= MaximumPoint.X + tolerance &&
             point.Y >= MinimumPoint.Y - tolerance && point.Y <= MaximumPoint.Y + tolerance &&
@@ -34,11 +31,5 @@ namespace Autodesk.Revit.DB
 
         public bool ContainsOtherOutline(Outline other, double tolerance) =>
             Contains(other.MinimumPoint, tolerance) && Contains(other.MaximumPoint, tolerance);
-
-        public void AddPoint(XYZ point)
-        {
-            MinimumPoint = new XYZ(System.Math.Min(MinimumPoint.X, point.X), System.Math.Min(MinimumPoint.Y, point.Y), System.Math.Min(MinimumPoint.Z, point.Z));
-            MaximumPoint = new XYZ(System.Math.Max(MaximumPoint.X, point.X), System.Math.Max(MaximumPoint.Y, point.Y), System.Math.Max(MaximumPoint.Z, point.Z));
-        }
     }
 }

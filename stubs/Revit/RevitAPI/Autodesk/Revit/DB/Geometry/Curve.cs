@@ -6,9 +6,6 @@ namespace Autodesk.Revit.DB
 {
     public abstract class GeometryObject
     {
-        public ElementId GraphicsStyleId { get; internal set; } = ElementId.InvalidElementId;
-
-        public bool IsElementGeometry => true;
     }
 
     public abstract class Curve : GeometryObject
@@ -16,8 +13,6 @@ namespace Autodesk.Revit.DB
         public bool IsBound { get; protected set; } = true;
 
         public abstract double Length { get; }
-
-        public double ApproximateLength => Length;
 
         public abstract XYZ GetEndPoint(int index);
 
@@ -32,8 +27,6 @@ namespace Autodesk.Revit.DB
 
         public virtual IList<XYZ> Tessellate() => new List<XYZ> { GetEndPoint(0), GetEndPoint(1) };
 
-        public Curve Clone() => CreateTransformed(Transform.Identity);
-
         // Moves the curve by offsetDist to its right, the reference vector taken as up (tangent × referenceVector); the
         // stand-in offsets lines.
         public Curve CreateOffset(double offsetDist, XYZ referenceVector)
@@ -43,17 +36,6 @@ namespace Autodesk.Revit.DB
             if (right.IsZeroLength()) throw new Autodesk.Revit.Exceptions.InvalidOperationException("Failed to create the offset.");
             return CreateTransformed(Transform.CreateTranslation(right.Normalize() * offsetDist));
         }
-
-        public double Distance(XYZ point)
-        {
-            IList<XYZ> points = Tessellate();
-            double best = double.MaxValue;
-            for (int i = 0; i + 1 < points.Count; i++)
-                best = Math.Min(best, Line.CreateBound(points[i], points[i + 1]).Distance(point));
-            return best;
-        }
-
-        public SetComparisonResult Intersect(Curve curve) => Intersect(curve, out IntersectionResultArray _);
 
         public SetComparisonResult Intersect(Curve curve, out IntersectionResultArray resultArray)
         {
@@ -84,9 +66,6 @@ namespace Autodesk.Revit.DB
     public class IntersectionResult
     {
         public XYZ XYZPoint { get; internal set; }
-        public UV UVPoint { get; internal set; }
-        public double Parameter { get; internal set; }
-        public double Distance { get; internal set; }
     }
 
     public class IntersectionResultArray : System.Collections.IEnumerable
@@ -94,7 +73,6 @@ namespace Autodesk.Revit.DB
         private readonly List<IntersectionResult> _items = new List<IntersectionResult>();
 
         public int Size => _items.Count;
-        public bool IsEmpty => _items.Count == 0;
         public IntersectionResult this[int index] => _items[index];
         public void Append(IntersectionResult item) => _items.Add(item);
         public System.Collections.IEnumerator GetEnumerator() => _items.GetEnumerator();

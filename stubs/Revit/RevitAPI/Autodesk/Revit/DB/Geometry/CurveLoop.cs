@@ -59,19 +59,9 @@ namespace Autodesk.Revit.DB
 
         public bool IsOpen() => _curves.Count == 0 || !_curves[_curves.Count - 1].GetEndPoint(1).IsAlmostEqualTo(_curves[0].GetEndPoint(0), Tolerance);
 
-        public int NumberOfCurves() => _curves.Count;
-
-        public double GetExactLength() => _curves.Sum(c => c.Length);
-
         public void Transform(Transform transform)
         {
             for (int i = 0; i < _curves.Count; i++) _curves[i] = _curves[i].CreateTransformed(transform);
-        }
-
-        public void Flip()
-        {
-            _curves.Reverse();
-            for (int i = 0; i < _curves.Count; i++) _curves[i] = _curves[i].CreateReversed();
         }
 
         public bool HasPlane() => _curves.Count > 0;
@@ -82,8 +72,6 @@ namespace Autodesk.Revit.DB
             XYZ normal = Normal();
             return Plane.CreateByNormalAndOrigin(normal.IsZeroLength() ? XYZ.BasisZ : normal, origin);
         }
-
-        public bool IsCounterclockwise(XYZ normal) => Normal().DotProduct(normal) > 0;
 
         // Newell's normal of the tessellated loop (its length is twice the enclosed area).
         private XYZ Normal()
@@ -105,21 +93,5 @@ namespace Autodesk.Revit.DB
         public IEnumerator<Curve> GetEnumerator() => _curves.GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator() => _curves.GetEnumerator();
-
-        public CurveLoopIterator GetCurveLoopIterator() => new CurveLoopIterator(_curves);
-    }
-
-    public class CurveLoopIterator : IEnumerator<Curve>
-    {
-        private readonly List<Curve> _curves;
-        private int _index = -1;
-
-        internal CurveLoopIterator(List<Curve> curves) { _curves = curves; }
-
-        public Curve Current => _curves[_index];
-        object IEnumerator.Current => Current;
-        public bool MoveNext() => ++_index < _curves.Count;
-        public void Reset() => _index = -1;
-        public void Dispose() { }
     }
 }

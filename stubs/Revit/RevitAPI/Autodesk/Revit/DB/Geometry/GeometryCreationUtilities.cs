@@ -42,14 +42,7 @@ namespace Autodesk.Revit.DB
 
     public class SolidOptions
     {
-        public SolidOptions(ElementId materialId, ElementId graphicsStyleId)
-        {
-            MaterialId = materialId;
-            GraphicsStyleId = graphicsStyleId;
-        }
-
-        public ElementId MaterialId { get; set; }
-        public ElementId GraphicsStyleId { get; set; }
+        public SolidOptions(ElementId materialId, ElementId graphicsStyleId) { }
     }
 
     public static class BooleanOperationsUtils

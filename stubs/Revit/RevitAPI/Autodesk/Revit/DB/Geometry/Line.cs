@@ -20,8 +20,6 @@ namespace Autodesk.Revit.DB
         public static Line CreateUnbound(XYZ origin, XYZ direction) =>
             new Line { _start = origin, _end = origin + direction.Normalize(), IsBound = false };
 
-        public XYZ Origin => _start;
-
         public XYZ Direction => (_end - _start).Normalize();
 
         public override double Length => IsBound ? _start.DistanceTo(_end) : double.PositiveInfinity;
@@ -38,14 +36,6 @@ namespace Autodesk.Revit.DB
 
         public override Curve CreateTransformed(Transform transform) =>
             new Line { _start = transform.OfPoint(_start), _end = transform.OfPoint(_end), IsBound = IsBound };
-
-        public new double Distance(XYZ point)
-        {
-            XYZ d = _end - _start;
-            double t = (point - _start).DotProduct(d) / d.DotProduct(d);
-            if (IsBound) t = Math.Max(0, Math.Min(1, t));
-            return point.DistanceTo(_start + d * t);
-        }
 
         // Where the segments ab and cd meet (an unbound one is taken as infinite), or null.
         internal static XYZ SegmentIntersection(XYZ a, XYZ b, XYZ c, XYZ d, bool abInfinite, bool cdInfinite)

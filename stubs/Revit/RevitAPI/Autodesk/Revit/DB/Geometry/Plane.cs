@@ -17,29 +17,10 @@ namespace Autodesk.Revit.DB
             if (n.IsAlmostEqualTo(XYZ.BasisZ)) x = XYZ.BasisX;
             return new Plane { Origin = origin, Normal = n, XVec = x, YVec = n.CrossProduct(x) };
         }
-
-        public static Plane CreateByOriginAndBasis(XYZ origin, XYZ basisX, XYZ basisY) =>
-            new Plane { Origin = origin, XVec = basisX.Normalize(), YVec = basisY.Normalize(), Normal = basisX.CrossProduct(basisY).Normalize() };
-
-        public static Plane CreateByThreePoints(XYZ point1, XYZ point2, XYZ point3)
-        {
-            XYZ x = (point2 - point1).Normalize();
-            XYZ n = x.CrossProduct(point3 - point1).Normalize();
-            return new Plane { Origin = point1, Normal = n, XVec = x, YVec = n.CrossProduct(x) };
-        }
-
-        public void Project(XYZ point, out UV uv, out double distance)
-        {
-            XYZ v = point - Origin;
-            uv = new UV(v.DotProduct(XVec), v.DotProduct(YVec));
-            distance = System.Math.Abs(v.DotProduct(Normal));
-        }
     }
 
     public class Frame
     {
-        public Frame() : this(XYZ.Zero, XYZ.BasisX, XYZ.BasisY, XYZ.BasisZ) { }
-
         public Frame(XYZ origin, XYZ basisX, XYZ basisY, XYZ basisZ)
         {
             Origin = origin;

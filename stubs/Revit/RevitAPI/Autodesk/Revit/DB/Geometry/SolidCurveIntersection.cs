@@ -21,10 +21,6 @@ namespace Autodesk.Revit.DB
 
         internal SolidCurveIntersection(List<Curve> segments) { _segments = segments; }
 
-        public int SegmentCount => _segments.Count;
-
-        public Curve GetCurveSegment(int index) => _segments[index];
-
         public IEnumerator<Curve> GetEnumerator() => _segments.GetEnumerator();
 
         IEnumerator IEnumerable.GetEnumerator() => _segments.GetEnumerator();

@@ -41,8 +41,6 @@ namespace Autodesk.Revit.DB
 
         public bool IsIdentity => Origin.IsZeroLength() && BasisX.IsAlmostEqualTo(XYZ.BasisX) && BasisY.IsAlmostEqualTo(XYZ.BasisY) && BasisZ.IsAlmostEqualTo(XYZ.BasisZ);
 
-        public bool IsTranslation => BasisX.IsAlmostEqualTo(XYZ.BasisX) && BasisY.IsAlmostEqualTo(XYZ.BasisY) && BasisZ.IsAlmostEqualTo(XYZ.BasisZ);
-
         public XYZ OfVector(XYZ vec) => BasisX * vec.X + BasisY * vec.Y + BasisZ * vec.Z;
 
         public XYZ OfPoint(XYZ point) => Origin + OfVector(point);
@@ -56,24 +54,6 @@ namespace Autodesk.Revit.DB
                 BasisY = OfVector(right.BasisY),
                 BasisZ = OfVector(right.BasisZ),
             };
-        }
-
-        public static Transform operator *(Transform left, Transform right) => left.Multiply(right);
-
-        // The basis is orthonormal in every transform the stand-in makes, so the inverse is the transposed one.
-        public Transform Inverse
-        {
-            get
-            {
-                var t = new Transform
-                {
-                    BasisX = new XYZ(BasisX.X, BasisY.X, BasisZ.X),
-                    BasisY = new XYZ(BasisX.Y, BasisY.Y, BasisZ.Y),
-                    BasisZ = new XYZ(BasisX.Z, BasisY.Z, BasisZ.Z),
-                };
-                t.Origin = -t.OfVector(Origin);
-                return t;
-            }
         }
     }
 }

@@ -6,8 +6,6 @@ namespace Autodesk.Revit.DB
 {
     public class XYZ
     {
-        public XYZ() { }
-
         public XYZ(double x, double y, double z)
         {
             X = x;
@@ -18,8 +16,6 @@ namespace Autodesk.Revit.DB
         public double X { get; }
         public double Y { get; }
         public double Z { get; }
-
-        public double this[int idx] => idx == 0 ? X : idx == 1 ? Y : Z;
 
         public static XYZ Zero => new XYZ(0, 0, 0);
         public static XYZ BasisX => new XYZ(1, 0, 0);
@@ -33,22 +29,14 @@ namespace Autodesk.Revit.DB
         public XYZ Negate() => new XYZ(-X, -Y, -Z);
         public double DotProduct(XYZ source) => X * source.X + Y * source.Y + Z * source.Z;
         public XYZ CrossProduct(XYZ source) => new XYZ(Y * source.Z - Z * source.Y, Z * source.X - X * source.Z, X * source.Y - Y * source.X);
-        public double TripleProduct(XYZ middle, XYZ right) => DotProduct(middle.CrossProduct(right));
         public double GetLength() => Math.Sqrt(X * X + Y * Y + Z * Z);
         public double DistanceTo(XYZ source) => Subtract(source).GetLength();
         public bool IsZeroLength() => GetLength() < 1e-9;
-        public bool IsUnitLength() => Math.Abs(GetLength() - 1) < 1e-9;
 
         public XYZ Normalize()
         {
             double length = GetLength();
             return length < 1e-12 ? new XYZ(X, Y, Z) : Divide(length);
-        }
-
-        public double AngleTo(XYZ source)
-        {
-            double cos = Normalize().DotProduct(source.Normalize());
-            return Math.Acos(Math.Max(-1.0, Math.Min(1.0, cos)));
         }
 
         public bool IsAlmostEqualTo(XYZ source) => IsAlmostEqualTo(source, 1e-9);
