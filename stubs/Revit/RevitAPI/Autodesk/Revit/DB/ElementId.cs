@@ -25,7 +25,5 @@ namespace Autodesk.Revit.DB
 
         public static bool operator ==(ElementId a, ElementId b) => ReferenceEquals(a, null) ? ReferenceEquals(b, null) : a.Equals(b);
         public static bool operator !=(ElementId a, ElementId b) => !(a == b);
-        public static bool operator <(ElementId a, ElementId b) => a._value < b._value;
-        public static bool operator >(ElementId a, ElementId b) => a._value > b._value;
     }
 }

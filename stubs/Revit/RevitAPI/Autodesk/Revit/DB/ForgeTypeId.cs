@@ -5,8 +5,6 @@ namespace Autodesk.Revit.DB
 {
     public class ForgeTypeId : IEquatable<ForgeTypeId>
     {
-        public ForgeTypeId() : this(string.Empty) { }
-
         public ForgeTypeId(string typeId)
         {
             TypeId = typeId ?? string.Empty;

@@ -15,8 +15,6 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
 
         public Entity(Schema schema) { Schema = schema; }
 
-        public Entity(Guid guid) { Schema = Schema.Lookup(guid); }
-
         public Entity(Entity other)
         {
             Schema = other.Schema;
@@ -25,11 +23,7 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
 
         public Schema Schema { get; }
 
-        public Guid SchemaGUID => Schema?.GUID ?? Guid.Empty;
-
         public bool IsValid() => Schema != null;
-
-        public bool IsValidObject => true;
 
         public T Get<T>(string fieldName) => Get<T>(FieldOf(fieldName));
 
@@ -39,18 +33,12 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
             return (T)Default(field);
         }
 
-        public T Get<T>(string fieldName, ForgeTypeId unitTypeId) => Get<T>(fieldName);
-
         public void Set<T>(string fieldName, T value) => Set(FieldOf(fieldName), value);
 
         public void Set<T>(Field field, T value)
         {
             Values[field.FieldName] = Copy(value);
         }
-
-        public void Set<T>(string fieldName, T value, ForgeTypeId unitTypeId) => Set(fieldName, value);
-
-        public void Clear(string fieldName) => Values.Remove(fieldName);
 
         private Field FieldOf(string fieldName)
         {

@@ -15,21 +15,10 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
 
         public Guid GUID { get; }
         public string SchemaName { get; internal set; }
-        public string VendorId { get; internal set; } = string.Empty;
-        public string Documentation { get; internal set; } = string.Empty;
-        public AccessLevel ReadAccessLevel { get; internal set; } = AccessLevel.Public;
-        public AccessLevel WriteAccessLevel { get; internal set; } = AccessLevel.Public;
-        public Guid ApplicationGUID { get; internal set; }
-        public bool IsValidObject => true;
 
         public static Schema Lookup(Guid guid)
         {
             lock (Registry) return Registry.TryGetValue(guid, out var schema) ? schema : null;
-        }
-
-        public static IList<Schema> ListSchemas()
-        {
-            lock (Registry) return Registry.Values.ToList();
         }
 
         internal static Schema Register(Schema schema)
@@ -52,10 +41,6 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
         public IList<Field> ListFields() => FieldList.ToList();
 
         public Field GetField(string fieldName) => FieldList.FirstOrDefault(f => f.FieldName == fieldName);
-
-        public bool ReadAccessGranted() => true;
-
-        public bool WriteAccessGranted() => true;
     }
 
     public enum AccessLevel
@@ -80,8 +65,5 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
         public ContainerType ContainerType { get; internal set; }
         public Type ValueType { get; internal set; }
         public Type KeyType { get; internal set; }
-        public string Documentation { get; internal set; } = string.Empty;
-        public Schema Schema { get; internal set; }
-        public Guid SubSchemaGUID { get; internal set; }
     }
 }

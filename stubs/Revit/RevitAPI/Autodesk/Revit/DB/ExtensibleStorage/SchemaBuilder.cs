@@ -6,14 +6,11 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
     public class SchemaBuilder
     {
         private readonly Schema _schema;
-        private bool _finished;
 
         public SchemaBuilder(Guid guid)
         {
             _schema = new Schema(guid);
         }
-
-        public bool Ready() => !_finished && !string.IsNullOrEmpty(_schema.SchemaName);
 
         public SchemaBuilder SetSchemaName(string name)
         {
@@ -21,35 +18,9 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
             return this;
         }
 
-        public SchemaBuilder SetReadAccessLevel(AccessLevel readAccessLevel)
-        {
-            _schema.ReadAccessLevel = readAccessLevel;
-            return this;
-        }
+        public SchemaBuilder SetReadAccessLevel(AccessLevel readAccessLevel) => this;
 
-        public SchemaBuilder SetWriteAccessLevel(AccessLevel writeAccessLevel)
-        {
-            _schema.WriteAccessLevel = writeAccessLevel;
-            return this;
-        }
-
-        public SchemaBuilder SetVendorId(string vendorId)
-        {
-            _schema.VendorId = vendorId;
-            return this;
-        }
-
-        public SchemaBuilder SetApplicationGUID(Guid applicationGUID)
-        {
-            _schema.ApplicationGUID = applicationGUID;
-            return this;
-        }
-
-        public SchemaBuilder SetDocumentation(string documentation)
-        {
-            _schema.Documentation = documentation;
-            return this;
-        }
+        public SchemaBuilder SetWriteAccessLevel(AccessLevel writeAccessLevel) => this;
 
         public FieldBuilder AddSimpleField(string fieldName, Type fieldType) => Add(fieldName, ContainerType.Simple, null, fieldType);
 
@@ -61,38 +32,23 @@ namespace Autodesk.Revit.DB.ExtensibleStorage
         {
             if (_schema.GetField(fieldName) != null)
                 throw new Autodesk.Revit.Exceptions.ArgumentException("The schema has a field named " + fieldName + " already.");
-            var field = new Field { FieldName = fieldName, ContainerType = container, KeyType = keyType, ValueType = valueType, Schema = _schema };
+            var field = new Field { FieldName = fieldName, ContainerType = container, KeyType = keyType, ValueType = valueType };
             _schema.FieldList.Add(field);
-            return new FieldBuilder(field);
+            return new FieldBuilder();
         }
 
         public Schema Finish()
         {
             if (string.IsNullOrEmpty(_schema.SchemaName))
                 throw new Autodesk.Revit.Exceptions.InvalidOperationException("The schema has no name.");
-            _finished = true;
             return Schema.Register(_schema);
         }
     }
 
     public class FieldBuilder
     {
-        private readonly Field _field;
+        internal FieldBuilder() { }
 
-        internal FieldBuilder(Field field) { _field = field; }
-
-        public FieldBuilder SetDocumentation(string documentation)
-        {
-            _field.Documentation = documentation;
-            return this;
-        }
-
-        public FieldBuilder SetSpec(ForgeTypeId specTypeId) => this;
-
-        public FieldBuilder SetSubSchemaGUID(Guid guid)
-        {
-            _field.SubSchemaGUID = guid;
-            return this;
-        }
+        public FieldBuilder SetDocumentation(string documentation) => this;
     }
 }

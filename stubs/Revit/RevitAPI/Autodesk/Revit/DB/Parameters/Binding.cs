@@ -10,8 +10,6 @@ namespace Autodesk.Revit.DB
 
     public abstract class ElementBinding : Binding
     {
-        protected ElementBinding() { Categories = new CategorySet(); }
-
         protected ElementBinding(CategorySet categories) { Categories = categories; }
 
         public CategorySet Categories { get; set; }
@@ -19,15 +17,11 @@ namespace Autodesk.Revit.DB
 
     public class InstanceBinding : ElementBinding
     {
-        public InstanceBinding() { }
-
         public InstanceBinding(CategorySet categories) : base(categories) { }
     }
 
     public class TypeBinding : ElementBinding
     {
-        public TypeBinding() { }
-
         public TypeBinding(CategorySet categories) : base(categories) { }
     }
 
@@ -39,10 +33,6 @@ namespace Autodesk.Revit.DB
         internal readonly List<KeyValuePair<Definition, Binding>> Entries = new List<KeyValuePair<Definition, Binding>>();
 
         internal BindingMap(Document document) { _document = document; }
-
-        public int Size => Entries.Count;
-
-        public bool IsEmpty => Entries.Count == 0;
 
         private int IndexOf(Definition key)
         {
@@ -76,10 +66,6 @@ namespace Autodesk.Revit.DB
             return true;
         }
 
-        public bool Insert(Definition key, Binding item, ForgeTypeId groupTypeId) => Insert(key, item);
-
-        public bool ReInsert(Definition key, Binding item) => ReInsert(key, item, BuiltInParameterGroup.INVALID);
-
         public bool ReInsert(Definition key, Binding item, BuiltInParameterGroup parameterGroup)
         {
             _document.EnsureModifiable();
@@ -89,25 +75,7 @@ namespace Autodesk.Revit.DB
             return true;
         }
 
-        public bool Remove(Definition key)
-        {
-            _document.EnsureModifiable();
-            int i = IndexOf(key);
-            if (i < 0) return false;
-            Entries.RemoveAt(i);
-            return true;
-        }
-
-        public void Clear() => Entries.Clear();
-
         public DefinitionBindingMapIterator ForwardIterator() => new DefinitionBindingMapIterator(Entries.ToList());
-
-        public DefinitionBindingMapIterator ReverseIterator()
-        {
-            var list = Entries.ToList();
-            list.Reverse();
-            return new DefinitionBindingMapIterator(list);
-        }
 
         public System.Collections.IEnumerator GetEnumerator() => Entries.Select(e => e.Value).GetEnumerator();
 
@@ -129,8 +97,6 @@ namespace Autodesk.Revit.DB
         internal DefinitionBindingMapIterator(List<KeyValuePair<Definition, Binding>> entries) { _entries = entries; }
 
         public bool MoveNext() => ++_index < _entries.Count;
-
-        public void Reset() => _index = -1;
 
         public Definition Key => _entries[_index].Key;
 

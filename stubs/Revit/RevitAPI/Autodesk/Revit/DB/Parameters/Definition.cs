@@ -43,7 +43,5 @@ namespace Autodesk.Revit.DB
         public bool Visible { get; internal set; } = true;
 
         public bool UserModifiable { get; internal set; } = true;
-
-        public DefinitionGroup OwnerGroup { get; internal set; }
     }
 }

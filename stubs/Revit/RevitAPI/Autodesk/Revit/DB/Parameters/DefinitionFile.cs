@@ -22,8 +22,6 @@ namespace Autodesk.Revit.DB
 
         public DefinitionGroups Groups { get; }
 
-        public bool IsValidObject => true;
-
         // Reads the file; an empty file is a new one; a file that is not in the format gives null.
         internal static DefinitionFile Open(string filename)
         {
@@ -51,7 +49,6 @@ namespace Autodesk.Revit.DB
                             GUID = guid,
                             Name = f[2],
                             Spec = SpecTypeId.FromFileType(f[3]),
-                            OwnerGroup = owner,
                             Visible = f.Length <= 6 || f[6] != "0",
                             Description = f.Length > 7 ? f[7] : string.Empty,
                             UserModifiable = f.Length <= 8 || f[8] != "0",
@@ -90,13 +87,7 @@ namespace Autodesk.Revit.DB
 
         internal DefinitionGroups(DefinitionFile file) { _file = file; }
 
-        public int Size => Items.Count;
-
-        public bool IsEmpty => Items.Count == 0;
-
         public DefinitionGroup this[string name] => Items.FirstOrDefault(g => g.Name == name);
-
-        public bool Contains(DefinitionGroup item) => Items.Contains(item);
 
         public DefinitionGroup Create(string name)
         {
@@ -117,7 +108,7 @@ namespace Autodesk.Revit.DB
         internal DefinitionGroup(DefinitionFile file, string name)
         {
             Name = name;
-            Definitions = new Definitions(file, this);
+            Definitions = new Definitions(file);
         }
 
         public string Name { get; }
@@ -128,22 +119,14 @@ namespace Autodesk.Revit.DB
     public class Definitions : IEnumerable<Definition>
     {
         private readonly DefinitionFile _file;
-        private readonly DefinitionGroup _group;
         internal readonly List<ExternalDefinition> Items = new List<ExternalDefinition>();
 
-        internal Definitions(DefinitionFile file, DefinitionGroup group)
+        internal Definitions(DefinitionFile file)
         {
             _file = file;
-            _group = group;
         }
 
-        public int Size => Items.Count;
-
-        public bool IsEmpty => Items.Count == 0;
-
         public Definition this[string name] => Items.FirstOrDefault(d => d.Name == name);
-
-        public bool Contains(Definition definition) => Items.Contains(definition as ExternalDefinition);
 
         public Definition Create(ExternalDefinitionCreationOptions options)
         {
@@ -160,7 +143,6 @@ namespace Autodesk.Revit.DB
                 Description = options.Description ?? string.Empty,
                 Visible = options.Visible,
                 UserModifiable = options.UserModifiable,
-                OwnerGroup = _group,
             };
             Items.Add(definition);
             _file.Write();
@@ -186,6 +168,5 @@ namespace Autodesk.Revit.DB
         public string Description { get; set; } = string.Empty;
         public bool Visible { get; set; } = true;
         public bool UserModifiable { get; set; } = true;
-        public bool HideWhenNoValue { get; set; }
     }
 }

@@ -27,18 +27,7 @@ namespace Autodesk.Revit.DB
 
         public bool IsShared => ((InternalDefinition)Definition).Guid.HasValue;
 
-        public Guid GUID
-        {
-            get
-            {
-                if (!IsShared) throw new Autodesk.Revit.Exceptions.InvalidOperationException("The parameter is not a shared parameter.");
-                return ((InternalDefinition)Definition).Guid.Value;
-            }
-        }
-
         public bool IsReadOnly { get; internal set; }
-
-        public bool UserModifiable => !IsReadOnly;
 
         public bool HasValue => Value != null;
 
@@ -82,8 +71,6 @@ namespace Autodesk.Revit.DB
         public bool Set(double value) => SetValue(StorageType.Double, value);
 
         public bool Set(ElementId value) => SetValue(StorageType.ElementId, value);
-
-        public bool ClearValue() => SetValue(StorageType, null);
 
         private bool SetValue(StorageType storageType, object value)
         {
