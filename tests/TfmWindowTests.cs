@@ -107,6 +107,16 @@ namespace Tests
             }
         }
 
+        private static void SaveSettings(Document doc, string key, CodeTrackerStorageEx settings)
+        {
+            using (var t = new Transaction(doc, "settings"))
+            {
+                t.Start();
+                CodeTrackerStorageEx.SaveSettings(doc, key, settings);
+                t.Commit();
+            }
+        }
+
         private static string Row(CodeStructure c)
         {
             return string.Join(" ", c.Element.Id.IntegerValue, c.RefPriSysClass, c.RefPriSysNo1, c.RefPriSysNo2, c.RefCompClass, c.RefCompOccNo, c.RefCompTypeNo1, c.RefCompTypeNo2);
@@ -216,18 +226,13 @@ namespace Tests
             using (var boxes = new MessageBoxCloser())
             {
                 var none = new ParameterData { Name = CodeTrackerUtils._None, Instance = true };
-                using (var t = new Transaction(doc, "settings"))
+                SaveSettings(doc, "Doors", new CodeTrackerStorageEx
                 {
-                    t.Start();
-                    CodeTrackerStorageEx.SaveSettings(doc, "Doors", new CodeTrackerStorageEx
-                    {
-                        IdRefPriSysNo2 = none,
-                        IdRefCompOccNo = none,
-                        IdRefCompTypeNo2 = none,
-                        CategoryItem = new CategoryItem { Name = "Doors", SelectionId = (int)BuiltInCategory.OST_Doors }
-                    });
-                    t.Commit();
-                }
+                    IdRefPriSysNo2 = none,
+                    IdRefCompOccNo = none,
+                    IdRefCompTypeNo2 = none,
+                    CategoryItem = new CategoryItem { Name = "Doors", SelectionId = (int)BuiltInCategory.OST_Doors }
+                });
                 Analyze(form, "Doors");
                 Assert.Equal("Doors", form.lbSettingsName.Text);
                 Assert.False(form.dataGridView1.Columns["RefPriSysNo2"].Visible);
@@ -274,15 +279,10 @@ namespace Tests
             using (CodeUI form = OpenWindow(doc))
             using (var boxes = new MessageBoxCloser())
             {
-                using (var t = new Transaction(doc, "settings"))
+                SaveSettings(doc, "Curtain Panels", new CodeTrackerStorageEx
                 {
-                    t.Start();
-                    CodeTrackerStorageEx.SaveSettings(doc, "Curtain Panels", new CodeTrackerStorageEx
-                    {
-                        CategoryItem = new CategoryItem { Name = "Curtain Panels", SelectionId = (int)BuiltInCategory.OST_CurtainWallPanels }
-                    });
-                    t.Commit();
-                }
+                    CategoryItem = new CategoryItem { Name = "Curtain Panels", SelectionId = (int)BuiltInCategory.OST_CurtainWallPanels }
+                });
                 Analyze(form, "Curtain Panels");
                 Assert.Equal(new[] { "500 BVB", "501 BFA" },
                     Rows(form).Select(r => r.Element.Id.IntegerValue + " " + r.RefCompClass).OrderBy(r => r));
@@ -306,17 +306,12 @@ namespace Tests
             using (CodeUI form = OpenWindow(doc))
             using (var boxes = new MessageBoxCloser())
             {
-                using (var t = new Transaction(doc, "settings"))
+                SaveSettings(doc, "Doors", new CodeTrackerStorageEx
                 {
-                    t.Start();
-                    CodeTrackerStorageEx.SaveSettings(doc, "Doors", new CodeTrackerStorageEx
-                    {
-                        IdRefPriSysNo1 = new ParameterData { Name = "SysNo1", ParameterKey = "5a0c2a6e-0b4e-4a8e-9d55-1f0c3d6b7a01", Instance = true },
-                        IdRefPriSysNo2 = new ParameterData { Name = "SysNo2", ParameterKey = "5a0c2a6e-0b4e-4a8e-9d55-1f0c3d6b7a02", Instance = true },
-                        CategoryItem = new CategoryItem { Name = "Doors", SelectionId = (int)BuiltInCategory.OST_Doors }
-                    });
-                    t.Commit();
-                }
+                    IdRefPriSysNo1 = new ParameterData { Name = "SysNo1", ParameterKey = "5a0c2a6e-0b4e-4a8e-9d55-1f0c3d6b7a01", Instance = true },
+                    IdRefPriSysNo2 = new ParameterData { Name = "SysNo2", ParameterKey = "5a0c2a6e-0b4e-4a8e-9d55-1f0c3d6b7a02", Instance = true },
+                    CategoryItem = new CategoryItem { Name = "Doors", SelectionId = (int)BuiltInCategory.OST_Doors }
+                });
                 Analyze(form, "Doors");
                 var door = Rows(form).Single();
                 Assert.Equal("07", door.RefPriSysNo2);
