@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Autodesk.Revit.DB;
+using Autodesk.Revit.DB.Electrical;
 using Autodesk.Revit.StandIn;
 using CodeTracker;
 using Xunit;
@@ -163,6 +164,71 @@ namespace Tests
             Assert.Equal("Elkraftfordeling til alminnelig forbruk", CodeItemSelectors.CodeLookup["433"]);
             Assert.True(CodeItemSelectors2.RuleSetCodeMap.ContainsKey("ABA"));
             Assert.Equal(CodeItemSelectors2.RuleSetCodeMap.Count, CodeItemSelectors2.BuiltInCodeMap.Count);
+        }
+
+        [Fact]
+        public void ElementsEqualsValueFindsTheElementsThatHoldTheValue()
+        {
+            Document doc = ModelFile.Parse("<Model>" +
+                "<Element id=\"500\" class=\"Wall\" category=\"OST_Walls\" name=\"W\"><Parameter bip=\"ALL_MODEL_MARK\">M1</Parameter></Element>" +
+                "<Element id=\"501\" class=\"Wall\" category=\"OST_Walls\" name=\"W\"><Parameter bip=\"ALL_MODEL_MARK\">M2</Parameter></Element></Model>");
+            List<Element> found = CodeTrackerUtils.GetElementsEqualsValue(doc, new ElementId(BuiltInParameter.ALL_MODEL_MARK), "M1");
+            Assert.Equal(new[] { 500L }, found.Select(e => e.Id.Value));
+        }
+
+        [Fact]
+        public void CurtainMembersAreOnlyHostedRailsAndPanels()
+        {
+            Document doc = ModelFile.Parse("<Model>" +
+                "<Element id=\"800\" class=\"Railing\" category=\"OST_StairsRailing\" name=\"R\" />" +
+                "<Element id=\"801\" class=\"HandRail\" category=\"OST_RailingHandRail\" name=\"H\" host=\"800\" />" +
+                "<Element id=\"802\" class=\"HandRail\" category=\"OST_RailingHandRail\" name=\"H\" />" +
+                "<Element id=\"803\" class=\"TopRail\" category=\"OST_RailingTopRail\" name=\"T\" />" +
+                "<Element id=\"804\" class=\"Wall\" category=\"OST_Walls\" name=\"W\" />" +
+                "<Element id=\"805\" class=\"Panel\" category=\"OST_CurtainWallPanels\" name=\"P\" /></Model>");
+            Element Get(int id) => doc.GetElement(new ElementId(id));
+            Assert.True(CodeTrackerUtils.IsCurtainMember(Get(801)));
+            Assert.False(CodeTrackerUtils.IsCurtainMember(Get(802)));
+            Assert.False(CodeTrackerUtils.IsCurtainMember(Get(803)));
+            Assert.False(CodeTrackerUtils.IsWallCurtainMember(new CodeStructure(new CodeTrackerStorageEx(), Get(804), null)));
+            Assert.True(CodeTrackerUtils.IsWallCurtainMember(new CodeStructure(new CodeTrackerStorageEx(), Get(805), null)));
+        }
+
+        [Fact]
+        public void CircuitNumberShorterThanThePanelPrefixGivesNoNumber()
+        {
+            Document doc = ModelFile.Parse("<Model>" +
+                "<Element id=\"700\" class=\"FamilyInstance\" category=\"OST_ElectricalEquipment\" name=\"PANEL-A\"><Parameter bip=\"RBS_ELEC_CIRCUIT_NAMING\">Panel Name</Parameter></Element>" +
+                "<Element id=\"710\" class=\"ElectricalSystem\" category=\"OST_ElectricalCircuit\" name=\"PANEL-A12\" host=\"700\" />" +
+                "<Element id=\"711\" class=\"ElectricalSystem\" category=\"OST_ElectricalCircuit\" name=\"12\" host=\"700\" /></Model>");
+            var data = new ParameterData { ParameterKey = "" };
+            var circuit = (ElectricalSystem)doc.GetElement(new ElementId(710));
+            var shortCircuit = (ElectricalSystem)doc.GetElement(new ElementId(711));
+            Assert.True(CodeTrackerUtils.GetInternalCircuitNumber(circuit, data, out string number));
+            Assert.Equal("12", number);
+            Assert.False(CodeTrackerUtils.GetInternalCircuitNumber(shortCircuit, data, out _));
+            Assert.False(CodeTrackerUtils.GetInternalCircuitNumber(shortCircuit, data, out _, out _));
+        }
+
+        [Fact]
+        public void TypeParametersOfAnInstanceReadTheirType()
+        {
+            Document doc = ModelFile.Parse("<Model>" +
+                "<Element id=\"401\" class=\"FamilySymbol\" category=\"OST_Doors\" name=\"0915 x 2134mm\" family=\"Single-Flush\" />" +
+                "<Element id=\"600\" class=\"FamilyInstance\" category=\"OST_Doors\" name=\"0915 x 2134mm\" type=\"401\">" +
+                "<Parameter bip=\"ELEM_TYPE_PARAM\" storage=\"ElementId\">401</Parameter><Parameter bip=\"SYMBOL_ID_PARAM\" storage=\"ElementId\">401</Parameter></Element></Model>");
+            Element door = doc.GetElement(new ElementId(600));
+            Assert.True(CodeTrackerUtils.GetNonEmptyParameterString(door.get_Parameter(BuiltInParameter.ELEM_TYPE_PARAM), out string family));
+            Assert.Equal("Single-Flush", family);
+            Assert.True(CodeTrackerUtils.GetNonEmptyParameterString(door.get_Parameter(BuiltInParameter.SYMBOL_ID_PARAM), out string type));
+            Assert.Equal("0915 x 2134mm", type);
+        }
+
+        [Fact]
+        public void InstanceWithoutTypeIsNotExterior()
+        {
+            Document doc = ModelFile.Parse("<Model><Element id=\"600\" class=\"FamilyInstance\" category=\"OST_Doors\" name=\"D\" /></Model>");
+            Assert.False(CodeTrackerUtils.IsExterior(new CodeStructure(new CodeTrackerStorageEx(), doc.GetElement(new ElementId(600)), null)));
         }
     }
 }

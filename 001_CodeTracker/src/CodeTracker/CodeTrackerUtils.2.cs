@@ -293,10 +293,16 @@ namespace CodeTracker
       GetParameters(dataParam, tempElemType);
 
       ParameterData pdRefPriSysClass = GetBuiltInData((BuiltInParameter)(-1002050), false, Autodesk.Revit.DB.SpecTypeId.String.Text);
-      dataParam.Add(pdRefPriSysClass);
+      if (!dataParam.Where(t => t.ParameterKey == pdRefPriSysClass.ParameterKey).Any())
+      {
+        dataParam.Add(pdRefPriSysClass);
+      }
 
       ParameterData pdRefPriSysCode = GetBuiltInData((BuiltInParameter)(-1002051), false, Autodesk.Revit.DB.SpecTypeId.String.Text);
-      dataParam.Add(pdRefPriSysCode);
+      if (!dataParam.Where(t => t.ParameterKey == pdRefPriSysCode.ParameterKey).Any())
+      {
+        dataParam.Add(pdRefPriSysCode);
+      }
 
       return dataParam.OrderBy(x => x.Name).ToList();
     }

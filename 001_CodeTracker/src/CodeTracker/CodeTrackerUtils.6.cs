@@ -71,9 +71,9 @@ namespace CodeTracker
 
             switch (preference)
             {
-                case "Panel Name + Reference Name": prefixLength = refNumberLength + refNameLength; circuitnumber = circuitNumberString.Remove(0, prefixLength); break;
+                case "Panel Name + Reference Name": prefixLength = refNumberLength + refNameLength; circuitnumber = circuitNumberString.Length < prefixLength ? string.Empty : circuitNumberString.Remove(0, prefixLength); break;
                 case "Circuit Number": circuitnumber = circuitNumberString; break;
-                case "Panel Name": prefixLength = panelLength + refNameLength; circuitnumber = circuitNumberString.Remove(0, prefixLength); break;
+                case "Panel Name": prefixLength = panelLength + refNameLength; circuitnumber = circuitNumberString.Length < prefixLength ? string.Empty : circuitNumberString.Remove(0, prefixLength); break;
                 default: return false;
             }
 
@@ -143,9 +143,9 @@ namespace CodeTracker
 
             switch (preference)
             {
-                case "Panel Name + Reference Name": prefixLength = refNumberLength + refNameLength; circuitnumber = circuitNumberString.Remove(0, prefixLength); prefix = panelReferenceNumber; break;
+                case "Panel Name + Reference Name": prefixLength = refNumberLength + refNameLength; circuitnumber = circuitNumberString.Length < prefixLength ? string.Empty : circuitNumberString.Remove(0, prefixLength); prefix = panelReferenceNumber; break;
                 case "Circuit Number": circuitnumber = circuitNumberString; break;
-                case "Panel Name": prefixLength = panelLength + refNameLength; circuitnumber = circuitNumberString.Remove(0, prefixLength); break;
+                case "Panel Name": prefixLength = panelLength + refNameLength; circuitnumber = circuitNumberString.Length < prefixLength ? string.Empty : circuitNumberString.Remove(0, prefixLength); break;
                 default: return false;
             }
 
@@ -562,7 +562,7 @@ namespace CodeTracker
 
                     if (parameter.Id == new ElementId(BuiltInParameter.ELEM_TYPE_PARAM))
                     {
-                        if (e is ElementType elementType) value = elementType.FamilyName;
+                        if ((e as ElementType ?? e.Document.GetElement(parameter.AsElementId())) is ElementType elementType) value = elementType.FamilyName;
                     }
                     else if (parameter.Id == new ElementId(BuiltInParameter.ELEM_FAMILY_AND_TYPE_PARAM))
                     {
@@ -570,7 +570,7 @@ namespace CodeTracker
                     }
                     else if (parameter.Id == new ElementId(BuiltInParameter.SYMBOL_ID_PARAM))
                     {
-                        if (e is ElementType elementType) value = elementType.Name;
+                        if ((e as ElementType ?? e.Document.GetElement(parameter.AsElementId())) is ElementType elementType) value = elementType.Name;
                     }
                     else
                     {
@@ -593,7 +593,7 @@ namespace CodeTracker
             }
 
             value = value ?? string.Empty;
-            value.Trim();
+            value = value.Trim();
 
             return !string.IsNullOrEmpty(value);
         }

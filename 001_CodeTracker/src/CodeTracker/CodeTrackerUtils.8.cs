@@ -569,7 +569,7 @@ namespace CodeTracker
                 return;
 
             //保证取到两位
-            while (source.Length == 3)
+            while (source.Length > 2)
             {
                 source = source.Remove(source.Length - 1, 1);
             }

@@ -208,7 +208,7 @@ namespace CodeTracker
 				{
 					return true;
 				}
-				bool isExternalt = IsParameterTrue(item.ElementType.LookupParameter(ResourceStrings.LookupString(122203)));
+				bool isExternalt = IsParameterTrue(item.ElementType?.LookupParameter(ResourceStrings.LookupString(122203)));
 				if (isExternalt)
 				{
 					return true;
@@ -334,7 +334,7 @@ namespace CodeTracker
 			{
 				return false;
 			}
-			return wall.StructuralUsage == StructuralWallUsage.Bearing;
+			return wall.StructuralUsage != StructuralWallUsage.NonBearing;
 		}
 
 		/// <summary>

@@ -165,9 +165,9 @@ namespace CodeTracker
         {
             if (a is ContinuousRail cr)
             {
-                if (cr.HostRailingId != null)
+                if (cr.HostRailingId == null)
                 {
-                    return true;
+                    return false;
                 }
 
                 if (cr.HostRailingId != ElementId.InvalidElementId)
@@ -186,16 +186,16 @@ namespace CodeTracker
 
             if (a is TopRail tr)
             {
-                if (tr.HostRailingId != null || tr.HostRailingId != ElementId.InvalidElementId)
+                if (tr.HostRailingId != null && tr.HostRailingId != ElementId.InvalidElementId)
                 {
                     return true;
                 }
             }
             if (a is HandRail hr)
             {
-                if (hr.HostRailingId != null)
+                if (hr.HostRailingId == null)
                 {
-                    return true;
+                    return false;
                 }
 
                 if (hr.HostRailingId != ElementId.InvalidElementId)
@@ -240,7 +240,7 @@ namespace CodeTracker
             var iidCurtainPanels = (long) BuiltInCategory.OST_CurtainWallPanels;
             if (iid != iidCurtainPanels)
             {
-                return true;
+                return false;
             }
 
             if (item.Element is Wall wall)
@@ -316,7 +316,7 @@ namespace CodeTracker
             FilterStringRuleEvaluator fe = new FilterStringEquals();
             var frule = new FilterStringRule(vp, fe, value);
 
-            return new ElementParameterFilter(frule, true);
+            return new ElementParameterFilter(frule);
         }
 
         public static List<Element> GetFilteredElements(Document doc,
