@@ -98,6 +98,50 @@ namespace Tests
             }
         }
 
+        // A zone filter that cannot be carried over to the linked model takes no room there, not every room: a rule that
+        // is not carried over (has a value, on a shared parameter only the Kitchen holds), or a filter that is no logical
+        // filter (room name equals Kitchen).
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void AZoneFilterThatCannotBeCarriedOverToTheLinkTakesNoRoom(bool withoutLogicalFilter)
+        {
+            const string Code = "<Element id='32' class='SharedParameterElement' name='Zone Code' guid='5d0c1a43-7f2e-4b8a-9c61-2e4f8a3b7d10' spec='autodesk.spec:spec.string-2.0.0' />";
+            string folder = Path.Combine(Path.GetTempPath(), "ZoneTests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                string rooms = Rooms.Replace("<Parameter bip='ROOM_NAME' storage='String'>Kitchen</Parameter>",
+                    "<Parameter bip='ROOM_NAME' storage='String'>Kitchen</Parameter><Parameter guid='5d0c1a43-7f2e-4b8a-9c61-2e4f8a3b7d10' storage='String'>K</Parameter>");
+                File.WriteAllText(Path.Combine(folder, "Rooms.rvt.xml"), Model(rooms, string.Empty, Code));
+                string host = Path.Combine(folder, "Host.rvt.xml");
+                File.WriteAllText(host, Model(string.Empty, Chairs(100), Code +
+                    "<Element id='49' class='RevitLinkType' name='Rooms.rvt.xml' />" +
+                    "<Element id='50' class='RevitLinkInstance' name='Rooms.rvt.xml' type='49' link='Rooms.rvt.xml' origin='100,0,0' />")
+                    .Replace("<Rule parameter='ROOM_NUMBER' evaluator='HasValue' />", "<Rule parameter='32' evaluator='HasValue' />"));
+                Document doc = ModelFile.Open(host);
+                Choose(doc, ZoneHeight.ActualHeight);
+                if (withoutLogicalFilter)
+                {
+                    using (var transaction = new Transaction(doc, "Filter"))
+                    {
+                        transaction.Start();
+                        ((ParameterFilterElement)doc.GetElement(new ElementId(300))).SetElementFilter(new ElementParameterFilter(
+                            new FilterStringRule(new ParameterValueProvider(new ElementId(BuiltInParameter.ROOM_NAME)), new FilterStringEquals(), "Kitchen")));
+                        transaction.Commit();
+                    }
+                }
+
+                PressOk(doc, dialog => Get<ComboBox>(dialog, "linkFileInstanceX").SelectedIndex = 1);
+
+                Assert.Equal(string.Empty, Zone(doc, Chair2));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
         // A filter made with categories only has no element filter (Revit gives null): its zones are all rooms.
         [Fact]
         public void AZoneFilterWithoutRulesTakesEveryRoom()
@@ -109,6 +153,31 @@ namespace Tests
 
             Assert.Equal("Kitchen", Zone(doc, Chair1));
             Assert.Equal("Bath", Zone(doc, Chair2));
+        }
+
+        // An exterior wall along the Kitchen's north side, its inner face on the room's boundary: the wall belongs to the
+        // room on its inner side, though its centre line lies outside the room.
+        [Fact]
+        public void AnExteriorWallTakesTheRoomOnItsInnerSide()
+        {
+            const int ExteriorWall = 204;
+            string wall = @"
+  <Element id='42' class='WallType' category='OST_Walls' name='Exterior - 180mm' family='Basic Wall'>
+    <Parameter bip='FUNCTION_PARAM' storage='Integer'>1</Parameter>
+    <Parameter bip='WALL_ATTR_WIDTH_PARAM' storage='Double'>0.6</Parameter>
+  </Element>
+  <Element id='204' class='Wall' category='OST_Walls' name='Exterior - 180mm' type='42' level='10'>
+    <Parameter bip='ALL_MODEL_MARK' storage='String'>W204</Parameter>
+    <BoundingBox min='0,10,0' max='10,10.6,8' />
+    <Location><Line start='0,10.3,0' end='10,10.3,0' /></Location>
+  </Element>";
+            Document doc = ModelFile.Parse(Model(Rooms, Chairs(), wall)
+                .Replace("<Category>OST_Furniture</Category>", "<Category>OST_Furniture</Category><Category>OST_Walls</Category>"));
+            Choose(doc, ZoneHeight.ActualHeight);
+
+            PressOk(doc);
+
+            Assert.Equal("Kitchen", Zone(doc, ExteriorWall));
         }
 
         // A chair 10 ft up in the Bath is above the room (8 ft) but below level 2 (12 ft); one 15 ft up in the Kitchen is
@@ -146,6 +215,33 @@ namespace Tests
                 Assert.Contains("Room Name", ((ComboBox)grid.EditingControl).Items.Cast<object>().Select(i => i.ToString()));
                 dialog.Close();
             }
+        }
+
+        // A zone parameter chosen before that the zone filter no longer offers shows as none in its row, and a change of the
+        // zone height saves the zone parameters without it, not with the first one in its place.
+        [Fact]
+        public void AStoredZoneParameterNoLongerOfferedShowsAsNone()
+        {
+            Document doc = ModelFile.Parse(Model(Rooms, Chairs()));
+            Choose(doc, ZoneHeight.ActualHeight);
+            var filter = (ParameterFilterElement)doc.GetElement(new ElementId(300));
+            using (var transaction = new Transaction(doc, "Gone"))
+            {
+                transaction.Start();
+                var zones = RefComplexStorageEx.GetFilterSettings(doc, filter);
+                zones.Parameters.Add(new ParameterItem(99999, "Gone"));
+                RefComplexStorageEx.SetFilterSettings(zones, doc, filter);
+                transaction.Commit();
+            }
+
+            using (var dialog = new RefCompLocHorDialog(Session.Activate(doc).Application))
+            {
+                dialog.Show();
+                Get<ComboBox>(dialog, "zoneHeightCombo").SelectedItem = ZoneHeight.HeightParameter;
+                dialog.Close();
+            }
+
+            Assert.Equal(new[] { "Room Name" }, RefComplexStorageEx.GetFilterSettings(doc, filter).Parameters.Select(p => p.Name));
         }
 
         // What the user chose before: the zones of the filter "Rooms" pass on their name, the elements of the filter

@@ -26,7 +26,7 @@ internal class ParameterFilterMapper
         ElementLogicalFilter sourceFilter = elementFilter as ElementLogicalFilter;
         if (sourceFilter == null)
         {
-            return true;
+            return elementFilter == null;
         }
         IList<ElementFilter> sourceFilters = sourceFilter.GetFilters();
         List<ElementFilter> convertedFilters = new List<ElementFilter>();
@@ -169,6 +169,10 @@ internal class ParameterFilterMapper
         {
             ParameterValueProvider provider = new ParameterValueProvider(parameterId);
             rules.Add(new FilterElementIdRule(provider, elementIdRule.GetEvaluator(), elementIdRule.RuleValue));
+        }
+        else
+        {
+            return false;
         }
         return true;
     }

@@ -512,14 +512,14 @@ internal class ZoneProcessor
     private bool TryGetWallOffsetPoint(Wall wall, out XYZ point)
     {
         point = null;
-        if (wall.WallType.Function == WallFunction.Exterior)
+        if (wall.WallType.Function != WallFunction.Exterior)
         {
             return false;
         }
 
         var offsetCurve = GetWallOffsetCurve(wall);
         point = offsetCurve.Evaluate(0.5, true);
-        return false;
+        return true;
     }
 
     private Curve GetWallOffsetCurve(Wall wall)
@@ -997,7 +997,10 @@ internal class ZoneProcessor
             {
                 if (candidate is SpatialElement)
                 {
-                    CheckCancel(progressDialog, found);
+                    if (CheckCancel(progressDialog, found) != found)
+                    {
+                        return new List<Element>();
+                    }
                     IncrementProgress(progressDialog);
                     var spatialElement = candidate as SpatialElement;
                     if (spatialElement.Location == null)
@@ -1027,7 +1030,10 @@ internal class ZoneProcessor
             }
             foreach (var rebarElement in CollectRebar(outlineFilter))
             {
-                CheckCancel(progressDialog, found);
+                if (CheckCancel(progressDialog, found) != found)
+                {
+                    return new List<Element>();
+                }
                 IncrementProgress(progressDialog);
                 var flag = IsRebarInside(rebarElement, zoneSolid, outline);
                 if (flag)
@@ -1037,12 +1043,20 @@ internal class ZoneProcessor
             }
             foreach (var candidate in CollectWallsAndCurtainSystems(excludedIds, outlineFilter))
             {
-                CheckCancel(progressDialog, found);
+                if (CheckCancel(progressDialog, found) != found)
+                {
+                    return new List<Element>();
+                }
                 IncrementProgress(progressDialog);
 
                 if (candidate is Wall wall && wall.WallType.Kind == WallKind.Curtain)
                 {
                     var wallBox = wall.get_BoundingBox(GraphicalView);
+                    if (wallBox == null)
+                    {
+                        continue;
+                    }
+
                     var wallMin = wallBox.Transform.OfPoint(wallBox.Min);
                     var wallMax = wallBox.Transform.OfPoint(wallBox.Max);
                     var wallOutline = FlattenOutline(new Outline(wallMin, wallMax));
@@ -1059,6 +1073,11 @@ internal class ZoneProcessor
                 }
 
                 var systemBox = candidate.get_BoundingBox(GraphicalView);
+                if (systemBox == null)
+                {
+                    continue;
+                }
+
                 var systemMin = systemBox.Transform.OfPoint(systemBox.Min);
                 var systemMax = systemBox.Transform.OfPoint(systemBox.Max);
                 var systemOutline = FlattenOutline(new Outline(systemMin, systemMax));
@@ -1116,7 +1135,13 @@ internal class ZoneProcessor
 
             foreach (var rebarCurve in curves)
             {
-                foreach (var segment in zoneSolid.IntersectWithCurve(rebarCurve, intersectionOptions))
+                var segments = zoneSolid.IntersectWithCurve(rebarCurve, intersectionOptions);
+                if (!segments.Any())
+                {
+                    return false;
+                }
+
+                foreach (var segment in segments)
                 {
                     if (!Utils.IsZero(rebarCurve.Length - segment.Length))
                     {

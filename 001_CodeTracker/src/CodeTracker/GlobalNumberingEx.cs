@@ -7,7 +7,7 @@ namespace CodeTracker
     public class GlobalNumberingEx
     {
 
-        public static readonly string AutoTypeGuidEx = "392099FF-CAA5-4F86-9052-38BF3B39AA3A";
+        public static readonly string AutoTypeGuidEx = "165DF521-AA25-448C-9F0F-E706E6C41E46";
         public static readonly string AutoTypeNameEx = "GlobalSetting_FireCodeIdentificationEx";
         public static readonly string AutoTypeDataName = "SettingString";
         public static IDictionary<string, string> GetSettings(Autodesk.Revit.DB.Document doc)

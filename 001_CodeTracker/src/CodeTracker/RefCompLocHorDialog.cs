@@ -339,13 +339,14 @@ namespace CodeTracker
 
         private bool SaveSettings()
         {
+            bool success;
             using (var trans = new Transaction(UIApp.ActiveUIDocument.Document, ResourceStrings.LookupString(113114)))
             {
                 trans.Start();
-                SaveUISettings();
+                success = SaveUISettings();
                 trans.Commit();
             }
-            return true;
+            return success;
         }
 
         private bool SaveZoneHeight()
@@ -534,8 +535,8 @@ namespace CodeTracker
                     var idx = dataGrid.Rows.Add();
                     if (!usedIds.Contains(storedItems[i].ParameterKey)) // in case the schema item is missing
                     {
-                        dataGrid.Rows[idx].Cells[0].Value = storedItems[0];
-                        dataGrid.Rows[idx].Cells[0].Tag = storedItems[0];
+                        dataGrid.Rows[idx].Cells[0].Value = _noParameter;
+                        dataGrid.Rows[idx].Cells[0].Tag = _noParameter;
                         continue;
                     }
                     dataGrid.Rows[idx].Cells[0].Value = storedItems[i];
@@ -698,7 +699,9 @@ namespace CodeTracker
 
             // Get all parameters for schema
             var filterSetting = RefComplexStorageEx.GetFilterSettings(RefDocument, schemaFilterItem.FilterElement);
-            setupDataGrid(compParametersDataGrid, GetComponentParameterForSchema(schemaFilterItem.FilterElement), filterSetting.Parameters);
+            var parameterBuiltInIds = GetComponentParameterForSchema(schemaFilterItem.FilterElement);
+            parameterBuiltInIds.Insert(0, _noParameter);
+            setupDataGrid(compParametersDataGrid, parameterBuiltInIds, filterSetting.Parameters);
         }
         #endregion
 
