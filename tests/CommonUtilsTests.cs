@@ -147,6 +147,54 @@ namespace Tests
         }
 
         [Fact]
+        public void CurveLoopUtilJoinsAnArcThatEndsWithinTheToleranceOfTheLoop()
+        {
+            var curves = new List<Curve>
+            {
+                Line.CreateBound(new XYZ(0, 0, 0), new XYZ(10, 0, 0)),
+                Line.CreateBound(new XYZ(10, 0, 0), new XYZ(10, 10, 0)),
+                Arc.Create(new XYZ(10, 10.002, 0), new XYZ(0, 10, 0), new XYZ(5, 12.001, 0)),
+                Line.CreateBound(new XYZ(0, 10, 0), new XYZ(0, 0, 0)),
+            };
+
+            var loops = new CurveLoopUtil().CreateCurveloops(ModelFile.Parse("<Model/>"), curves, true);
+
+            var arc = loops.Single().OfType<Arc>().Single();
+            Assert.True(arc.GetEndPoint(0).IsAlmostEqualTo(new XYZ(10, 10, 0)));
+            Assert.True(arc.Evaluate(0.5, true).DistanceTo(new XYZ(5, 12, 0)) < 0.01);
+        }
+
+        [Fact]
+        public void SolidUtilitiesMakeASphereInAModelWithoutItsGraphicsStyle()
+        {
+            var doc = ModelFile.Parse("<Model/>");
+            using (var t = new Transaction(doc, "sphere"))
+            {
+                t.Start();
+                Assert.NotNull(SolidUtilities.CreateSphere(doc, new XYZ(1, 2, 3), 0.5));
+                t.Commit();
+            }
+        }
+
+        [Fact]
+        public void StringCompacterCollectionRoundTripsMoreStringsThanAUShortCounts()
+        {
+            // Add looks each new string up in the ones before it: the 65,536 distinct strings go into its list directly.
+            var strings = new StringCompacterCollection();
+            typeof(StringCompacterCollection).GetField("list", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .SetValue(strings, Enumerable.Range(0, ushort.MaxValue + 1).Select(i => i.ToString()).ToList());
+
+            var stream = new MemoryStream();
+            Assert.True(strings.Serialize(new SimpleObjectSerializer(stream)));
+            stream.Position = 0;
+            var read = new StringCompacterCollection();
+            Assert.True(read.Deserialize(new SimpleObjectDeserializer(stream)));
+
+            Assert.Equal(ushort.MaxValue + 1, read.Count);
+            Assert.Equal(ushort.MaxValue.ToString(), read[ushort.MaxValue]);
+        }
+
+        [Fact]
         public void ReportListsOneRowPerError()
         {
             using (var report = new Report(new List<string> { "first error", "second error" }))

@@ -394,58 +394,67 @@ internal partial class RevitDocumentContext
             _ = trans.Start();
             b = a_doc.ParameterBindings;
 
-            DefinitionFile file;
-            DefinitionGroup tempGrp;
-            if (!File.Exists(DocumentTitle))//In order for Revit to create a shared parameter that the user can edit (vs. a project parameter)
-            {                                 //We need to create an initial text file with the Revit header
-                _ = PrepareSharedParameterFile(a_doc.Application, a_sharedParameterList, out _, DocumentTitle);
-                a_doc.Application.SharedParametersFilename = DocumentTitle;
-                file = a_doc.Application.OpenSharedParameterFile();
-            }
-            else//If shared parameter txt file already exists
+            string originalFileName = a_doc.Application.SharedParametersFilename;
+            try
             {
-                a_doc.Application.SharedParametersFilename = DocumentTitle;
-                file = a_doc.Application.OpenSharedParameterFile();
-            }
-
-            if (CollectExistingDefinitions(file, a_sharedParameterList) == false)
-            {
-                _ = TaskDialog.Show("SharedParameterFile_Error", "Source path does not match or currently linked to a different Shared Parameter File");
-                return false;
-            }
-
-            tempGrp = file.Groups[groupName];
-            foreach (ParameterDefinition sparamDef in a_sharedParameterList)
-            {
-                ExternalDefinition tempDef = tempGrp.Definitions[sparamDef.Name] as ExternalDefinition;
-                ElementBinding ecm;
-                if (sparamDef.IsInstance)
-                {
-                    ecm = a_doc.Application.Create.NewInstanceBinding(BuildCategorySet(a_doc, sparamDef.Categories));
+                DefinitionFile file;
+                DefinitionGroup tempGrp;
+                if (!File.Exists(DocumentTitle))//In order for Revit to create a shared parameter that the user can edit (vs. a project parameter)
+                {                                 //We need to create an initial text file with the Revit header
+                    _ = PrepareSharedParameterFile(a_doc.Application, a_sharedParameterList, out _, DocumentTitle);
+                    a_doc.Application.SharedParametersFilename = DocumentTitle;
+                    file = a_doc.Application.OpenSharedParameterFile();
                 }
-                else
+                else//If shared parameter txt file already exists
                 {
-                    ecm = a_doc.Application.Create.NewTypeBinding(BuildCategorySet(a_doc, sparamDef.Categories));
+                    a_doc.Application.SharedParametersFilename = DocumentTitle;
+                    file = a_doc.Application.OpenSharedParameterFile();
                 }
 
-                SharedParameterElement b_sharedParameter = ResolveSharedParameter(a_doc, sparamDef, tempDef, ecm, b);
-                if (b_sharedParameter == null)
+                if (CollectExistingDefinitions(file, a_sharedParameterList) == false)
                 {
+                    _ = TaskDialog.Show("SharedParameterFile_Error", "Source path does not match or currently linked to a different Shared Parameter File");
                     return false;
                 }
-                if (sparamDef.IsInstance)
+
+                tempGrp = file.Groups[groupName];
+                foreach (ParameterDefinition sparamDef in a_sharedParameterList)
                 {
-                    InternalDefinition b_definition = b_sharedParameter.GetDefinition();
-                    try//Setting "Vary Across Groups" may fail for some parameters, so errors are ignored
+                    ExternalDefinition tempDef = tempGrp?.Definitions[sparamDef.Name] as ExternalDefinition
+                        ?? file.Groups.Cast<DefinitionGroup>().SelectMany(defGroup => defGroup.Definitions.Cast<ExternalDefinition>()).First(d => d.Name == sparamDef.Name || d.GUID == sparamDef.Guid);
+                    ElementBinding ecm;
+                    if (sparamDef.IsInstance)
                     {
-                        if (b_definition.VariesAcrossGroups != sparamDef.AllowVaryBetweenGroups
-                            && !nonVaryingTypes.Contains(b_definition.GetDataType()))
-                        {
-                            b_definition.SetAllowVaryBetweenGroups(a_doc, sparamDef.AllowVaryBetweenGroups);
-                        }
+                        ecm = a_doc.Application.Create.NewInstanceBinding(BuildCategorySet(a_doc, sparamDef.Categories));
                     }
-                    catch { }
+                    else
+                    {
+                        ecm = a_doc.Application.Create.NewTypeBinding(BuildCategorySet(a_doc, sparamDef.Categories));
+                    }
+
+                    SharedParameterElement b_sharedParameter = ResolveSharedParameter(a_doc, sparamDef, tempDef, ecm, b);
+                    if (b_sharedParameter == null)
+                    {
+                        return false;
+                    }
+                    if (sparamDef.IsInstance)
+                    {
+                        InternalDefinition b_definition = b_sharedParameter.GetDefinition();
+                        try//Setting "Vary Across Groups" may fail for some parameters, so errors are ignored
+                        {
+                            if (b_definition.VariesAcrossGroups != sparamDef.AllowVaryBetweenGroups
+                                && !nonVaryingTypes.Contains(b_definition.GetDataType()))
+                            {
+                                b_definition.SetAllowVaryBetweenGroups(a_doc, sparamDef.AllowVaryBetweenGroups);
+                            }
+                        }
+                        catch { }
+                    }
                 }
+            }
+            finally
+            {
+                a_doc.Application.SharedParametersFilename = originalFileName;
             }
             _ = trans.Commit();
         }
@@ -484,7 +493,7 @@ internal partial class RevitDocumentContext
                 existingCategoryIds.Add(cat.Id);
             }
 
-            if (!existingCategoryIds.Except(a_sparamDef.Categories).Any())
+            if (!existingCategoryIds.Except(a_sparamDef.Categories).Any() && !a_sparamDef.Categories.Except(existingCategoryIds).Any())
             {
                 return sparamElem;
             }

@@ -96,7 +96,7 @@ namespace RealLifeObjectMapping
 
                             if (!String.IsNullOrEmpty(fileFound))
                             {
-                                codeDictionary.Add(justCode, fileFound);
+                                codeDictionary[justCode] = fileFound;
                                 newTask.WriteLine(fileFound + ";" + line);
                             }
                         }

@@ -29,6 +29,9 @@ namespace BelvaTor
         /// </summary>
         readonly Assembly dllAssembly = Assembly.GetExecutingAssembly();
 
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         private void DocumentOpened(object sender, DocumentOpenedEventArgs args)
         {
             uiApp = new UIApplication(sender as Autodesk.Revit.ApplicationServices.Application);
@@ -184,12 +187,15 @@ namespace BelvaTor
         }
         private BitmapSource GetImageSource(Bitmap image)
         {
-            return Imaging.CreateBitmapSourceFromHBitmap(
-            image.GetHbitmap(),
+            IntPtr hBitmap = image.GetHbitmap();
+            BitmapSource source = Imaging.CreateBitmapSourceFromHBitmap(
+            hBitmap,
             IntPtr.Zero,
             System.Windows.Int32Rect.Empty,
             BitmapSizeOptions.FromEmptyOptions()
             );
+            DeleteObject(hBitmap);
+            return source;
         }
         public PushButton AddButton(RibbonPanel panel, Type type, string visibleName, Bitmap image = null, string tooltip = "")
         {
@@ -206,12 +212,14 @@ namespace BelvaTor
             pushBtn.ToolTip = tooltip;
             if (image != null)
             {
+                IntPtr hBitmap = image.GetHbitmap();
                 System.Windows.Media.Imaging.BitmapSource image1 = Imaging.CreateBitmapSourceFromHBitmap(
-                image.GetHbitmap(),
+                hBitmap,
                 IntPtr.Zero,
                 System.Windows.Int32Rect.Empty,
                 BitmapSizeOptions.FromEmptyOptions()
                 );
+                DeleteObject(hBitmap);
 
                 // Set the image for the button
                 pushBtn.LargeImage = image1;
@@ -232,12 +240,14 @@ namespace BelvaTor
                 //Add the image
                 if (image != null)
                 {
+                    IntPtr hBitmap = image.GetHbitmap();
                     var image1 = Imaging.CreateBitmapSourceFromHBitmap(
-                    image.GetHbitmap(),
+                    hBitmap,
                     IntPtr.Zero,
                     System.Windows.Int32Rect.Empty,
                     BitmapSizeOptions.FromEmptyOptions()
                     );
+                    DeleteObject(hBitmap);
                     button.LargeImage = image1;
                 }
                 splitButton1.AddPushButton(button);
@@ -309,12 +319,14 @@ namespace BelvaTor
                 image = Properties.Resources.smiley_cool_16; // Smiley image - a placeholder in case i forget the image
             }
             pushButtonData1.ToolTip = tooltip;
+            IntPtr hBitmap = image.GetHbitmap();
             System.Windows.Media.Imaging.BitmapSource image1 = Imaging.CreateBitmapSourceFromHBitmap(
-            image.GetHbitmap(),
+            hBitmap,
             IntPtr.Zero,
             System.Windows.Int32Rect.Empty,
             BitmapSizeOptions.FromEmptyOptions()
             );
+            DeleteObject(hBitmap);
 
             // Set the image for the button
             pushButtonData1.LargeImage = image1;

@@ -6,7 +6,7 @@ namespace CommonUtils
 {
     public partial class CurveLoopUtil
     {
-        private readonly double TOLERANCE = UnitUtils.ConvertToInternalUnits(1, SpecTypeId.Length);
+        private readonly double TOLERANCE = UnitUtils.ConvertToInternalUnits(1, UnitTypeId.Millimeters);
 
         public IList<CurveLoop> CreateCurveloops(Document doc, List<Curve> curves, bool closedOnly)
         {
@@ -162,7 +162,7 @@ namespace CommonUtils
             {
                 var xyz = curve.Evaluate(0.5, true);
                 var item = Utils.RotateVectorClockwise(line.Direction);
-                var item2 = Plane.CreateByNormalAndOrigin(end, xyz).SignedDistanceTo(xyz);
+                var item2 = Plane.CreateByNormalAndOrigin(item, end).SignedDistanceTo(xyz);
                 var xyz2 = line.Evaluate(0.5, true);
                 xyz2 = xyz2.Add(item.Normalize() * item2);
                 var thirdPoint = xyz2;

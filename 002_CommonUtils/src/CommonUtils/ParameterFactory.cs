@@ -46,16 +46,20 @@ namespace CommonUtils
             string originalFullfileName = app.SharedParametersFilename;
 
             app.SharedParametersFilename = fullFileName;
+            try
+            {
+                // recreate the empty file for shared parameters
+                new StreamWriter(fullFileName, false).Close();
 
-            // recreate the empty file for shared parameters
-            new StreamWriter(fullFileName, false).Close();
+                DefinitionFile spf = app.OpenSharedParameterFile();
 
-            DefinitionFile spf = app.OpenSharedParameterFile();
-
-            CreateParametersInGroup(spf, definitions);
-
-            // restore the original shared parameter file
-            app.SharedParametersFilename = originalFullfileName;
+                CreateParametersInGroup(spf, definitions);
+            }
+            finally
+            {
+                // restore the original shared parameter file
+                app.SharedParametersFilename = originalFullfileName;
+            }
 
             return true;
         }

@@ -10,18 +10,26 @@ namespace CommonUtils
     {
         public static Guid GetParameterGUID(Document rvtDoc, string fileName, string parameterName)
         {
+            string originalFileName = rvtDoc.Application.SharedParametersFilename;
             rvtDoc.Application.SharedParametersFilename = fileName;
-            DefinitionFile spFile = rvtDoc.Application.OpenSharedParameterFile();
-            if (spFile == null)
+            try
             {
-                throw new Exception("SharedParameterFile " + fileName + " not found");
+                DefinitionFile spFile = rvtDoc.Application.OpenSharedParameterFile();
+                if (spFile == null)
+                {
+                    throw new Exception("SharedParameterFile " + fileName + " not found");
+                }
+                var extDef = spFile.Groups.Cast<DefinitionGroup>().SelectMany(g => g.Definitions.Cast<ExternalDefinition>(), (g, d) => new { Group = g, Definition = d }).Where(item => item.Definition.Name == parameterName).Select(item => item.Definition);
+                if (extDef == null || extDef.Count() < 1)
+                {
+                    throw new Exception("Definition " + parameterName + " not found");
+                }
+                return extDef.First().GUID;
             }
-            var extDef = spFile.Groups.Cast<DefinitionGroup>().SelectMany(g => g.Definitions.Cast<ExternalDefinition>(), (g, d) => new { Group = g, Definition = d }).Where(item => item.Definition.Name == parameterName).Select(item => item.Definition);
-            if (extDef == null || extDef.Count() < 1)
+            finally
             {
-                throw new Exception("Definition " + parameterName + " not found");
+                rvtDoc.Application.SharedParametersFilename = originalFileName;
             }
-            return extDef.First().GUID;
         }
 
         private static string GetCachedSharedParameterFile()
@@ -38,28 +46,36 @@ namespace CommonUtils
         public static bool AttachSharedParameter(Document rvtDoc, string paramName, CategorySet paramCategories, BuiltInParameterGroup group, bool instanceBinding,
                                                  BindingMap map, bool userModifiable = true, bool visible = true)
         {
+            string originalFileName = rvtDoc.Application.SharedParametersFilename;
             rvtDoc.Application.SharedParametersFilename = GetCachedSharedParameterFile();
-            DefinitionFile spFile = rvtDoc.Application.OpenSharedParameterFile();
-            if (spFile == null)
-            {
-                throw new Exception("Shared parameter file not found");
-            }
-
-            var extDefs = spFile.Groups.Cast<DefinitionGroup>().SelectMany(g => g.Definitions.Cast<ExternalDefinition>(), (g, d) => new { Group = g, Definition = d })
-                .Where(item => item.Definition.Name == paramName).Select(item => item.Definition);
-
             ExternalDefinition extDef;
-            if (extDefs == null || extDefs.Count() < 1)
+            try
             {
-                ExternalDefinitionCreationOptions option = new ExternalDefinitionCreationOptions(paramName, SpecTypeId.String.Text);
-                option.UserModifiable = userModifiable;
-                option.Visible = visible;
-                option.GUID = Guid.NewGuid();
-                extDef = spFile.Groups.Cast<DefinitionGroup>().First().Definitions.Create(option) as ExternalDefinition;
+                DefinitionFile spFile = rvtDoc.Application.OpenSharedParameterFile();
+                if (spFile == null)
+                {
+                    throw new Exception("Shared parameter file not found");
+                }
+
+                var extDefs = spFile.Groups.Cast<DefinitionGroup>().SelectMany(g => g.Definitions.Cast<ExternalDefinition>(), (g, d) => new { Group = g, Definition = d })
+                    .Where(item => item.Definition.Name == paramName).Select(item => item.Definition);
+
+                if (extDefs == null || extDefs.Count() < 1)
+                {
+                    ExternalDefinitionCreationOptions option = new ExternalDefinitionCreationOptions(paramName, SpecTypeId.String.Text);
+                    option.UserModifiable = userModifiable;
+                    option.Visible = visible;
+                    option.GUID = Guid.NewGuid();
+                    extDef = spFile.Groups.Cast<DefinitionGroup>().First().Definitions.Create(option) as ExternalDefinition;
+                }
+                else
+                {
+                    extDef = extDefs.First();
+                }
             }
-            else
+            finally
             {
-                extDef = extDefs.First();
+                rvtDoc.Application.SharedParametersFilename = originalFileName;
             }
 
             Binding b = null;
@@ -156,15 +172,15 @@ namespace CommonUtils
             return true;
         }
 
-        private static int GetCategorySetHash(CategorySet a)
+        private static string GetCategorySetHash(CategorySet a)
         {
-            var hash = 0;
+            var hash = new SortedSet<int>();
             foreach (Category category in a)
             {
-                hash += category.Id.IntegerValue;
+                hash.Add(category.Id.IntegerValue);
             }
 
-            return hash;
+            return string.Join(",", hash);
         }
     }
 

@@ -72,7 +72,7 @@ namespace CommonUtils
                 .Cast<GraphicsStyle>()
                 .FirstOrDefault(gs => gs.Name.Equals("AIS_RefPoint"));
 
-            return new SolidOptions(material.Id, graphicsStyle.Id);
+            return new SolidOptions(material.Id, graphicsStyle?.Id ?? ElementId.InvalidElementId);
         }
 
         public static Material GetOrCreateMaterial(Document doc, Color color, string materialName, int transparency = 0)
@@ -116,10 +116,10 @@ namespace CommonUtils
         private Solid CreateBox(XYZ center, double width, double height, double length)
         {
             List<Curve> profileCurves = new List<Curve>();
-            XYZ p1 = new XYZ(-width / 2, -height / 2, -length / 2);
-            XYZ p2 = new XYZ(-width / 2, height / 2, -length / 2);
-            XYZ p3 = new XYZ(width / 2, height / 2, -length / 2);
-            XYZ p4 = new XYZ(width / 2, -height / 2, -length / 2);
+            XYZ p1 = center + new XYZ(-width / 2, -height / 2, -length / 2);
+            XYZ p2 = center + new XYZ(-width / 2, height / 2, -length / 2);
+            XYZ p3 = center + new XYZ(width / 2, height / 2, -length / 2);
+            XYZ p4 = center + new XYZ(width / 2, -height / 2, -length / 2);
 
             profileCurves.Add(Line.CreateBound(p1, p2));
             profileCurves.Add(Line.CreateBound(p2, p3));
@@ -129,7 +129,7 @@ namespace CommonUtils
             CurveLoop loop = CurveLoop.Create(profileCurves);
             SolidOptions solidOptions = new SolidOptions(ElementId.InvalidElementId, ElementId.InvalidElementId);
 
-            return GeometryCreationUtilities.CreateExtrusionGeometry(new List<CurveLoop> { loop }, center, length, solidOptions);
+            return GeometryCreationUtilities.CreateExtrusionGeometry(new List<CurveLoop> { loop }, XYZ.BasisZ, length, solidOptions);
         }
 
         public static Solid CreateSphere(Document doc, XYZ centre, double radius)

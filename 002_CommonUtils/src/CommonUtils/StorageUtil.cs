@@ -611,7 +611,7 @@ namespace CommonUtils
             else return;
 
             preData.Remove(keyOld);
-            preData.Add(keyNew, value);
+            preData[keyNew] = value;
 
             using (var trans = new SubTransaction(document))
             {
@@ -665,7 +665,7 @@ namespace CommonUtils
             var result = false;
             if (element == null) return false;
 
-            var trans = new SubTransaction(element.Document);
+            using var trans = new SubTransaction(element.Document);
             trans.Start();
 
             try
@@ -695,7 +695,7 @@ namespace CommonUtils
             var result = false;
             if (element == null) return false;
 
-            var trans = new SubTransaction(element.Document);
+            using var trans = new SubTransaction(element.Document);
             trans.Start();
 
             try
@@ -724,7 +724,7 @@ namespace CommonUtils
             var result = false;
             if (element == null) return false;
 
-            var trans = new SubTransaction(element.Document);
+            using var trans = new SubTransaction(element.Document);
             trans.Start();
 
             try

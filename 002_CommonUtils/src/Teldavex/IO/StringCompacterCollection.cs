@@ -42,7 +42,7 @@ namespace Teldavex.IO
       BinaryWriter bw = serializer.Writer;
 
       // write number of strings stored
-      ushort count = (ushort)this.Count;
+      int count = this.Count;
       bw.Write(count);
 
       // empty array; we're done
@@ -87,7 +87,7 @@ namespace Teldavex.IO
       compacter = null;
 
       // Read number of strings
-      ushort count = r.ReadUInt16();
+      int count = r.ReadInt32();
 
       if (count <= 0)
         return;
