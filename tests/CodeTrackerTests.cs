@@ -164,5 +164,23 @@ namespace Tests
             Assert.True(CodeItemSelectors2.RuleSetCodeMap.ContainsKey("ABA"));
             Assert.Equal(CodeItemSelectors2.RuleSetCodeMap.Count, CodeItemSelectors2.BuiltInCodeMap.Count);
         }
+
+        [Fact]
+        public void IfcParameterExporterWritesANewIfcGuidOverAnInvalidOne()
+        {
+            Document doc = ModelFile.Parse("<Model><Element id=\"500\" class=\"Wall\" category=\"OST_Walls\" name=\"W\">" +
+                "<Parameter bip=\"IFC_GUID\" storage=\"String\">not a guid</Parameter></Element></Model>");
+            Element wall = doc.GetElement(new ElementId(500));
+            using (var t = new Transaction(doc, "IFC GUID"))
+            {
+                t.Start();
+                Assert.True(IfcParameterExporter.TryWriteElementValue(wall, false, true));
+                t.Commit();
+            }
+            string guid = wall.get_Parameter(BuiltInParameter.IFC_GUID).AsString();
+            Assert.Equal(22, guid.Length);
+            Assert.True(IfcParameterExporter.TryWriteElementValue(wall, false, true));
+            Assert.Equal(guid, wall.get_Parameter(BuiltInParameter.IFC_GUID).AsString());
+        }
     }
 }

@@ -498,7 +498,7 @@ internal class ClassificationPresenter
         System.Windows.Forms.MessageBox.Show(ex.Message);
         if (this.Progress != null)
           this.Progress.CloseIt();
-        return true;
+        return false;
       }
       finally
       {

@@ -56,7 +56,7 @@ class FamilyTypeReport
             }
         }
         sw.Stop();
-        var seconds = sw.Elapsed.Seconds;
+        var seconds = (int)sw.Elapsed.TotalSeconds;
         System.Windows.Forms.MessageBox.Show($"{fam_type_to_code_dict.Keys.Count} Codes; Rate: {seconds}");
     }
 

@@ -110,6 +110,10 @@ internal partial class IfcMappingHelper
         {
             return false;
         }
+        finally
+        {
+            textFieldParser.Dispose();
+        }
         return true;
     }
 

@@ -69,7 +69,7 @@ internal class IfcParameterExporter
 		{
 			return true;
 		}
-		string value = ((!useExportId) ? GetParameterValue(element.get_Parameter(parameter)) : ConvertToIfcGuid(ExportUtils.GetExportId(element.Document, element.Id)));
+		string value = ((!useExportId) ? GetParameterValue(element.get_Parameter(parameter), true) : ConvertToIfcGuid(ExportUtils.GetExportId(element.Document, element.Id)));
 		using (SubTransaction subTransaction = new SubTransaction(element.Document))
 		{
 			subTransaction.Start();
@@ -102,7 +102,7 @@ internal class IfcParameterExporter
 			}
 			if (WorksharingUtils.GetCheckoutStatus(document, elementId, out message) == CheckoutStatus.OwnedByOtherUser)
 			{
-				message = message + text + message + ResourceStrings.LookupString(36453);
+				message = text + message + ResourceStrings.LookupString(36453);
 				return false;
 			}
 		}

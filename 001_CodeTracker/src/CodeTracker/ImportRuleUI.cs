@@ -48,6 +48,11 @@ namespace CodeTracker
             }
 
             List<Rule> rules = ConvertCsv(doc, fileName);
+            if (rules == null)
+            {
+                message = fileName + " could not be read";
+                return Result.Failed;
+            }
             string path = CodeTrackerUtils.GetDefaultRulesetPath(sourceType);
             Directory.CreateDirectory(Path.GetDirectoryName(path));
             CodeTrackerUtils.SaveXML(rules, path);
@@ -108,7 +113,8 @@ namespace CodeTracker
                 }
                 catch
                 {
-                    // skip
+                    // the file could not be read to its end
+                    return null;
                 }
             }
             return rules;

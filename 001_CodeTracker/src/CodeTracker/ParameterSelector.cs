@@ -47,7 +47,8 @@ namespace CodeTracker
                 indexG = paramList.IndexOf(foundParams.First());
             }
             indexG = (indexG >= 0) ? indexG : 0;
-            comboParam.SelectedIndex = indexG;
+            if (comboParam.Items.Count > 0)
+                comboParam.SelectedIndex = indexG;
         }
 
         protected override void Dispose(bool disposing)

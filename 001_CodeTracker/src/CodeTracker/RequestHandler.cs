@@ -269,7 +269,10 @@ namespace CodeTracker
 											{
 												this.Form.dataGridView1.Rows[rowIndex].Cells[dataGridColumnIndex2].Value =
 													codeStructure.RefPriSysVisible;
-												this.Form.dataGridView1.Rows[rowIndex].Cells[columnIndex1].Value = codeStructure.RefPriSysNo1;
+												if (name && columnIndex1 != -1)
+												{
+													this.Form.dataGridView1.Rows[rowIndex].Cells[columnIndex1].Value = codeStructure.RefPriSysNo1;
+												}
 												tag1.RefPriSysClass = codeStructure.RefPriSysClass;
 												this.Form.dataGridView1.Rows[rowIndex].Tag = tag1;
 												rowIndex++;
@@ -589,9 +592,11 @@ namespace CodeTracker
 									}
 									else if (!this.processedTypeIds.Contains(tag7.IdType))
 									{
-										this.SetParameterData(tag7.ElementType, idRefPriSysComp, tag7.RefPriSysComp);
-										this.processedTypeIds.Add(tag7.IdType);
-										flag4 = true;
+										if (this.SetParameterData(tag7.ElementType, idRefPriSysComp, tag7.RefPriSysComp))
+										{
+											this.processedTypeIds.Add(tag7.IdType);
+											flag4 = true;
+										}
 									}
 									else
 									{

@@ -42,9 +42,9 @@ namespace CodeTracker
             {
                 return new List<Rule>();
             }
-            if (!CodeTrackerUtils.Deserialize<List<Rule>>(path, out string _, out List<Rule> rules) || rules == null)
+            if (!CodeTrackerUtils.Deserialize<List<Rule>>(path, out string error, out List<Rule> rules) || rules == null)
             {
-                return new List<Rule>();
+                throw new InvalidDataException(path + ": " + error);
             }
             return rules;
         }

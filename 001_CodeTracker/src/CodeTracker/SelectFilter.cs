@@ -15,8 +15,10 @@ namespace CodeTracker
 			var uiApp = commandData.Application;
 			var doc = uiApp.ActiveUIDocument.Document;
 			if (doc.IsFamilyDocument) return Result.Succeeded;
-			var fflist = new FilterSelector(uiApp);
-			fflist.ShowDialog();
+			using (var fflist = new FilterSelector(uiApp))
+			{
+				fflist.ShowDialog();
+			}
 			return Result.Succeeded;
 		}
     }
