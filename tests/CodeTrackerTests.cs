@@ -230,5 +230,23 @@ namespace Tests
             Document doc = ModelFile.Parse("<Model><Element id=\"600\" class=\"FamilyInstance\" category=\"OST_Doors\" name=\"D\" /></Model>");
             Assert.False(CodeTrackerUtils.IsExterior(new CodeStructure(new CodeTrackerStorageEx(), doc.GetElement(new ElementId(600)), null)));
         }
+
+        [Fact]
+        public void IfcParameterExporterWritesANewIfcGuidOverAnInvalidOne()
+        {
+            Document doc = ModelFile.Parse("<Model><Element id=\"500\" class=\"Wall\" category=\"OST_Walls\" name=\"W\">" +
+                "<Parameter bip=\"IFC_GUID\" storage=\"String\">not a guid</Parameter></Element></Model>");
+            Element wall = doc.GetElement(new ElementId(500));
+            using (var t = new Transaction(doc, "IFC GUID"))
+            {
+                t.Start();
+                Assert.True(IfcParameterExporter.TryWriteElementValue(wall, false, true));
+                t.Commit();
+            }
+            string guid = wall.get_Parameter(BuiltInParameter.IFC_GUID).AsString();
+            Assert.Equal(22, guid.Length);
+            Assert.True(IfcParameterExporter.TryWriteElementValue(wall, false, true));
+            Assert.Equal(guid, wall.get_Parameter(BuiltInParameter.IFC_GUID).AsString());
+        }
     }
 }
