@@ -164,5 +164,32 @@ namespace Tests
             Assert.True(CodeItemSelectors2.RuleSetCodeMap.ContainsKey("ABA"));
             Assert.Equal(CodeItemSelectors2.RuleSetCodeMap.Count, CodeItemSelectors2.BuiltInCodeMap.Count);
         }
+
+        [Fact]
+        public void ReinforcementTakesTheSystemCodesOfItsHost()
+        {
+            var doc = ModelFile.Parse("<Model>" +
+                "<Element id='100' class='Floor' category='OST_Floors' name='Slab'><Parameter bip='ALL_MODEL_TYPE_COMMENTS' storage='String'>251</Parameter></Element>" +
+                "<Element id='200' class='AreaReinforcement' category='OST_AreaRein' name='Area' host='100'/>" +
+                "<Element id='201' class='FabricSheet' category='OST_FabricReinforcement' name='Sheet' host='100'/>" +
+                "</Model>");
+            foreach (int id in new[] { 200, 201 })
+            {
+                Element element = doc.GetElement(new ElementId(id));
+                var storage = new CodeTrackerStorageEx { CategoryItem = new CategoryItem { SelectionId = element.Category.Id.IntegerValue } };
+                var item = new CodeStructure(storage, element, null);
+                new CodeItemSelectors2(doc, storage, new List<ElementId> { element.Id }, ClassificationMode.BuiltInOnly).ApplySystemParameters(item);
+                Assert.Equal("251", item.RefPriSysClass);
+            }
+        }
+
+        [Fact]
+        public void ComponentTypePatternsSplitLettersFromDigits()
+        {
+            Assert.True(CodeTrackerUtils.GetComponentTypePatternx("AB12CD", out string s0, out string s1, out string s2));
+            Assert.Equal(new[] { "AB", "12", "CD" }, new[] { s0, s1, s2 });
+            Assert.True(CodeTrackerUtils.MatchTypeComponentPattern("AB.12.3", out s0, out s1, out s2));
+            Assert.Equal(new[] { "AB", "12", "3" }, new[] { s0, s1, s2 });
+        }
     }
 }

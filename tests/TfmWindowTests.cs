@@ -319,5 +319,46 @@ namespace Tests
                 Assert.Empty(boxes.Texts);
             }
         }
+
+        [Fact]
+        public void AThinDirectShapeWallGetsTheThinLabelOfItsSide()
+        {
+            var doc = ModelFile.Parse("<Model>" +
+                "<Element id='500' class='DirectShape' category='OST_Walls' name='Inner'><Parameter name='Width' storage='Double'>0.1</Parameter></Element>" +
+                "<Element id='501' class='DirectShape' category='OST_Walls' name='Outer'><Parameter name='Width' storage='Double'>0.1</Parameter>" +
+                "<Parameter name='IsExternal(Pset_WallCommon)' storage='Integer'>1</Parameter></Element>" +
+                "</Model>");
+            using (CodeUI form = OpenWindow(doc))
+            using (var boxes = new MessageBoxCloser())
+            {
+                Analyze(form, "Walls");
+                Assert.Equal(new[] { "500 246", "501 235" },
+                    Rows(form).Select(r => r.Element.Id.IntegerValue + " " + r.RefPriSysClass).OrderBy(r => r));
+                Assert.Empty(boxes.Texts);
+            }
+        }
+
+        [Fact]
+        public void ACircuitWithoutAPanelKeepsItsNumberFromItsParameter()
+        {
+            var doc = ModelFile.Parse("<Model>" +
+                "<Element id='10' class='ElectricalSystem' category='OST_ElectricalCircuit' name='1' systemtype='PowerCircuit'>" +
+                "<Parameter guid='5a0c2a6e-0b4e-4a8e-9d55-1f0c3d6b7a02' name='SysNo2' storage='String'>12</Parameter></Element>" +
+                "<Element id='701' class='SharedParameterElement' name='SysNo2' guid='5a0c2a6e-0b4e-4a8e-9d55-1f0c3d6b7a02' spec='autodesk.spec:spec.string-2.0.0'/>" +
+                "<Binding parameter='701' kind='Instance'><Category>OST_ElectricalCircuit</Category></Binding>" +
+                "</Model>");
+            using (CodeUI form = OpenWindow(doc))
+            using (var boxes = new MessageBoxCloser())
+            {
+                SaveSettings(doc, "ElectricalSystem.PowerCircuit", new CodeTrackerStorageEx
+                {
+                    IdRefPriSysNo2 = new ParameterData { Name = "SysNo2", ParameterKey = "5a0c2a6e-0b4e-4a8e-9d55-1f0c3d6b7a02", Instance = true },
+                    CategoryItem = new CategoryItem { Name = "ElectricalSystem.PowerCircuit", SelectionId = (int)BuiltInCategory.OST_ElectricalCircuit }
+                });
+                Analyze(form, "ElectricalSystem.PowerCircuit");
+                Assert.Equal("12", Rows(form).Single().RefPriSysNo2);
+                Assert.Empty(boxes.Texts);
+            }
+        }
     }
 }

@@ -170,7 +170,7 @@ internal partial class CodeItemSelectors
 
             if (CodeTrackerUtils.GetParameterValueAsDouble(Structure.Element, ResourceStrings.LookupString(120979), out width) && UnitUtils.ConvertToInternalUnits(65d, UnitTypeId.Millimeters) > width)
             {
-                return ResourceStrings.LookupString(121023);
+                return ResourceStrings.LookupString(CodeTrackerUtils.IsExterior(Structure) ? 121023 : 120997);
             }
 
             //Get Exterior

@@ -593,7 +593,7 @@ internal partial class CodeItemSelectors
                 tagged.RefPriSysNo2 = m.Value;
                 tagged.ParameterStatus.RefPriSysNo2Locked = true;
 
-                if (es.BaseEquipment.get_Parameter(BuiltInParameter.EQUIPMENT_NAME_CODE).AsValueString() ==
+                if (es.BaseEquipment?.get_Parameter(BuiltInParameter.EQUIPMENT_NAME_CODE).AsValueString() ==
                     ResourceStrings.LookupString(115621))
                 {
                     string data2;

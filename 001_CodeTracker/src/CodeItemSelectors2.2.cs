@@ -122,7 +122,7 @@ internal partial class CodeItemSelectors2
             return true;
         }
 
-        var str3 = codeStructure.FamilyAndType.ToUpper();
+        var str3 = codeStructure.FamilyAndType?.ToUpper();
         if (string.IsNullOrEmpty(str3))
         {
             str3 = "";

@@ -158,6 +158,7 @@ internal partial class CodeItemSelectors2
 		this.UseBuiltInDetection = CodeTrackerUtils.UseBuiltInDetection(mode);
 		this.ElementCodes = new Dictionary<ElementId, string>();
 		this.Storage = codeTrackerStorage;
+		this.Settings = GlobalSettingsEx.GetSettings(doc, false);
 	}
 
 	public void ApplySystemParameters(CodeStructure cs)
@@ -355,7 +356,7 @@ internal partial class CodeItemSelectors2
 			hostElem = host;
 			return hostElem != null;
 		}
-		bool flag2 = elem is Rebar;
+		bool flag2 = elem is Rebar || elem is RebarInSystem || elem is AreaReinforcement || elem is FabricSheet;
 		if (flag2)
 		{
 			bool flag3 = this.TryGetRebarHost(elem, out hostElem);

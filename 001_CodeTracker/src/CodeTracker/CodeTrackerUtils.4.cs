@@ -44,7 +44,7 @@ namespace CodeTracker
                 }
 
                 foreach (IGrouping<ElementId, Element> item in from x in filteredElementCollector
-                                                               group x by x.GetTypeId() into x
+                                                               group x by x.Category.Id into x
                                                                select x)
                 {
                     string item2 = LabelUtils.GetLabelFor((BuiltInCategory)item.Key.IntegerValue) + ": " + item.Count().ToString();
@@ -84,7 +84,7 @@ namespace CodeTracker
                 filteredElementCollector.WherePasses(filter);
             }
             foreach (IGrouping<ElementId, Element> item in from x in filteredElementCollector
-                                                           group x by x.GetTypeId() into x
+                                                           group x by x.Category.Id into x
                                                            select x)
             {
                 string item2 = LabelUtils.GetLabelFor((BuiltInCategory)item.Key.IntegerValue) + ": " + item.Count().ToString();

@@ -61,7 +61,7 @@ namespace CodeTracker
 			{
 				return false;
 			}
-			Autodesk.Revit.DB.PlanarFace bottomFace = Utils.GetBottomFace(elementSolids.OrderBy((Autodesk.Revit.DB.Solid x) => x.GetBoundingBox().Min.Z).Last<Autodesk.Revit.DB.Solid>());
+			Autodesk.Revit.DB.PlanarFace bottomFace = Utils.GetBottomFace(elementSolids.OrderBy((Autodesk.Revit.DB.Solid x) => x.GetBoundingBox().Min.Z).First<Autodesk.Revit.DB.Solid>());
 			if (bottomFace == null)
 			{
 				return false;
@@ -88,12 +88,12 @@ namespace CodeTracker
 				View = uIDocument.ActiveGraphicalView,
 				IncludeNonVisibleObjects = true
 			});
-			IList<Autodesk.Revit.DB.CurveLoop> edgesAsCurveLoops = ((geometryElement.Where((GeometryObject go) => go is Solid).FirstOrDefault<GeometryObject>() as Solid).Faces[0] as Autodesk.Revit.DB.PlanarFace).GetEdgesAsCurveLoops();
+			IList<Autodesk.Revit.DB.CurveLoop> edgesAsCurveLoops = ((geometryElement?.Where((GeometryObject go) => go is Solid).FirstOrDefault<GeometryObject>() as Solid)?.Faces[0] as Autodesk.Revit.DB.PlanarFace)?.GetEdgesAsCurveLoops();
 			if (edgesAsCurveLoops != null && edgesAsCurveLoops.Count > 0)
 			{
 				out_curveLoop = edgesAsCurveLoops[0];
 			}
-			return true;
+			return out_curveLoop != null;
 		}
 
 		private static bool TryBuildSketchProfileLoop(Sketch sketch, out Autodesk.Revit.DB.CurveLoop outCurveLoop)

@@ -36,7 +36,7 @@ namespace CodeTracker
             string[] items = pattern.Split(text);
             if (items.Count() == 0)
                 return false;
-            IEnumerable<string> ens = items.Where(x => x != " ");
+            IEnumerable<string> ens = items.Where(x => !string.IsNullOrWhiteSpace(x));
 
             List<string> list = new List<string>();
             for (int i = 0; i < ens.Count(); i++)
@@ -381,7 +381,7 @@ namespace CodeTracker
                     sb.Append(text[i]);
             }
             sb.Append(text[text.Length - 1]);
-            string[] parts = sb.ToString().Split(' ');
+            string[] parts = sb.ToString().Split(new[] { ' ', '/' }, StringSplitOptions.RemoveEmptyEntries);
             for (int j = 0; j < parts.Length; j++)
             {
                 string item = parts[j];
@@ -433,7 +433,7 @@ namespace CodeTracker
                 return false;
             }
             int index = toTest.IndexOf(value);
-            if (index != 0)
+            if (index < 0)
             {
                 return false;
             }
