@@ -212,14 +212,7 @@ namespace BelvaTor
             pushBtn.ToolTip = tooltip;
             if (image != null)
             {
-                IntPtr hBitmap = image.GetHbitmap();
-                System.Windows.Media.Imaging.BitmapSource image1 = Imaging.CreateBitmapSourceFromHBitmap(
-                hBitmap,
-                IntPtr.Zero,
-                System.Windows.Int32Rect.Empty,
-                BitmapSizeOptions.FromEmptyOptions()
-                );
-                DeleteObject(hBitmap);
+                System.Windows.Media.Imaging.BitmapSource image1 = GetImageSource(image);
 
                 // Set the image for the button
                 pushBtn.LargeImage = image1;
@@ -240,14 +233,7 @@ namespace BelvaTor
                 //Add the image
                 if (image != null)
                 {
-                    IntPtr hBitmap = image.GetHbitmap();
-                    var image1 = Imaging.CreateBitmapSourceFromHBitmap(
-                    hBitmap,
-                    IntPtr.Zero,
-                    System.Windows.Int32Rect.Empty,
-                    BitmapSizeOptions.FromEmptyOptions()
-                    );
-                    DeleteObject(hBitmap);
+                    var image1 = GetImageSource(image);
                     button.LargeImage = image1;
                 }
                 splitButton1.AddPushButton(button);
@@ -319,14 +305,7 @@ namespace BelvaTor
                 image = Properties.Resources.smiley_cool_16; // Smiley image - a placeholder in case i forget the image
             }
             pushButtonData1.ToolTip = tooltip;
-            IntPtr hBitmap = image.GetHbitmap();
-            System.Windows.Media.Imaging.BitmapSource image1 = Imaging.CreateBitmapSourceFromHBitmap(
-            hBitmap,
-            IntPtr.Zero,
-            System.Windows.Int32Rect.Empty,
-            BitmapSizeOptions.FromEmptyOptions()
-            );
-            DeleteObject(hBitmap);
+            System.Windows.Media.Imaging.BitmapSource image1 = GetImageSource(image);
 
             // Set the image for the button
             pushButtonData1.LargeImage = image1;
