@@ -85,7 +85,7 @@ namespace Tests
             {
                 IncludeDependents = true,
                 StartInRefPriSysNo1 = 201,
-                IdRefPriSysNo1 = new ParameterData { Name = "TFM_RefPriSysNo1", ParameterKey = ParameterIds.cxk.ToString(), Instance = false },
+                IdRefPriSysNo1 = new ParameterData { Name = "TFM_RefPriSysNo1", ParameterKey = ParameterIds.RefPriSysNo1.ToString(), Instance = false },
                 CategoryItem = new CategoryItem { Name = "Walls", SelectionId = (int)BuiltInCategory.OST_Walls },
             };
             using (var t = new Transaction(doc, "settings"))
@@ -99,7 +99,7 @@ namespace Tests
             CodeTrackerStorageEx read = CodeTrackerStorageEx.GetSettings(doc, "Walls", false);
             Assert.True(read.IncludeDependents);
             Assert.Equal(201, read.StartInRefPriSysNo1);
-            Assert.Equal(ParameterIds.cxk.ToString(), read.IdRefPriSysNo1.ParameterKey);
+            Assert.Equal(ParameterIds.RefPriSysNo1.ToString(), read.IdRefPriSysNo1.ParameterKey);
             Assert.False(read.IdRefPriSysNo1.Instance);
             Assert.Equal((int)BuiltInCategory.OST_Walls, read.CategoryItem.SelectionId);
             Assert.Equal(CodeTrackerUtils._Auto, read.IdRefPriSysNo2.Name);
@@ -145,17 +145,17 @@ namespace Tests
                 "<Model><Element id=\"400\" class=\"WallType\" category=\"OST_Walls\" name=\"W\" family=\"Basic Wall\" />" +
                 "<Element id=\"500\" class=\"Wall\" category=\"OST_Walls\" name=\"W\" type=\"400\" /></Model>");
             var parameterIds = new ParameterIds(doc);
-            Assert.False(parameterIds.IsTFMrojectParameterExist());
+            Assert.False(parameterIds.IsTFMProjectParameterExist());
 
-            Assert.True(parameterIds.bhg());
+            Assert.True(parameterIds.BindTFMParameters());
 
-            Assert.True(parameterIds.IsTFMrojectParameterExist());
+            Assert.True(parameterIds.IsTFMProjectParameterExist());
             Element wall = doc.GetElement(new ElementId(500));
-            Assert.Equal(StorageType.String, wall.get_Parameter(ParameterIds.cxq).StorageType);
+            Assert.Equal(StorageType.String, wall.get_Parameter(ParameterIds.RefString).StorageType);
             Assert.Equal(StorageType.Integer, wall.get_Parameter(ParameterIds.ExcludedInstance).StorageType);
             Assert.Null(wall.get_Parameter(ParameterIds.ExcludedType));
             Assert.NotNull(doc.GetElement(new ElementId(400)).get_Parameter(ParameterIds.ExcludedType));
-            Assert.NotNull(doc.ProjectInformation.get_Parameter(ParameterIds.cxh));
+            Assert.NotNull(doc.ProjectInformation.get_Parameter(ParameterIds.RefPriSysLoc));
         }
 
         [Fact]

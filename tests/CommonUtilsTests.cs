@@ -116,7 +116,7 @@ namespace Tests
                 Assert.Equal("original.txt", app.SharedParametersFilename);
 
                 app.SharedParametersFilename = file;
-                var definitions = app.OpenSharedParameterFile().Groups[StringLookup.ajz(24409)].Definitions.Cast<ExternalDefinition>().ToList();
+                var definitions = app.OpenSharedParameterFile().Groups[StringLookup.LookupString(24409)].Definitions.Cast<ExternalDefinition>().ToList();
                 foreach (var p in factory.DRARELIO_GUIDs())
                 {
                     var definition = definitions.Single(d => d.Name == p.Key);

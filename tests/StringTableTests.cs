@@ -42,7 +42,7 @@ namespace Tests
                 .Where(id => ResourceStrings.LookupString(id) == string.Empty)
                 .Concat(new[] { "GetFunctionLabel", "GetGeneralLabel", "GetTransactionLabel", "GetCommonMessage" }
                     .SelectMany(call => Ids(codeTracker, call)).Where(id => Language.GetFunctionLabel(id) == string.Empty))
-                .Concat(Ids(SourceText("002_CommonUtils"), "ajz").Where(id => StringLookup.ajz(id) == string.Empty))
+                .Concat(Ids(SourceText("002_CommonUtils"), "LookupString").Where(id => StringLookup.LookupString(id) == string.Empty))
                 .ToList();
 
             Assert.Empty(missing);
@@ -54,8 +54,8 @@ namespace Tests
             var factory = new ParameterFactory().DRARELIO_GUIDs();
 
             Assert.Equal(factory.Count, factory.Values.Distinct().Count());
-            Assert.All(Regex.Matches(SourceText("002_CommonUtils"), @"new Guid\(StringLookup\.ajz\((\d+)\)\)").Cast<Match>(),
-                m => Guid.Parse(StringLookup.ajz(int.Parse(m.Groups[1].Value))));
+            Assert.All(Regex.Matches(SourceText("002_CommonUtils"), @"new Guid\(StringLookup\.LookupString\((\d+)\)\)").Cast<Match>(),
+                m => Guid.Parse(StringLookup.LookupString(int.Parse(m.Groups[1].Value))));
             Assert.All(ParameterIds.AllSharedParamGUIDs, g => Assert.Contains(g, factory.Values));
         }
 

@@ -137,7 +137,7 @@ namespace Tests
         public void CopyFromUICopiesThePickedElementsValuesToTheSelection()
         {
             Document doc = ModelFile.Open(ModelPath());
-            Assert.True(new ParameterIds(doc).bhg());
+            Assert.True(new ParameterIds(doc).BindTFMParameters());
             Console.SetIn(new StringReader("500\n"));
             using (var form = new CopyFromUI(Session.Activate(doc, new[] { new ElementId(501), new ElementId(503) }).Application))
             {

@@ -39,20 +39,20 @@ internal class ClassificationPresenter
   };
   private List<Guid> clearedParameterIds = new List<Guid>()
   {
-    ParameterIds.cxq,
-    ParameterIds.cxv,
-    ParameterIds.cxw,
-    ParameterIds.cxr,
-    ParameterIds.cxi,
-    ParameterIds.cxj,
-    ParameterIds.cxk,
-    ParameterIds.cxl,
-    ParameterIds.cxt,
-    ParameterIds.cxn,
-    ParameterIds.cxu,
-    ParameterIds.cxm,
-    ParameterIds.cxo,
-    ParameterIds.cxp
+    ParameterIds.RefString,
+    ParameterIds.RefStringHist1,
+    ParameterIds.RefStringHist2,
+    ParameterIds.RefPriSysOcc,
+    ParameterIds.RefPriSysComp,
+    ParameterIds.RefPriSysClass,
+    ParameterIds.RefPriSysNo1,
+    ParameterIds.RefPriSysNo2,
+    ParameterIds.RefCompOcc,
+    ParameterIds.RefCompOccNo,
+    ParameterIds.RefCompType,
+    ParameterIds.RefCompClass,
+    ParameterIds.RefCompTypeNo1,
+    ParameterIds.RefCompTypeNo2
   };
   private DataGridView resultGrid;
   private string projectPath;
@@ -411,7 +411,7 @@ internal class ClassificationPresenter
         ComponentSelectors = new CodeItemSelectors2(ActiveDocument, Storage, GlobalSettings, ActiveCategories, CodeView.ClassificationMode);
         string projectClassificationParameter = string.Empty;
         string stringParameter;
-        if (CodeTrackerUtils.GetNonEmptyParameterString(ActiveDocument.ProjectInformation.get_Parameter(ParameterIds.cxh), out stringParameter))
+        if (CodeTrackerUtils.GetNonEmptyParameterString(ActiveDocument.ProjectInformation.get_Parameter(ParameterIds.RefPriSysLoc), out stringParameter))
           projectClassificationParameter = stringParameter;
         ParameterWriter writer = new ParameterWriter(ActiveDocument, Storage);
         List<ElementId> categoryElementIds       = GetFilteredElementIds();
@@ -472,15 +472,15 @@ internal class ClassificationPresenter
           return false;
         if (CodeView.ResetAll)
         {
-          writer.bbf(datax);
-          writer.bbf(Enumerable.SelectMany<CodeStructure, CodeStructure>((IEnumerable<CodeStructure>) datax, (Func<CodeStructure, IEnumerable<CodeStructure>>) (structure => structure.Members)));
+          writer.NumberAll(datax);
+          writer.NumberAll(Enumerable.SelectMany<CodeStructure, CodeStructure>((IEnumerable<CodeStructure>) datax, (Func<CodeStructure, IEnumerable<CodeStructure>>) (structure => structure.Members)));
         }
         else
         {
-          writer.bbh(datax, CodeView.ResetAll);
-          writer.bbh(Enumerable.SelectMany<CodeStructure, CodeStructure>((IEnumerable<CodeStructure>) datax, (Func<CodeStructure, IEnumerable<CodeStructure>>) (structure => structure.Members)), CodeView.ResetAll);
-          writer.bbj(datax, CodeView.ResetAll);
-          writer.bbj(Enumerable.SelectMany<CodeStructure, CodeStructure>((IEnumerable<CodeStructure>) datax, (Func<CodeStructure, IEnumerable<CodeStructure>>) (structure => structure.Members)), CodeView.ResetAll);
+          writer.NumberSystems(datax, CodeView.ResetAll);
+          writer.NumberSystems(Enumerable.SelectMany<CodeStructure, CodeStructure>((IEnumerable<CodeStructure>) datax, (Func<CodeStructure, IEnumerable<CodeStructure>>) (structure => structure.Members)), CodeView.ResetAll);
+          writer.NumberComponents(datax, CodeView.ResetAll);
+          writer.NumberComponents(Enumerable.SelectMany<CodeStructure, CodeStructure>((IEnumerable<CodeStructure>) datax, (Func<CodeStructure, IEnumerable<CodeStructure>>) (structure => structure.Members)), CodeView.ResetAll);
         }
         IEnumerable<CodeStructure> list1 = Enumerable.AsEnumerable<CodeStructure>((IEnumerable<CodeStructure>) datax);
         IEnumerable<CodeStructure> collection = Enumerable.SelectMany<CodeStructure, CodeStructure>((IEnumerable<CodeStructure>) datax, (Func<CodeStructure, IEnumerable<CodeStructure>>) (structure => structure.Members));
@@ -520,11 +520,11 @@ internal class ClassificationPresenter
   {
     if (this.Progress.CancelPending)
       return false;
-    if (!writer.bbi(structures, this.CodeView.ResetAll))
+    if (!writer.KeepSystemNumbers(structures, this.CodeView.ResetAll))
       return false;
-    if (!writer.bbk(structures, this.CodeView.ResetAll))
+    if (!writer.KeepOccurrenceNumbers(structures, this.CodeView.ResetAll))
       return false;
-    if (!writer.bbp(structures, this.CodeView.ResetAll))
+    if (!writer.KeepTypeNumbers(structures, this.CodeView.ResetAll))
       return false;
     return true;
   }

@@ -109,7 +109,7 @@ internal partial class CodeItemSelectors
 
         // acronym
         if (CodeTrackerUtils.GetNonEmptyParameterString(
-                Document.ProjectInformation.get_Parameter(ParameterIds.CodeProjAcRonYm), out var str))
+                Document.ProjectInformation.get_Parameter(ParameterIds.ProjectAcronym), out var str))
         {
             ProjectCodeText = str;
         }

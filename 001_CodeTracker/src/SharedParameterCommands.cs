@@ -26,8 +26,8 @@ internal static class SharedParameterCommands
         }
         else
         {
-            ParameterIds bfh = new ParameterIds( uiDoc.Document );
-            bfh.HasTFMProjectParameters();
+            ParameterIds parameterIds = new ParameterIds( uiDoc.Document );
+            parameterIds.HasTFMProjectParameters();
         }
 
 
@@ -145,10 +145,10 @@ internal static class SharedParameterCommands
                     SharedParameterFactory.SetStringParameter( sharedParameterName, e, ParameterIds.TFPaymentInfoOverrideReason );
                     SharedParameterFactory.SetStringParameter( sharedParameterName, e, ParameterIds.TFPaymentInfoUnit );
                     SharedParameterFactory.SetStringParameter( sharedParameterName, e, ParameterIds.TFPaymentInfoPrice );
-                    SharedParameterFactory.SetStringParameter( sharedParameterName, e, ParameterIds.TFPayouInfoOperator );
+                    SharedParameterFactory.SetStringParameter( sharedParameterName, e, ParameterIds.TFPayoutInfoOperator );
                     SharedParameterFactory.SetStringParameter( sharedParameterName, e, ParameterIds.TFPaymentInfoCalculated );
                     SharedParameterFactory.SetStringParameter( sharedParameterName, e, ParameterIds.TFIsPaid );
-                    SharedParameterFactory.SetStringParameter( sharedParameterName, e, ParameterIds.TFhasWarning );
+                    SharedParameterFactory.SetStringParameter( sharedParameterName, e, ParameterIds.TFHasWarning );
                     SharedParameterFactory.SetStringParameter( sharedParameterName, e, ParameterIds.TFPaymentInfoCounter );
                 }
                 trans.Commit();

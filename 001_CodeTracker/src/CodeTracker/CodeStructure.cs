@@ -18,8 +18,8 @@ namespace CodeTracker
             System = this;
             if (element != null)
             {
-                RefPriSysClassOld = element.get_Parameter(ParameterIds.cxj)?.AsString();
-                RefCompClassOld = element.get_Parameter(ParameterIds.cxm)?.AsString();
+                RefPriSysClassOld = element.get_Parameter(ParameterIds.RefPriSysClass)?.AsString();
+                RefCompClassOld = element.get_Parameter(ParameterIds.RefCompClass)?.AsString();
             }
         }
 

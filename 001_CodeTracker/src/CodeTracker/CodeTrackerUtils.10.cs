@@ -76,14 +76,14 @@ namespace CodeTracker
 
 			DefaultPriSysClassData = new ParameterData()
 			{
-				ParameterKey = ParameterIds.PrimarySystemClass.ToString(),
+				ParameterKey = ParameterIds.RefPriSysClass.ToString(),
 				Instance = true,
 				ParameterType = SpecTypeId.String.Text
 			};
 
 			DefaultCompClassData = new ParameterData()
 			{
-				ParameterKey = ParameterIds.ComponentClass.ToString(),
+				ParameterKey = ParameterIds.RefCompClass.ToString(),
 				Instance = true,
 				ParameterType = SpecTypeId.String.Text
 			};

@@ -42,7 +42,7 @@ namespace CodeTracker
 			if (item.Element == null)
 				return false;
 
-			if (!GetNonEmptyParameterString(item.Element, ParameterIds.cyq, out var source))
+			if (!GetNonEmptyParameterString(item.Element, ParameterIds.RefPriSysOverride, out var source))
 				return false;
 
 			if (DecomposeString(source, out var a, out var b, out var c))
@@ -75,7 +75,7 @@ namespace CodeTracker
 			if (item.Element == null)
 				return false;
 
-			if (!GetNonEmptyParameterString(item.Element, ParameterIds.cyr, out var source))
+			if (!GetNonEmptyParameterString(item.Element, ParameterIds.RefCompOverride, out var source))
 				return false;
 
 			if (DecomposeString(source, out var a, out var b, out var c))
@@ -400,15 +400,15 @@ namespace CodeTracker
 			switch (a)
 			{
 				case PropertyId.RefCompClass:
-					c = ParameterIds.cxm;
+					c = ParameterIds.RefCompClass;
 					return true;
 
 				case PropertyId.RefCompTypeNo2:
-					c = ParameterIds.cxj;
+					c = ParameterIds.RefPriSysClass;
 					return true;
 
 				case PropertyId.RefPriSysComp:
-					c = ParameterIds.cxi;
+					c = ParameterIds.RefPriSysComp;
 					return true;
 
 				default:

@@ -661,7 +661,7 @@ namespace CodeTracker
 		public static void SetLocationData(CodeStructure item, string globalValue)
 		{
 			string complexValue;
-			bool getc = GetNonEmptyParameterString(item.Element.get_Parameter(ParameterIds.ComplexReference), out complexValue);
+			bool getc = GetNonEmptyParameterString(item.Element.get_Parameter(ParameterIds.RefComplex), out complexValue);
 			if (getc == true)
 			{
 				item.RefComplex = complexValue;
@@ -672,7 +672,7 @@ namespace CodeTracker
 				return;
 			}
 			string locVal;
-			bool getp = GetNonEmptyParameterString(item.Element.get_Parameter(ParameterIds.PrimarySystemLocation), out locVal);
+			bool getp = GetNonEmptyParameterString(item.Element.get_Parameter(ParameterIds.RefPriSysLoc), out locVal);
 			if (getp == true)
 			{
 				item.RefPriSysLoc = locVal;

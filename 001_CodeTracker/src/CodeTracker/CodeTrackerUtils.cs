@@ -49,7 +49,7 @@ namespace CodeTracker
         private static readonly List<ElementId> excludedCategoryIds;
         public static List<ElementId> UnSupportedZoneCategories;
         public static List<ElementId> ExcludedInDropDowns;
-        internal static readonly Guid[] InitParameterDefs = { ParameterIds.cxq };
+        internal static readonly Guid[] InitParameterDefs = { ParameterIds.RefString };
         internal const int INT_IDX_CODE_CHECK_PARAM_SP_DEF_IDX = 0;
 
         private static int CachedIndexValue

@@ -18,9 +18,9 @@ namespace CodeTracker
         // The TFM values that Accept writes.
         private static readonly Guid[] TFMValues =
         {
-            ParameterIds.cym, ParameterIds.cxh, ParameterIds.cxi, ParameterIds.cxj, ParameterIds.cxk, ParameterIds.cxl,
-            ParameterIds.cxn, ParameterIds.cxm, ParameterIds.cxo, ParameterIds.cxp, ParameterIds.cxq, ParameterIds.cxr,
-            ParameterIds.cxt, ParameterIds.cxu, ParameterIds.cxv, ParameterIds.cxw
+            ParameterIds.RefComplex, ParameterIds.RefPriSysLoc, ParameterIds.RefPriSysComp, ParameterIds.RefPriSysClass, ParameterIds.RefPriSysNo1, ParameterIds.RefPriSysNo2,
+            ParameterIds.RefCompOccNo, ParameterIds.RefCompClass, ParameterIds.RefCompTypeNo1, ParameterIds.RefCompTypeNo2, ParameterIds.RefString, ParameterIds.RefPriSysOcc,
+            ParameterIds.RefCompOcc, ParameterIds.RefCompType, ParameterIds.RefStringHist1, ParameterIds.RefStringHist2
         };
 
         private readonly UIDocument uidoc;

@@ -17,8 +17,8 @@ namespace CodeTracker
 
             Document doc = commandData.Application.ActiveUIDocument.Document;
 
-            ParameterIds bfh = new ParameterIds( doc );
-            bool isTFinfoExist = bfh.IsTFMrojectParameterExist();
+            ParameterIds parameterIds = new ParameterIds( doc );
+            bool isTFinfoExist = parameterIds.IsTFMProjectParameterExist();
             while ( !isTFinfoExist )
             {
                 TaskDialog.Show( Language.GetFunctionLabel( 360 ), Language.GetCommonMessage( 2338 ) );

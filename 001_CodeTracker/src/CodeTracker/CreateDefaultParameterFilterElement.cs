@@ -12,7 +12,7 @@ namespace CodeTracker
         public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
 			var doc = commandData.Application.ActiveUIDocument.Document;
-			SharedParameterElement paramsfile = SharedParameterElement.Lookup(doc, ParameterIds.cxq);
+			SharedParameterElement paramsfile = SharedParameterElement.Lookup(doc, ParameterIds.RefString);
             if (paramsfile == null)
             {
 				TaskDialogResult tResult = TaskDialog.Show("Error!", "Parameters File Not Found. Closing.");

@@ -19,8 +19,8 @@ namespace CodeTracker
 			using (TransactionGroup tg = new TransactionGroup(doc, "Create TFM Schedules"))
 			{
 				tg.Start();
-				var dropArray = new ParameterIds(doc);
-				dropArray.bhg();
+				var parameterIds = new ParameterIds(doc);
+				parameterIds.BindTFMParameters();
 				using (Transaction t = new Transaction(doc, "Create TFM Schedules"))
 				{
 					t.Start();
@@ -37,18 +37,18 @@ namespace CodeTracker
 		{
 			var systemValues = new List<ElementId>();
 			ElementId targetParameter = ElementId.InvalidElementId;
-			if (CodeTrackerUtils.GetSharedParameterSource(doc, ParameterIds.cxq, out ElementId compparamid))
+			if (CodeTrackerUtils.GetSharedParameterSource(doc, ParameterIds.RefString, out ElementId compparamid))
 			{
 				systemValues.Add(compparamid);
 				targetParameter = compparamid;
 			}
-			if (CodeTrackerUtils.GetSharedParameterSource(doc, ParameterIds.cxj, out ElementId paramid)) systemValues.Add(paramid);
-			if (CodeTrackerUtils.GetSharedParameterSource(doc, ParameterIds.cxk, out paramid)) systemValues.Add(paramid);
-			if (CodeTrackerUtils.GetSharedParameterSource(doc, ParameterIds.cxl, out paramid)) systemValues.Add(paramid);
-			if (CodeTrackerUtils.GetSharedParameterSource(doc, ParameterIds.cxn, out paramid)) systemValues.Add(paramid);
-			if (CodeTrackerUtils.GetSharedParameterSource(doc, ParameterIds.cxm, out paramid)) systemValues.Add(paramid);
-			if (CodeTrackerUtils.GetSharedParameterSource(doc, ParameterIds.cxo, out paramid)) systemValues.Add(paramid);
-			if (CodeTrackerUtils.GetSharedParameterSource(doc, ParameterIds.cxp, out paramid)) systemValues.Add(paramid);
+			if (CodeTrackerUtils.GetSharedParameterSource(doc, ParameterIds.RefPriSysClass, out ElementId paramid)) systemValues.Add(paramid);
+			if (CodeTrackerUtils.GetSharedParameterSource(doc, ParameterIds.RefPriSysNo1, out paramid)) systemValues.Add(paramid);
+			if (CodeTrackerUtils.GetSharedParameterSource(doc, ParameterIds.RefPriSysNo2, out paramid)) systemValues.Add(paramid);
+			if (CodeTrackerUtils.GetSharedParameterSource(doc, ParameterIds.RefCompOccNo, out paramid)) systemValues.Add(paramid);
+			if (CodeTrackerUtils.GetSharedParameterSource(doc, ParameterIds.RefCompClass, out paramid)) systemValues.Add(paramid);
+			if (CodeTrackerUtils.GetSharedParameterSource(doc, ParameterIds.RefCompTypeNo1, out paramid)) systemValues.Add(paramid);
+			if (CodeTrackerUtils.GetSharedParameterSource(doc, ParameterIds.RefCompTypeNo2, out paramid)) systemValues.Add(paramid);
 			var schedule = ViewSchedule.CreateSchedule(doc, ElementId.InvalidElementId);
 			var fields = schedule.Definition.GetSchedulableFields().Select(a => a.ParameterId);
 			var addid = new ElementId((BuiltInParameter)(-1140362));

@@ -24,61 +24,61 @@ namespace CodeTracker
         }
 
         /// <summary>numbers every part anew</summary>
-        public void bbf(IEnumerable<CodeStructure> structures)
+        public void NumberAll(IEnumerable<CodeStructure> structures)
         {
-            bbh(structures, true);
-            bbj(structures, true);
+            NumberSystems(structures, true);
+            NumberComponents(structures, true);
         }
 
         /// <summary>system numbers: RefPriSysNo1 within the system class, RefPriSysNo2 within RefPriSysNo1</summary>
-        public void bbh(IEnumerable<CodeStructure> structures, bool resetAll)
+        public void NumberSystems(IEnumerable<CodeStructure> structures, bool resetAll)
         {
             var items = structures.ToList();
             Number(items, Settings.IdRefPriSysNo1, Settings.IdGroupByRefPriSysNo1X, Settings.ItemizeRefPriSysNo1,
-                Settings.StartInRefPriSysNo1, Settings.DigitsRefPriSysNo1, LocalStorageEx.fldNameRefPriSysNo1, ParameterIds.cxk,
+                Settings.StartInRefPriSysNo1, Settings.DigitsRefPriSysNo1, LocalStorageEx.fldNameRefPriSysNo1, ParameterIds.RefPriSysNo1,
                 c => Scope(c.RefPriSysClass, c.RefPriSysComp), c => c.RefPriSysNo1, (c, v) => c.RefPriSysNo1 = v, resetAll);
             Number(items, Settings.IdRefPriSysNo2, Settings.IdGroupByRefPriSysNo2X, Settings.ItemizeRefPriSysNo2,
-                Settings.StartInRefPriSysNo2, Settings.DigitsRefPriSysNo2, LocalStorageEx.fldNameRefPriSysNo2, ParameterIds.cxl,
+                Settings.StartInRefPriSysNo2, Settings.DigitsRefPriSysNo2, LocalStorageEx.fldNameRefPriSysNo2, ParameterIds.RefPriSysNo2,
                 c => Scope(c.RefPriSysNo1, c.RefPriSysComp, c.RefPriSysClass), c => c.RefPriSysNo2, (c, v) => c.RefPriSysNo2 = v, resetAll);
         }
 
         /// <summary>component numbers: RefCompOccNo within the system and component class, then the type numbers</summary>
-        public void bbj(IEnumerable<CodeStructure> structures, bool resetAll)
+        public void NumberComponents(IEnumerable<CodeStructure> structures, bool resetAll)
         {
             var items = structures.ToList();
             Number(items, Settings.IdRefCompOccNo, Settings.IdGroupByRefCompOccNoX, Settings.ItemizeRefCompOccNo,
-                Settings.StartInRefCompOccNo, Settings.DigitsRefCompOccNo, LocalStorageEx.fldNameRefCompOccNo, ParameterIds.cxn,
+                Settings.StartInRefCompOccNo, Settings.DigitsRefCompOccNo, LocalStorageEx.fldNameRefCompOccNo, ParameterIds.RefCompOccNo,
                 c => Scope(c.RefCompClass, c.RefPriSysComp, c.RefPriSysClass, c.RefPriSysNo1, c.RefPriSysNo2), c => c.RefCompOccNo, (c, v) => c.RefCompOccNo = v, resetAll);
-            bbu(items, resetAll);
+            NumberTypes(items, resetAll);
         }
 
         /// <summary>type numbers: RefCompTypeNo1 within the component class, RefCompTypeNo2 within RefCompTypeNo1</summary>
-        public void bbu(IEnumerable<CodeStructure> structures, bool resetAll)
+        public void NumberTypes(IEnumerable<CodeStructure> structures, bool resetAll)
         {
             var items = structures.ToList();
             Number(items, Settings.IdRefCompTypeNo1, Settings.IdGroupByRefCompTypeNo1X, Settings.ItemizeRefCompTypeNo1,
-                Settings.StartInRefCompTypeNo1, Settings.DigitsRefCompTypeNo1, LocalStorageEx.fldNameRefCompTypeNo1, ParameterIds.cxo,
+                Settings.StartInRefCompTypeNo1, Settings.DigitsRefCompTypeNo1, LocalStorageEx.fldNameRefCompTypeNo1, ParameterIds.RefCompTypeNo1,
                 c => Scope(c.RefCompClass), c => c.RefCompTypeNo1, (c, v) => c.RefCompTypeNo1 = v, resetAll);
             Number(items, Settings.IdRefCompTypeNo2, Settings.IdGroupByRefCompTypeNo2X, Settings.ItemizeRefCompTypeNo2,
-                Settings.StartInRefCompTypeNo2, Settings.DigitsRefCompTypeNo2, LocalStorageEx.fldNameRefCompTypeNo2, ParameterIds.cxp,
+                Settings.StartInRefCompTypeNo2, Settings.DigitsRefCompTypeNo2, LocalStorageEx.fldNameRefCompTypeNo2, ParameterIds.RefCompTypeNo2,
                 c => Scope(c.RefCompTypeNo1, c.RefCompClass), c => c.RefCompTypeNo2, (c, v) => c.RefCompTypeNo2 = v, resetAll);
         }
 
         /// <summary>keeps the system numbers</summary>
-        public bool bbi(IEnumerable<CodeStructure> structures, bool resetAll)
+        public bool KeepSystemNumbers(IEnumerable<CodeStructure> structures, bool resetAll)
         {
             return Keep(structures, Settings.IdRefPriSysNo1, LocalStorageEx.fldNameRefPriSysNo1, c => c.RefPriSysNo1)
                 && Keep(structures, Settings.IdRefPriSysNo2, LocalStorageEx.fldNameRefPriSysNo2, c => c.RefPriSysNo2);
         }
 
         /// <summary>keeps the component occurrence numbers</summary>
-        public bool bbk(IEnumerable<CodeStructure> structures, bool resetAll)
+        public bool KeepOccurrenceNumbers(IEnumerable<CodeStructure> structures, bool resetAll)
         {
             return Keep(structures, Settings.IdRefCompOccNo, LocalStorageEx.fldNameRefCompOccNo, c => c.RefCompOccNo);
         }
 
         /// <summary>keeps the type numbers</summary>
-        public bool bbp(IEnumerable<CodeStructure> structures, bool resetAll)
+        public bool KeepTypeNumbers(IEnumerable<CodeStructure> structures, bool resetAll)
         {
             return Keep(structures, Settings.IdRefCompTypeNo1, LocalStorageEx.fldNameRefCompTypeNo1, c => c.RefCompTypeNo1)
                 && Keep(structures, Settings.IdRefCompTypeNo2, LocalStorageEx.fldNameRefCompTypeNo2, c => c.RefCompTypeNo2);

@@ -13,8 +13,8 @@ namespace CodeTracker
 			using (TransactionGroup tg = new TransactionGroup(doc, "Default Schedules"))
 			{
 				tg.Start();
-				var dropArray = new ParameterIds(doc);
-				dropArray.bhe();
+				var parameterIds = new ParameterIds(doc);
+				parameterIds.BindLocationParameters();
 				using (var editor = new RefCompLocHorDialog(commandData.Application))
 				{
 					editor.ShowDialog();

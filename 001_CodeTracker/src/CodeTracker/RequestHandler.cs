@@ -196,12 +196,12 @@ namespace CodeTracker
 										if (name)
 										{
 											tag.RefPriSysNo1 = string.Empty;
-											this.SetParameter(tag.Element, ParameterIds.cxk, string.Empty);
+											this.SetParameter(tag.Element, ParameterIds.RefPriSysNo1, string.Empty);
 										}
 										if (flag)
 										{
 											tag.RefPriSysNo2 = string.Empty;
-											this.SetParameter(tag.Element, ParameterIds.cxl, string.Empty);
+											this.SetParameter(tag.Element, ParameterIds.RefPriSysNo2, string.Empty);
 										}
 										this.Form.SelectedRows.ElementAt<DataGridViewRow>(i).Tag = tag;
 									}
@@ -218,8 +218,8 @@ namespace CodeTracker
 							select a;
 
 
-						writer.bbh(codeStructures, false);
-						writer.bbi(codeStructures, false);
+						writer.NumberSystems(codeStructures, false);
+						writer.KeepSystemNumbers(codeStructures, false);
 
 						List<DataGridViewRow> dataGridViewRows = (
 							from a in this.Form.SelectedRows.Cast<DataGridViewRow>()
@@ -301,8 +301,8 @@ namespace CodeTracker
 							CodeStructure tag2 = this.Form.SelectedRows[u].Tag as CodeStructure;
 							if (tag2 != null)
 							{
-								SharedParameterFactory.SetStringParameter(string.Empty, tag2.Element, ParameterIds.cxk);
-								SharedParameterFactory.SetStringParameter(string.Empty, tag2.Element, ParameterIds.cxl);
+								SharedParameterFactory.SetStringParameter(string.Empty, tag2.Element, ParameterIds.RefPriSysNo1);
+								SharedParameterFactory.SetStringParameter(string.Empty, tag2.Element, ParameterIds.RefPriSysNo2);
 								tag2.RefPriSysNo1 = "";
 								tag2.RefPriSysNo2 = "";
 								this.Form.SelectedRows[u].Cells[num6].Value = string.Empty;
@@ -324,7 +324,7 @@ namespace CodeTracker
 							CodeStructure tag3 = this.Form.SelectedRows[v].Tag as CodeStructure;
 							if (tag3 != null)
 							{
-								SharedParameterFactory.SetStringParameter(string.Empty, tag3.Element, ParameterIds.cxl);
+								SharedParameterFactory.SetStringParameter(string.Empty, tag3.Element, ParameterIds.RefPriSysNo2);
 								tag3.RefPriSysNo2 = "";
 								this.Form.SelectedRows[v].Cells[dataGridColumnIndex5].Value = string.Empty;
 								this.Form.SelectedRows[v].Tag = tag3;
@@ -343,7 +343,7 @@ namespace CodeTracker
 							CodeStructure tag4 = this.Form.SelectedRows[w].Tag as CodeStructure;
 							if (tag4 != null)
 							{
-								SharedParameterFactory.SetStringParameter(string.Empty, tag4.Element, ParameterIds.cxn);
+								SharedParameterFactory.SetStringParameter(string.Empty, tag4.Element, ParameterIds.RefCompOccNo);
 								this.Form.SelectedRows[w].Cells[num8].Value = string.Empty;
 								tag4.RefCompOccNo = "";
 								this.Form.SelectedRows[w].Tag = tag4;
@@ -363,8 +363,8 @@ namespace CodeTracker
 							CodeStructure tag5 = this.Form.SelectedRows[x].Tag as CodeStructure;
 							if (tag5 != null)
 							{
-								SharedParameterFactory.SetStringParameter(string.Empty, tag5.Element, ParameterIds.cxo);
-								SharedParameterFactory.SetStringParameter(string.Empty, tag5.Element, ParameterIds.cxp);
+								SharedParameterFactory.SetStringParameter(string.Empty, tag5.Element, ParameterIds.RefCompTypeNo1);
+								SharedParameterFactory.SetStringParameter(string.Empty, tag5.Element, ParameterIds.RefCompTypeNo2);
 								tag5.RefCompTypeNo1 = "";
 								tag5.RefCompTypeNo2 = "";
 								this.Form.SelectedRows[x].Cells[dataGridColumnIndex7].Value = string.Empty;
@@ -385,7 +385,7 @@ namespace CodeTracker
 							CodeStructure tag6 = this.Form.SelectedRows[y].Tag as CodeStructure;
 							if (tag6 != null)
 							{
-								SharedParameterFactory.SetStringParameter(string.Empty, tag6.Element, ParameterIds.cxp);
+								SharedParameterFactory.SetStringParameter(string.Empty, tag6.Element, ParameterIds.RefCompTypeNo2);
 								this.Form.SelectedRows[y].Cells[dataGridColumnIndex8].Value = string.Empty;
 								tag6.RefCompTypeNo2 = "";
 								this.Form.SelectedRows[y].Tag = tag6;
@@ -420,7 +420,7 @@ namespace CodeTracker
 								if (codeStructure2 != null)
 								{
 									Parameter parameter1;
-									if (!CodeTrackerUtils.HasParameterDataSource(codeStructure2, PropertyId.RefCompClass, this.Form.Settings.IdRefCompClass, out parameter1) && (parameter1 = codeStructure2.Element.get_Parameter(ParameterIds.cxm)) == null)
+									if (!CodeTrackerUtils.HasParameterDataSource(codeStructure2, PropertyId.RefCompClass, this.Form.Settings.IdRefCompClass, out parameter1) && (parameter1 = codeStructure2.Element.get_Parameter(ParameterIds.RefCompClass)) == null)
 									{
 										MessageBox.Show(ResourceStrings.LookupString(152236));
 										transaction8.RollBack();
@@ -474,17 +474,17 @@ namespace CodeTracker
 												if (name1)
 												{
 													codeStructure2.RefCompTypeNo1 = string.Empty;
-													this.SetParameter(codeStructure2.Element, ParameterIds.cxo, string.Empty);
+													this.SetParameter(codeStructure2.Element, ParameterIds.RefCompTypeNo1, string.Empty);
 												}
 												if (flag1)
 												{
 													codeStructure2.RefCompTypeNo2 = string.Empty;
-													this.SetParameter(codeStructure2.Element, ParameterIds.cxp, string.Empty);
+													this.SetParameter(codeStructure2.Element, ParameterIds.RefCompTypeNo2, string.Empty);
 												}
 												if (flag2)
 												{
 													codeStructure2.RefCompOccNo = string.Empty;
-													this.SetParameter(codeStructure2.Element, ParameterIds.cxn, string.Empty);
+													this.SetParameter(codeStructure2.Element, ParameterIds.RefCompOccNo, string.Empty);
 												}
 												this.Form.SelectedRows.ElementAt<DataGridViewRow>(z).Tag = codeStructure2;
 											}
@@ -500,10 +500,10 @@ namespace CodeTracker
 									select a.Tag as CodeStructure
 								select a;
 
-							writer1.bbj(codeStructures1, false);
-							writer1.bbu(codeStructures1, false);
-							writer1.bbk(codeStructures1, false);
-							writer1.bbp(codeStructures1, false);
+							writer1.NumberComponents(codeStructures1, false);
+							writer1.NumberTypes(codeStructures1, false);
+							writer1.KeepOccurrenceNumbers(codeStructures1, false);
+							writer1.KeepTypeNumbers(codeStructures1, false);
 
 							IEnumerable<ElementId> elementIds = (
 								from a in this.Form.SelectedRows.Cast<DataGridViewRow>()
@@ -631,23 +631,23 @@ namespace CodeTracker
 								CodeStructure codeStructure = this.Form.dataGridView1.Rows[ad].Tag as CodeStructure;
 								if (codeStructure != null && SharedParameterFactory.ElementIsAvailable(codeStructure.Element, out string str2))
 								{
-									this.SetParameter(codeStructure.Element, ParameterIds.cym, codeStructure.RefComplex);
+									this.SetParameter(codeStructure.Element, ParameterIds.RefComplex, codeStructure.RefComplex);
 									string str3 = this.TrimLocationPrefix(codeStructure.RefPriSysLoc);
-									this.SetParameter(codeStructure.Element, ParameterIds.cxh, str3);
-									this.SetParameter(codeStructure.Element, ParameterIds.cxi, codeStructure.RefPriSysComp);
-									this.SetParameter(codeStructure.Element, ParameterIds.cxj, codeStructure.RefPriSysClass);
-									this.SetParameter(codeStructure.Element, ParameterIds.cxk, codeStructure.RefPriSysNo1);
-									this.SetParameter(codeStructure.Element, ParameterIds.cxl, codeStructure.RefPriSysNo2);
-									this.SetParameter(codeStructure.Element, ParameterIds.cxn, codeStructure.RefCompOccNo);
-									this.SetParameter(codeStructure.Element, ParameterIds.cxm, codeStructure.RefCompClass);
-									this.SetParameter(codeStructure.Element, ParameterIds.cxo, codeStructure.RefCompTypeNo1);
-									this.SetParameter(codeStructure.Element, ParameterIds.cxp, codeStructure.RefCompTypeNo2);
-									this.SetParameter(codeStructure.Element, ParameterIds.cxq, codeStructure.RefString);
-									this.SetParameter(codeStructure.Element, ParameterIds.cxr, codeStructure.RefPriSysOcc);
-									this.SetParameter(codeStructure.Element, ParameterIds.cxt, codeStructure.RefCompOcc);
-									this.SetParameter(codeStructure.Element, ParameterIds.cxu, codeStructure.RefCompType);
-									this.SetParameter(codeStructure.Element, ParameterIds.cxv, codeStructure.RefStringHist1);
-									this.SetParameter(codeStructure.Element, ParameterIds.cxw, codeStructure.RefStringHist2);
+									this.SetParameter(codeStructure.Element, ParameterIds.RefPriSysLoc, str3);
+									this.SetParameter(codeStructure.Element, ParameterIds.RefPriSysComp, codeStructure.RefPriSysComp);
+									this.SetParameter(codeStructure.Element, ParameterIds.RefPriSysClass, codeStructure.RefPriSysClass);
+									this.SetParameter(codeStructure.Element, ParameterIds.RefPriSysNo1, codeStructure.RefPriSysNo1);
+									this.SetParameter(codeStructure.Element, ParameterIds.RefPriSysNo2, codeStructure.RefPriSysNo2);
+									this.SetParameter(codeStructure.Element, ParameterIds.RefCompOccNo, codeStructure.RefCompOccNo);
+									this.SetParameter(codeStructure.Element, ParameterIds.RefCompClass, codeStructure.RefCompClass);
+									this.SetParameter(codeStructure.Element, ParameterIds.RefCompTypeNo1, codeStructure.RefCompTypeNo1);
+									this.SetParameter(codeStructure.Element, ParameterIds.RefCompTypeNo2, codeStructure.RefCompTypeNo2);
+									this.SetParameter(codeStructure.Element, ParameterIds.RefString, codeStructure.RefString);
+									this.SetParameter(codeStructure.Element, ParameterIds.RefPriSysOcc, codeStructure.RefPriSysOcc);
+									this.SetParameter(codeStructure.Element, ParameterIds.RefCompOcc, codeStructure.RefCompOcc);
+									this.SetParameter(codeStructure.Element, ParameterIds.RefCompType, codeStructure.RefCompType);
+									this.SetParameter(codeStructure.Element, ParameterIds.RefStringHist1, codeStructure.RefStringHist1);
+									this.SetParameter(codeStructure.Element, ParameterIds.RefStringHist2, codeStructure.RefStringHist2);
 									this.UpdateIfcParameters(codeStructure);
 									num12++;
 								}
@@ -720,19 +720,19 @@ namespace CodeTracker
 			}
 			if (this.GlobalSettings.UpdateIfcName)
 			{
-				this.SetParameter(a.Element, ParameterIds.cyj, a.RefCompType);
+				this.SetParameter(a.Element, ParameterIds.IfcName, a.RefCompType);
 			}
 			if (this.GlobalSettings.UpdateIfcReference)
 			{
-				this.SetParameter(a.Element, ParameterIds.cyg, a.RefString);
+				this.SetParameter(a.Element, ParameterIds.IfcReference, a.RefString);
 			}
 			if (this.GlobalSettings.UpdateIfcClassification)
 			{
-				this.SetParameter(a.Element, ParameterIds.cyl, a.ClassificationCode);
+				this.SetParameter(a.Element, ParameterIds.ClassificationCode, a.ClassificationCode);
 			}
 			if (this.GlobalSettings.UpdateIfcLayer)
 			{
-				this.SetParameter(a.Element, ParameterIds.cyk, a.RefPriSysClass);
+				this.SetParameter(a.Element, ParameterIds.IfcPresentationLayer, a.RefPriSysClass);
 			}
 		}
 

@@ -60,7 +60,7 @@ namespace CodeTracker
         }
         private void ResetTfmParameter(Document doc)
         {
-            ElementParameterFilter tfmEx = GetSharedBoolFilter(doc, ParameterIds.TFM_Excluded);
+            ElementParameterFilter tfmEx = GetSharedBoolFilter(doc, ParameterIds.ExcludedInstance);
             ElementParameterFilter tfmInc;
             if (tfmEx != null)
             {
@@ -71,7 +71,7 @@ namespace CodeTracker
                     RemoveParameters(ins);
                 }
             }
-            tfmInc = GetSharedBoolFilter(doc, ParameterIds.TFM_Excluded_Types);
+            tfmInc = GetSharedBoolFilter(doc, ParameterIds.ExcludedType);
             if (tfmInc != null)
             {
                 List<Element> Types = new FilteredElementCollector(doc).WhereElementIsElementType().WherePasses(new ElementMulticategoryFilter(CodeTrackerUtils.ValidCategories)).WherePasses(tfmInc)

@@ -52,7 +52,7 @@ namespace CodeTracker
 					// Set TFM parameter checked to true.
 					if (tdiag.WasVerificationChecked())
 					{
-						CommonUtils.SharedParameterFactory.SetBooleanParameter(true, ele, ParameterIds.cxz);
+						CommonUtils.SharedParameterFactory.SetBooleanParameter(true, ele, ParameterIds.TFM_Checked);
 					}
 				}
 				tx.Commit();
@@ -91,20 +91,20 @@ namespace CodeTracker
 		}
 		private void ResetParameters(Element ele)
 		{
-			_ = CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.cxq);
-			_ = CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.cxv);
-			_ = CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.cxw);
-			CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.cxu);
-			CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.cxt);
-			CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.cxr);
-			CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.cxi);
-			CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.cxj);
-			CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.cxk);
-			CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.cxl);
-			CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.cxn);
-			CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.cxm);
-			CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.cxo);
-			CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.cxp);
+			_ = CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.RefString);
+			_ = CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.RefStringHist1);
+			_ = CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.RefStringHist2);
+			CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.RefCompType);
+			CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.RefCompOcc);
+			CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.RefPriSysOcc);
+			CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.RefPriSysComp);
+			CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.RefPriSysClass);
+			CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.RefPriSysNo1);
+			CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.RefPriSysNo2);
+			CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.RefCompOccNo);
+			CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.RefCompClass);
+			CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.RefCompTypeNo1);
+			CommonUtils.SharedParameterFactory.SetStringParameter(string.Empty, ele, ParameterIds.RefCompTypeNo2);
 		}
 	}
 }

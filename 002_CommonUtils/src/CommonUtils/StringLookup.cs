@@ -12,7 +12,7 @@ namespace CommonUtils
     {
         private static Dictionary<int, string> _texts;
 
-        public static string ajz(int id)
+        public static string LookupString(int id)
         {
             if (_texts == null)
             {
