@@ -74,18 +74,18 @@ namespace BelvaTor
             // first panel
             RibbonPanel panel1 = uiConApp.CreateRibbonPanel(RenbeviaTabName, "Manage");
 
-            BitmapFrame icon0 = BitmapFrame.Create(dllAssembly.GetManifestResourceStream("BelvaTor.Icons.CodeTracker.png"));
+            BitmapFrame tfmIcon = BitmapFrame.Create(dllAssembly.GetManifestResourceStream("BelvaTor.Icons.CodeTracker.png"));
 
-            BitmapFrame icon1 = BitmapFrame.Create(dllAssembly.GetManifestResourceStream("BelvaTor.Icons.Drawer.png"));
-            BitmapFrame icon2 = BitmapFrame.Create(dllAssembly.GetManifestResourceStream("BelvaTor.Icons.Filters.png"));
-            BitmapFrame icon3 = BitmapFrame.Create(dllAssembly.GetManifestResourceStream("BelvaTor.Icons.division_horizontal.png"));
-            BitmapFrame icon4 = BitmapFrame.Create(dllAssembly.GetManifestResourceStream("BelvaTor.Icons.global_settings.png"));
-            BitmapFrame icon5 = BitmapFrame.Create(dllAssembly.GetManifestResourceStream("BelvaTor.Icons.element_settings.png"));
-            BitmapFrame icon6 = BitmapFrame.Create(dllAssembly.GetManifestResourceStream("BelvaTor.Icons.naming_convention.png"));
+            BitmapFrame toolsIcon = BitmapFrame.Create(dllAssembly.GetManifestResourceStream("BelvaTor.Icons.Drawer.png"));
+            BitmapFrame filtersIcon = BitmapFrame.Create(dllAssembly.GetManifestResourceStream("BelvaTor.Icons.Filters.png"));
+            BitmapFrame zoneIcon = BitmapFrame.Create(dllAssembly.GetManifestResourceStream("BelvaTor.Icons.division_horizontal.png"));
+            BitmapFrame globalSettingsIcon = BitmapFrame.Create(dllAssembly.GetManifestResourceStream("BelvaTor.Icons.global_settings.png"));
+            BitmapFrame elementSettingsIcon = BitmapFrame.Create(dllAssembly.GetManifestResourceStream("BelvaTor.Icons.element_settings.png"));
+            BitmapFrame namingConventionIcon = BitmapFrame.Create(dllAssembly.GetManifestResourceStream("BelvaTor.Icons.naming_convention.png"));
 
-            AddPushButton(panel1, typeof(TFMNS_3457), "TFM", icon0, "");
-            AddPushButton(panel1, typeof(SourceSettings), "Element\nSettings", icon5, "");
-            AddPushButton(panel1, typeof(ResourceSelector), "Global\nSettings", icon4, "");
+            AddPushButton(panel1, typeof(TFMNS_3457), "TFM", tfmIcon, "");
+            AddPushButton(panel1, typeof(SourceSettings), "Element\nSettings", elementSettingsIcon, "");
+            AddPushButton(panel1, typeof(ResourceSelector), "Global\nSettings", globalSettingsIcon, "");
 
             #region TFM stuff
             Dictionary<string, Type> commands = new Dictionary<string, Type>()
@@ -101,11 +101,11 @@ namespace BelvaTor
                     { "Transfer TFM Values", typeof(CopyTFMValuesFrom) },
                     { "RLOM", typeof(RLOM) }
                 };
-            AddPullDownButtons(panel1, commands, "Tools", icon1, "");
+            AddPullDownButtons(panel1, commands, "Tools", toolsIcon, "");
             panel1.AddSeparator();
 
-            AddPushButton(panel1, typeof(RefCompLocHor), "Zone", icon3, "3D zone division");
-            AddPushButton(panel1, typeof(ElementFilters), "Filters", icon2, "");
+            AddPushButton(panel1, typeof(RefCompLocHor), "Zone", zoneIcon, "3D zone division");
+            AddPushButton(panel1, typeof(ElementFilters), "Filters", filtersIcon, "");
             #endregion
 
             #region MMI elements
@@ -212,10 +212,8 @@ namespace BelvaTor
             pushBtn.ToolTip = tooltip;
             if (image != null)
             {
-                System.Windows.Media.Imaging.BitmapSource image1 = GetImageSource(image);
-
                 // Set the image for the button
-                pushBtn.LargeImage = image1;
+                pushBtn.LargeImage = GetImageSource(image);
             }
             return pushBtn;
         }
@@ -233,8 +231,7 @@ namespace BelvaTor
                 //Add the image
                 if (image != null)
                 {
-                    var image1 = GetImageSource(image);
-                    button.LargeImage = image1;
+                    button.LargeImage = GetImageSource(image);
                 }
                 splitButton1.AddPushButton(button);
             }
@@ -305,10 +302,8 @@ namespace BelvaTor
                 image = Properties.Resources.smiley_cool_16; // Smiley image - a placeholder in case i forget the image
             }
             pushButtonData1.ToolTip = tooltip;
-            System.Windows.Media.Imaging.BitmapSource image1 = GetImageSource(image);
-
             // Set the image for the button
-            pushButtonData1.LargeImage = image1;
+            pushButtonData1.LargeImage = GetImageSource(image);
 
             return pushButtonData1;
         }
