@@ -11,68 +11,68 @@ namespace CommonUtils
         public IList<CurveLoop> CreateCurveloops(Document doc, List<Curve> curves, bool closedOnly)
         {
 
-            IList<CurveLoop> list = new List<CurveLoop>();
-            var list2 = curves;
+            IList<CurveLoop> loops = new List<CurveLoop>();
+            var remaining = curves;
             var current = curves;
             var i = 0;
-            while (list2.Count > 0)
+            while (remaining.Count > 0)
             {
                 if (i > 100)
                 {
                     break;
                 }
                 i++;
-                var curveLoop = CreateCurveLoop(doc, current, out list2);
+                var curveLoop = CreateCurveLoop(doc, current, out remaining);
                 if (curveLoop == null)
                 {
                     break;
                 }
-                current = list2;
+                current = remaining;
                 if (closedOnly && curveLoop.IsOpen())
                 {
                     continue;
                 }
 
-                list.Add(curveLoop);
+                loops.Add(curveLoop);
                 i++;
             }
-            return list;
+            return loops;
         }
 
         public CurveLoop CreateCurveLoop(Document doc, List<Curve> unsortedCurves, out List<Curve> remaning)
         {
             remaning = new List<Curve>();
             CurveLoop result;
-            IList<Curve> list = new List<Curve>();
+            IList<Curve> loopCurves = new List<Curve>();
             var historyIndexes = new List<int>();
             var i = 0;
             var endPoint = unsortedCurves[i].GetEndPoint(1);
-            list.Add(unsortedCurves[i]);
+            loopCurves.Add(unsortedCurves[i]);
             historyIndexes.Add(i);
-            var result2 = true;
+            var hasNext = true;
             var j = 0;
-            while (result2)
+            while (hasNext)
             {
                 if (j > 1000)
                 {
                     break;
                 }
-                result2 = CheckNext(unsortedCurves, i, historyIndexes, endPoint, out var curve, out var num);
-                if (!result2)
+                hasNext = CheckNext(unsortedCurves, i, historyIndexes, endPoint, out var curve, out var nextIndex);
+                if (!hasNext)
                 {
                     break;
                 }
 
-                i = num;
+                i = nextIndex;
                 endPoint = curve.GetEndPoint(1);
-                list.Add(curve);
-                historyIndexes.Add(num);
+                loopCurves.Add(curve);
+                historyIndexes.Add(nextIndex);
                 j++;
             }
 
             try
             {
-                result = CurveLoop.Create(list);
+                result = CurveLoop.Create(loopCurves);
             }
             catch
             {
@@ -120,28 +120,24 @@ namespace CommonUtils
 
         private bool CheckNext(XYZ point, ref Curve nextCurve)
         {
-            var flag = Utils.IsZero(point.DistanceTo(nextCurve.GetEndPoint(0)));
-            if (flag)
+            if (Utils.IsZero(point.DistanceTo(nextCurve.GetEndPoint(0))))
             {
                 return true;
             }
 
-            var flag2 = Utils.IsZero(point.DistanceTo(nextCurve.GetEndPoint(1)));
-            if (flag2)
+            if (Utils.IsZero(point.DistanceTo(nextCurve.GetEndPoint(1))))
             {
                 nextCurve = nextCurve.CreateReversed();
                 return true;
             }
 
-            var flag3 = Utils.IsZero(point.DistanceTo(nextCurve.GetEndPoint(0)), TOLERANCE);
-            if (flag3)
+            if (Utils.IsZero(point.DistanceTo(nextCurve.GetEndPoint(0)), TOLERANCE))
             {
                 nextCurve = Modify(nextCurve, point);
                 return true;
             }
 
-            var flag4 = Utils.IsZero(point.DistanceTo(nextCurve.GetEndPoint(1)), TOLERANCE);
-            if (flag4)
+            if (Utils.IsZero(point.DistanceTo(nextCurve.GetEndPoint(1)), TOLERANCE))
             {
                 nextCurve = Modify(nextCurve.CreateReversed(), point);
                 return true;
@@ -160,12 +156,11 @@ namespace CommonUtils
             }
             else
             {
-                var xyz = curve.Evaluate(0.5, true);
-                var item = Utils.RotateVectorClockwise(line.Direction);
-                var item2 = Plane.CreateByNormalAndOrigin(item, end).SignedDistanceTo(xyz);
-                var xyz2 = line.Evaluate(0.5, true);
-                xyz2 = xyz2.Add(item.Normalize() * item2);
-                var thirdPoint = xyz2;
+                var curveMiddle = curve.Evaluate(0.5, true);
+                var normal = Utils.RotateVectorClockwise(line.Direction);
+                var offset = Plane.CreateByNormalAndOrigin(normal, end).SignedDistanceTo(curveMiddle);
+                var thirdPoint = line.Evaluate(0.5, true);
+                thirdPoint = thirdPoint.Add(normal.Normalize() * offset);
                 curve = Arc.Create(start, end, thirdPoint);
             }
 
