@@ -12,7 +12,7 @@ namespace CommonUtils
             return a.GetEndPoint((a.Direction.Z > 0d) ? 0 : 1);
         }
 
-        private static object IsLineVertical(Line a)
+        private static bool IsLineVertical(Line a)
         {
             return a.Direction.CrossProduct(XYZ.BasisZ).IsAlmostEqualTo(XYZ.Zero);
         }
@@ -56,34 +56,33 @@ namespace CommonUtils
             transform.BasisX = v_x.Normalize();
             transform.BasisY = v_y.Normalize();
             transform.BasisZ = v_z.Normalize();
-            var result = new BoundingBoxXYZ
+            return new BoundingBoxXYZ
             {
                 Transform = transform,
                 Min = XYZ.Zero,
                 Max = new XYZ(v_x.GetLength(), v_y.GetLength(), v_z.GetLength())
             };
-            return result;
         }
 
         public static BoundingBoxXYZ GetScopeBoxBoundingBoxXYZ(Element scopeBox)
         {
 
             var linesFromElement = GetLinesFromElement(scopeBox);
-            var list = linesFromElement.Where((Line a) => Utils.IsVertical(a)).ToList();
-            var firstPoint = BasePoint(list[0]);
-            var first = from a in linesFromElement
-                        select GetOtherEndpoint(a, firstPoint) into a
-                        where a != null
-                        select a - firstPoint;
+            var verticals = linesFromElement.Where(a => Utils.IsVertical(a)).ToList();
+            var firstPoint = BasePoint(verticals[0]);
+            var edges = from a in linesFromElement
+                         select GetOtherEndpoint(a, firstPoint) into a
+                         where a != null
+                         select a - firstPoint;
 
-            var list2 = first.Where(b => CheckULocalConsistentWithUGlobal(b)).ToList();
-            var xyz = list2[0];
-            var useLocalY = first.Where(a => !a.IsAlmostEqualTo(xyz)).ToList();
-            var xyz2 = useLocalY[0];
-            var xyz3 = useLocalY[1];
-            return xyz2.CrossProduct(xyz3).Normalize().IsAlmostEqualTo(xyz.Normalize())
-                ? GetBoundingBoxXYZ(firstPoint, xyz2, xyz3, xyz)
-                : GetBoundingBoxXYZ(firstPoint, xyz3, xyz2, xyz);
+            var upEdges = edges.Where(b => CheckULocalConsistentWithUGlobal(b)).ToList();
+            var localZ = upEdges[0];
+            var planEdges = edges.Where(a => !a.IsAlmostEqualTo(localZ)).ToList();
+            var localX = planEdges[0];
+            var localY = planEdges[1];
+            return localX.CrossProduct(localY).Normalize().IsAlmostEqualTo(localZ.Normalize())
+                ? GetBoundingBoxXYZ(firstPoint, localX, localY, localZ)
+                : GetBoundingBoxXYZ(firstPoint, localY, localX, localZ);
         }
 
         public static Solid GetScopeBoxSolid(Element scopeBox, out CurveLoop footprint)
@@ -91,20 +90,20 @@ namespace CommonUtils
 
             footprint = null;
             var linesFromElement = GetLinesFromElement(scopeBox);
-            var list = linesFromElement.Where((Line a) => Utils.IsVertical(a)).ToList();
-            var list2 = linesFromElement.Where((Line a) => Utils.IsHorizontal(a)).ToList();
-            var firstPoint = BasePoint(list[0]);
-            double num = list[0].Length;
-            List<Curve> curves = (from a in list2
+            var verticals = linesFromElement.Where(a => Utils.IsVertical(a)).ToList();
+            var horizontals = linesFromElement.Where(a => Utils.IsHorizontal(a)).ToList();
+            var firstPoint = BasePoint(verticals[0]);
+            double height = verticals[0].Length;
+            List<Curve> curves = (from a in horizontals
                                   where Utils.IsEqual(a.GetEndPoint(0).Z, firstPoint.Z)
                                   select a).Cast<Curve>().ToList();
             Utils.SortCurvesContiguous(curves);
             footprint = CurveLoop.Create(curves);
-            var list3 = new List<CurveLoop>
+            var loops = new List<CurveLoop>
             {
                 footprint
             };
-            return GeometryCreationUtilities.CreateExtrusionGeometry(list3, XYZ.BasisZ, num);
+            return GeometryCreationUtilities.CreateExtrusionGeometry(loops, XYZ.BasisZ, height);
         }
 
         public static bool GetValidFilledRegionBoundary(FilledRegion filledRegion, out CurveLoop footprint)
@@ -125,10 +124,10 @@ namespace CommonUtils
 
             footprint = null;
             var linesFromElement = GetLinesFromElement(scopeBox);
-            var list = linesFromElement.Where((Line a) => Utils.IsVertical(a)).ToList();
-            var list2 = linesFromElement.Where((Line a) => Utils.IsHorizontal(a)).ToList();
-            var firstPoint = BasePoint(list[0]);
-            List<Curve> curves = (from a in list2
+            var verticals = linesFromElement.Where(a => Utils.IsVertical(a)).ToList();
+            var horizontals = linesFromElement.Where(a => Utils.IsHorizontal(a)).ToList();
+            var firstPoint = BasePoint(verticals[0]);
+            List<Curve> curves = (from a in horizontals
                                   where Utils.IsEqual(a.GetEndPoint(0).Z, firstPoint.Z)
                                   select a).Cast<Curve>().ToList();
             Utils.SortCurvesContiguous(curves);
@@ -159,10 +158,7 @@ namespace CommonUtils
         public static BoundingBoxXYZ BoundingBoxInModelCoordinate(BoundingBoxXYZ bbox)
         {
 
-            foreach (var bbx in new[] { bbox })
-            {
-                if (bbx is null) return null;
-            }
+            if (bbox is null) return null;
             double[] xs = new double[] { bbox.Min.X, bbox.Max.X };
             double[] ys = new double[] { bbox.Min.Y, bbox.Max.Y };
             double[] zs = new double[] { bbox.Min.Z, bbox.Max.Z };
