@@ -17,7 +17,7 @@ namespace CommonUtils
             Curve arc2 = Arc.Create(basePlane, radius, Math.PI, 2 * Math.PI);
 
             // Ensure the start and end points of the arcs are connected properly
-            Curve curveLoop = (arc2.GetEndPoint(0).IsAlmostEqualTo(arc1.GetEndPoint(1))) ? arc2 : arc2.CreateReversed();
+            Curve secondArc = (arc2.GetEndPoint(0).IsAlmostEqualTo(arc1.GetEndPoint(1))) ? arc2 : arc2.CreateReversed();
 
             // Create the profile for extrusion
             List<Curve> pathCurves = new List<Curve> { pathForSweep };
@@ -25,7 +25,7 @@ namespace CommonUtils
 
             // Create the profile curves
             List<CurveLoop> profile = new List<CurveLoop>();
-            List<Curve> profileCurves = new List<Curve> { arc1, curveLoop };
+            List<Curve> profileCurves = new List<Curve> { arc1, secondArc };
             CurveLoop profileLoop = CurveLoop.Create(profileCurves);
             profile.Add(profileLoop);
 
@@ -65,7 +65,7 @@ namespace CommonUtils
 
         private static SolidOptions GetSolidOptions(Document doc)
         {
-            Material material = GetOrCreateMaterial(doc, ColorExtensionMethods.Grey(Color.InvalidColorValue), "AIS_RefPoint", 90);
+            Material material = GetOrCreateMaterial(doc, Color.InvalidColorValue.Grey(), "AIS_RefPoint", 90);
             // Get the ID of the first GraphicsStyle with the specified name
             GraphicsStyle graphicsStyle = new FilteredElementCollector(doc)
                 .OfClass(typeof(GraphicsStyle))
@@ -166,11 +166,11 @@ namespace CommonUtils
                 solidOptions);
         }
 
-        private static Solid SolidTesseract(Solid a, Solid b)
+        private static Solid UniteSolidPair(Solid a, Solid b)
         {
             return BooleanOperationsUtils.ExecuteBooleanOperation(a, b, BooleanOperationsType.Union);
         }
-        private static void Tesseract(ref Solid a, Solid b)
+        private static void UniteSolidPairInPlace(ref Solid a, Solid b)
         {
             BooleanOperationsUtils.ExecuteBooleanOperationModifyingOriginalSolid(a, b, BooleanOperationsType.Union);
         }
@@ -181,10 +181,10 @@ namespace CommonUtils
             {
                 return solidsToMerge[0];
             }
-            Solid union = SolidTesseract(solidsToMerge[0], solidsToMerge[1]);
+            Solid union = UniteSolidPair(solidsToMerge[0], solidsToMerge[1]);
             for (int i = 2; i < solidsToMerge.Count; i++)
             {
-                Tesseract(ref union, solidsToMerge[i]);
+                UniteSolidPairInPlace(ref union, solidsToMerge[i]);
             }
             return union;
         }
