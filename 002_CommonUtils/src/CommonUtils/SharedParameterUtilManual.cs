@@ -19,7 +19,7 @@ namespace CommonUtils
                 {
                     throw new Exception("SharedParameterFile " + fileName + " not found");
                 }
-                var extDef = spFile.Groups.Cast<DefinitionGroup>().SelectMany(g => g.Definitions.Cast<ExternalDefinition>(), (g, d) => new { Group = g, Definition = d }).Where(item => item.Definition.Name == parameterName).Select(item => item.Definition);
+                var extDef = spFile.Groups.SelectMany(g => g.Definitions.Cast<ExternalDefinition>(), (g, d) => new { Group = g, Definition = d }).Where(item => item.Definition.Name == parameterName).Select(item => item.Definition);
                 if (extDef == null || extDef.Count() < 1)
                 {
                     throw new Exception("Definition " + parameterName + " not found");
@@ -57,7 +57,7 @@ namespace CommonUtils
                     throw new Exception("Shared parameter file not found");
                 }
 
-                var extDefs = spFile.Groups.Cast<DefinitionGroup>().SelectMany(g => g.Definitions.Cast<ExternalDefinition>(), (g, d) => new { Group = g, Definition = d })
+                var extDefs = spFile.Groups.SelectMany(g => g.Definitions.Cast<ExternalDefinition>(), (g, d) => new { Group = g, Definition = d })
                     .Where(item => item.Definition.Name == paramName).Select(item => item.Definition);
 
                 if (extDefs == null || extDefs.Count() < 1)
@@ -66,7 +66,7 @@ namespace CommonUtils
                     option.UserModifiable = userModifiable;
                     option.Visible = visible;
                     option.GUID = Guid.NewGuid();
-                    extDef = spFile.Groups.Cast<DefinitionGroup>().First().Definitions.Create(option) as ExternalDefinition;
+                    extDef = spFile.Groups.First().Definitions.Create(option) as ExternalDefinition;
                 }
                 else
                 {

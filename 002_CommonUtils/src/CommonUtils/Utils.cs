@@ -133,8 +133,7 @@ namespace CommonUtils
         /// </summary>
         public static PlanarFace GetBottomFace(Solid solid)
         {
-            return solid.Faces.Cast<Face>()
-                .OfType<PlanarFace>()
+            return solid.Faces.OfType<PlanarFace>()
                 .Where(f => f.FaceNormal.IsAlmostEqualTo(-XYZ.BasisZ))
                 .OrderBy(f => f.Origin.Z)
                 .FirstOrDefault();
