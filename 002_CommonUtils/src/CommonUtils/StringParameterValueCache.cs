@@ -28,13 +28,12 @@ namespace CommonUtils
                 return;
             }
 
-            var rule = GetElementFilter();
+            var filter = GetElementFilter();
 
             var cachedValues = new FilteredElementCollector(_document)
-                    .WherePasses(rule)
+                    .WherePasses(filter)
                     .Select(GetExistingParameter)
                     .Where(parameter => parameter.HasValue)
-                    .Select(parameter => parameter)
                     .ToDictionary(parameter => parameter, parameter => parameter.AsString());
 
             _cachedValues = cachedValues;
@@ -52,10 +51,10 @@ namespace CommonUtils
 
         private ElementFilter GetElementFilter()
         {
-            ElementParameterFilter category = new ElementParameterFilter(new FilterCategoryRule(_categories.Cast<Category>().Select(cat => cat.Id).ToList()));
-            ElementParameterFilter parameter = new ElementParameterFilter(new SharedParameterApplicableRule(_parameterDefinition.Name));
+            ElementParameterFilter categoryFilter = new ElementParameterFilter(new FilterCategoryRule(_categories.Cast<Category>().Select(cat => cat.Id).ToList()));
+            ElementParameterFilter parameterFilter = new ElementParameterFilter(new SharedParameterApplicableRule(_parameterDefinition.Name));
 
-            return new LogicalAndFilter(category, parameter);
+            return new LogicalAndFilter(categoryFilter, parameterFilter);
         }
 
         private Parameter GetExistingParameter(Element element)
