@@ -26,7 +26,7 @@ namespace CommonUtils
             });
         }
 
-        public static void CreateDirectShape(Document doc, CurveLoop bottom, double height, ElementId categoryId, string name, string name2, ref DirectShape shape)
+        public static void CreateDirectShape(Document doc, CurveLoop bottom, double height, ElementId categoryId, string name, string applicationDataId, ref DirectShape shape)
         {
             var solid = GeometryCreationUtilities.CreateExtrusionGeometry(new List<CurveLoop> { bottom }, XYZ.BasisZ, height);
             var current = shape;
@@ -36,7 +36,7 @@ namespace CommonUtils
                 {
                     current = DirectShape.CreateElement(doc, categoryId);
                     current.ApplicationId = DebugName;
-                    current.ApplicationDataId = name2;
+                    current.ApplicationDataId = applicationDataId;
                     current.SetShape(new List<GeometryObject> { solid });
                     current.Name = name;
                 }
