@@ -21,16 +21,16 @@ namespace RealLifeObjectMapping
 
         private static void ParseDomains()
         {
-            string randomfile = @"C:\Users\welvozo\Documents\04 Labs\IFC2023\POT\Source\IFC.csv";
+            string sourceFile = @"C:\Users\welvozo\Documents\04 Labs\IFC2023\POT\Source\IFC.csv";
 
             string[] domainFiles = Directory.GetFiles(@"C:\Users\welvozo\Documents\04 Labs\IFC2023\POT", "*.txt", SearchOption.TopDirectoryOnly);
 
-            using (StreamWriter newTask = new StreamWriter(@"C:\Users\welvozo\Documents\04 Labs\IFC2023\POT\IFCV1.csv"))
+            using (StreamWriter writer = new StreamWriter(@"C:\Users\welvozo\Documents\04 Labs\IFC2023\POT\IFCV1.csv"))
             {
 
                 Dictionary<string, string> codeDictionary = new Dictionary<string, string>();
 
-                using (StreamReader sr = new StreamReader(randomfile))
+                using (StreamReader sr = new StreamReader(sourceFile))
                 {
                     string line;
 
@@ -41,12 +41,12 @@ namespace RealLifeObjectMapping
                     {
                         if (line.Contains("."))
                         {
-                            string[] kr = line.Split('.');
+                            string[] parts = line.Split('.');
 
 
-                            if (codeDictionary.ContainsKey(kr[0]))
+                            if (codeDictionary.ContainsKey(parts[0]))
                             {
-                                newTask.WriteLine(codeDictionary[kr[0]] + ";" + line);
+                                writer.WriteLine(codeDictionary[parts[0]] + ";" + line);
 
                             }
                         }
@@ -59,28 +59,28 @@ namespace RealLifeObjectMapping
 
                             string fileFound = "";
 
-                            foreach (string url in domainFiles)
+                            foreach (string domainFile in domainFiles)
                             {
 
                                 // Open the file and read it back.
-                                using (StreamReader sr2 = new StreamReader(url))
+                                using (StreamReader domainReader = new StreamReader(domainFile))
                                 {
-                                    string line2;
-                                    while ((line2 = sr2.ReadLine()) != null)
+                                    string domainLine;
+                                    while ((domainLine = domainReader.ReadLine()) != null)
 
                                     {
 
-                                        string[] resp = line2.Split(' ');
+                                        string[] words = domainLine.Split(' ');
 
-                                        if (resp.Length < 2)
+                                        if (words.Length < 2)
                                         { continue; }
 
 
-                                        string lineUp = resp[1].ToUpper().Trim().Replace("\"", "");
+                                        string lineUp = words[1].ToUpper().Trim().Replace("\"", "");
 
                                         if (lineUp.Equals(lineCode))
                                         {
-                                            fileFound = Path.GetFileNameWithoutExtension(url);
+                                            fileFound = Path.GetFileNameWithoutExtension(domainFile);
 
                                             break;
                                         }
@@ -97,7 +97,7 @@ namespace RealLifeObjectMapping
                             if (!String.IsNullOrEmpty(fileFound))
                             {
                                 codeDictionary[justCode] = fileFound;
-                                newTask.WriteLine(fileFound + ";" + line);
+                                writer.WriteLine(fileFound + ";" + line);
                             }
                         }
                     }
@@ -105,7 +105,7 @@ namespace RealLifeObjectMapping
                     sr.Close();
                 }
 
-                newTask.Close();
+                writer.Close();
 
             }
         }
