@@ -185,15 +185,15 @@ namespace RealLifeObjectMapping
                 string version = "IFC4";
                 string ifc4value = ReplaceFirst(value.ToString(), "_", ".");
 
-                string[] resp = ifc4value.Split('.');
+                string[] parts = ifc4value.Split('.');
 
-                string cat = resp[0];
+                string cat = parts[0];
                 if (cat.EndsWith("Type"))
                 {
                     cat = cat.Remove(cat.Length - 4, 4);
-                    if (resp.Length> 1)
+                    if (parts.Length> 1)
                     {
-                        ifc4value = cat + "." + resp[1];
+                        ifc4value = cat + "." + parts[1];
                     }
                 }
 
@@ -228,7 +228,7 @@ namespace RealLifeObjectMapping
                 {
                     if (prev != cat)
                     {
-                        str += "new IFCSchemaEntity{Domain=\"" + ifc.Domain + "\", Code= \"" + resp[0] + "\", ShortDescription= \"\", LongDescription= \"\"},\r\n";
+                        str += "new IFCSchemaEntity{Domain=\"" + ifc.Domain + "\", Code= \"" + parts[0] + "\", ShortDescription= \"\", LongDescription= \"\"},\r\n";
                     }
                     prev = cat;
                     str += "new IFCSchemaEntity{Domain=\"" + ifc.Domain + "\", Code= \"" + ifc.Code + "\", ShortDescription= \"" + ifc.ShortDescription + "\", LongDescription= \"\"},\r\n";
