@@ -97,13 +97,10 @@ namespace CodeTracker
 
 		public void Execute(UIApplication app)
 		{
-			UIDocument activeUIDocument = app.ActiveUIDocument;
-			this.Uidoc = activeUIDocument;
-			Document document = this.Uidoc.Document;
-			this.Doc = document;
+			this.Uidoc = app.ActiveUIDocument;
+			this.Doc = this.Uidoc.Document;
 			this.processedTypeIds = new List<ElementId>();
-			RequestId requestId = this.Request.Take();
-			switch (requestId)
+			switch (this.Request.Take())
 			{
 				case RequestId.TFMAnalyze:
 					try
@@ -114,8 +111,8 @@ namespace CodeTracker
 						}
 						else
 						{
-							ProgressDialog row = new ProgressDialog();
-							ClassificationPresenter presenter = new ClassificationPresenter(this.Uidoc, this.Form, row);
+							ProgressDialog progressDialog = new ProgressDialog();
+							ClassificationPresenter presenter = new ClassificationPresenter(this.Uidoc, this.Form, progressDialog);
 							if (presenter.ValidateActiveProject())
 							{
 								presenter.RunClassification();
@@ -130,16 +127,16 @@ namespace CodeTracker
 					break;
 				case RequestId.OverrideRefPriSysClass:
 
-					int columnIndex = CodeTrackerUtils.GetDataGridColumnIndex(this.Form.dataGridView1, ResourceStrings.LookupString(106909));
+					int refStringColumn = CodeTrackerUtils.GetDataGridColumnIndex(this.Form.dataGridView1, ResourceStrings.LookupString(106909));
 					CodeTrackerUtils.GetDataGridColumnIndex(this.Form.dataGridView1, ResourceStrings.LookupString(152263));
 					CodeTrackerUtils.GetDataGridColumnIndex(this.Form.dataGridView1, ResourceStrings.LookupString(152247));
-					int dataGridColumnIndex2 = CodeTrackerUtils.GetDataGridColumnIndex(this.Form.dataGridView1, ResourceStrings.LookupString(107091));
-					int columnIndex1 = CodeTrackerUtils.GetDataGridColumnIndex(this.Form.dataGridView1, ResourceStrings.LookupString(107058));
-					int columnIndex2 = CodeTrackerUtils.GetDataGridColumnIndex(this.Form.dataGridView1, ResourceStrings.LookupString(107049));
+					int sysClassColumn = CodeTrackerUtils.GetDataGridColumnIndex(this.Form.dataGridView1, ResourceStrings.LookupString(107091));
+					int sysNo1Column = CodeTrackerUtils.GetDataGridColumnIndex(this.Form.dataGridView1, ResourceStrings.LookupString(107058));
+					int sysNo2Column = CodeTrackerUtils.GetDataGridColumnIndex(this.Form.dataGridView1, ResourceStrings.LookupString(107049));
 					ParameterWriter writer = new ParameterWriter(this.Doc, this.Form.Settings);
 
-					bool name = this.Form.Settings.IdRefPriSysNo1.Name == CodeTrackerUtils._Auto;
-					bool flag = this.Form.Settings.IdRefPriSysNo2.Name == CodeTrackerUtils._Auto;
+					bool autoSysNo1 = this.Form.Settings.IdRefPriSysNo1.Name == CodeTrackerUtils._Auto;
+					bool autoSysNo2 = this.Form.Settings.IdRefPriSysNo2.Name == CodeTrackerUtils._Auto;
 					using (Transaction transaction = new Transaction(this.Doc, ResourceStrings.LookupString(152231) + this.Form.Settings.IdRefPriSysClass.Name))
 					{
 						transaction.Start();
@@ -155,21 +152,21 @@ namespace CodeTracker
 									transaction.RollBack();
 									return;
 								}
-								if (!parameter.IsReadOnly && SharedParameterFactory.ElementIsAvailable(parameter.Element, out string str))
+								if (!parameter.IsReadOnly && SharedParameterFactory.ElementIsAvailable(parameter.Element, out _))
 								{
 									CodeTrackerUtils.GetRefPriSysClassPA(tag);
 									string refPriSysClass = this.GetRefPriSysClassValue(tag, parameter);
-									bool flag1 = false;
+									bool valueSet = false;
 									if (!(parameter.Element is ElementType))
 									{
 										if (tag.IsMember)
 										{
-											flag1 = true;
+											valueSet = true;
 										}
 										else if (this.SetParameterValue(parameter, refPriSysClass))
 										{
-											flag1 = true;
-											this.Form.SelectedRows.ElementAt<DataGridViewRow>(i).Cells[dataGridColumnIndex2].Style.BackColor = Color.LightGray;
+											valueSet = true;
+											this.Form.SelectedRows.ElementAt<DataGridViewRow>(i).Cells[sysClassColumn].Style.BackColor = Color.LightGray;
 											tag.ParameterStatus.RefPriSysClassLocked = true;
 										}
 									}
@@ -177,28 +174,28 @@ namespace CodeTracker
 									{
 										if (tag.IsMember)
 										{
-											flag1 = true;
+											valueSet = true;
 										}
 										else if (this.SetParameterValue(parameter, refPriSysClass))
 										{
-											flag1 = true;
+											valueSet = true;
 											this.processedTypeIds.Add(tag.IdType);
 											tag.ParameterStatus.RefPriSysClassLocked = true;
 										}
 									}
 									else
 									{
-										flag1 = true;
+										valueSet = true;
 										tag.ParameterStatus.RefPriSysClassLocked = true;
 									}
-									if (flag1)
+									if (valueSet)
 									{
-										if (name)
+										if (autoSysNo1)
 										{
 											tag.RefPriSysNo1 = string.Empty;
 											this.SetParameter(tag.Element, ParameterIds.RefPriSysNo1, string.Empty);
 										}
-										if (flag)
+										if (autoSysNo2)
 										{
 											tag.RefPriSysNo2 = string.Empty;
 											this.SetParameter(tag.Element, ParameterIds.RefPriSysNo2, string.Empty);
@@ -221,7 +218,7 @@ namespace CodeTracker
 						writer.NumberSystems(codeStructures, false);
 						writer.KeepSystemNumbers(codeStructures, false);
 
-						List<DataGridViewRow> dataGridViewRows = (
+						List<DataGridViewRow> selectedRows = (
 							from a in this.Form.SelectedRows.Cast<DataGridViewRow>()
 							where a.Tag is CodeStructure
 							select a into b
@@ -229,53 +226,53 @@ namespace CodeTracker
 							select b).ToList<DataGridViewRow>();
 						try
 						{
-							for (int s = 0; s < dataGridViewRows.Count<DataGridViewRow>(); s++)
+							for (int i = 0; i < selectedRows.Count<DataGridViewRow>(); i++)
 							{
-								CodeStructure codeStructure = dataGridViewRows[s].Tag as CodeStructure;
+								CodeStructure codeStructure = selectedRows[i].Tag as CodeStructure;
 								if (codeStructure != null)
 								{
-									int num5 = dataGridViewRows[s].Index;
-									CodeStructure codeStructure1 = (
+									int rowIndex = selectedRows[i].Index;
+									CodeStructure numbered = (
 										from element in codeStructures
 										where element.Element.Id == codeStructure.Element.Id
 										select element).FirstOrDefault<CodeStructure>();
-									if (codeStructure1 != null)
+									if (numbered != null)
 									{
-										this.Form.dataGridView1.Rows[num5].Tag = codeStructure1;
-										this.Form.dataGridView1.Rows[num5].Cells[dataGridColumnIndex2].Value = codeStructure.RefPriSysVisible;
+										this.Form.dataGridView1.Rows[rowIndex].Tag = numbered;
+										this.Form.dataGridView1.Rows[rowIndex].Cells[sysClassColumn].Value = codeStructure.RefPriSysVisible;
 										if (!CodeItemSelectors.CodeLookup.ContainsKey(codeStructure.RefPriSysClass))
 										{
-											this.Form.dataGridView1.Rows[num5].Cells[dataGridColumnIndex2].Style.BackColor = Color.PaleVioletRed;
+											this.Form.dataGridView1.Rows[rowIndex].Cells[sysClassColumn].Style.BackColor = Color.PaleVioletRed;
 										}
 										else
 										{
-											this.Form.dataGridView1.Rows[num5].Cells[dataGridColumnIndex2].Style.BackColor =
+											this.Form.dataGridView1.Rows[rowIndex].Cells[sysClassColumn].Style.BackColor =
 												(codeStructure.ParameterStatus.RefPriSysClassLocked ? Color.LightGray : Color.White);
 										}
-										dataGridViewRows[s].Cells[columnIndex].Value = codeStructure.RefString;
-										if (name && columnIndex1 != -1)
+										selectedRows[i].Cells[refStringColumn].Value = codeStructure.RefString;
+										if (autoSysNo1 && sysNo1Column != -1)
 										{
-											this.Form.dataGridView1.Rows[num5].Cells[columnIndex1].Value = codeStructure.RefPriSysNo1;
+											this.Form.dataGridView1.Rows[rowIndex].Cells[sysNo1Column].Value = codeStructure.RefPriSysNo1;
 										}
-										if (flag && columnIndex2 != -1)
+										if (autoSysNo2 && sysNo2Column != -1)
 										{
-											this.Form.dataGridView1.Rows[num5].Cells[columnIndex2].Value = codeStructure.RefPriSysNo2;
+											this.Form.dataGridView1.Rows[rowIndex].Cells[sysNo2Column].Value = codeStructure.RefPriSysNo2;
 										}
-										int rowIndex = num5 + 1;
+										int memberRowIndex = rowIndex + 1;
 										for (int j = 0; j < codeStructure.Members.Count; j++)
 										{
-											CodeStructure tag1 = this.Form.dataGridView1.Rows[rowIndex].Tag as CodeStructure;
-											if (tag1 != null)
+											CodeStructure member = this.Form.dataGridView1.Rows[memberRowIndex].Tag as CodeStructure;
+											if (member != null)
 											{
-												this.Form.dataGridView1.Rows[rowIndex].Cells[dataGridColumnIndex2].Value =
+												this.Form.dataGridView1.Rows[memberRowIndex].Cells[sysClassColumn].Value =
 													codeStructure.RefPriSysVisible;
-												if (name && columnIndex1 != -1)
+												if (autoSysNo1 && sysNo1Column != -1)
 												{
-													this.Form.dataGridView1.Rows[rowIndex].Cells[columnIndex1].Value = codeStructure.RefPriSysNo1;
+													this.Form.dataGridView1.Rows[memberRowIndex].Cells[sysNo1Column].Value = codeStructure.RefPriSysNo1;
 												}
-												tag1.RefPriSysClass = codeStructure.RefPriSysClass;
-												this.Form.dataGridView1.Rows[rowIndex].Tag = tag1;
-												rowIndex++;
+												member.RefPriSysClass = codeStructure.RefPriSysClass;
+												this.Form.dataGridView1.Rows[memberRowIndex].Tag = member;
+												memberRowIndex++;
 											}
 										}
 									}
@@ -290,108 +287,108 @@ namespace CodeTracker
 					}
 					break;
 				case RequestId.ResetSysNo1:
-					int num6 = CodeTrackerUtils.GetDataGridColumnIndex(this.Form.dataGridView1, ResourceStrings.LookupString(107058));
-					int dataGridColumnIndex4 = CodeTrackerUtils.GetDataGridColumnIndex(this.Form.dataGridView1, ResourceStrings.LookupString(107049));
-					using (Transaction transaction3 = new Transaction(this.Doc, ResourceStrings.LookupString(107284)))
+					int no1Column = CodeTrackerUtils.GetDataGridColumnIndex(this.Form.dataGridView1, ResourceStrings.LookupString(107058));
+					int no2Column = CodeTrackerUtils.GetDataGridColumnIndex(this.Form.dataGridView1, ResourceStrings.LookupString(107049));
+					using (Transaction transaction = new Transaction(this.Doc, ResourceStrings.LookupString(107284)))
 					{
-						transaction3.Start();
-						for (int u = 0; u < this.Form.SelectedRows.Count; u++)
+						transaction.Start();
+						for (int i = 0; i < this.Form.SelectedRows.Count; i++)
 						{
 
-							CodeStructure tag2 = this.Form.SelectedRows[u].Tag as CodeStructure;
-							if (tag2 != null)
+							CodeStructure tag = this.Form.SelectedRows[i].Tag as CodeStructure;
+							if (tag != null)
 							{
-								SharedParameterFactory.SetStringParameter(string.Empty, tag2.Element, ParameterIds.RefPriSysNo1);
-								SharedParameterFactory.SetStringParameter(string.Empty, tag2.Element, ParameterIds.RefPriSysNo2);
-								tag2.RefPriSysNo1 = "";
-								tag2.RefPriSysNo2 = "";
-								this.Form.SelectedRows[u].Cells[num6].Value = string.Empty;
-								this.Form.SelectedRows[u].Cells[dataGridColumnIndex4].Value = string.Empty;
-								this.Form.SelectedRows[u].Tag = tag2;
+								SharedParameterFactory.SetStringParameter(string.Empty, tag.Element, ParameterIds.RefPriSysNo1);
+								SharedParameterFactory.SetStringParameter(string.Empty, tag.Element, ParameterIds.RefPriSysNo2);
+								tag.RefPriSysNo1 = "";
+								tag.RefPriSysNo2 = "";
+								this.Form.SelectedRows[i].Cells[no1Column].Value = string.Empty;
+								this.Form.SelectedRows[i].Cells[no2Column].Value = string.Empty;
+								this.Form.SelectedRows[i].Tag = tag;
 							}
 						}
-						transaction3.Commit();
+						transaction.Commit();
 					}
 					break;
 				case RequestId.ResetSysNo2:
 					CodeTrackerUtils.GetDataGridColumnIndex(this.Form.dataGridView1, ResourceStrings.LookupString(107058));
-					int dataGridColumnIndex5 = CodeTrackerUtils.GetDataGridColumnIndex(this.Form.dataGridView1, ResourceStrings.LookupString(107049));
-					using (Transaction transaction4 = new Transaction(this.Doc, ResourceStrings.LookupString(152194)))
+					int sysNo2ResetColumn = CodeTrackerUtils.GetDataGridColumnIndex(this.Form.dataGridView1, ResourceStrings.LookupString(107049));
+					using (Transaction transaction = new Transaction(this.Doc, ResourceStrings.LookupString(152194)))
 					{
-						transaction4.Start();
-						for (int v = 0; v < this.Form.SelectedRows.Count; v++)
+						transaction.Start();
+						for (int i = 0; i < this.Form.SelectedRows.Count; i++)
 						{
-							CodeStructure tag3 = this.Form.SelectedRows[v].Tag as CodeStructure;
-							if (tag3 != null)
+							CodeStructure tag = this.Form.SelectedRows[i].Tag as CodeStructure;
+							if (tag != null)
 							{
-								SharedParameterFactory.SetStringParameter(string.Empty, tag3.Element, ParameterIds.RefPriSysNo2);
-								tag3.RefPriSysNo2 = "";
-								this.Form.SelectedRows[v].Cells[dataGridColumnIndex5].Value = string.Empty;
-								this.Form.SelectedRows[v].Tag = tag3;
+								SharedParameterFactory.SetStringParameter(string.Empty, tag.Element, ParameterIds.RefPriSysNo2);
+								tag.RefPriSysNo2 = "";
+								this.Form.SelectedRows[i].Cells[sysNo2ResetColumn].Value = string.Empty;
+								this.Form.SelectedRows[i].Tag = tag;
 							}
 						}
-						transaction4.Commit();
+						transaction.Commit();
 					}
 					break;
 				case RequestId.ResetCompOccNo:
-					int num8 = CodeTrackerUtils.GetDataGridColumnIndex(this.Form.dataGridView1, ResourceStrings.LookupString(107012));
-					using (Transaction transaction5 = new Transaction(this.Doc, ResourceStrings.LookupString(152442)))
+					int occNoColumn = CodeTrackerUtils.GetDataGridColumnIndex(this.Form.dataGridView1, ResourceStrings.LookupString(107012));
+					using (Transaction transaction = new Transaction(this.Doc, ResourceStrings.LookupString(152442)))
 					{
-						transaction5.Start();
-						for (int w = 0; w < this.Form.SelectedRows.Count; w++)
+						transaction.Start();
+						for (int i = 0; i < this.Form.SelectedRows.Count; i++)
 						{
-							CodeStructure tag4 = this.Form.SelectedRows[w].Tag as CodeStructure;
-							if (tag4 != null)
+							CodeStructure tag = this.Form.SelectedRows[i].Tag as CodeStructure;
+							if (tag != null)
 							{
-								SharedParameterFactory.SetStringParameter(string.Empty, tag4.Element, ParameterIds.RefCompOccNo);
-								this.Form.SelectedRows[w].Cells[num8].Value = string.Empty;
-								tag4.RefCompOccNo = "";
-								this.Form.SelectedRows[w].Tag = tag4;
+								SharedParameterFactory.SetStringParameter(string.Empty, tag.Element, ParameterIds.RefCompOccNo);
+								this.Form.SelectedRows[i].Cells[occNoColumn].Value = string.Empty;
+								tag.RefCompOccNo = "";
+								this.Form.SelectedRows[i].Tag = tag;
 							}
 						}
-						transaction5.Commit();
+						transaction.Commit();
 					}
 					break;
 				case RequestId.ResetCompNo1:
-					int dataGridColumnIndex7 = CodeTrackerUtils.GetDataGridColumnIndex(this.Form.dataGridView1, ResourceStrings.LookupString(107230));
-					int num9 = CodeTrackerUtils.GetDataGridColumnIndex(this.Form.dataGridView1, ResourceStrings.LookupString(107193));
-					using (Transaction transaction6 = new Transaction(this.Doc, ResourceStrings.LookupString(152402)))
+					int typeNo1Column = CodeTrackerUtils.GetDataGridColumnIndex(this.Form.dataGridView1, ResourceStrings.LookupString(107230));
+					int typeNo2Column = CodeTrackerUtils.GetDataGridColumnIndex(this.Form.dataGridView1, ResourceStrings.LookupString(107193));
+					using (Transaction transaction = new Transaction(this.Doc, ResourceStrings.LookupString(152402)))
 					{
-						transaction6.Start();
-						for (int x = 0; x < this.Form.SelectedRows.Count; x++)
+						transaction.Start();
+						for (int i = 0; i < this.Form.SelectedRows.Count; i++)
 						{
-							CodeStructure tag5 = this.Form.SelectedRows[x].Tag as CodeStructure;
-							if (tag5 != null)
+							CodeStructure tag = this.Form.SelectedRows[i].Tag as CodeStructure;
+							if (tag != null)
 							{
-								SharedParameterFactory.SetStringParameter(string.Empty, tag5.Element, ParameterIds.RefCompTypeNo1);
-								SharedParameterFactory.SetStringParameter(string.Empty, tag5.Element, ParameterIds.RefCompTypeNo2);
-								tag5.RefCompTypeNo1 = "";
-								tag5.RefCompTypeNo2 = "";
-								this.Form.SelectedRows[x].Cells[dataGridColumnIndex7].Value = string.Empty;
-								this.Form.SelectedRows[x].Cells[num9].Value = string.Empty;
-								this.Form.SelectedRows[x].Tag = tag5;
+								SharedParameterFactory.SetStringParameter(string.Empty, tag.Element, ParameterIds.RefCompTypeNo1);
+								SharedParameterFactory.SetStringParameter(string.Empty, tag.Element, ParameterIds.RefCompTypeNo2);
+								tag.RefCompTypeNo1 = "";
+								tag.RefCompTypeNo2 = "";
+								this.Form.SelectedRows[i].Cells[typeNo1Column].Value = string.Empty;
+								this.Form.SelectedRows[i].Cells[typeNo2Column].Value = string.Empty;
+								this.Form.SelectedRows[i].Tag = tag;
 							}
 						}
-						transaction6.Commit();
+						transaction.Commit();
 					}
 					break;
 				case RequestId.ResetCompNo2:
-					int dataGridColumnIndex8 = CodeTrackerUtils.GetDataGridColumnIndex(this.Form.dataGridView1, ResourceStrings.LookupString(107193));
-					using (Transaction transaction7 = new Transaction(this.Doc, ResourceStrings.LookupString(152395)))
+					int typeNo2ResetColumn = CodeTrackerUtils.GetDataGridColumnIndex(this.Form.dataGridView1, ResourceStrings.LookupString(107193));
+					using (Transaction transaction = new Transaction(this.Doc, ResourceStrings.LookupString(152395)))
 					{
-						transaction7.Start();
-						for (int y = 0; y < this.Form.SelectedRows.Count; y++)
+						transaction.Start();
+						for (int i = 0; i < this.Form.SelectedRows.Count; i++)
 						{
-							CodeStructure tag6 = this.Form.SelectedRows[y].Tag as CodeStructure;
-							if (tag6 != null)
+							CodeStructure tag = this.Form.SelectedRows[i].Tag as CodeStructure;
+							if (tag != null)
 							{
-								SharedParameterFactory.SetStringParameter(string.Empty, tag6.Element, ParameterIds.RefCompTypeNo2);
-								this.Form.SelectedRows[y].Cells[dataGridColumnIndex8].Value = string.Empty;
-								tag6.RefCompTypeNo2 = "";
-								this.Form.SelectedRows[y].Tag = tag6;
+								SharedParameterFactory.SetStringParameter(string.Empty, tag.Element, ParameterIds.RefCompTypeNo2);
+								this.Form.SelectedRows[i].Cells[typeNo2ResetColumn].Value = string.Empty;
+								tag.RefCompTypeNo2 = "";
+								this.Form.SelectedRows[i].Tag = tag;
 							}
 						}
-						transaction7.Commit();
+						transaction.Commit();
 					}
 					break;
 				case RequestId.OverrideRefCompClass:
@@ -401,159 +398,159 @@ namespace CodeTracker
 					}
 					else
 					{
-						int num10 = CodeTrackerUtils.GetDataGridColumnIndex(this.Form.dataGridView1, ResourceStrings.LookupString(106909));
-						int dataGridColumnIndex9 = CodeTrackerUtils.GetDataGridColumnIndex(this.Form.dataGridView1, ResourceStrings.LookupString(107235));
-						int columnIndex3 = CodeTrackerUtils.GetDataGridColumnIndex(this.Form.dataGridView1, ResourceStrings.LookupString(107230));
-						int num11 = CodeTrackerUtils.GetDataGridColumnIndex(this.Form.dataGridView1, ResourceStrings.LookupString(107193));
-						int columnIndex4 = CodeTrackerUtils.GetDataGridColumnIndex(this.Form.dataGridView1, ResourceStrings.LookupString(107012));
-						bool name1 = this.Form.Settings.IdRefCompTypeNo1.Name == CodeTrackerUtils._Auto;
-						bool flag1 = this.Form.Settings.IdRefCompTypeNo2.Name == CodeTrackerUtils._Auto;
-						bool flag2 = this.Form.Settings.IdRefCompOccNo.Name == CodeTrackerUtils._Auto;
-						using (Transaction transaction8 = new Transaction(this.Doc, ResourceStrings.LookupString(152231) + this.Form.Settings.IdRefCompClass.Name))
+						int compRefStringColumn = CodeTrackerUtils.GetDataGridColumnIndex(this.Form.dataGridView1, ResourceStrings.LookupString(106909));
+						int compClassColumn = CodeTrackerUtils.GetDataGridColumnIndex(this.Form.dataGridView1, ResourceStrings.LookupString(107235));
+						int compTypeNo1Column = CodeTrackerUtils.GetDataGridColumnIndex(this.Form.dataGridView1, ResourceStrings.LookupString(107230));
+						int compTypeNo2Column = CodeTrackerUtils.GetDataGridColumnIndex(this.Form.dataGridView1, ResourceStrings.LookupString(107193));
+						int compOccNoColumn = CodeTrackerUtils.GetDataGridColumnIndex(this.Form.dataGridView1, ResourceStrings.LookupString(107012));
+						bool autoTypeNo1 = this.Form.Settings.IdRefCompTypeNo1.Name == CodeTrackerUtils._Auto;
+						bool autoTypeNo2 = this.Form.Settings.IdRefCompTypeNo2.Name == CodeTrackerUtils._Auto;
+						bool autoOccNo = this.Form.Settings.IdRefCompOccNo.Name == CodeTrackerUtils._Auto;
+						using (Transaction transaction = new Transaction(this.Doc, ResourceStrings.LookupString(152231) + this.Form.Settings.IdRefCompClass.Name))
 						{
-							transaction8.Start();
+							transaction.Start();
 							this.GlobalSettings = GlobalSettingsEx.GetSettings(this.Doc, false);
-							ParameterWriter writer1 = new ParameterWriter(this.Doc, this.Form.Settings);
-							for (int z = 0; z < this.Form.SelectedRows.Count<DataGridViewRow>(); z++)
+							ParameterWriter compWriter = new ParameterWriter(this.Doc, this.Form.Settings);
+							for (int i = 0; i < this.Form.SelectedRows.Count<DataGridViewRow>(); i++)
 							{
-								CodeStructure codeStructure2 = this.Form.SelectedRows.ElementAt<DataGridViewRow>(z).Tag as CodeStructure;
-								if (codeStructure2 != null)
+								CodeStructure tag = this.Form.SelectedRows.ElementAt<DataGridViewRow>(i).Tag as CodeStructure;
+								if (tag != null)
 								{
-									Parameter parameter1;
-									if (!CodeTrackerUtils.HasParameterDataSource(codeStructure2, PropertyId.RefCompClass, this.Form.Settings.IdRefCompClass, out parameter1) && (parameter1 = codeStructure2.Element.get_Parameter(ParameterIds.RefCompClass)) == null)
+									Parameter parameter;
+									if (!CodeTrackerUtils.HasParameterDataSource(tag, PropertyId.RefCompClass, this.Form.Settings.IdRefCompClass, out parameter) && (parameter = tag.Element.get_Parameter(ParameterIds.RefCompClass)) == null)
 									{
 										MessageBox.Show(ResourceStrings.LookupString(152236));
-										transaction8.RollBack();
+										transaction.RollBack();
 										return;
 									}
 
-									if (parameter1.IsReadOnly)
+									if (parameter.IsReadOnly)
 									{
 										MessageBox.Show(ResourceStrings.LookupString(152494));
-										transaction8.RollBack();
+										transaction.RollBack();
 										return;
 									}
 
-									if (SharedParameterFactory.ElementIsAvailable(parameter1.Element, out string a))
+									if (SharedParameterFactory.ElementIsAvailable(parameter.Element, out _))
 									{
-										if (this.IsFireRatedDoor(codeStructure2))
+										if (this.IsFireRatedDoor(tag))
 										{
-											codeStructure2.RefCompClass = ResourceStrings.LookupString(114863);
-											this.Form.SelectedRows.ElementAt<DataGridViewRow>(z).Tag = codeStructure2;
+											tag.RefCompClass = ResourceStrings.LookupString(114863);
+											this.Form.SelectedRows.ElementAt<DataGridViewRow>(i).Tag = tag;
 										}
 										else
 										{
-											CodeTrackerUtils.GetRefCompClass2b(codeStructure2);
-											string refCompClass2 = this.GetRefCompClassValue(codeStructure2, parameter1);
-											bool flag3 = false;
-											if (!(parameter1.Element is ElementType))
+											CodeTrackerUtils.GetRefCompClass2b(tag);
+											string refCompClass = this.GetRefCompClassValue(tag, parameter);
+											bool valueSet = false;
+											if (!(parameter.Element is ElementType))
 											{
-												if (this.SetParameterValue(parameter1, refCompClass2))
+												if (this.SetParameterValue(parameter, refCompClass))
 												{
-													flag3 = true;
-													codeStructure2.ParameterStatus.RefCompClassLocked = true;
+													valueSet = true;
+													tag.ParameterStatus.RefCompClassLocked = true;
 												}
 											}
-											else if (!this.processedTypeIds.Contains(codeStructure2.IdType))
+											else if (!this.processedTypeIds.Contains(tag.IdType))
 											{
-												if (this.SetParameterValue(parameter1, refCompClass2))
+												if (this.SetParameterValue(parameter, refCompClass))
 												{
-													this.processedTypeIds.Add(codeStructure2.IdType);
-													codeStructure2.ParameterStatus.RefCompClassLocked = true;
-													flag3 = true;
+													this.processedTypeIds.Add(tag.IdType);
+													tag.ParameterStatus.RefCompClassLocked = true;
+													valueSet = true;
 												}
 											}
 											else
 											{
-												codeStructure2.ParameterStatus.RefCompClassLocked = true;
-												flag3 = true;
+												tag.ParameterStatus.RefCompClassLocked = true;
+												valueSet = true;
 											}
-											if (flag3)
+											if (valueSet)
 											{
-												CodeTrackerUtils.GetRefCompType(codeStructure2, this.Form.Settings, this.GlobalSettings.IdDoorFireRating);
-												if (name1)
+												CodeTrackerUtils.GetRefCompType(tag, this.Form.Settings, this.GlobalSettings.IdDoorFireRating);
+												if (autoTypeNo1)
 												{
-													codeStructure2.RefCompTypeNo1 = string.Empty;
-													this.SetParameter(codeStructure2.Element, ParameterIds.RefCompTypeNo1, string.Empty);
+													tag.RefCompTypeNo1 = string.Empty;
+													this.SetParameter(tag.Element, ParameterIds.RefCompTypeNo1, string.Empty);
 												}
-												if (flag1)
+												if (autoTypeNo2)
 												{
-													codeStructure2.RefCompTypeNo2 = string.Empty;
-													this.SetParameter(codeStructure2.Element, ParameterIds.RefCompTypeNo2, string.Empty);
+													tag.RefCompTypeNo2 = string.Empty;
+													this.SetParameter(tag.Element, ParameterIds.RefCompTypeNo2, string.Empty);
 												}
-												if (flag2)
+												if (autoOccNo)
 												{
-													codeStructure2.RefCompOccNo = string.Empty;
-													this.SetParameter(codeStructure2.Element, ParameterIds.RefCompOccNo, string.Empty);
+													tag.RefCompOccNo = string.Empty;
+													this.SetParameter(tag.Element, ParameterIds.RefCompOccNo, string.Empty);
 												}
-												this.Form.SelectedRows.ElementAt<DataGridViewRow>(z).Tag = codeStructure2;
+												this.Form.SelectedRows.ElementAt<DataGridViewRow>(i).Tag = tag;
 											}
 										}
 									}
 								}
 							}
 
-							IEnumerable<CodeStructure> codeStructures1 =
+							IEnumerable<CodeStructure> codeStructures =
 								from a in
 									from DataGridViewRow a in this.Form.dataGridView1.Rows
 									where a.Tag is CodeStructure
 									select a.Tag as CodeStructure
 								select a;
 
-							writer1.NumberComponents(codeStructures1, false);
-							writer1.NumberTypes(codeStructures1, false);
-							writer1.KeepOccurrenceNumbers(codeStructures1, false);
-							writer1.KeepTypeNumbers(codeStructures1, false);
+							compWriter.NumberComponents(codeStructures, false);
+							compWriter.NumberTypes(codeStructures, false);
+							compWriter.KeepOccurrenceNumbers(codeStructures, false);
+							compWriter.KeepTypeNumbers(codeStructures, false);
 
-							IEnumerable<ElementId> elementIds = (
+							IEnumerable<ElementId> selectedIds = (
 								from a in this.Form.SelectedRows.Cast<DataGridViewRow>()
 								where a.Tag is CodeStructure
 								select a).Select<DataGridViewRow, ElementId>(
 									(DataGridViewRow a) => ((CodeStructure) a.Tag).Element.Id);
 
-							for (int aa = 0; aa < this.Form.dataGridView1.Rows.Count; aa++)
+							for (int i = 0; i < this.Form.dataGridView1.Rows.Count; i++)
 							{
-								CodeStructure codeStructure3 = this.Form.dataGridView1.Rows[aa].Tag as CodeStructure;
-								if (codeStructure3 != null && elementIds.Contains<ElementId>(codeStructure3.Element.Id))
+								CodeStructure tag = this.Form.dataGridView1.Rows[i].Tag as CodeStructure;
+								if (tag != null && selectedIds.Contains<ElementId>(tag.Element.Id))
 
 								{
-									CodeStructure codeStructure4 = (
-										from element in codeStructures1
-										where element.Element.Id == codeStructure3.Element.Id
+									CodeStructure numbered = (
+										from element in codeStructures
+										where element.Element.Id == tag.Element.Id
 										select element).FirstOrDefault<CodeStructure>();
-									if (codeStructure4 != null)
+									if (numbered != null)
 									{
-										this.Form.dataGridView1.Rows[aa].Tag = codeStructure4;
-										this.Form.dataGridView1.Rows[aa].Cells[dataGridColumnIndex9].Value = codeStructure3.RefCompClassVisible;
-										if (!CodeItemSelectors2.RuleSetCodeMap.ContainsKey(codeStructure3.RefCompClass))
+										this.Form.dataGridView1.Rows[i].Tag = numbered;
+										this.Form.dataGridView1.Rows[i].Cells[compClassColumn].Value = tag.RefCompClassVisible;
+										if (!CodeItemSelectors2.RuleSetCodeMap.ContainsKey(tag.RefCompClass))
 										{
-											this.Form.dataGridView1.Rows[aa].Cells[dataGridColumnIndex9].Style.BackColor = Color.PaleVioletRed;
+											this.Form.dataGridView1.Rows[i].Cells[compClassColumn].Style.BackColor = Color.PaleVioletRed;
 										}
 										else
 										{
-											this.Form.dataGridView1.Rows[aa].Cells[dataGridColumnIndex9].Style.BackColor =
-												(codeStructure3.ParameterStatus.RefCompClassLocked ? Color.LightGray : Color.White);
+											this.Form.dataGridView1.Rows[i].Cells[compClassColumn].Style.BackColor =
+												(tag.ParameterStatus.RefCompClassLocked ? Color.LightGray : Color.White);
 										}
-										if (num10 != -1)
+										if (compRefStringColumn != -1)
 										{
-											this.Form.dataGridView1.Rows[aa].Cells[num10].Value = codeStructure3.RefString;
+											this.Form.dataGridView1.Rows[i].Cells[compRefStringColumn].Value = tag.RefString;
 										}
-										if (name1 && columnIndex3 != -1)
+										if (autoTypeNo1 && compTypeNo1Column != -1)
 										{
-											this.Form.dataGridView1.Rows[aa].Cells[columnIndex3].Value = codeStructure3.RefCompTypeNo1;
+											this.Form.dataGridView1.Rows[i].Cells[compTypeNo1Column].Value = tag.RefCompTypeNo1;
 										}
-										if (flag1 && num11 != -1)
+										if (autoTypeNo2 && compTypeNo2Column != -1)
 										{
-											this.Form.dataGridView1.Rows[aa].Cells[num11].Value = codeStructure3.RefCompTypeNo2;
+											this.Form.dataGridView1.Rows[i].Cells[compTypeNo2Column].Value = tag.RefCompTypeNo2;
 										}
-										if (flag2 && columnIndex4 != -1)
+										if (autoOccNo && compOccNoColumn != -1)
 										{
-											this.Form.dataGridView1.Rows[aa].Cells[columnIndex4].Value = codeStructure3.RefCompOccNo;
+											this.Form.dataGridView1.Rows[i].Cells[compOccNoColumn].Value = tag.RefCompOccNo;
 										}
 									}
 								}
 							}
-							transaction8.Commit();
+							transaction.Commit();
 						}
 					}
 					break;
@@ -565,55 +562,55 @@ namespace CodeTracker
 							MessageBox.Show(ResourceStrings.LookupString(152449), ResourceStrings.LookupString(152510));
 							break;
 						}
-						int dataGridColumnIndex11 = CodeTrackerUtils.GetDataGridColumnIndex(this.Form.dataGridView1, ResourceStrings.LookupString(107126));
+						int sysCompColumn = CodeTrackerUtils.GetDataGridColumnIndex(this.Form.dataGridView1, ResourceStrings.LookupString(107126));
 						CodeTrackerUtils.GetDataGridColumnIndex(this.Form.dataGridView1, ResourceStrings.LookupString(152263));
-						int columnIndex5 = CodeTrackerUtils.GetDataGridColumnIndex(this.Form.dataGridView1, ResourceStrings.LookupString(106909));
-						using (Transaction transaction9 = new Transaction(this.Doc, ResourceStrings.LookupString(152231) + this.Form.Settings.IdRefPriSysComp.Name))
+						int sysCompRefStringColumn = CodeTrackerUtils.GetDataGridColumnIndex(this.Form.dataGridView1, ResourceStrings.LookupString(106909));
+						using (Transaction transaction = new Transaction(this.Doc, ResourceStrings.LookupString(152231) + this.Form.Settings.IdRefPriSysComp.Name))
 						{
-							transaction9.Start();
-							for (int ac = 0; ac < this.Form.SelectedRows.Count<DataGridViewRow>(); ac++)
+							transaction.Start();
+							for (int i = 0; i < this.Form.SelectedRows.Count<DataGridViewRow>(); i++)
 							{
-								CodeStructure tag7 = this.Form.SelectedRows.ElementAt<DataGridViewRow>(ac).Tag as CodeStructure;
-								if (tag7 != null && SharedParameterFactory.ElementIsAvailable(tag7.Element, out string str1))
+								CodeStructure tag = this.Form.SelectedRows.ElementAt<DataGridViewRow>(i).Tag as CodeStructure;
+								if (tag != null && SharedParameterFactory.ElementIsAvailable(tag.Element, out string message))
 								{
-									if (ac == 0 && !CodeTrackerUtils.ParameterValid(tag7, this.Form.Settings.IdRefPriSysComp, out str1))
+									if (i == 0 && !CodeTrackerUtils.ParameterValid(tag, this.Form.Settings.IdRefPriSysComp, out message))
 									{
-										MessageBox.Show(str1);
-										transaction9.RollBack();
+										MessageBox.Show(message);
+										transaction.RollBack();
 										return;
 									}
-									bool flag4 = false;
+									bool valueSet = false;
 									if (idRefPriSysComp.Instance)
 									{
-										if (!tag7.IsMember && this.SetParameterData(tag7.Element, idRefPriSysComp, tag7.RefPriSysComp))
+										if (!tag.IsMember && this.SetParameterData(tag.Element, idRefPriSysComp, tag.RefPriSysComp))
 										{
-											flag4 = true;
+											valueSet = true;
 										}
 									}
-									else if (!this.processedTypeIds.Contains(tag7.IdType))
+									else if (!this.processedTypeIds.Contains(tag.IdType))
 									{
-										if (this.SetParameterData(tag7.ElementType, idRefPriSysComp, tag7.RefPriSysComp))
+										if (this.SetParameterData(tag.ElementType, idRefPriSysComp, tag.RefPriSysComp))
 										{
-											this.processedTypeIds.Add(tag7.IdType);
-											flag4 = true;
+											this.processedTypeIds.Add(tag.IdType);
+											valueSet = true;
 										}
 									}
 									else
 									{
-										flag4 = true;
+										valueSet = true;
 									}
-									if (tag7.IsMember || flag4)
+									if (tag.IsMember || valueSet)
 									{
-										this.Form.SelectedRows.ElementAt<DataGridViewRow>(ac).Cells[dataGridColumnIndex11].Value = tag7.System.RefPriSysCompVisible;
-										this.Form.SelectedRows.ElementAt<DataGridViewRow>(ac).Cells[dataGridColumnIndex11].Style.BackColor = Color.LightGray;
-										if (columnIndex5 != -1)
+										this.Form.SelectedRows.ElementAt<DataGridViewRow>(i).Cells[sysCompColumn].Value = tag.System.RefPriSysCompVisible;
+										this.Form.SelectedRows.ElementAt<DataGridViewRow>(i).Cells[sysCompColumn].Style.BackColor = Color.LightGray;
+										if (sysCompRefStringColumn != -1)
 										{
-											this.Form.SelectedRows.ElementAt<DataGridViewRow>(ac).Cells[columnIndex5].Value = tag7.System.RefString;
+											this.Form.SelectedRows.ElementAt<DataGridViewRow>(i).Cells[sysCompRefStringColumn].Value = tag.System.RefString;
 										}
 									}
 								}
 							}
-							transaction9.Commit();
+							transaction.Commit();
 						}
 					}
 					break;
@@ -621,19 +618,19 @@ namespace CodeTracker
 					try
 					{
 						CodeTrackerUtils.GetDataGridColumnIndex(this.Form.dataGridView1, ResourceStrings.LookupString(106909));
-						int num12 = 0;
-						using (Transaction transaction10 = new Transaction(this.Doc, ResourceStrings.LookupString(158748)))
+						int count = 0;
+						using (Transaction transaction = new Transaction(this.Doc, ResourceStrings.LookupString(158748)))
 						{
-							transaction10.Start();
+							transaction.Start();
 							this.GlobalSettings = GlobalSettingsEx.GetSettings(this.Doc, false);
-							for (int ad = 0; ad < this.Form.dataGridView1.Rows.Count; ad++)
+							for (int i = 0; i < this.Form.dataGridView1.Rows.Count; i++)
 							{
-								CodeStructure codeStructure = this.Form.dataGridView1.Rows[ad].Tag as CodeStructure;
-								if (codeStructure != null && SharedParameterFactory.ElementIsAvailable(codeStructure.Element, out string str2))
+								CodeStructure codeStructure = this.Form.dataGridView1.Rows[i].Tag as CodeStructure;
+								if (codeStructure != null && SharedParameterFactory.ElementIsAvailable(codeStructure.Element, out _))
 								{
 									this.SetParameter(codeStructure.Element, ParameterIds.RefComplex, codeStructure.RefComplex);
-									string str3 = this.TrimLocationPrefix(codeStructure.RefPriSysLoc);
-									this.SetParameter(codeStructure.Element, ParameterIds.RefPriSysLoc, str3);
+									string location = this.TrimLocationPrefix(codeStructure.RefPriSysLoc);
+									this.SetParameter(codeStructure.Element, ParameterIds.RefPriSysLoc, location);
 									this.SetParameter(codeStructure.Element, ParameterIds.RefPriSysComp, codeStructure.RefPriSysComp);
 									this.SetParameter(codeStructure.Element, ParameterIds.RefPriSysClass, codeStructure.RefPriSysClass);
 									this.SetParameter(codeStructure.Element, ParameterIds.RefPriSysNo1, codeStructure.RefPriSysNo1);
@@ -649,17 +646,17 @@ namespace CodeTracker
 									this.SetParameter(codeStructure.Element, ParameterIds.RefStringHist1, codeStructure.RefStringHist1);
 									this.SetParameter(codeStructure.Element, ParameterIds.RefStringHist2, codeStructure.RefStringHist2);
 									this.UpdateIfcParameters(codeStructure);
-									num12++;
+									count++;
 								}
 							}
 
-							transaction10.Commit();
+							transaction.Commit();
 						}
-						MessageBox.Show(ResourceStrings.LookupString(158732) + num12.ToString() + ResourceStrings.LookupString(158965));
+						MessageBox.Show(ResourceStrings.LookupString(158732) + count.ToString() + ResourceStrings.LookupString(158965));
 					}
-					catch (Exception exception1)
+					catch (Exception ex)
 					{
-						MessageBox.Show(exception1.Message);
+						MessageBox.Show(ex.Message);
 					}
 					break;
 				case RequestId.OverrideNone:
@@ -681,25 +678,25 @@ namespace CodeTracker
 			return ResourceStrings.LookupString(158947);
 		}
 
-		private string TrimLocationPrefix(string a)
+		private string TrimLocationPrefix(string location)
 		{
-			if (string.IsNullOrEmpty(a))
+			if (string.IsNullOrEmpty(location))
 			{
-				return a;
+				return location;
 			}
-			return a.TrimStart(new char[] {'+'});
+			return location.TrimStart(new char[] {'+'});
 		}
 
-		private bool IsFireRatedDoor(CodeStructure a)
+		private bool IsFireRatedDoor(CodeStructure code)
 		{
-			if (a.Element.Category.Id == new ElementId(BuiltInCategory.OST_Doors))
+			if (code.Element.Category.Id == new ElementId(BuiltInCategory.OST_Doors))
 			{
-				if (CodeTrackerUtils.GetParameterDataValue(a, this.GlobalSettings.IdDoorFireRating, out string parameterDataValue) &&
+				if (CodeTrackerUtils.GetParameterDataValue(code, this.GlobalSettings.IdDoorFireRating, out string parameterDataValue) &&
 				    parameterDataValue.Count<char>((char c) => char.IsDigit(c)) > 1)
 				{
 					return true;
 				}
-				if (CodeTrackerUtils.GetFireRating(a, out string fireRating))
+				if (CodeTrackerUtils.GetFireRating(code, out string fireRating))
 				{
 					return true;
 				}
@@ -707,87 +704,87 @@ namespace CodeTracker
 			return false;
 		}
 
-		private void UpdateIfcParameters(CodeStructure a)
+		private void UpdateIfcParameters(CodeStructure code)
 		{
-			if (a == null)
+			if (code == null)
 			{
 				return;
 			}
-			Element element = a.Element;
+			Element element = code.Element;
 			if (element == null || !element.IsValidObject)
 			{
 				return;
 			}
 			if (this.GlobalSettings.UpdateIfcName)
 			{
-				this.SetParameter(a.Element, ParameterIds.IfcName, a.RefCompType);
+				this.SetParameter(code.Element, ParameterIds.IfcName, code.RefCompType);
 			}
 			if (this.GlobalSettings.UpdateIfcReference)
 			{
-				this.SetParameter(a.Element, ParameterIds.IfcReference, a.RefString);
+				this.SetParameter(code.Element, ParameterIds.IfcReference, code.RefString);
 			}
 			if (this.GlobalSettings.UpdateIfcClassification)
 			{
-				this.SetParameter(a.Element, ParameterIds.ClassificationCode, a.ClassificationCode);
+				this.SetParameter(code.Element, ParameterIds.ClassificationCode, code.ClassificationCode);
 			}
 			if (this.GlobalSettings.UpdateIfcLayer)
 			{
-				this.SetParameter(a.Element, ParameterIds.IfcPresentationLayer, a.RefPriSysClass);
+				this.SetParameter(code.Element, ParameterIds.IfcPresentationLayer, code.RefPriSysClass);
 			}
 		}
 
-		private string GetRefPriSysClassValue(CodeStructure a, Parameter c)
+		private string GetRefPriSysClassValue(CodeStructure code, Parameter parameter)
 		{
-			string refPriSysClass = a.RefPriSysClass;
-			if (!string.IsNullOrEmpty(a.RefPriSysClassOld))
+			string refPriSysClass = code.RefPriSysClass;
+			if (!string.IsNullOrEmpty(code.RefPriSysClassOld))
 			{
 				string value;
-				if (!CodeTrackerUtils.GetNonEmptyParameterString(c, out value))
+				if (!CodeTrackerUtils.GetNonEmptyParameterString(parameter, out value))
 				{
 					return refPriSysClass;
 				}
-				if (CodeTrackerUtils.GetRefPriSysClass(a, this.Form.Settings, out string str))
+				if (CodeTrackerUtils.GetRefPriSysClass(code, this.Form.Settings, out string storedClass))
 				{
-					string str1 = value.Remove(0, str.Length);
-					return a.RefPriSysClass + str1;
+					string suffix = value.Remove(0, storedClass.Length);
+					return code.RefPriSysClass + suffix;
 				}
 			}
 			return refPriSysClass;
 		}
 
-		private string GetRefCompClassValue(CodeStructure a, Parameter c)
+		private string GetRefCompClassValue(CodeStructure code, Parameter parameter)
 		{
-			string refCompClass = a.RefCompClass;
-			if (!string.IsNullOrEmpty(a.RefCompClassOld))
+			string refCompClass = code.RefCompClass;
+			if (!string.IsNullOrEmpty(code.RefCompClassOld))
 			{
-				if (!CodeTrackerUtils.GetNonEmptyParameterString(c, out string value))
+				if (!CodeTrackerUtils.GetNonEmptyParameterString(parameter, out string value))
 				{
 					return refCompClass;
 				}
-				if (CodeTrackerUtils.GetRefCompClass(a, this.Form.Settings, out string str))
+				if (CodeTrackerUtils.GetRefCompClass(code, this.Form.Settings, out string storedClass))
 				{
-					string str1 = value.Remove(0, str.Length);
-					if (str1.Count<char>() > 0 && char.IsLetter(str1[0]))
+					string suffix = value.Remove(0, storedClass.Length);
+					if (suffix.Count<char>() > 0 && char.IsLetter(suffix[0]))
 					{
-						str1 = "";
+						suffix = "";
 					}
-					return a.RefCompClass + str1;
+					return code.RefCompClass + suffix;
 				}
 			}
 			return refCompClass;
 		}
 
-		private bool SetParameter(Element a, Guid c, string e)
+		private bool SetParameter(Element element, Guid guid, string value)
 		{
-			if (a == null)
+			if (element == null)
 			{
 				return false;
 			}
-			if (!a.IsValidObject)
+			if (!element.IsValidObject)
 			{
 				return false;
 			}
-			Parameter parameter = a.get_Parameter(c);
+			Parameter parameter = element.get_Parameter(guid);
 			if (parameter == null)
 			{
 				return false;
@@ -796,43 +793,36 @@ namespace CodeTracker
 			{
 				return false;
 			}
-			bool flag = parameter.Set(e);
-			return flag;
+			return parameter.Set(value);
 		}
 
-		private bool SetParameterValue(Parameter a, string c)
+		private bool SetParameterValue(Parameter parameter, string value)
 		{
-			if (a == null)
+			if (parameter == null)
 			{
 				return false;
 			}
-			if (a.IsReadOnly)
+			if (parameter.IsReadOnly)
 			{
 				return false;
 			}
-			bool flag = a.Set(c);
-			return flag;
+			return parameter.Set(value);
 		}
 
-		private bool SetBuiltInParameter(Element a, BuiltInParameter c, string e)
+		private bool SetBuiltInParameter(Element element, BuiltInParameter builtInParameter, string value)
 		{
-			Parameter parameter;
-			if (a == null)
+			if (element == null)
 			{
 				return false;
 			}
-			if (!a.IsValidObject)
+			if (!element.IsValidObject)
 			{
 				return false;
 			}
-			Parameter parameter1 = a.get_Parameter(c);
-			if (parameter1 == null)
+			Parameter parameter = element.get_Parameter(builtInParameter);
+			if (parameter == null)
 			{
 				return false;
-			}
-			else
-			{
-				parameter = parameter1;
 			}
 			if (parameter.IsReadOnly)
 			{
@@ -842,31 +832,29 @@ namespace CodeTracker
 			{
 				return false;
 			}
-			return parameter.Set(e);
+			return parameter.Set(value);
 		}
 
-		private bool SetParameterData(Element a, ParameterData c, string e)
+		private bool SetParameterData(Element element, ParameterData parameterData, string value)
 		{
-			if (c == null || string.IsNullOrEmpty(c.ParameterKey))
+			if (parameterData == null || string.IsNullOrEmpty(parameterData.ParameterKey))
 			{
 				return false;
 			}
-			bool flag1 = CodeTrackerUtils.ParseValue(c.ParameterKey, out object data);
-			if (!flag1)
+			if (!CodeTrackerUtils.ParseValue(parameterData.ParameterKey, out object data))
 			{
 				return false;
 			}
-			if (data is Guid)
+			if (data is Guid guid)
 			{
-				Guid guid = (Guid) data;
-				return this.SetParameter(a, guid, e);
+				return this.SetParameter(element, guid, value);
 			}
 			if (data is ElementId elementId)
 			{
 				if (Enum.TryParse<BuiltInParameter>(elementId.IntegerValue.ToString(), true, out BuiltInParameter builtInParameter) &&
 				    Enum.IsDefined(typeof(BuiltInParameter), builtInParameter))
 				{
-					return this.SetBuiltInParameter(a, builtInParameter, e);
+					return this.SetBuiltInParameter(element, builtInParameter, value);
 				}
 			}
 			return false;
