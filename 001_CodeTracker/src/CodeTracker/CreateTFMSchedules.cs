@@ -37,10 +37,10 @@ namespace CodeTracker
 		{
 			var systemValues = new List<ElementId>();
 			ElementId targetParameter = ElementId.InvalidElementId;
-			if (CodeTrackerUtils.GetSharedParameterSource(doc, ParameterIds.RefString, out ElementId compparamid))
+			if (CodeTrackerUtils.GetSharedParameterSource(doc, ParameterIds.RefString, out ElementId refStringId))
 			{
-				systemValues.Add(compparamid);
-				targetParameter = compparamid;
+				systemValues.Add(refStringId);
+				targetParameter = refStringId;
 			}
 			if (CodeTrackerUtils.GetSharedParameterSource(doc, ParameterIds.RefPriSysClass, out ElementId paramid)) systemValues.Add(paramid);
 			if (CodeTrackerUtils.GetSharedParameterSource(doc, ParameterIds.RefPriSysNo1, out paramid)) systemValues.Add(paramid);
@@ -51,10 +51,10 @@ namespace CodeTracker
 			if (CodeTrackerUtils.GetSharedParameterSource(doc, ParameterIds.RefCompTypeNo2, out paramid)) systemValues.Add(paramid);
 			var schedule = ViewSchedule.CreateSchedule(doc, ElementId.InvalidElementId);
 			var fields = schedule.Definition.GetSchedulableFields().Select(a => a.ParameterId);
-			var addid = new ElementId((BuiltInParameter)(-1140362));
-			schedule.Definition.AddField(ScheduleFieldType.Instance, addid);
-			var addid2 = new ElementId((BuiltInParameter)(-1002052));
-			schedule.Definition.AddField(ScheduleFieldType.Instance, addid2);
+			var categoryFieldId = new ElementId(BuiltInParameter.ELEM_CATEGORY_PARAM);
+			schedule.Definition.AddField(ScheduleFieldType.Instance, categoryFieldId);
+			var familyAndTypeFieldId = new ElementId(BuiltInParameter.ELEM_FAMILY_AND_TYPE_PARAM);
+			schedule.Definition.AddField(ScheduleFieldType.Instance, familyAndTypeFieldId);
 			ScheduleFieldId scheduleSortFieldId = null;
 			foreach (ElementId sv in systemValues)
 			{

@@ -13,15 +13,15 @@ namespace CodeTracker
         public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
 			var doc = commandData.Application.ActiveUIDocument.Document;
-			var bowlist = new List<BuiltInCategory>() { (BuiltInCategory)(-2000123) };
-			var wallref = commandData.Application.ActiveUIDocument.Selection.PickObject(ObjectType.Element);
-			var component = doc.GetElement(wallref);
-			var filter = new ElementCategoryFilter((BuiltInCategory)(-2000123));
-			var ramps = component.GetDependentElements(filter).Select(a => doc.GetElement(a));
-			var filter2 = new ElementMulticategoryFilter(bowlist);
-			var fec = new FilteredElementCollector(doc).WhereElementIsNotElementType().WherePasses(filter2);
-			var hues = new FamilyTypeReport(doc);
-			hues.ShowFamilyTypeReport();
+			var categories = new List<BuiltInCategory>() { BuiltInCategory.OST_StairsStringerCarriage };
+			var pickedRef = commandData.Application.ActiveUIDocument.Selection.PickObject(ObjectType.Element);
+			var component = doc.GetElement(pickedRef);
+			var filter = new ElementCategoryFilter(BuiltInCategory.OST_StairsStringerCarriage);
+			var dependents = component.GetDependentElements(filter).Select(a => doc.GetElement(a));
+			var categoriesFilter = new ElementMulticategoryFilter(categories);
+			var fec = new FilteredElementCollector(doc).WhereElementIsNotElementType().WherePasses(categoriesFilter);
+			var report = new FamilyTypeReport(doc);
+			report.ShowFamilyTypeReport();
 			return Result.Succeeded;
         }
     }
