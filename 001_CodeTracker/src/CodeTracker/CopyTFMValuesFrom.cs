@@ -18,8 +18,8 @@ namespace CodeTracker
             Document doc = commandData.Application.ActiveUIDocument.Document;
 
             ParameterIds parameterIds = new ParameterIds( doc );
-            bool isTFinfoExist = parameterIds.IsTFMProjectParameterExist();
-            while ( !isTFinfoExist )
+            bool tfmParametersExist = parameterIds.IsTFMProjectParameterExist();
+            if ( !tfmParametersExist )
             {
                 TaskDialog.Show( Language.GetFunctionLabel( 360 ), Language.GetCommonMessage( 2338 ) );
                 return Result.Failed;

@@ -12,22 +12,22 @@ namespace CodeTracker
         public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
 			var doc = commandData.Application.ActiveUIDocument.Document;
-			SharedParameterElement paramsfile = SharedParameterElement.Lookup(doc, ParameterIds.RefString);
-            if (paramsfile == null)
+			SharedParameterElement refStringParameter = SharedParameterElement.Lookup(doc, ParameterIds.RefString);
+            if (refStringParameter == null)
             {
-				TaskDialogResult tResult = TaskDialog.Show("Error!", "Parameters File Not Found. Closing.");
+				TaskDialog.Show("Error!", "Parameters File Not Found. Closing.");
 				return Result.Succeeded;
 			}
 			string name = "CodeTracker";
-			int fFindex = 1;
+			int filterIndex = 1;
             while (!FilterElement.IsNameUnique(doc, name))
             {
-                name = "CodeTracker-" + (++fFindex).ToString();
+                name = "CodeTracker-" + (++filterIndex).ToString();
             }
             using (Transaction t = new Transaction(doc, "Create CodeTracker Filter"))
             {
                 t.Start();
-                CodeTrackerUtils.CreateParameterFilterElement(doc, ParameterFilterUtilities.RemoveUnfilterableCategories(CodeTrackerUtils.ValidCategories.Select(c => new ElementId(c)).ToList()), name, new HasValueFilterRule(paramsfile.Id));
+                CodeTrackerUtils.CreateParameterFilterElement(doc, ParameterFilterUtilities.RemoveUnfilterableCategories(CodeTrackerUtils.ValidCategories.Select(c => new ElementId(c)).ToList()), name, new HasValueFilterRule(refStringParameter.Id));
                 t.Commit();
             }
 			return Result.Succeeded;

@@ -14,14 +14,14 @@ namespace CodeTracker
     {
         public Result Execute(ExternalCommandData commandData, ref string message, ElementSet elements)
         {
-            var LocalAppDataFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), CodeTrackerUtils.AppFolder, "Maps");
-            var JSON1 = Path.Combine(LocalAppDataFolder, "JSON1.txt");
-            var JSON2 = Path.Combine(LocalAppDataFolder, "JSON2.txt");
-            Directory.CreateDirectory(LocalAppDataFolder);
+            var mapsFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), CodeTrackerUtils.AppFolder, "Maps");
+            var codeSheetPath = Path.Combine(mapsFolder, "JSON1.txt");
+            var groupedEntriesPath = Path.Combine(mapsFolder, "JSON2.txt");
+            Directory.CreateDirectory(mapsFolder);
 
-            CodeExporter devTool = new CodeExporter();
-            devTool.WriteCodeSheet(JSON1);
-            devTool.WriteGroupedEntries(JSON2);
+            CodeExporter exporter = new CodeExporter();
+            exporter.WriteCodeSheet(codeSheetPath);
+            exporter.WriteGroupedEntries(groupedEntriesPath);
 
             return Result.Succeeded;
         }

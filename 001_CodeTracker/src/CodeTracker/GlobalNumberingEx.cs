@@ -12,9 +12,7 @@ namespace CodeTracker
         public static readonly string AutoTypeDataName = "SettingString";
         public static IDictionary<string, string> GetSettings(Autodesk.Revit.DB.Document doc)
         {
-            IDictionary<string, string> list = StorageUtil.ReadDataDictionary_(GlobalNumberingEx.AutoTypeNameEx, GlobalNumberingEx.AutoTypeGuidEx, GlobalNumberingEx.AutoTypeDataName, doc, true);
-
-            return list;
+            return StorageUtil.ReadDataDictionary_(GlobalNumberingEx.AutoTypeNameEx, GlobalNumberingEx.AutoTypeGuidEx, GlobalNumberingEx.AutoTypeDataName, doc, true);
         }
         public static bool SetSettings(Autodesk.Revit.DB.Document doc, Dictionary<string, string> data)
         {

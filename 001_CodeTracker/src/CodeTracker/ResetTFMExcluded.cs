@@ -60,33 +60,33 @@ namespace CodeTracker
         }
         private void ResetTfmParameter(Document doc)
         {
-            ElementParameterFilter tfmEx = GetSharedBoolFilter(doc, ParameterIds.ExcludedInstance);
-            ElementParameterFilter tfmInc;
-            if (tfmEx != null)
+            ElementParameterFilter excludedInstanceFilter = GetSharedBoolFilter(doc, ParameterIds.ExcludedInstance);
+            ElementParameterFilter excludedTypeFilter;
+            if (excludedInstanceFilter != null)
             {
-                List<Element> Instances = new FilteredElementCollector(doc).WhereElementIsNotElementType().WherePasses(new ElementMulticategoryFilter(CodeTrackerUtils.ValidCategories)).WherePasses(tfmEx)
+                List<Element> excludedInstances = new FilteredElementCollector(doc).WhereElementIsNotElementType().WherePasses(new ElementMulticategoryFilter(CodeTrackerUtils.ValidCategories)).WherePasses(excludedInstanceFilter)
                     .ToList();
-                foreach (var ins in Instances)
+                foreach (var ins in excludedInstances)
                 {
                     RemoveParameters(ins);
                 }
             }
-            tfmInc = GetSharedBoolFilter(doc, ParameterIds.ExcludedType);
-            if (tfmInc != null)
+            excludedTypeFilter = GetSharedBoolFilter(doc, ParameterIds.ExcludedType);
+            if (excludedTypeFilter != null)
             {
-                List<Element> Types = new FilteredElementCollector(doc).WhereElementIsElementType().WherePasses(new ElementMulticategoryFilter(CodeTrackerUtils.ValidCategories)).WherePasses(tfmInc)
+                List<Element> excludedTypes = new FilteredElementCollector(doc).WhereElementIsElementType().WherePasses(new ElementMulticategoryFilter(CodeTrackerUtils.ValidCategories)).WherePasses(excludedTypeFilter)
                     .ToList();
                 List<Element> instances = new List<Element>();
-                foreach (var type in Types)
+                foreach (var type in excludedTypes)
                 {
                     switch (type)
                     {
-                        case FamilySymbol FamilySymbol:
-                            FamilyInstanceFilter fitFilterFamily = new FamilyInstanceFilter(doc, FamilySymbol.Id);
+                        case FamilySymbol familySymbol:
+                            FamilyInstanceFilter fitFilterFamily = new FamilyInstanceFilter(doc, familySymbol.Id);
                             instances = new FilteredElementCollector(doc).WhereElementIsNotElementType().OfClass(typeof(FamilyInstance)).WherePasses(fitFilterFamily).ToList();
                             break;
-                        case ElementType ElementType:
-                            instances = new FilteredElementCollector(doc).WhereElementIsNotElementType().Where(a => a.GetTypeId() != null).Where(a => a.GetTypeId() == ElementType.Id).ToList();
+                        case ElementType elementType:
+                            instances = new FilteredElementCollector(doc).WhereElementIsNotElementType().Where(a => a.GetTypeId() != null).Where(a => a.GetTypeId() == elementType.Id).ToList();
                             break;
                         default:
                             continue;

@@ -43,10 +43,10 @@ namespace CodeTracker
 					// Are we resetting a soft wall?
 					if (ele is Wall wall && wall.WallType.FamilyName == "Soft Wall")
 					{
-						var compnew = GetSubwallTerminations(doc, ele);
-						foreach (var ele2 in compnew)
+						var terminations = GetSubwallTerminations(doc, ele);
+						foreach (var termination in terminations)
 						{
-							ResetParameters(ele2);
+							ResetParameters(termination);
 						}
 					}
 					// Set TFM parameter checked to true.
@@ -61,33 +61,33 @@ namespace CodeTracker
 		}
 		private List<Autodesk.Revit.DB.Element> GetSubwallTerminations(Document doc, Element element)
 		{
-			var varielem = new ElementMulticategoryFilter(new List<BuiltInCategory>
+			var categoryFilter = new ElementMulticategoryFilter(new List<BuiltInCategory>
 				{ BuiltInCategory.OST_CurtainWallPanels, BuiltInCategory.OST_Doors, BuiltInCategory.OST_Windows });
-			var varids = element.GetDependentElements(varielem);
-			var newelems = new List<Autodesk.Revit.DB.Element>();
-			foreach (var varid in varids)
+			var dependentIds = element.GetDependentElements(categoryFilter);
+			var terminations = new List<Autodesk.Revit.DB.Element>();
+			foreach (var dependentId in dependentIds)
 			{
-				var varitem = doc.GetElement(varid);
-				if (varitem is Panel panel)
+				var dependent = doc.GetElement(dependentId);
+				if (dependent is Panel panel)
 				{
 					if (panel.PanelType is PanelType panelType && panelType.FamilyName == "Basic Glass Panel") continue;
 					var hostid = panel.FindHostPanel();
 					if (hostid != ElementId.InvalidElementId)
 					{
-						varitem = doc.GetElement(hostid);
-						if (varitem is Wall wall2 && wall2.WallType.Kind != WallKind.Basic) continue;
+						dependent = doc.GetElement(hostid);
+						if (dependent is Wall wall2 && wall2.WallType.Kind != WallKind.Basic) continue;
 					}
 				}
-				else if (varitem is FamilyInstance) { }
+				else if (dependent is FamilyInstance) { }
 				else continue;
-				var param = varitem.get_Parameter((BuiltInParameter)(-1010301));
+				var param = dependent.get_Parameter((BuiltInParameter)(-1010301));
 				if (param != null)
 				{
 					if (param.AsDouble() != 0) continue;
 				}
-				newelems.Add(varitem);
+				terminations.Add(dependent);
 			}
-			return newelems;
+			return terminations;
 		}
 		private void ResetParameters(Element ele)
 		{

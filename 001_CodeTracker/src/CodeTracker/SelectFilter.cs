@@ -15,9 +15,9 @@ namespace CodeTracker
 			var uiApp = commandData.Application;
 			var doc = uiApp.ActiveUIDocument.Document;
 			if (doc.IsFamilyDocument) return Result.Succeeded;
-			using (var fflist = new FilterSelector(uiApp))
+			using (var filterSelector = new FilterSelector(uiApp))
 			{
-				fflist.ShowDialog();
+				filterSelector.ShowDialog();
 			}
 			return Result.Succeeded;
 		}
