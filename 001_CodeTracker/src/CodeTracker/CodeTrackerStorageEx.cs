@@ -15,95 +15,95 @@ namespace CodeTracker
         public static string DataStorageName = "CodeTrackerIExProfile";
         public static readonly string RevitBuildVersion = ResourceStrings.LookupString(106747);
 
-        bool mdependents = default;
-        public bool IncludeDependents { get {return mdependents;} set {mdependents = value;} }
+        bool includeDependents = default;
+        public bool IncludeDependents { get {return includeDependents;} set {includeDependents = value;} }
 
-        ParameterData mclassp = new ParameterData { Name = LabelUtils.GetLabelFor(BuiltInParameter.UNIFORMAT_CODE), ParameterKey = ((int)BuiltInParameter.UNIFORMAT_CODE).ToString(), Instance = false };
-        public ParameterData IdRefPriSysClass { get { return mclassp; } set { mclassp = value; } }
+        ParameterData idRefPriSysClass = new ParameterData { Name = LabelUtils.GetLabelFor(BuiltInParameter.UNIFORMAT_CODE), ParameterKey = ((int)BuiltInParameter.UNIFORMAT_CODE).ToString(), Instance = false };
+        public ParameterData IdRefPriSysClass { get { return idRefPriSysClass; } set { idRefPriSysClass = value; } }
 
-        ParameterData msrcp1 = new ParameterData { Name = CodeTrackerUtils._Auto, Instance = true };
-        public ParameterData IdRefPriSysNo1 { get {return msrcp1;} set {msrcp1 = value;} }
+        ParameterData idRefPriSysNo1 = new ParameterData { Name = CodeTrackerUtils._Auto, Instance = true };
+        public ParameterData IdRefPriSysNo1 { get {return idRefPriSysNo1;} set {idRefPriSysNo1 = value;} }
 
-        List<ParameterData> mvsrcp1 = new List<ParameterData> { };
-        public List<ParameterData> IdGroupByRefPriSysNo1X { get {return mvsrcp1;} set {mvsrcp1 = value;} }
+        List<ParameterData> idGroupByRefPriSysNo1X = new List<ParameterData> { };
+        public List<ParameterData> IdGroupByRefPriSysNo1X { get {return idGroupByRefPriSysNo1X;} set {idGroupByRefPriSysNo1X = value;} }
 
-        bool mitemrpsno1 = default;
-        public bool ItemizeRefPriSysNo1 { get {return mitemrpsno1;} set {mitemrpsno1 = value;} }
+        bool itemizeRefPriSysNo1 = default;
+        public bool ItemizeRefPriSysNo1 { get {return itemizeRefPriSysNo1;} set {itemizeRefPriSysNo1 = value;} }
 
-        int mstartrpsno1 = 101;
-        public int StartInRefPriSysNo1 { get {return mstartrpsno1;} set {mstartrpsno1 = value;} }
+        int startInRefPriSysNo1 = 101;
+        public int StartInRefPriSysNo1 { get {return startInRefPriSysNo1;} set {startInRefPriSysNo1 = value;} }
 
-        ParameterData msrcp2 = new ParameterData { Name = CodeTrackerUtils._Auto, Instance = true };
-        public ParameterData IdRefPriSysNo2 { get {return msrcp2;} set {msrcp2 = value;} }
+        ParameterData idRefPriSysNo2 = new ParameterData { Name = CodeTrackerUtils._Auto, Instance = true };
+        public ParameterData IdRefPriSysNo2 { get {return idRefPriSysNo2;} set {idRefPriSysNo2 = value;} }
 
-        List<ParameterData> mvsrcp2 = new List<ParameterData> { };
-        public List<ParameterData> IdGroupByRefPriSysNo2X { get {return mvsrcp2;} set {mvsrcp2 = value;} }
+        List<ParameterData> idGroupByRefPriSysNo2X = new List<ParameterData> { };
+        public List<ParameterData> IdGroupByRefPriSysNo2X { get {return idGroupByRefPriSysNo2X;} set {idGroupByRefPriSysNo2X = value;} }
 
-        bool mitemrpsno2 = true;
-        public bool ItemizeRefPriSysNo2 { get {return mitemrpsno2;} set {mitemrpsno2 = value;} }
+        bool itemizeRefPriSysNo2 = true;
+        public bool ItemizeRefPriSysNo2 { get {return itemizeRefPriSysNo2;} set {itemizeRefPriSysNo2 = value;} }
 
-        int mstartrpsno2 = 101;
-        public int StartInRefPriSysNo2 { get {return mstartrpsno2;} set {mstartrpsno2 = value;} }
+        int startInRefPriSysNo2 = 101;
+        public int StartInRefPriSysNo2 { get {return startInRefPriSysNo2;} set {startInRefPriSysNo2 = value;} }
 
-        ParameterData msrcp = new ParameterData { Name = CodeTrackerUtils._None, Instance = true };
-        public ParameterData IdRefPriSysComp { get{return msrcp;} set{msrcp = value;} }
+        ParameterData idRefPriSysComp = new ParameterData { Name = CodeTrackerUtils._None, Instance = true };
+        public ParameterData IdRefPriSysComp { get{return idRefPriSysComp;} set{idRefPriSysComp = value;} }
 
-        ParameterData mtrcp1 = new ParameterData { Name = CodeTrackerUtils._Auto, Instance = true };
-        public ParameterData IdRefCompOccNo { get {return mtrcp1;} set {mtrcp1 = value;} }
+        ParameterData idRefCompOccNo = new ParameterData { Name = CodeTrackerUtils._Auto, Instance = true };
+        public ParameterData IdRefCompOccNo { get {return idRefCompOccNo;} set {idRefCompOccNo = value;} }
 
-        List<ParameterData> mvtrcp1 = new List<ParameterData> { };
-        public List<ParameterData> IdGroupByRefCompOccNoX { get {return mvtrcp1;} set {mvtrcp1 = value;} }
+        List<ParameterData> idGroupByRefCompOccNoX = new List<ParameterData> { };
+        public List<ParameterData> IdGroupByRefCompOccNoX { get {return idGroupByRefCompOccNoX;} set {idGroupByRefCompOccNoX = value;} }
 
-        bool mitemrpcno1 = true;
-        public bool ItemizeRefCompOccNo { get {return mitemrpcno1;} set {mitemrpcno1 = value;} }
+        bool itemizeRefCompOccNo = true;
+        public bool ItemizeRefCompOccNo { get {return itemizeRefCompOccNo;} set {itemizeRefCompOccNo = value;} }
 
-        int mstartrpcno1 = 1;
-        public int StartInRefCompOccNo { get {return mstartrpcno1;} set {mstartrpcno1 = value;} }
+        int startInRefCompOccNo = 1;
+        public int StartInRefCompOccNo { get {return startInRefCompOccNo;} set {startInRefCompOccNo = value;} }
 
-        ParameterData mtrcp = new ParameterData { Name = LabelUtils.GetLabelFor(BuiltInParameter.UNIFORMAT_CLASSIFICATION_TYPE_TITLE), ParameterKey = ((int)BuiltInParameter.UNIFORMAT_CLASSIFICATION_TYPE_TITLE).ToString(), Instance = false };
-        public ParameterData IdRefCompClass { get {return mtrcp;} set {mtrcp = value;} }
+        ParameterData idRefCompClass = new ParameterData { Name = LabelUtils.GetLabelFor(BuiltInParameter.UNIFORMAT_CLASSIFICATION_TYPE_TITLE), ParameterKey = ((int)BuiltInParameter.UNIFORMAT_CLASSIFICATION_TYPE_TITLE).ToString(), Instance = false };
+        public ParameterData IdRefCompClass { get {return idRefCompClass;} set {idRefCompClass = value;} }
 
-        ParameterData mtrcp2 = new ParameterData { Name = CodeTrackerUtils._Auto, Instance = false };
-        public ParameterData IdRefCompTypeNo1 { get {return mtrcp2;} set {mtrcp2 = value;} }
+        ParameterData idRefCompTypeNo1 = new ParameterData { Name = CodeTrackerUtils._Auto, Instance = false };
+        public ParameterData IdRefCompTypeNo1 { get {return idRefCompTypeNo1;} set {idRefCompTypeNo1 = value;} }
 
-        List<ParameterData> mvtrcp2 = new List<ParameterData> { };
-        public List<ParameterData> IdGroupByRefCompTypeNo1X { get {return mvtrcp2;} set {mvtrcp2 = value;} }
+        List<ParameterData> idGroupByRefCompTypeNo1X = new List<ParameterData> { };
+        public List<ParameterData> IdGroupByRefCompTypeNo1X { get {return idGroupByRefCompTypeNo1X;} set {idGroupByRefCompTypeNo1X = value;} }
 
-        bool mitemrptno1 = default;
-        public bool ItemizeRefCompTypeNo1 { get {return mitemrptno1;} set {mitemrptno1 = value;} }
+        bool itemizeRefCompTypeNo1 = default;
+        public bool ItemizeRefCompTypeNo1 { get {return itemizeRefCompTypeNo1;} set {itemizeRefCompTypeNo1 = value;} }
 
-        int mstartrptno1 = 101;
-        public int StartInRefCompTypeNo1 { get {return mstartrptno1;} set {mstartrptno1 = value;} }
+        int startInRefCompTypeNo1 = 101;
+        public int StartInRefCompTypeNo1 { get {return startInRefCompTypeNo1;} set {startInRefCompTypeNo1 = value;} }
 
-        ParameterData mtrcp3 = new ParameterData { Name = CodeTrackerUtils._Auto, Instance = true };
-        public ParameterData IdRefCompTypeNo2 { get {return mtrcp3;} set {mtrcp3 = value;} }
+        ParameterData idRefCompTypeNo2 = new ParameterData { Name = CodeTrackerUtils._Auto, Instance = true };
+        public ParameterData IdRefCompTypeNo2 { get {return idRefCompTypeNo2;} set {idRefCompTypeNo2 = value;} }
 
-        int mstartrptno2 = 101;
-        public int StartInRefCompTypeNo2 { get {return mstartrptno2;} set {mstartrptno2 = value;} }
+        int startInRefCompTypeNo2 = 101;
+        public int StartInRefCompTypeNo2 { get {return startInRefCompTypeNo2;} set {startInRefCompTypeNo2 = value;} }
 
-        List<ParameterData> mvtrcp3 = new List<ParameterData> { };
-        public List<ParameterData> IdGroupByRefCompTypeNo2X { get {return mvtrcp3;} set {mvtrcp3 = value;} }
+        List<ParameterData> idGroupByRefCompTypeNo2X = new List<ParameterData> { };
+        public List<ParameterData> IdGroupByRefCompTypeNo2X { get {return idGroupByRefCompTypeNo2X;} set {idGroupByRefCompTypeNo2X = value;} }
 
-        bool mitemrptno2 = true;
-        public bool ItemizeRefCompTypeNo2 { get {return mitemrptno2;} set {mitemrptno2 = value;} }
+        bool itemizeRefCompTypeNo2 = true;
+        public bool ItemizeRefCompTypeNo2 { get {return itemizeRefCompTypeNo2;} set {itemizeRefCompTypeNo2 = value;} }
 
-        int mdigitsrpsno1 = 3;
-        public int DigitsRefPriSysNo1 { get {return mdigitsrpsno1;} set {mdigitsrpsno1 = value;} }
+        int digitsRefPriSysNo1 = 3;
+        public int DigitsRefPriSysNo1 { get {return digitsRefPriSysNo1;} set {digitsRefPriSysNo1 = value;} }
 
-        int mdigitsrpsno2 = 3;
-        public int DigitsRefPriSysNo2 { get {return mdigitsrpsno2;} set {mdigitsrpsno2 = value;} }
+        int digitsRefPriSysNo2 = 3;
+        public int DigitsRefPriSysNo2 { get {return digitsRefPriSysNo2;} set {digitsRefPriSysNo2 = value;} }
 
-        int mdigitsrpcno1 = 3;
-        public int DigitsRefCompOccNo { get {return mdigitsrpcno1;} set {mdigitsrpcno1 = value;} }
+        int digitsRefCompOccNo = 3;
+        public int DigitsRefCompOccNo { get {return digitsRefCompOccNo;} set {digitsRefCompOccNo = value;} }
 
-        int mdigitsrptno1 = 3;
-        public int DigitsRefCompTypeNo1 { get {return mdigitsrptno1;} set {mdigitsrptno1 = value;} }
+        int digitsRefCompTypeNo1 = 3;
+        public int DigitsRefCompTypeNo1 { get {return digitsRefCompTypeNo1;} set {digitsRefCompTypeNo1 = value;} }
 
-        int mdigitsrptno2 = 3;
-        public int DigitsRefCompTypeNo2 { get {return mdigitsrptno2;} set {mdigitsrptno2 = value;} }
+        int digitsRefCompTypeNo2 = 3;
+        public int DigitsRefCompTypeNo2 { get {return digitsRefCompTypeNo2;} set {digitsRefCompTypeNo2 = value;} }
 
-        CategoryItem mcatitem { get; set; } = new CategoryItem { Name = CodeTrackerUtils._Global, SelectionId = -1 };
-        public CategoryItem CategoryItem { get {return mcatitem;} set {mcatitem = value;} }
+        CategoryItem categoryItem { get; set; } = new CategoryItem { Name = CodeTrackerUtils._Global, SelectionId = -1 };
+        public CategoryItem CategoryItem { get {return categoryItem;} set {categoryItem = value;} }
 
         #region Static methods
         /// <summary>
@@ -132,19 +132,19 @@ namespace CodeTracker
         {
             data = new Dictionary<string, CodeTrackerStorageEx>();
 
-            var sts = StorageUtil.ReadDataFromDataMapStringStorage_(SchemaName, SchemaGuid.ToString(), DataStorageName, doc, false);
-            if (sts is null)
+            var stored = StorageUtil.ReadDataFromDataMapStringStorage_(SchemaName, SchemaGuid.ToString(), DataStorageName, doc, false);
+            if (stored is null)
                 return false;
 
-            var szr = new XmlSerializer(typeof(CodeTrackerStorageEx));
-            foreach (var item in sts)
+            var serializer = new XmlSerializer(typeof(CodeTrackerStorageEx));
+            foreach (var item in stored)
             {
-                using (var txt = new StringReader(item.Value))
+                using (var reader = new StringReader(item.Value))
                 {
                     try
                     {
-                        var setg = (CodeTrackerStorageEx)szr.Deserialize(txt);
-                        data.Add(item.Key, setg);
+                        var settings = (CodeTrackerStorageEx)serializer.Deserialize(reader);
+                        data.Add(item.Key, settings);
                     }
                     catch (InvalidOperationException)
                     {
@@ -164,16 +164,16 @@ namespace CodeTracker
         /// </summary>
         public static bool SaveSettings(Document doc, string key, CodeTrackerStorageEx settings)
         {
-            bool bℹ = false;
+            bool saved = false;
             try
             {
-                bℹ = StorageUtil.WriteMapFieldToStorage(SchemaName, SchemaGuid.ToString(),
+                saved = StorageUtil.WriteMapFieldToStorage(SchemaName, SchemaGuid.ToString(),
                     DataStorageName, key, settings, doc);
             }
             catch (Exception)
             {
             }
-            return bℹ;
+            return saved;
         }
 
         /// <summary>
@@ -181,17 +181,17 @@ namespace CodeTracker
         /// </summary>
         public static bool RemoveSettings(Document doc, string key)
         {
-            bool bℹ = false;
+            bool removed = false;
             try
             {
-                bℹ = StorageUtil.DeleteDataMapFieldKey(doc, SchemaGuid.ToString(), DataStorageName, key);
+                removed = StorageUtil.DeleteDataMapFieldKey(doc, SchemaGuid.ToString(), DataStorageName, key);
             }
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message);
                 return false;
             }
-            return bℹ;
+            return removed;
         }
         #endregion
     }

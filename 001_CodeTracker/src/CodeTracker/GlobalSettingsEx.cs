@@ -9,9 +9,9 @@ namespace CodeTracker
     public class GlobalSettingsEx
     {
 
-        public static readonly string RefCompLocGuidEx = "392099FF-CAA5-4F86-9052-38BF3B39AA3A";
-        public static readonly string RefCompLocNameEx = "GlobalSetting_FireCodeIdentificationEx";
-        public static readonly string RefCompLocDataName = "SettingString";
+        public static readonly string SettingsGuidEx = "392099FF-CAA5-4F86-9052-38BF3B39AA3A";
+        public static readonly string SettingsNameEx = "GlobalSetting_FireCodeIdentificationEx";
+        public static readonly string SettingsDataName = "SettingString";
         private bool ifcName;
         private bool ifcRef;
         public bool UpdateIfcName
@@ -42,7 +42,7 @@ namespace CodeTracker
         public static GlobalSettingsEx GetSettings(Autodesk.Revit.DB.Document doc, bool readOnly)
         {
 
-            GlobalSettingsEx settings = StorageUtil.ReadDataFromStringFieldStorage_<GlobalSettingsEx>(GlobalSettingsEx.RefCompLocNameEx, GlobalSettingsEx.RefCompLocGuidEx, GlobalSettingsEx.RefCompLocDataName, doc, readOnly);
+            GlobalSettingsEx settings = StorageUtil.ReadDataFromStringFieldStorage_<GlobalSettingsEx>(GlobalSettingsEx.SettingsNameEx, GlobalSettingsEx.SettingsGuidEx, GlobalSettingsEx.SettingsDataName, doc, readOnly);
             if (settings == null)
             {
                 settings = new GlobalSettingsEx();
@@ -54,7 +54,7 @@ namespace CodeTracker
             bool write = false;
             try
             {
-                write = StorageUtil.WriteStringFieldToStorage(GlobalSettingsEx.RefCompLocNameEx, GlobalSettingsEx.RefCompLocGuidEx, GlobalSettingsEx.RefCompLocDataName, data, doc);
+                write = StorageUtil.WriteStringFieldToStorage(GlobalSettingsEx.SettingsNameEx, GlobalSettingsEx.SettingsGuidEx, GlobalSettingsEx.SettingsDataName, data, doc);
             }
             catch (Exception ex)
             {
