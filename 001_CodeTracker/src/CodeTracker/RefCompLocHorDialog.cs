@@ -185,17 +185,17 @@ namespace CodeTracker
             CommonUtils.RVTDebugUtils.CleanUpDebug(RefDocument);
 
             // Get all parameter filters
-            var schemaFilters = new FilteredElementCollector(RefDocument).OfClass(typeof(ParameterFilterElement)).Cast<ParameterFilterElement>().ToList();
+            var parameterFilters = new FilteredElementCollector(RefDocument).OfClass(typeof(ParameterFilterElement)).Cast<ParameterFilterElement>().ToList();
 
             // ZoneFilter list
-            var schemaFilterNames = schemaFilters.Where(el => el.GetCategories().Count == 1).Select(se => new FilterItem(se)).ToList();
+            var zoneFilterItems = parameterFilters.Where(el => el.GetCategories().Count == 1).Select(se => new FilterItem(se)).ToList();
             _eventHandlingDeactivated = true;
-            schemaFilterNames = schemaFilterNames.OrderBy(x => x.Name).ToList();
+            zoneFilterItems = zoneFilterItems.OrderBy(x => x.Name).ToList();
 
             // Insert default value
-            schemaFilterNames.Insert(0, new FilterItem(string.Concat(ResourceStrings.LookupString(108281), LabelUtils.GetLabelFor(BuiltInCategory.OST_VolumeOfInterest), ResourceStrings.LookupString(108287))));
-            refZoneComboX.DataSource = schemaFilterNames;
-            SelectStoredFirst(refZoneComboX, schemaFilterNames, CurrentRefComplexStorage.ZoneFilter);
+            zoneFilterItems.Insert(0, new FilterItem(string.Concat(ResourceStrings.LookupString(108281), LabelUtils.GetLabelFor(BuiltInCategory.OST_VolumeOfInterest), ResourceStrings.LookupString(108287))));
+            refZoneComboX.DataSource = zoneFilterItems;
+            SelectStoredFirst(refZoneComboX, zoneFilterItems, CurrentRefComplexStorage.ZoneFilter);
 
             // Link List
 
@@ -208,19 +208,19 @@ namespace CodeTracker
             SelectStoredFirst(linkFileInstanceX, linkedFilesList, CurrentRefComplexStorage.LinkId);
 
             // Element List
-            var filterNames = schemaFilters.Select(s => new FilterItem(s)).ToList();
-            filterNames = filterNames.OrderBy(x => x.Name).ToList();
-            filterNames.Insert(0, new FilterItem(ResourceStrings.LookupString(112997))); // Insert default value
-            refElementComboX.DataSource = filterNames;
+            var elementFilterItems = parameterFilters.Select(s => new FilterItem(s)).ToList();
+            elementFilterItems = elementFilterItems.OrderBy(x => x.Name).ToList();
+            elementFilterItems.Insert(0, new FilterItem(ResourceStrings.LookupString(112997))); // Insert default value
+            refElementComboX.DataSource = elementFilterItems;
 
-            SelectStoredFirst(refElementComboX, filterNames, CurrentRefComplexStorage.ElementFilter);
+            SelectStoredFirst(refElementComboX, elementFilterItems, CurrentRefComplexStorage.ElementFilter);
             zoneHeightCombo.Items.Add(ZoneHeight.ActualHeight);
             zoneHeightCombo.Items.Add(ZoneHeight.HeightParameter);
             zoneHeightCombo.Items.Add(ZoneHeight.NextBuildingStorey);
 
             // Initialize parameter grids
             _eventHandlingDeactivated = false;
-            refZoneCombo_SelectedIndexChanged(null, null);
+            linkFileInstance_SelectedIndexChanged(null, null);
             refZoneSelection_SelectedIndexChanged(null, null);
             refElementSelection_SelectedIndexChanged(null, null);
         }
@@ -243,28 +243,28 @@ namespace CodeTracker
 
                 var refElementItem = refElementComboX.SelectedItem as FilterItem;
 
-                var firstStorage = RefComplexStorageEx.GetFilterSettings(RefDocument, zoneItem.FilterElement);
+                var zoneStorage = RefComplexStorageEx.GetFilterSettings(RefDocument, zoneItem.FilterElement);
 
-                var secondStorage = RefComplexStorageEx.GetFilterSettings(RefDocument, refElementItem.FilterElement);
+                var targetStorage = RefComplexStorageEx.GetFilterSettings(RefDocument, refElementItem.FilterElement);
                 // test that filters are selected
-                if (secondStorage.ElementFilter == -1)
+                if (targetStorage.ElementFilter == -1)
                 {
                     System.Windows.Forms.MessageBox.Show(ResourceStrings.LookupString(112964));
                     return;
                 }
 
-                if (firstStorage.Parameters.Count == 0)
+                if (zoneStorage.Parameters.Count == 0)
                 {
                     System.Windows.Forms.MessageBox.Show(ResourceStrings.LookupString(112943));
                     return;
                 }
-                if (secondStorage.Parameters.Count == 0)
+                if (targetStorage.Parameters.Count == 0)
                 {
                     System.Windows.Forms.MessageBox.Show(ResourceStrings.LookupString(113139));
                     return;
                 }
 
-                var zoneProcessor = new ZoneProcessor(UIApp, firstStorage, secondStorage);
+                var zoneProcessor = new ZoneProcessor(UIApp, zoneStorage, targetStorage);
                 zoneProcessor.ProcessZoneElements(zones, transform, ignoreCutVCBox.Checked);
             }
             else
@@ -438,12 +438,12 @@ namespace CodeTracker
 
         }
 
-        private bool GetFilterSettings(ParameterFilterElement schemaFilter, out RefComplexStorageEx filterSettings)
+        private bool GetFilterSettings(ParameterFilterElement parameterFilter, out RefComplexStorageEx filterSettings)
         {
             using (var trans = new Transaction(RefDocument, ResourceStrings.LookupString(113092)))
             {
                 trans.Start();
-                filterSettings = RefComplexStorageEx.GetFilterSettings(RefDocument, schemaFilter);
+                filterSettings = RefComplexStorageEx.GetFilterSettings(RefDocument, parameterFilter);
                 trans.Commit();
             }
             return true;
@@ -497,7 +497,7 @@ namespace CodeTracker
 
         void setupDataGrid(DataGridView dataGrid, List<ParameterItem> availableItems, List<ParameterItem> storedItems)
         {
-            var usedIds = availableItems.Select(x => x.ParameterKey);
+            var availableIds = availableItems.Select(x => x.ParameterKey);
 
             //Initialize the DataGrids rows.
             dataGrid.Rows.Clear();
@@ -533,7 +533,7 @@ namespace CodeTracker
                 for (var i = 0; i < storedItems.Count(); i++)
                 {
                     var idx = dataGrid.Rows.Add();
-                    if (!usedIds.Contains(storedItems[i].ParameterKey)) // in case the schema item is missing
+                    if (!availableIds.Contains(storedItems[i].ParameterKey)) // in case the schema item is missing
                     {
                         dataGrid.Rows[idx].Cells[0].Value = _noParameter;
                         dataGrid.Rows[idx].Cells[0].Tag = _noParameter;
@@ -547,37 +547,37 @@ namespace CodeTracker
             dataGrid.BeginEdit(false);
         }
 
-        private List<ParameterItem> GetComponentParameterForSchema(ParameterFilterElement schemaFilter)
+        private List<ParameterItem> GetZoneParametersForFilter(ParameterFilterElement parameterFilter)
         {
-            var categories = new List<ElementId>();
+            var parameterIds = new List<ElementId>();
 
-            if (schemaFilter != null)
+            if (parameterFilter != null)
             {
                 // Get all parameters for categories in filter expression
-                var filterCategories = schemaFilter.GetCategories().ToList();
-                categories = Autodesk.Revit.DB.ParameterFilterUtilities.GetFilterableParametersInCommon(RefDocument, filterCategories).ToList();
+                var filterCategories = parameterFilter.GetCategories().ToList();
+                parameterIds = Autodesk.Revit.DB.ParameterFilterUtilities.GetFilterableParametersInCommon(RefDocument, filterCategories).ToList();
             }
             else
             {
-                categories.Add(new ElementId(BuiltInParameter.FROM_ROOM_ELEMENT_ID));
+                parameterIds.Add(new ElementId(BuiltInParameter.FROM_ROOM_ELEMENT_ID));
 
                 if (RefDocument.IsWorkshared)
                 {
-                    categories.Add(new ElementId(BuiltInParameter.WINDOW_ROOM_ELEMENT_ID));
+                    parameterIds.Add(new ElementId(BuiltInParameter.WINDOW_ROOM_ELEMENT_ID));
                 }
             }
 
-            return CodeTrackerUtils.GetParameterItems(RefDocument, categories);
+            return CodeTrackerUtils.GetParameterItems(RefDocument, parameterIds);
         }
 
-        private List<ParameterItem> GetReferenceParametersForSchema(ParameterFilterElement schemaFilter)
+        private List<ParameterItem> GetElementParametersForFilter(ParameterFilterElement parameterFilter)
         {
             var categories = new List<ElementId>();
 
-            if (schemaFilter != null)
+            if (parameterFilter != null)
             {
                 // Get all parameters for categories in filter expression
-                categories = schemaFilter.GetCategories().ToList();
+                categories = parameterFilter.GetCategories().ToList();
 
             }
             else
@@ -596,15 +596,15 @@ namespace CodeTracker
 
             var comboListItem = refZoneComboX.SelectedItem as FilterItem;
 
-            var parameterBuiltInIds = GetComponentParameterForSchema(comboListItem.FilterElement);
+            var parameterItems = GetZoneParametersForFilter(comboListItem.FilterElement);
 
             // by default the no parameter is added
-            parameterBuiltInIds.Insert(0, _noParameter);
+            parameterItems.Insert(0, _noParameter);
 
             RefComplexStorageEx filterSettings;
             if (GetFilterSettings(comboListItem.FilterElement, out filterSettings))
             {
-                setupDataGrid(compParametersDataGrid, parameterBuiltInIds, filterSettings.Parameters);
+                setupDataGrid(compParametersDataGrid, parameterItems, filterSettings.Parameters);
                 var index = zoneHeightCombo.Items.IndexOf(filterSettings.SpatialHeight); // default to no height option...
                 _eventHandlingDeactivated = true;
                 zoneHeightCombo.SelectedIndex = index > -1 ? index : 0;
@@ -612,7 +612,7 @@ namespace CodeTracker
             }
             else
             {
-                setupDataGrid(compParametersDataGrid, parameterBuiltInIds, CurrentRefComplexStorage.Parameters);
+                setupDataGrid(compParametersDataGrid, parameterItems, CurrentRefComplexStorage.Parameters);
                 var index = zoneHeightCombo.Items.IndexOf(CurrentRefComplexStorage.SpatialHeight); // default to no height option...
                 _eventHandlingDeactivated = true;
                 zoneHeightCombo.SelectedIndex = index > -1 ? index : 0;
@@ -623,24 +623,24 @@ namespace CodeTracker
         private void refElementSelection_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (_eventHandlingDeactivated) { return; }
-            var schemaFilterItem = refElementComboX.SelectedItem as FilterItem;
-            var parameterBuiltInIds = GetReferenceParametersForSchema(schemaFilterItem.FilterElement);
-            parameterBuiltInIds.Insert(0, _noParameter);
-            if (schemaFilterItem.FilterElement == null)
+            var filterItem = refElementComboX.SelectedItem as FilterItem;
+            var parameterItems = GetElementParametersForFilter(filterItem.FilterElement);
+            parameterItems.Insert(0, _noParameter);
+            if (filterItem.FilterElement == null)
             {
-                setupDataGrid(refParametersDataGrid, parameterBuiltInIds, CurrentRefComplexStorage.Parameters);
+                setupDataGrid(refParametersDataGrid, parameterItems, CurrentRefComplexStorage.Parameters);
             }
             else
             {
                 RefComplexStorageEx filterSettings;
-                if (GetFilterSettings(schemaFilterItem.FilterElement, out filterSettings))
+                if (GetFilterSettings(filterItem.FilterElement, out filterSettings))
                 {
-                    setupDataGrid(refParametersDataGrid, parameterBuiltInIds, filterSettings.Parameters);
+                    setupDataGrid(refParametersDataGrid, parameterItems, filterSettings.Parameters);
                 }
                 else
                 {
                     // default back to existing schema
-                    setupDataGrid(refParametersDataGrid, parameterBuiltInIds, CurrentRefComplexStorage.Parameters);
+                    setupDataGrid(refParametersDataGrid, parameterItems, CurrentRefComplexStorage.Parameters);
                 }
             }
         }
@@ -669,7 +669,7 @@ namespace CodeTracker
             CodeTrackerUtils.GetElementsByFilter(RefDocument, UIApp.ActiveUIDocument.ActiveGraphicalView.Id, listItem.FilterElement, ResourceStrings.LookupString(113276));
         }
 
-        private void refZoneCombo_SelectedIndexChanged(object sender, EventArgs e)
+        private void linkFileInstance_SelectedIndexChanged(object sender, EventArgs e)
         {
             var listItem = linkFileInstanceX.SelectedItem as LinkItem;
 
@@ -690,18 +690,18 @@ namespace CodeTracker
                 return;
             }
 
-            var schemaFilterItem = refZoneComboX.SelectedItem as FilterItem;
+            var filterItem = refZoneComboX.SelectedItem as FilterItem;
 
-            if (schemaFilterItem == null)
+            if (filterItem == null)
             {
                 return;
             }
 
             // Get all parameters for schema
-            var filterSetting = RefComplexStorageEx.GetFilterSettings(RefDocument, schemaFilterItem.FilterElement);
-            var parameterBuiltInIds = GetComponentParameterForSchema(schemaFilterItem.FilterElement);
-            parameterBuiltInIds.Insert(0, _noParameter);
-            setupDataGrid(compParametersDataGrid, parameterBuiltInIds, filterSetting.Parameters);
+            var filterSetting = RefComplexStorageEx.GetFilterSettings(RefDocument, filterItem.FilterElement);
+            var parameterItems = GetZoneParametersForFilter(filterItem.FilterElement);
+            parameterItems.Insert(0, _noParameter);
+            setupDataGrid(compParametersDataGrid, parameterItems, filterSetting.Parameters);
         }
         #endregion
 
@@ -815,7 +815,7 @@ namespace CodeTracker
             this.linkFileInstanceX.Name = ResourceStrings.LookupString(113160);
             this.linkFileInstanceX.Size = new System.Drawing.Size(300, 21);
             this.linkFileInstanceX.TabIndex = 1;
-            this.linkFileInstanceX.SelectedIndexChanged += new System.EventHandler(this.refZoneCombo_SelectedIndexChanged);
+            this.linkFileInstanceX.SelectedIndexChanged += new System.EventHandler(this.linkFileInstance_SelectedIndexChanged);
             // 
             // linkLabel
             // 
