@@ -60,12 +60,12 @@ namespace CodeTracker
             return Result.Succeeded;
         }
 
-        public static List<Rule> ConvertCsv(Document doc, string ifn)
+        public static List<Rule> ConvertCsv(Document doc, string fileName)
         {
             var rules = new List<Rule>();
             List<ParameterData> parameters = CodeTrackerUtils.GetParameters(doc, -1);
 
-            using (Microsoft.VisualBasic.FileIO.TextFieldParser parser = new Microsoft.VisualBasic.FileIO.TextFieldParser(ifn, Encoding.GetEncoding(1252)))
+            using (Microsoft.VisualBasic.FileIO.TextFieldParser parser = new Microsoft.VisualBasic.FileIO.TextFieldParser(fileName, Encoding.GetEncoding(1252)))
             {
                 parser.TextFieldType = Microsoft.VisualBasic.FileIO.FieldType.Delimited;
                 parser.Delimiters = new string[] { ";" };

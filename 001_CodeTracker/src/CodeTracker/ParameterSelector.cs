@@ -31,24 +31,24 @@ namespace CodeTracker
             this.ParameterItem = cbTarget.SelectedItem as ParameterData;
         }
 
-        private void IndexDefaultParameter(ComboBox comboParam, List<ParameterData> paramList, ParameterData defaultName)
+        private void IndexDefaultParameter(ComboBox comboParam, List<ParameterData> paramList, ParameterData defaultParameter)
         {
-            if (defaultName == null || string.IsNullOrEmpty(defaultName.ParameterKey))
+            if (defaultParameter == null || string.IsNullOrEmpty(defaultParameter.ParameterKey))
             {
                 if (comboParam.Items.Count > 0)
                     comboParam.SelectedIndex = 0;
                 return;
             }
 
-            var foundParams = paramList.Where(a => a.ParameterKey == defaultName.ParameterKey);
-            int indexG = 0;
+            var foundParams = paramList.Where(a => a.ParameterKey == defaultParameter.ParameterKey);
+            int index = 0;
             if (foundParams.Any())
             {
-                indexG = paramList.IndexOf(foundParams.First());
+                index = paramList.IndexOf(foundParams.First());
             }
-            indexG = (indexG >= 0) ? indexG : 0;
+            index = (index >= 0) ? index : 0;
             if (comboParam.Items.Count > 0)
-                comboParam.SelectedIndex = indexG;
+                comboParam.SelectedIndex = index;
         }
 
         protected override void Dispose(bool disposing)

@@ -30,9 +30,9 @@ namespace CodeTracker
                 return Result.Cancelled;
             }
             Element element = doc.GetElement(selection.ElementAt(0));
-            if (!SharedParameterFactory.ElementIsAvailable(element, out string paramName))
+            if (!SharedParameterFactory.ElementIsAvailable(element, out string availabilityMessage))
             {
-                TaskDialog.Show("Code-Tracker TFM", "This tool requires parameter: " + paramName);
+                TaskDialog.Show("Code-Tracker TFM", "This tool requires parameter: " + availabilityMessage);
                 return Result.Cancelled;
             }
             var cat = element.Category.BuiltInCategory;

@@ -97,10 +97,10 @@ namespace CodeTracker
         {
             var builtInCategoryCableTray = new ElementId( BuiltInCategory.OST_CableTray );
             var builtInCategoryConduit = new ElementId( BuiltInCategory.OST_Conduit );
-            var id = CategoryElementIds.Contains( builtInCategoryCableTray )
+            var inModel = CategoryElementIds.Contains( builtInCategoryCableTray )
                      || CategoryElementIds.Contains( builtInCategoryConduit );
 
-            if ( !id )
+            if ( !inModel )
             {
                 return false;
             }
@@ -172,21 +172,21 @@ namespace CodeTracker
         private bool InitDefaultStairSettings( IDictionary<string, CodeTrackerStorageEx> dict )
         {
             var builtInCategory = new ElementId( BuiltInCategory.OST_Stairs );
-            var id = CategoryElementIds.Contains( builtInCategory );
+            var inModel = CategoryElementIds.Contains( builtInCategory );
 
-            if ( !id )
+            if ( !inModel )
             {
                 return false;
             }
 
-            var strId = typeof( Stairs ).Name;
+            var categoryName = typeof( Stairs ).Name;
 
-            if ( !dict.ContainsKey( strId ) )
+            if ( !dict.ContainsKey( categoryName ) )
             {
                 var categoryItem = new CategoryItem
                 {
                     SelectionId = builtInCategory.IntegerValue,
-                    Name = strId
+                    Name = categoryName
                 };
 
                 var parameterData = new ParameterData
@@ -242,7 +242,7 @@ namespace CodeTracker
                     CategoryItem = categoryItem,
                 };
 
-                CodeTrackerStorageEx.SaveSettings( Doc, strId, codeTrackerSetting );
+                CodeTrackerStorageEx.SaveSettings( Doc, categoryName, codeTrackerSetting );
             }
 
             return true;
@@ -251,21 +251,21 @@ namespace CodeTracker
         private bool InitDefaultRampSettings( IDictionary<string, CodeTrackerStorageEx> dict )
         {
             var builtInCategory = new ElementId( BuiltInCategory.OST_Ramps );
-            var id = CategoryElementIds.Contains( builtInCategory );
+            var inModel = CategoryElementIds.Contains( builtInCategory );
 
-            if ( !id )
+            if ( !inModel )
             {
                 return false;
             }
 
-            var strId = LabelUtils.GetLabelFor( BuiltInCategory.OST_Ramps );
+            var categoryName = LabelUtils.GetLabelFor( BuiltInCategory.OST_Ramps );
 
-            if ( !dict.ContainsKey( strId ) )
+            if ( !dict.ContainsKey( categoryName ) )
             {
                 var categoryItem = new CategoryItem
                 {
                     SelectionId = builtInCategory.IntegerValue,
-                    Name = strId
+                    Name = categoryName
                 };
 
                 var parameterData = new ParameterData
@@ -320,7 +320,7 @@ namespace CodeTracker
                     CategoryItem = categoryItem,
                 };
 
-                CodeTrackerStorageEx.SaveSettings( Doc, strId, codeTrackerSetting );
+                CodeTrackerStorageEx.SaveSettings( Doc, categoryName, codeTrackerSetting );
             }
 
             return true;
@@ -329,9 +329,9 @@ namespace CodeTracker
         private bool InitDefaultCurtainWallSettings( IDictionary<string, CodeTrackerStorageEx> dict )
         {
             var builtInCategory = new ElementId( BuiltInCategory.OST_Walls );
-            var id = CategoryElementIds.Contains( builtInCategory );
+            var inModel = CategoryElementIds.Contains( builtInCategory );
 
-            if ( !id )
+            if ( !inModel )
             {
                 return false;
             }
@@ -400,9 +400,9 @@ namespace CodeTracker
         private bool InitDefaultCurtainSystemSettings( IDictionary<string, CodeTrackerStorageEx> dict )
         {
             var builtInCategory = new ElementId( BuiltInCategory.OST_CurtaSystem );
-            var id = CategoryElementIds.Contains( builtInCategory );
+            var inModel = CategoryElementIds.Contains( builtInCategory );
 
-            if ( !id )
+            if ( !inModel )
             {
                 return false;
             }
@@ -473,17 +473,17 @@ namespace CodeTracker
         private bool InitDefaultMepSettings( IDictionary<string, CodeTrackerStorageEx> dict )
         {
             var builtInCategory = new ElementId( BuiltInCategory.OST_ElectricalCircuit );
-            var id = CategoryElementIds.Contains( builtInCategory );
+            var inModel = CategoryElementIds.Contains( builtInCategory );
 
-            if ( !id )
+            if ( !inModel )
             {
                 return false;
             }
 
-            var tempSysTypes = Enum.GetValues( typeof( ElectricalSystemType ) ).Cast<ElectricalSystemType>();
-            var strId = typeof( ElectricalSystem ).Name;
+            var systemTypes = Enum.GetValues( typeof( ElectricalSystemType ) ).Cast<ElectricalSystemType>();
+            var systemClassName = typeof( ElectricalSystem ).Name;
 
-            foreach ( ElectricalSystemType sysType in tempSysTypes )
+            foreach ( ElectricalSystemType sysType in systemTypes )
             {
                 if ( sysType == ElectricalSystemType.PowerUnBalanced
                      || sysType == ElectricalSystemType.PowerBalanced
@@ -492,9 +492,9 @@ namespace CodeTracker
                     continue;
                 }
 
-                var val = strId + "." + sysType;
+                var categoryName = systemClassName + "." + sysType;
 
-                if ( dict.ContainsKey( val ) )
+                if ( dict.ContainsKey( categoryName ) )
                 {
                     continue;
                 }
@@ -503,7 +503,7 @@ namespace CodeTracker
                 {
                     SelectionId = (int) BuiltInCategory.OST_ElectricalCircuit,
                     IsCustomCircuitCategory = true,
-                    Name = val
+                    Name = categoryName
                 };
 
                 CodeTrackerStorageEx codeTrackerSettings = new CodeTrackerStorageEx
@@ -534,7 +534,7 @@ namespace CodeTracker
                     CategoryItem = categoryItem,
                 };
 
-                CodeTrackerStorageEx.SaveSettings( Doc, val, codeTrackerSettings );
+                CodeTrackerStorageEx.SaveSettings( Doc, categoryName, codeTrackerSettings );
             }
 
             return true;
