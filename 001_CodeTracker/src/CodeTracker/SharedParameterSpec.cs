@@ -6,14 +6,14 @@ namespace CodeTracker
 {
     class SharedParameterSpec ///SP类，input by User 
     {
-        public SharedParameterSpec( Guid a, string c, ForgeTypeId e, bool h, IEnumerable<BuiltInCategory> p )
+        public SharedParameterSpec( Guid guid, string name, ForgeTypeId dataType, bool isInstance, IEnumerable<BuiltInCategory> categories )
         {
-            Name = c;
-            ParameterGuid = a;
-            DataType = e;
-            SpecId = e.ToString();
-            IsInstance = h;
-            Categories = p;
+            Name = name;
+            ParameterGuid = guid;
+            DataType = dataType;
+            SpecId = dataType.ToString();
+            IsInstance = isInstance;
+            Categories = categories;
         }
         public Guid ParameterGuid
         {
