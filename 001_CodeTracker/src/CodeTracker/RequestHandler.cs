@@ -140,9 +140,9 @@ namespace CodeTracker
 					using (Transaction transaction = new Transaction(this.Doc, ResourceStrings.LookupString(152231) + this.Form.Settings.IdRefPriSysClass.Name))
 					{
 						transaction.Start();
-						for (int i = 0; i < this.Form.SelectedRows.Count<DataGridViewRow>(); i++)
+						for (int i = 0; i < this.Form.SelectedRows.Count(); i++)
 						{
-							CodeStructure tag = this.Form.SelectedRows.ElementAt<DataGridViewRow>(i).Tag as CodeStructure;
+							CodeStructure tag = this.Form.SelectedRows.ElementAt(i).Tag as CodeStructure;
 							if (tag != null && !tag.IsMember)
 							{
 								Parameter parameter;
@@ -166,7 +166,7 @@ namespace CodeTracker
 										else if (this.SetParameterValue(parameter, refPriSysClass))
 										{
 											valueSet = true;
-											this.Form.SelectedRows.ElementAt<DataGridViewRow>(i).Cells[sysClassColumn].Style.BackColor = Color.LightGray;
+											this.Form.SelectedRows.ElementAt(i).Cells[sysClassColumn].Style.BackColor = Color.LightGray;
 											tag.ParameterStatus.RefPriSysClassLocked = true;
 										}
 									}
@@ -200,7 +200,7 @@ namespace CodeTracker
 											tag.RefPriSysNo2 = string.Empty;
 											this.SetParameter(tag.Element, ParameterIds.RefPriSysNo2, string.Empty);
 										}
-										this.Form.SelectedRows.ElementAt<DataGridViewRow>(i).Tag = tag;
+										this.Form.SelectedRows.ElementAt(i).Tag = tag;
 									}
 
 								}
@@ -223,10 +223,10 @@ namespace CodeTracker
 							where a.Tag is CodeStructure
 							select a into b
 							where !(b.Tag as CodeStructure).IsMember
-							select b).ToList<DataGridViewRow>();
+							select b).ToList();
 						try
 						{
-							for (int i = 0; i < selectedRows.Count<DataGridViewRow>(); i++)
+							for (int i = 0; i < selectedRows.Count(); i++)
 							{
 								CodeStructure codeStructure = selectedRows[i].Tag as CodeStructure;
 								if (codeStructure != null)
@@ -235,7 +235,7 @@ namespace CodeTracker
 									CodeStructure numbered = (
 										from element in codeStructures
 										where element.Element.Id == codeStructure.Element.Id
-										select element).FirstOrDefault<CodeStructure>();
+										select element).FirstOrDefault();
 									if (numbered != null)
 									{
 										this.Form.dataGridView1.Rows[rowIndex].Tag = numbered;
@@ -411,9 +411,9 @@ namespace CodeTracker
 							transaction.Start();
 							this.GlobalSettings = GlobalSettingsEx.GetSettings(this.Doc, false);
 							ParameterWriter compWriter = new ParameterWriter(this.Doc, this.Form.Settings);
-							for (int i = 0; i < this.Form.SelectedRows.Count<DataGridViewRow>(); i++)
+							for (int i = 0; i < this.Form.SelectedRows.Count(); i++)
 							{
-								CodeStructure tag = this.Form.SelectedRows.ElementAt<DataGridViewRow>(i).Tag as CodeStructure;
+								CodeStructure tag = this.Form.SelectedRows.ElementAt(i).Tag as CodeStructure;
 								if (tag != null)
 								{
 									Parameter parameter;
@@ -436,7 +436,7 @@ namespace CodeTracker
 										if (this.IsFireRatedDoor(tag))
 										{
 											tag.RefCompClass = ResourceStrings.LookupString(114863);
-											this.Form.SelectedRows.ElementAt<DataGridViewRow>(i).Tag = tag;
+											this.Form.SelectedRows.ElementAt(i).Tag = tag;
 										}
 										else
 										{
@@ -483,7 +483,7 @@ namespace CodeTracker
 													tag.RefCompOccNo = string.Empty;
 													this.SetParameter(tag.Element, ParameterIds.RefCompOccNo, string.Empty);
 												}
-												this.Form.SelectedRows.ElementAt<DataGridViewRow>(i).Tag = tag;
+												this.Form.SelectedRows.ElementAt(i).Tag = tag;
 											}
 										}
 									}
@@ -505,19 +505,19 @@ namespace CodeTracker
 							IEnumerable<ElementId> selectedIds = (
 								from a in this.Form.SelectedRows.Cast<DataGridViewRow>()
 								where a.Tag is CodeStructure
-								select a).Select<DataGridViewRow, ElementId>(
-									(DataGridViewRow a) => ((CodeStructure) a.Tag).Element.Id);
+								select a).Select(
+									a => ((CodeStructure) a.Tag).Element.Id);
 
 							for (int i = 0; i < this.Form.dataGridView1.Rows.Count; i++)
 							{
 								CodeStructure tag = this.Form.dataGridView1.Rows[i].Tag as CodeStructure;
-								if (tag != null && selectedIds.Contains<ElementId>(tag.Element.Id))
+								if (tag != null && selectedIds.Contains(tag.Element.Id))
 
 								{
 									CodeStructure numbered = (
 										from element in codeStructures
 										where element.Element.Id == tag.Element.Id
-										select element).FirstOrDefault<CodeStructure>();
+										select element).FirstOrDefault();
 									if (numbered != null)
 									{
 										this.Form.dataGridView1.Rows[i].Tag = numbered;
@@ -568,9 +568,9 @@ namespace CodeTracker
 						using (Transaction transaction = new Transaction(this.Doc, ResourceStrings.LookupString(152231) + this.Form.Settings.IdRefPriSysComp.Name))
 						{
 							transaction.Start();
-							for (int i = 0; i < this.Form.SelectedRows.Count<DataGridViewRow>(); i++)
+							for (int i = 0; i < this.Form.SelectedRows.Count(); i++)
 							{
-								CodeStructure tag = this.Form.SelectedRows.ElementAt<DataGridViewRow>(i).Tag as CodeStructure;
+								CodeStructure tag = this.Form.SelectedRows.ElementAt(i).Tag as CodeStructure;
 								if (tag != null && SharedParameterFactory.ElementIsAvailable(tag.Element, out string message))
 								{
 									if (i == 0 && !CodeTrackerUtils.ParameterValid(tag, this.Form.Settings.IdRefPriSysComp, out message))
@@ -601,11 +601,11 @@ namespace CodeTracker
 									}
 									if (tag.IsMember || valueSet)
 									{
-										this.Form.SelectedRows.ElementAt<DataGridViewRow>(i).Cells[sysCompColumn].Value = tag.System.RefPriSysCompVisible;
-										this.Form.SelectedRows.ElementAt<DataGridViewRow>(i).Cells[sysCompColumn].Style.BackColor = Color.LightGray;
+										this.Form.SelectedRows.ElementAt(i).Cells[sysCompColumn].Value = tag.System.RefPriSysCompVisible;
+										this.Form.SelectedRows.ElementAt(i).Cells[sysCompColumn].Style.BackColor = Color.LightGray;
 										if (sysCompRefStringColumn != -1)
 										{
-											this.Form.SelectedRows.ElementAt<DataGridViewRow>(i).Cells[sysCompRefStringColumn].Value = tag.System.RefString;
+											this.Form.SelectedRows.ElementAt(i).Cells[sysCompRefStringColumn].Value = tag.System.RefString;
 										}
 									}
 								}
@@ -692,7 +692,7 @@ namespace CodeTracker
 			if (code.Element.Category.Id == new ElementId(BuiltInCategory.OST_Doors))
 			{
 				if (CodeTrackerUtils.GetParameterDataValue(code, this.GlobalSettings.IdDoorFireRating, out string parameterDataValue) &&
-				    parameterDataValue.Count<char>((char c) => char.IsDigit(c)) > 1)
+				    parameterDataValue.Count(char.IsDigit) > 1)
 				{
 					return true;
 				}
@@ -764,7 +764,7 @@ namespace CodeTracker
 				if (CodeTrackerUtils.GetRefCompClass(code, this.Form.Settings, out string storedClass))
 				{
 					string suffix = value.Remove(0, storedClass.Length);
-					if (suffix.Count<char>() > 0 && char.IsLetter(suffix[0]))
+					if (suffix.Count() > 0 && char.IsLetter(suffix[0]))
 					{
 						suffix = "";
 					}
