@@ -24,40 +24,40 @@ namespace CodeTracker
             Document doc = commandData.Application.ActiveUIDocument.Document;
 
             // get unused areaschemes
-            var allareaschemes = new FilteredElementCollector( doc )
+            var allAreaSchemeIds = new FilteredElementCollector( doc )
               .OfClass( typeof( AreaScheme ) )
               .Cast<AreaScheme>().Select( a => a.Id );
 
-            var allareaplans = new FilteredElementCollector( doc )
+            var usedAreaSchemeIds = new FilteredElementCollector( doc )
               .WhereElementIsNotElementType()
               .OfClass( typeof( View ) )
               .Cast<View>().Where( a => !a.IsTemplate && a.ViewType == ViewType.AreaPlan )
               .Cast<ViewPlan>().Select( a => a.AreaScheme.Id )
               .Distinct();
-            var unusedareaschemes = allareaschemes.Except( allareaplans );
+            var unusedAreaSchemeIds = allAreaSchemeIds.Except( usedAreaSchemeIds );
 
-            List<ElementId> areaschemetobedeleted;
+            List<ElementId> areaSchemesToDelete;
 
             // get the areas in an unused area scheme
-            var areasintaggedareaschemes = new FilteredElementCollector( doc )
+            var areasInUnusedSchemes = new FilteredElementCollector( doc )
               .OfCategory( BuiltInCategory.OST_Areas )
-              .Cast<Area>().Where( a => !allareaplans.Contains( a.AreaScheme.Id ) )
+              .Cast<Area>().Where( a => !usedAreaSchemeIds.Contains( a.AreaScheme.Id ) )
               .Select( a => a.Id ).ToList();
-            if ( areasintaggedareaschemes.Count == 0 )
+            if ( areasInUnusedSchemes.Count == 0 )
             {
                 return Result.Succeeded; // no areas in unused area schemes, do nothing
             }
 
             // get the unused areaschemes
-            areaschemetobedeleted = unusedareaschemes.ToList();
+            areaSchemesToDelete = unusedAreaSchemeIds.ToList();
 
 
             using ( Transaction trans = new Transaction( doc, Language.GetFunctionLabel( 2216 ) ) )
             {
                 trans.Start();
 
-                doc.Delete( areasintaggedareaschemes );
-                doc.Delete( areaschemetobedeleted );
+                doc.Delete( areasInUnusedSchemes );
+                doc.Delete( areaSchemesToDelete );
 
                 trans.Commit();
             }
