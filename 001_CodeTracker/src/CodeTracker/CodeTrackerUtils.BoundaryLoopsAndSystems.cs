@@ -368,9 +368,9 @@ namespace CodeTracker
 			{
 				return string.Empty;
 			}
-			if (electricalSystem.SystemType == (Autodesk.Revit.DB.Electrical.ElectricalSystemType)6
-				|| electricalSystem.SystemType == (Autodesk.Revit.DB.Electrical.ElectricalSystemType)30
-				|| electricalSystem.SystemType == (Autodesk.Revit.DB.Electrical.ElectricalSystemType)31)
+			if (electricalSystem.SystemType == Autodesk.Revit.DB.Electrical.ElectricalSystemType.PowerCircuit
+				|| electricalSystem.SystemType == Autodesk.Revit.DB.Electrical.ElectricalSystemType.PowerBalanced
+				|| electricalSystem.SystemType == Autodesk.Revit.DB.Electrical.ElectricalSystemType.PowerUnBalanced)
 			{
 				return ResourceStrings.LookupString(115645);
 			}
@@ -388,9 +388,9 @@ namespace CodeTracker
 			{
 				return string.Empty;
 			}
-			if (electricalSystem.SystemType == (Autodesk.Revit.DB.Electrical.ElectricalSystemType)6
-				|| electricalSystem.SystemType == (Autodesk.Revit.DB.Electrical.ElectricalSystemType)30
-				|| electricalSystem.SystemType == (Autodesk.Revit.DB.Electrical.ElectricalSystemType)31)
+			if (electricalSystem.SystemType == Autodesk.Revit.DB.Electrical.ElectricalSystemType.PowerCircuit
+				|| electricalSystem.SystemType == Autodesk.Revit.DB.Electrical.ElectricalSystemType.PowerBalanced
+				|| electricalSystem.SystemType == Autodesk.Revit.DB.Electrical.ElectricalSystemType.PowerUnBalanced)
 			{
 				return ResourceStrings.LookupString(115645);
 			}

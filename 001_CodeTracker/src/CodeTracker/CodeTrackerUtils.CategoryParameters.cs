@@ -109,19 +109,19 @@ namespace CodeTracker
       ElementType tempElemType = doc.GetElement(tempElem.GetTypeId()) as ElementType;
       GetParameters(dataParam, tempElemType);
 
-      int intRefPriSysClass = -1002050;
-      string keyRefPriSysClass = intRefPriSysClass.ToString();
-      if (!dataParam.Where(t => t.ParameterKey == keyRefPriSysClass).Any())
+      BuiltInParameter typeParam = BuiltInParameter.ELEM_TYPE_PARAM;
+      string typeParamKey = ((int)typeParam).ToString();
+      if (!dataParam.Where(t => t.ParameterKey == typeParamKey).Any())
       {
-        ParameterData data = GetBuiltInData((BuiltInParameter)intRefPriSysClass, false, Autodesk.Revit.DB.SpecTypeId.String.Text);
+        ParameterData data = GetBuiltInData(typeParam, false, Autodesk.Revit.DB.SpecTypeId.String.Text);
         dataParam.Add(data);
       }
 
-      int intRefPriSysCode = -1002051;
-      string keyRefPriSysCode = intRefPriSysCode.ToString();
-      if (!dataParam.Where(t => t.ParameterKey == keyRefPriSysCode).Any())
+      BuiltInParameter familyParam = BuiltInParameter.ELEM_FAMILY_PARAM;
+      string familyParamKey = ((int)familyParam).ToString();
+      if (!dataParam.Where(t => t.ParameterKey == familyParamKey).Any())
       {
-        ParameterData data = GetBuiltInData((BuiltInParameter)intRefPriSysCode, false, Autodesk.Revit.DB.SpecTypeId.String.Text);
+        ParameterData data = GetBuiltInData(familyParam, false, Autodesk.Revit.DB.SpecTypeId.String.Text);
         dataParam.Add(data);
       }
 
@@ -292,16 +292,16 @@ namespace CodeTracker
       ElementType tempElemType = Doc.GetElement(tempElem.GetTypeId()) as ElementType;
       GetParameters(dataParam, tempElemType);
 
-      ParameterData pdRefPriSysClass = GetBuiltInData((BuiltInParameter)(-1002050), false, Autodesk.Revit.DB.SpecTypeId.String.Text);
-      if (!dataParam.Where(t => t.ParameterKey == pdRefPriSysClass.ParameterKey).Any())
+      ParameterData pdTypeParam = GetBuiltInData(BuiltInParameter.ELEM_TYPE_PARAM, false, Autodesk.Revit.DB.SpecTypeId.String.Text);
+      if (!dataParam.Where(t => t.ParameterKey == pdTypeParam.ParameterKey).Any())
       {
-        dataParam.Add(pdRefPriSysClass);
+        dataParam.Add(pdTypeParam);
       }
 
-      ParameterData pdRefPriSysCode = GetBuiltInData((BuiltInParameter)(-1002051), false, Autodesk.Revit.DB.SpecTypeId.String.Text);
-      if (!dataParam.Where(t => t.ParameterKey == pdRefPriSysCode.ParameterKey).Any())
+      ParameterData pdFamilyParam = GetBuiltInData(BuiltInParameter.ELEM_FAMILY_PARAM, false, Autodesk.Revit.DB.SpecTypeId.String.Text);
+      if (!dataParam.Where(t => t.ParameterKey == pdFamilyParam.ParameterKey).Any())
       {
-        dataParam.Add(pdRefPriSysCode);
+        dataParam.Add(pdFamilyParam);
       }
 
       return dataParam.OrderBy(x => x.Name).ToList();
@@ -372,9 +372,9 @@ namespace CodeTracker
       List<ElementId> lstCategoryId = new List<ElementId>();
       if (idParameter == ElementId.InvalidElementId)
       {
-        lstCategoryId.Add(new ElementId((BuiltInCategory)(-2000011)));
-        lstCategoryId.Add(new ElementId((BuiltInCategory)(-2001060)));
-        lstCategoryId.Add(new ElementId((BuiltInCategory)(-2008013)));
+        lstCategoryId.Add(new ElementId(BuiltInCategory.OST_Walls));
+        lstCategoryId.Add(new ElementId(BuiltInCategory.OST_ElectricalFixtures));
+        lstCategoryId.Add(new ElementId(BuiltInCategory.OST_DuctTerminal));
       }
 
       foreach (ElementId idCat in ParameterFilterUtilities.GetAllFilterableCategories())
@@ -412,9 +412,9 @@ namespace CodeTracker
       {
         if (idParameter == ElementId.InvalidElementId)
         {
-          lstCategoryId.Add(new ElementId((BuiltInCategory)(-2000011)));
-          lstCategoryId.Add(new ElementId((BuiltInCategory)(-2001060)));
-          lstCategoryId.Add(new ElementId((BuiltInCategory)(-2008013)));
+          lstCategoryId.Add(new ElementId(BuiltInCategory.OST_Walls));
+          lstCategoryId.Add(new ElementId(BuiltInCategory.OST_ElectricalFixtures));
+          lstCategoryId.Add(new ElementId(BuiltInCategory.OST_DuctTerminal));
         }
 
         foreach (ElementId idCat in ParameterFilterUtilities.GetAllFilterableCategories())
@@ -468,11 +468,11 @@ namespace CodeTracker
           if (rvtLinkType.IsExternalFileReference())
           {
             LinkedFileStatus status = rvtLinkType.GetExternalFileReference().GetLinkedFileStatus();
-            if (status.Equals((LinkedFileStatus)3))
+            if (status.Equals(LinkedFileStatus.NotFound))
             {
               continue;
             }
-            if (status.Equals((LinkedFileStatus)1))
+            if (status.Equals(LinkedFileStatus.Unloaded))
             {
               continue;
             }

@@ -69,7 +69,7 @@ namespace CodeTracker
             }
             else
             {
-                elementFilter2 = new ElementCategoryFilter((BuiltInCategory)(-2006000));
+                elementFilter2 = new ElementCategoryFilter(BuiltInCategory.OST_VolumeOfInterest);
             }
             if (idView != ElementId.InvalidElementId)
             {

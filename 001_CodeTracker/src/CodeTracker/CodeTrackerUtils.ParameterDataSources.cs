@@ -439,7 +439,7 @@ namespace CodeTracker
 			{
 				long paramId = ((int)paramBip);
 
-				if (paramId == -1002052 || paramId == -1002051 || paramId == -1002002 || paramId == -1002050 || paramId == -1002002 || paramId == -1002001)
+				if (paramBip == BuiltInParameter.ELEM_FAMILY_AND_TYPE_PARAM || paramBip == BuiltInParameter.ELEM_FAMILY_PARAM || paramBip == BuiltInParameter.ALL_MODEL_TYPE_NAME || paramBip == BuiltInParameter.ELEM_TYPE_PARAM || paramBip == BuiltInParameter.ALL_MODEL_TYPE_NAME || paramId == -1002001)
 				{
 					TaskDialog.Show(ResourceStrings.LookupString(114835), ResourceStrings.LookupString(114847));
 					return false;
