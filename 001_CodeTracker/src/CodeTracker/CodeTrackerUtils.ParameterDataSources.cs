@@ -22,13 +22,13 @@ namespace CodeTracker
 			if (!paramData.Instance && item.ElementType == null)
 				paramData = DefaultPriSysClassData;
 
-			if (GetParameterDataValue(item, PropertyId.RefPriSysClass, paramData, out var refPriSys1s)
-				&& DecomposeString(refPriSys1s, out var refPriSysClass1, out _, out _))
+			if (GetParameterDataValue(item, PropertyId.RefPriSysClass, paramData, out var sysCode)
+				&& DecomposeString(sysCode, out var sysClass, out _, out _))
 			{
-				if (refPriSysClass1.All(char.IsDigit)
-					&& (refPriSysClass1.Length < 5))
+				if (sysClass.All(char.IsDigit)
+					&& (sysClass.Length < 5))
 				{
-					refPriSysClass = refPriSysClass1;
+					refPriSysClass = sysClass;
 					return true;
 				}
 			}
@@ -45,22 +45,22 @@ namespace CodeTracker
 			if (!GetNonEmptyParameterString(item.Element, ParameterIds.RefPriSysOverride, out var source))
 				return false;
 
-			if (DecomposeString(source, out var a, out var b, out var c))
+			if (DecomposeString(source, out var sysClass, out var no1, out var no2))
 			{
-				if (CodeItemSelectors.CodeLookup.ContainsKey(a))
+				if (CodeItemSelectors.CodeLookup.ContainsKey(sysClass))
 				{
-					item.RefPriSysClass = a;
+					item.RefPriSysClass = sysClass;
 					item.ParameterStatus.RefPriSysClassLocked = true;
 
-					if (b.Length <= 5)
+					if (no1.Length <= 5)
 					{
-						item.RefPriSysNo1 = b;
-						item.ParameterStatus.RefPriSysNo1Locked = !string.IsNullOrEmpty(b);
+						item.RefPriSysNo1 = no1;
+						item.ParameterStatus.RefPriSysNo1Locked = !string.IsNullOrEmpty(no1);
 
-						if (c.Length <= 5)
+						if (no2.Length <= 5)
 						{
-							item.RefPriSysNo2 = c;
-							item.ParameterStatus.RefPriSysNo2Locked = !string.IsNullOrEmpty(c);
+							item.RefPriSysNo2 = no2;
+							item.ParameterStatus.RefPriSysNo2Locked = !string.IsNullOrEmpty(no2);
 						}
 					}
 				}
@@ -78,22 +78,22 @@ namespace CodeTracker
 			if (!GetNonEmptyParameterString(item.Element, ParameterIds.RefCompOverride, out var source))
 				return false;
 
-			if (DecomposeString(source, out var a, out var b, out var c))
+			if (DecomposeString(source, out var compClass, out var typeNo1, out var typeNo2))
 			{
-				if (CodeItemSelectors2.RuleSetCodeMap.ContainsKey(a))
+				if (CodeItemSelectors2.RuleSetCodeMap.ContainsKey(compClass))
 				{
-					item.RefCompClass = a;
+					item.RefCompClass = compClass;
 					item.ParameterStatus.RefCompClassLocked = true;
 
-					if (b.Length <= 5)
+					if (typeNo1.Length <= 5)
 					{
-						item.RefCompTypeNo1 = b;
-						item.ParameterStatus.RefCompTypeNo1Locked = !string.IsNullOrEmpty(b);
+						item.RefCompTypeNo1 = typeNo1;
+						item.ParameterStatus.RefCompTypeNo1Locked = !string.IsNullOrEmpty(typeNo1);
 
-						if (c.Length <= 5)
+						if (typeNo2.Length <= 5)
 						{
-							item.RefCompTypeNo2 = c;
-							item.ParameterStatus.RefCompTypeNo2Locked = !string.IsNullOrEmpty(c);
+							item.RefCompTypeNo2 = typeNo2;
+							item.ParameterStatus.RefCompTypeNo2Locked = !string.IsNullOrEmpty(typeNo2);
 						}
 					}
 				}
@@ -109,22 +109,22 @@ namespace CodeTracker
 				paramData = DefaultCompClassData;
 
 			if (GetParameterDataValue(item, PropertyId.RefCompClass, paramData, out var refComp)
-				&& DecomposeString(refComp, out var a, out var b, out var c)
-				&& (a.Length > 1)
-				&& CodeItemSelectors2.RuleSetCodeMap.ContainsKey(a))
+				&& DecomposeString(refComp, out var compClass, out var typeNo1, out var typeNo2)
+				&& (compClass.Length > 1)
+				&& CodeItemSelectors2.RuleSetCodeMap.ContainsKey(compClass))
 			{
-				item.RefCompClass = a;
+				item.RefCompClass = compClass;
 				item.ParameterStatus.RefCompClassLocked = true;
 
-				if (Settings.IdRefCompTypeNo1.Name == _SubDivision && b.Length <= 5)
+				if (Settings.IdRefCompTypeNo1.Name == _SubDivision && typeNo1.Length <= 5)
 				{
-					item.RefCompTypeNo1 = b;
-					item.ParameterStatus.RefCompTypeNo1Locked = !string.IsNullOrEmpty(b);
+					item.RefCompTypeNo1 = typeNo1;
+					item.ParameterStatus.RefCompTypeNo1Locked = !string.IsNullOrEmpty(typeNo1);
 
-					if (Settings.IdRefCompTypeNo2.Name == _SubDivision && c.Length <= 5)
+					if (Settings.IdRefCompTypeNo2.Name == _SubDivision && typeNo2.Length <= 5)
 					{
-						item.RefCompTypeNo2 = c;
-						item.ParameterStatus.RefCompTypeNo2Locked = !string.IsNullOrEmpty(c);
+						item.RefCompTypeNo2 = typeNo2;
+						item.ParameterStatus.RefCompTypeNo2Locked = !string.IsNullOrEmpty(typeNo2);
 					}
 				}
 			}
@@ -152,10 +152,10 @@ namespace CodeTracker
 				paramData = DefaultCompClassData;
 
 			if (GetParameterDataValue(item, PropertyId.RefCompClass, paramData, out var refComp)
-				&& DecomposeString(refComp, out var refComp3, out _, out _)
-				&& LooksLikeValidRefCompClass(refComp3))
+				&& DecomposeString(refComp, out var compClass, out _, out _)
+				&& LooksLikeValidRefCompClass(compClass))
 			{
-				refCompClass = refComp3;
+				refCompClass = compClass;
 				return true;
 			}
 
@@ -191,7 +191,7 @@ namespace CodeTracker
 			if (parameterData.NotSet)
 				return false;
 
-			if (HasParameterDataSource(item, parameterData, out var parameter1) && GetNonEmptyParameterString(parameter1, out value))
+			if (HasParameterDataSource(item, parameterData, out var parameter) && GetNonEmptyParameterString(parameter, out value))
 				return true;
 
 			return false;
@@ -205,7 +205,7 @@ namespace CodeTracker
 			if (parameterData.NotSet)
 				return false;
 
-			if (HasParameterDataSource(elem, parameterData, out var parameter1) && GetNonEmptyParameterString(parameter1, out value))
+			if (HasParameterDataSource(elem, parameterData, out var parameter) && GetNonEmptyParameterString(parameter, out value))
 				return true;
 
 			return false;
@@ -217,8 +217,8 @@ namespace CodeTracker
 			if (fi == null)
 				return false;
 			ISet<ElectricalSystem> systems;
-			var hmm = fi.MEPModel;
-			if ((hmm != null) && (systems = fi.MEPModel.GetElectricalSystems()).Any())
+			var mepModel = fi.MEPModel;
+			if ((mepModel != null) && (systems = fi.MEPModel.GetElectricalSystems()).Any())
 				system = systems.FirstOrDefault();
 			return system != null;
 		}
@@ -230,9 +230,9 @@ namespace CodeTracker
 				return false;
 			if (parameterData.NotSet)
 				return false;
-			var temp = new ParameterData { ParameterKey = parameterData.ParameterKey, Instance = parameterData.Instance };
+			var keyData = new ParameterData { ParameterKey = parameterData.ParameterKey, Instance = parameterData.Instance };
 
-			if (HasParameterDataSource(item, propertyId, temp, out var parameter1) && GetNonEmptyParameterString(parameter1, out value))
+			if (HasParameterDataSource(item, propertyId, keyData, out var parameter) && GetNonEmptyParameterString(parameter, out value))
 				return true;
 
 			return false;
@@ -371,8 +371,8 @@ namespace CodeTracker
 
 			if (id is Guid)
 			{
-				var guid2 = (Guid)id;
-				parameter = element.get_Parameter(guid2);
+				var parameterGuid = (Guid)id;
+				parameter = element.get_Parameter(parameterGuid);
 				if (parameter == null)
 					parameter = item.Element.get_Parameter(guid);
 
@@ -394,25 +394,25 @@ namespace CodeTracker
 
 		#region IOhneParameter_DQM
 
-		private static bool ResolveParameterGuid(PropertyId a, out Guid c)
+		private static bool ResolveParameterGuid(PropertyId propertyId, out Guid guid)
 		{
-			var guid = Guid.Empty;
-			switch (a)
+			var noGuid = Guid.Empty;
+			switch (propertyId)
 			{
 				case PropertyId.RefCompClass:
-					c = ParameterIds.RefCompClass;
+					guid = ParameterIds.RefCompClass;
 					return true;
 
 				case PropertyId.RefCompTypeNo2:
-					c = ParameterIds.RefPriSysClass;
+					guid = ParameterIds.RefPriSysClass;
 					return true;
 
 				case PropertyId.RefPriSysComp:
-					c = ParameterIds.RefPriSysComp;
+					guid = ParameterIds.RefPriSysComp;
 					return true;
 
 				default:
-					c = guid;
+					guid = noGuid;
 					return false;
 			}
 		}

@@ -87,8 +87,7 @@ namespace CodeTracker
         {
             BuiltInCats = new List<BuiltInCategory>();
             var selectionId = Settings.CategoryItem.SelectionId;
-            var ruleInt = 0;
-            if (selectionId < ruleInt)
+            if (selectionId < 0)
             {
                 BuiltInCats = new List<BuiltInCategory>()
                 {
@@ -139,7 +138,7 @@ namespace CodeTracker
                         return true;
                     }
 
-                    if (GetCurtainPanelCategories().Contains(builtInCategory))
+                    if (GetRailingCategories().Contains(builtInCategory))
                     {
                        return HasRailingHost(elem);
                     }
@@ -149,7 +148,7 @@ namespace CodeTracker
             return false;
         }
 
-        private static List<BuiltInCategory> GetCurtainPanelCategories()
+        private static List<BuiltInCategory> GetRailingCategories()
         {
             return new List<BuiltInCategory>()
             {
@@ -161,9 +160,9 @@ namespace CodeTracker
             };
         }
 
-        private static bool HasRailingHost(Element a)
+        private static bool HasRailingHost(Element elem)
         {
-            if (a is ContinuousRail cr)
+            if (elem is ContinuousRail cr)
             {
                 if (cr.HostRailingId == null)
                 {
@@ -176,7 +175,7 @@ namespace CodeTracker
                 }
             }
 
-            if (a is Railing r)
+            if (elem is Railing r)
             {
                 if (r.HasHost)
                 {
@@ -184,14 +183,14 @@ namespace CodeTracker
                 }
             }
 
-            if (a is TopRail tr)
+            if (elem is TopRail tr)
             {
                 if (tr.HostRailingId != null && tr.HostRailingId != ElementId.InvalidElementId)
                 {
                     return true;
                 }
             }
-            if (a is HandRail hr)
+            if (elem is HandRail hr)
             {
                 if (hr.HostRailingId == null)
                 {
@@ -204,8 +203,7 @@ namespace CodeTracker
                 }
             }
             
-            var r1 = false;
-            return r1;
+            return false;
         }
 
         public static bool IsDoorWinCurtainMember(Element elem)
@@ -403,15 +401,14 @@ namespace CodeTracker
             return false;
         }
 
-        private static bool IsNamedFamilyType(Element a)
+        private static bool IsNamedFamilyType(Element elem)
         {
-            var b1 = a.Category.Id != new ElementId(BuiltInCategory.OST_StairsStringerCarriage);
-            if (b1)
+            if (elem.Category.Id != new ElementId(BuiltInCategory.OST_StairsStringerCarriage))
             {
                 return false;
             }
 
-            var type = a.Document.GetElement(a.GetTypeId()) as ElementType;
+            var type = elem.Document.GetElement(elem.GetTypeId()) as ElementType;
             if (type == null)
             {
                 return false;
@@ -526,23 +523,23 @@ namespace CodeTracker
         private static List<ParameterData> GetStringParameterDefaults()
         {
             List<ParameterData> list = new List<ParameterData>();
-            ParameterData pad1 = GetBuiltInData(BuiltInParameter.UNIFORMAT_CODE, false, SpecTypeId.String.Text);
-            list.Add(pad1);
-            ParameterData pad21 = GetBuiltInData(BuiltInParameter.ELEM_CATEGORY_PARAM, false, SpecTypeId.String.Text);
-            list.Add(pad21);
+            ParameterData uniformatCode = GetBuiltInData(BuiltInParameter.UNIFORMAT_CODE, false, SpecTypeId.String.Text);
+            list.Add(uniformatCode);
+            ParameterData category = GetBuiltInData(BuiltInParameter.ELEM_CATEGORY_PARAM, false, SpecTypeId.String.Text);
+            list.Add(category);
             
-            ParameterData padg = GetBuiltInData(BuiltInParameter.ALL_MODEL_DESCRIPTION, false, SpecTypeId.String.Text);
-            list.Add(padg);
-            ParameterData pad2 = GetBuiltInData(BuiltInParameter.WINDOW_TYPE_ID, false, SpecTypeId.String.Text);
-            list.Add(pad2);
-            ParameterData pad3 = GetBuiltInData(BuiltInParameter.ALL_MODEL_TYPE_NAME, false, SpecTypeId.String.Text);
-            list.Add(pad3);
-            ParameterData pad4 = GetBuiltInData(BuiltInParameter.ELEM_TYPE_PARAM, false, SpecTypeId.String.Text);
-            list.Add(pad4);
-            ParameterData pad5 = GetBuiltInData(BuiltInParameter.ELEM_FAMILY_PARAM, false, SpecTypeId.String.Text);
-            list.Add(pad5);
-            ParameterData pad6 = GetBuiltInData(BuiltInParameter.ALL_MODEL_TYPE_COMMENTS, false, SpecTypeId.String.Text);
-            list.Add(pad6);
+            ParameterData description = GetBuiltInData(BuiltInParameter.ALL_MODEL_DESCRIPTION, false, SpecTypeId.String.Text);
+            list.Add(description);
+            ParameterData typeMark = GetBuiltInData(BuiltInParameter.WINDOW_TYPE_ID, false, SpecTypeId.String.Text);
+            list.Add(typeMark);
+            ParameterData typeName = GetBuiltInData(BuiltInParameter.ALL_MODEL_TYPE_NAME, false, SpecTypeId.String.Text);
+            list.Add(typeName);
+            ParameterData type = GetBuiltInData(BuiltInParameter.ELEM_TYPE_PARAM, false, SpecTypeId.String.Text);
+            list.Add(type);
+            ParameterData family = GetBuiltInData(BuiltInParameter.ELEM_FAMILY_PARAM, false, SpecTypeId.String.Text);
+            list.Add(family);
+            ParameterData typeComments = GetBuiltInData(BuiltInParameter.ALL_MODEL_TYPE_COMMENTS, false, SpecTypeId.String.Text);
+            list.Add(typeComments);
             return list;
         }
 
