@@ -47,8 +47,8 @@ namespace CodeTracker
 			Autodesk.Revit.DB.Architecture.BuildingPad buildingPad = element as Autodesk.Revit.DB.Architecture.BuildingPad;
 			if (buildingPad != null)
 			{
-				IList<Autodesk.Revit.DB.CurveLoop> boundary2 = buildingPad.GetBoundary();
-				ret = boundary2[0];
+				IList<Autodesk.Revit.DB.CurveLoop> boundary = buildingPad.GetBoundary();
+				ret = boundary[0];
 				return true;
 			}
 			Autodesk.Revit.DB.Level level = element as Autodesk.Revit.DB.Level;
@@ -83,7 +83,7 @@ namespace CodeTracker
 		{
 			out_curveLoop = null;
 			UIDocument uIDocument = new UIDocument(doc);
-			Autodesk.Revit.DB.GeometryElement geometryElement = ((Element)level).get_Geometry(new Options
+			Autodesk.Revit.DB.GeometryElement geometryElement = level.get_Geometry(new Options
 			{
 				View = uIDocument.ActiveGraphicalView,
 				IncludeNonVisibleObjects = true
@@ -99,12 +99,12 @@ namespace CodeTracker
 		private static bool TryBuildSketchProfileLoop(Sketch sketch, out Autodesk.Revit.DB.CurveLoop outCurveLoop)
 		{
 			List<Autodesk.Revit.DB.Curve> list = new List<Autodesk.Revit.DB.Curve>();
-			foreach (Autodesk.Revit.DB.CurveArray item in sketch.Profile)
+			foreach (Autodesk.Revit.DB.CurveArray curveArray in sketch.Profile)
 			{
-				for (int i = 0; i < item.Size; i++)
+				for (int i = 0; i < curveArray.Size; i++)
 				{
-					Autodesk.Revit.DB.Curve item2 = item[i];
-					list.Add(item2);
+					Autodesk.Revit.DB.Curve curve = curveArray[i];
+					list.Add(curve);
 				}
 			}
 			outCurveLoop = null;
@@ -270,20 +270,20 @@ namespace CodeTracker
 			Dictionary<Autodesk.Revit.DB.MEPSystem, IEnumerable<Autodesk.Revit.DB.ElementId>> allElementSystems = new Dictionary<Autodesk.Revit.DB.MEPSystem, IEnumerable<Autodesk.Revit.DB.ElementId>>();
 			foreach (Autodesk.Revit.DB.MEPSystem system in allSystems)
 			{
-				List<Autodesk.Revit.DB.ElementId> defaultSys = new List<Autodesk.Revit.DB.ElementId>();
+				List<Autodesk.Revit.DB.ElementId> memberIds = new List<Autodesk.Revit.DB.ElementId>();
 				switch (system)
 				{
 				case Autodesk.Revit.DB.Mechanical.MechanicalSystem mechanicalSystem:
-					defaultSys = mechanicalSystem.DuctNetwork.Cast<Autodesk.Revit.DB.Element>().Select((Autodesk.Revit.DB.Element element) => element.Id).ToList();
+					memberIds = mechanicalSystem.DuctNetwork.Cast<Autodesk.Revit.DB.Element>().Select((Autodesk.Revit.DB.Element element) => element.Id).ToList();
 					break;
 				case Autodesk.Revit.DB.Plumbing.PipingSystem pipingSystem:
-					defaultSys = pipingSystem.PipingNetwork.Cast<Autodesk.Revit.DB.Element>().Select((Autodesk.Revit.DB.Element element) => element.Id).ToList();
+					memberIds = pipingSystem.PipingNetwork.Cast<Autodesk.Revit.DB.Element>().Select((Autodesk.Revit.DB.Element element) => element.Id).ToList();
 					break;
 				case Autodesk.Revit.DB.Electrical.ElectricalSystem electricalSystem:
-					defaultSys = electricalSystem.Elements.Cast<Autodesk.Revit.DB.Element>().Select((Autodesk.Revit.DB.Element element) => element.Id).ToList();
+					memberIds = electricalSystem.Elements.Cast<Autodesk.Revit.DB.Element>().Select((Autodesk.Revit.DB.Element element) => element.Id).ToList();
 					break;
 				}
-				allElementSystems.Add(system, defaultSys);
+				allElementSystems.Add(system, memberIds);
 			}
 			{
 				for (int i = 0; i < items.Count; i++)
@@ -309,12 +309,12 @@ namespace CodeTracker
 					}
 					else
 					{
-						IEnumerable<Autodesk.Revit.DB.MEPSystem> source = from x in allElementSystems
+						IEnumerable<Autodesk.Revit.DB.MEPSystem> systems = from x in allElementSystems
 							where x.Value.Contains<Autodesk.Revit.DB.ElementId>(items[i].Element.Id)
 							select x.Key;
-						if (source.Any<Autodesk.Revit.DB.MEPSystem>())
+						if (systems.Any<Autodesk.Revit.DB.MEPSystem>())
 						{
-							items[i].MEPSystems = source.ToList();
+							items[i].MEPSystems = systems.ToList();
 						}
 					}
 				}
@@ -330,24 +330,24 @@ namespace CodeTracker
 				refPriSysClass = ResourceStrings.LookupString(115674);
 				return true;
 			}
-			string text3 = ((Autodesk.Revit.DB.Element)BaseEquipment).get_Parameter(BuiltInParameter.RBS_ELEC_PANEL_NAME).AsString();
-			if (string.IsNullOrEmpty(text3))
+			string panelName = BaseEquipment.get_Parameter(BuiltInParameter.RBS_ELEC_PANEL_NAME).AsString();
+			if (string.IsNullOrEmpty(panelName))
 			{
 				refPriSysClass = ResourceStrings.LookupString(115649);
 				return true;
 			}
-			string[] array = text3.Split(new char[1]
+			string[] parts = panelName.Split(new char[1]
 			{
 				'='
 			});
-			if (array.Length > 1)
+			if (parts.Length > 1)
 			{
-				text3 = array[1];
+				panelName = parts[1];
 			}
-			if (DecomposeString(text3, out string text4, out string result, out string result2))
+			if (DecomposeString(panelName, out string sysClass, out string no1, out string no2))
 			{
-				refPriSysClass = text4;
-				refPriSysNo1 = result + result2;
+				refPriSysClass = sysClass;
+				refPriSysNo1 = no1 + no2;
 				return true;
 			}
 			return false;
@@ -404,33 +404,33 @@ namespace CodeTracker
 			{
 				return false;
 			}
-			string p4 = string.Empty;
+			string systemNumber = string.Empty;
 			if (system is Autodesk.Revit.DB.Electrical.ElectricalSystem electricalSystem)
 			{
-				if (GetInternalCircuitNumber(electricalSystem, idMEPSystemName, out string result3))
+				if (GetInternalCircuitNumber(electricalSystem, idMEPSystemName, out string circuitNumber))
 				{
-					p4 = result3;
+					systemNumber = circuitNumber;
 				}
 			}
-			else if (TryGetSystemParameterString(system, idMEPSystemName, out string result2))
+			else if (TryGetSystemParameterString(system, idMEPSystemName, out string parameterValue))
 			{
-				p4 = result2;
+				systemNumber = parameterValue;
 			}
 			else
 			{
-				p4 = ((Autodesk.Revit.DB.Element)system).Name;
+				systemNumber = system.Name;
 			}
-			if (string.IsNullOrEmpty(p4))
+			if (string.IsNullOrEmpty(systemNumber))
 			{
 				return false;
 			}
-			if (IsNumeric(p4))
+			if (IsNumeric(systemNumber))
 			{
-				refPriSysNo2 = p4;
+				refPriSysNo2 = systemNumber;
 			}
 			else
 			{
-				refPriSysNo2 = GetLastDigits(p4);
+				refPriSysNo2 = GetLastDigits(systemNumber);
 			}
 			return true;
 		}
@@ -443,7 +443,7 @@ namespace CodeTracker
 			}
 			else
 			{
-				ret = ((Autodesk.Revit.DB.Element)system).Name;
+				ret = system.Name;
 			}
 			return !string.IsNullOrEmpty(ret);
 		}
@@ -459,14 +459,14 @@ namespace CodeTracker
 			switch (value)
 			{
 			case Guid g:
-				outParameter = ((Autodesk.Revit.DB.Element)system).get_Parameter(g);
+				outParameter = system.get_Parameter(g);
 				break;
 			case ElementId elementId:
 				if (elementId.IntegerValue < 0
-					&& Enum.TryParse<BuiltInParameter>(elementId.IntegerValue.ToString(), true, out var result2)
-					&& Enum.IsDefined(typeof(BuiltInParameter), result2))
+					&& Enum.TryParse<BuiltInParameter>(elementId.IntegerValue.ToString(), true, out var bip)
+					&& Enum.IsDefined(typeof(BuiltInParameter), bip))
 				{
-					outParameter = ((Autodesk.Revit.DB.Element)system).get_Parameter(result2);
+					outParameter = system.get_Parameter(bip);
 				}
 				break;
 			}
@@ -505,16 +505,16 @@ namespace CodeTracker
 
 		public static string GetLastDigits(string value)
 		{
-			int num = -1;
-			for (int num2 = value.Length - 1; num2 >= 0 && char.IsDigit(value[num2]); num2--)
+			int start = -1;
+			for (int i = value.Length - 1; i >= 0 && char.IsDigit(value[i]); i--)
 			{
-				num = num2;
+				start = i;
 			}
-			if (num < 0)
+			if (start < 0)
 			{
 				return string.Empty;
 			}
-			return value.Substring(num);
+			return value.Substring(start);
 		}
 	}
 }

@@ -32,28 +32,28 @@ namespace CodeTracker
             else
             {
                 var filter = pfe.GetElementFilter();
-                var filter2 = new ElementMulticategoryFilter(pfe.GetCategories());
+                var categoryFilter = new ElementMulticategoryFilter(pfe.GetCategories());
                 FilteredElementCollector filteredElementCollector;
                 if (idView != ElementId.InvalidElementId)
                 {
-                    filteredElementCollector = new FilteredElementCollector(doc, idView).WhereElementIsNotElementType().WherePasses(filter2).WherePasses(filter);
+                    filteredElementCollector = new FilteredElementCollector(doc, idView).WhereElementIsNotElementType().WherePasses(categoryFilter).WherePasses(filter);
                 }
                 else
                 {
-                    filteredElementCollector = new FilteredElementCollector(doc).WhereElementIsNotElementType().WherePasses(filter2).WherePasses(filter);
+                    filteredElementCollector = new FilteredElementCollector(doc).WhereElementIsNotElementType().WherePasses(categoryFilter).WherePasses(filter);
                 }
 
                 foreach (IGrouping<ElementId, Element> item in from x in filteredElementCollector
                                                                group x by x.Category.Id into x
                                                                select x)
                 {
-                    string item2 = LabelUtils.GetLabelFor((BuiltInCategory)item.Key.IntegerValue) + ": " + item.Count().ToString();
-                    list.Add(item2);
+                    string line = LabelUtils.GetLabelFor((BuiltInCategory)item.Key.IntegerValue) + ": " + item.Count().ToString();
+                    list.Add(line);
                 }
             }
 
-            var val = new Report(list);
-            val.ShowDialog();
+            var report = new Report(list);
+            report.ShowDialog();
         }
 
         public static void GetElementsByFilter(Document doc, ElementId idView, ParameterFilterElement pfe, string defaultMessage)
@@ -61,23 +61,23 @@ namespace CodeTracker
             var list = new List<string>();
             FilteredElementCollector filteredElementCollector;
             ElementFilter filter = null;
-            ElementFilter elementFilter2;
+            ElementFilter categoryFilter;
             if (pfe != null)
             {
                 filter = pfe.GetElementFilter();
-                elementFilter2 = new ElementMulticategoryFilter(pfe.GetCategories());
+                categoryFilter = new ElementMulticategoryFilter(pfe.GetCategories());
             }
             else
             {
-                elementFilter2 = new ElementCategoryFilter(BuiltInCategory.OST_VolumeOfInterest);
+                categoryFilter = new ElementCategoryFilter(BuiltInCategory.OST_VolumeOfInterest);
             }
             if (idView != ElementId.InvalidElementId)
             {
-                filteredElementCollector = new FilteredElementCollector(doc, idView).WhereElementIsNotElementType().WherePasses(elementFilter2);
+                filteredElementCollector = new FilteredElementCollector(doc, idView).WhereElementIsNotElementType().WherePasses(categoryFilter);
             }
             else
             {
-                filteredElementCollector = new FilteredElementCollector(doc).WhereElementIsNotElementType().WherePasses(elementFilter2);
+                filteredElementCollector = new FilteredElementCollector(doc).WhereElementIsNotElementType().WherePasses(categoryFilter);
             }
             if (filter != null)
             {
@@ -87,8 +87,8 @@ namespace CodeTracker
                                                            group x by x.Category.Id into x
                                                            select x)
             {
-                string item2 = LabelUtils.GetLabelFor((BuiltInCategory)item.Key.IntegerValue) + ": " + item.Count().ToString();
-                list.Add(item2);
+                string line = LabelUtils.GetLabelFor((BuiltInCategory)item.Key.IntegerValue) + ": " + item.Count().ToString();
+                list.Add(line);
             }
             var report = new Report(list);
             report.ShowDialog();
@@ -101,12 +101,12 @@ namespace CodeTracker
             {
                 return new List<Element>();
             }
-            var elementFilter1 = pfe.GetElementFilter();
-            var elementFilter2 = new ElementMulticategoryFilter(pfe.GetCategories());
-            var collector = new FilteredElementCollector(pfe.Document).WhereElementIsNotElementType().WherePasses(elementFilter2);
-            if (elementFilter1 != null)
+            var elementFilter = pfe.GetElementFilter();
+            var categoryFilter = new ElementMulticategoryFilter(pfe.GetCategories());
+            var collector = new FilteredElementCollector(pfe.Document).WhereElementIsNotElementType().WherePasses(categoryFilter);
+            if (elementFilter != null)
             {
-                collector.WherePasses(elementFilter1);
+                collector.WherePasses(elementFilter);
             }
             return collector.ToList();
         }
@@ -203,16 +203,16 @@ namespace CodeTracker
                 return new List<Element>();
             }
             List<Element> list = new FilteredElementCollector(doc).WhereElementIsNotElementType().WherePasses(filter).ToList();
-            List<Element> list2 = new List<Element>();
+            List<Element> placed = new List<Element>();
             foreach (Element item in list)
             {
                 if (!IsUnplacedSpatialElement(item))
                 {
-                    list2.Add(item);
+                    placed.Add(item);
                 }
             }
 
-            return list2;
+            return placed;
         }
 
         public static List<Element> GetZones(Document doc, ElementFilter filter, View activeView)
@@ -222,16 +222,16 @@ namespace CodeTracker
                 return new List<Element>();
             }
             List<Element> list = new FilteredElementCollector(doc, activeView.Id).WhereElementIsNotElementType().WherePasses(filter).ToList();
-            List<Element> list2 = new List<Element>();
+            List<Element> placed = new List<Element>();
             foreach (Element item in list)
             {
                 if (!IsUnplacedSpatialElement(item))
                 {
-                    list2.Add(item);
+                    placed.Add(item);
                 }
             }
 
-            return list2;
+            return placed;
         }
         /// <summary>
         /// Area/Room = 0.0 is the case if not placed or enclosed in the horizontal section plane
@@ -305,14 +305,14 @@ namespace CodeTracker
 
                 // check if we have a solid for calcualting the next building storey,
                 // bail if not.
-                var test = levels[0].get_Geometry(new Options() { View = uidoc.ActiveGraphicalView, IncludeNonVisibleObjects = true });
-                if (test == null)
+                var levelGeometry = levels[0].get_Geometry(new Options() { View = uidoc.ActiveGraphicalView, IncludeNonVisibleObjects = true });
+                if (levelGeometry == null)
                 {
                     TaskDialog.Show("Warning", "Unable to calculate building storeys because there was no graphical representation for one or more of the levels.");
                     return zoneDataList;
                 }
-                var first = test.Where(x => x is Solid).FirstOrDefault() as Solid;
-                if (first == null)
+                var solid = levelGeometry.Where(x => x is Solid).FirstOrDefault() as Solid;
+                if (solid == null)
                 {
                     TaskDialog.Show("Warning", "Unable to calculate bulidng storey height because no solids available.");
                     return zoneDataList;
@@ -433,7 +433,7 @@ namespace CodeTracker
                             break;
                         }
                     }
-                    if (!double.TryParse(para.AsValueString(), out double var)) retValue = para.AsValueString();
+                    if (!double.TryParse(para.AsValueString(), out double number)) retValue = para.AsValueString();
 
                     else retValue = para.AsInteger();
                     break;
