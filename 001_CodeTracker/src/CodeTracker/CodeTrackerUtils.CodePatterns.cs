@@ -36,19 +36,19 @@ namespace CodeTracker
             string[] items = pattern.Split(text);
             if (items.Count() == 0)
                 return false;
-            IEnumerable<string> ens = items.Where(x => !string.IsNullOrWhiteSpace(x));
+            IEnumerable<string> tokens = items.Where(x => !string.IsNullOrWhiteSpace(x));
 
             List<string> list = new List<string>();
-            for (int i = 0; i < ens.Count(); i++)
+            for (int i = 0; i < tokens.Count(); i++)
             {
-                string item = ens.ElementAt(i);
+                string item = tokens.ElementAt(i);
                 if (i == 0)
                 {
-                    string s, s2x;
-                    if (SplitLeadingToken(item, out s, out s2x))
+                    string first, rest;
+                    if (SplitLeadingToken(item, out first, out rest))
                     {
-                        list.Add(s);
-                        list.Add(s2x);
+                        list.Add(first);
+                        list.Add(rest);
                     }
                     else
                     {
@@ -103,17 +103,16 @@ namespace CodeTracker
             first = rest = value;
 
             Regex pattern = new Regex("[()\\[\\]{} ]");
-            string[] array = pattern.Split(input);
+            string[] parts = pattern.Split(input);
             List<string> list = new List<string>();
-            string[] array2 = array;
             int index = 0;
-            string path;
-            while (index < array2.Length)
+            string part;
+            while (index < parts.Length)
             {
-                path = array2[index];
-                if (!string.IsNullOrEmpty(path))
+                part = parts[index];
+                if (!string.IsNullOrEmpty(part))
                 {
-                    list.Add(path);
+                    list.Add(part);
                 }
 
                 index += 1;
@@ -162,26 +161,26 @@ namespace CodeTracker
               return false;
             if (string.IsNullOrEmpty(items[0]) || string.IsNullOrWhiteSpace(items[0]) )
               return false;
-            List <string> doable = new List<string>();
+            List <string> candidates = new List<string>();
             foreach (string s in items)
             {
               if (!string.IsNullOrWhiteSpace(s) && !string.IsNullOrEmpty(s))
               {
-                string doit = ReplaceIllegalCharacters(s.Trim(), separatorText);
-                if (!string.IsNullOrWhiteSpace(doit) && !string.IsNullOrEmpty(doit))
-                  doable.Add(doit);
+                string cleaned = ReplaceIllegalCharacters(s.Trim(), separatorText);
+                if (!string.IsNullOrWhiteSpace(cleaned) && !string.IsNullOrEmpty(cleaned))
+                  candidates.Add(cleaned);
               }
             }
-            if (doable.Count() == 0)
+            if (candidates.Count() == 0)
               return false;
 
-            if (!TryGetShortToken(doable, 0, out s0))
+            if (!TryGetShortToken(candidates, 0, out s0))
                 return false;
 
             // find the index of the s0 in original string
             int index = text.IndexOf(s0) + s0.Length;
 
-            if (doable.Count() > 1)
+            if (candidates.Count() > 1)
                 s1 = text.Substring(index);
 
             if (string.IsNullOrEmpty(s1))
@@ -385,8 +384,8 @@ namespace CodeTracker
             for (int j = 0; j < parts.Length; j++)
             {
                 string item = parts[j];
-                bool weird = string.IsNullOrEmpty(item) || item.Length == 1 && !char.IsLetterOrDigit(item[0]);
-                if (weird)
+                bool isSeparator = string.IsNullOrEmpty(item) || item.Length == 1 && !char.IsLetterOrDigit(item[0]);
+                if (isSeparator)
                     continue;
                 if (j == 0)
                     s0 = parts[j];
@@ -438,12 +437,12 @@ namespace CodeTracker
                 return false;
             }
 
-            int ixt = index + value.Length;
-            string trailingMaterial = new String(toTest.Substring(ixt)
+            int digitsEnd = index + value.Length;
+            string trailingMaterial = new String(toTest.Substring(digitsEnd)
                 .SkipWhile(c => char.IsDigit(c))
                 .TakeWhile(c => char.IsLetterOrDigit(c)).ToArray());
 
-            if (toTest.IndexOf(trailingMaterial) > ixt + 1)
+            if (toTest.IndexOf(trailingMaterial) > digitsEnd + 1)
             {
                 return false;
             }
@@ -460,12 +459,12 @@ namespace CodeTracker
             Match match = Regex.Match(toTest, pattern);
             if (match.Success)
             {
-                string[] cur = match.Value.Split('.');
-                if (cur.Count() == 3)
+                string[] parts = match.Value.Split('.');
+                if (parts.Count() == 3)
                 {
-                    s0 = cur[0].Trim();
-                    s1 = cur[1].Trim();
-                    s2 = cur[2].Trim();
+                    s0 = parts[0].Trim();
+                    s1 = parts[1].Trim();
+                    s2 = parts[2].Trim();
                     return true; // match
                 }
             }
@@ -494,10 +493,10 @@ namespace CodeTracker
                 }
                 else
                 {
-                    string y = parts[0].Trim();
-                    if (y.Length > 2)
+                    string first = parts[0].Trim();
+                    if (first.Length > 2)
                     {
-                        s0 = y;
+                        s0 = first;
                         return true; // match
                     }
                 }
@@ -514,10 +513,10 @@ namespace CodeTracker
                 }
                 else
                 {
-                    string y = parts[0].Replace(ResourceStrings.LookupString(36854), string.Empty).Trim();
-                    if (y.Length > 2)
+                    string first = parts[0].Replace(ResourceStrings.LookupString(36854), string.Empty).Trim();
+                    if (first.Length > 2)
                     {
-                        s0 = y;
+                        s0 = first;
                         return true; // match
                     }
                 }
@@ -528,14 +527,14 @@ namespace CodeTracker
             if (match.Success)
             {
                 Regex nonDigitsSequence = new Regex(ResourceStrings.LookupString(122010));
-                Match mt1 = nonDigitsSequence.Match(toTest);
-                if (mt1.Success)
+                Match nonDigitsMatch = nonDigitsSequence.Match(toTest);
+                if (nonDigitsMatch.Success)
                 {
-                    int ix = mt1.Index;
-                    s0 = toTest.Substring(0, ix).Trim();
-                    if (mt1.Groups.Count > 0)
+                    int nonDigitsStart = nonDigitsMatch.Index;
+                    s0 = toTest.Substring(0, nonDigitsStart).Trim();
+                    if (nonDigitsMatch.Groups.Count > 0)
                     {
-                        s1 = mt1.Groups[0].Value;
+                        s1 = nonDigitsMatch.Groups[0].Value;
                     }
 
                     return true;
@@ -573,10 +572,10 @@ namespace CodeTracker
                     continue;
                 }
 
-                IEnumerable<ElementId> enumerable = from cat in binding.Categories.Cast<Category>()
+                IEnumerable<ElementId> categoryIds = from cat in binding.Categories.Cast<Category>()
                                                     where cat != null
                                                     select cat.Id;
-                if (enumerable.Count() != 0)
+                if (categoryIds.Count() != 0)
                 {
                     Definition key = iterator.Key;
                     if (!(key is InternalDefinition interDef) || !(doc.GetElement(interDef.Id) is SharedParameterElement shared) || (specTypeId != null && interDef.GetDataType() != specTypeId))
@@ -590,7 +589,7 @@ namespace CodeTracker
                         ParameterKey = shared.GuidValue.ToString(),
                         Instance = binding is InstanceBinding,
                         ParameterType = interDef.GetDataType(),
-                        Categories = enumerable.Select((ElementId assignedCategoryId) => assignedCategoryId.IntegerValue)
+                        Categories = categoryIds.Select((ElementId assignedCategoryId) => assignedCategoryId.IntegerValue)
                             .ToList()
                     };
                     list.Add(parameterData);
@@ -611,10 +610,10 @@ namespace CodeTracker
                     continue;
                 }
 
-                IEnumerable<ElementId> enumerable = from cat in elementBinding.Categories.Cast<Category>()
+                IEnumerable<ElementId> categoryIds = from cat in elementBinding.Categories.Cast<Category>()
                                                     where cat != null
                                                     select cat.Id;
-                if (!enumerable.Any((ElementId assignedCategoryId) => categoriesToUse.Contains(assignedCategoryId)))
+                if (!categoryIds.Any((ElementId assignedCategoryId) => categoriesToUse.Contains(assignedCategoryId)))
                 {
                     continue;
                 }
@@ -631,7 +630,7 @@ namespace CodeTracker
                     ParameterKey = shared.GuidValue.ToString(),
                     Instance = elementBinding is InstanceBinding,
                     ParameterType = interDef.GetDataType(),
-                    Categories = enumerable.Select((ElementId assignedCategoryId) => assignedCategoryId.IntegerValue)
+                    Categories = categoryIds.Select((ElementId assignedCategoryId) => assignedCategoryId.IntegerValue)
                         .ToList()
                 };
                 list.Add(parameterData);
@@ -666,10 +665,10 @@ namespace CodeTracker
                     continue;
                 }
 
-                List<ElementId> list2 = (from cat in elementBinding.Categories.Cast<Category>()
+                List<ElementId> boundCategoryIds = (from cat in elementBinding.Categories.Cast<Category>()
                                          where cat != null
                                          select cat.Id).ToList();
-                if (list2.Count() == 0 || !list2.Any((ElementId assignedCategoryId) => categoryIds.Contains(assignedCategoryId)))
+                if (boundCategoryIds.Count() == 0 || !boundCategoryIds.Any((ElementId assignedCategoryId) => categoryIds.Contains(assignedCategoryId)))
                 {
                     continue;
                 }

@@ -224,19 +224,19 @@ namespace CodeTracker
             return Path.Combine(path, endpath);
         }
 
-        private static string NormalizePlusPrefix(string a)
+        private static string NormalizePlusPrefix(string loc)
         {
             // Remove leading separate character(+) and add the source prefix
-            if (string.IsNullOrEmpty(a))
+            if (string.IsNullOrEmpty(loc))
             {
-                return a;
+                return loc;
             }
             else
             {
-                a = a.TrimStart('+');
+                loc = loc.TrimStart('+');
             }
-            a = Settings.Default.PrefixSource + a;
-            return a;
+            loc = Settings.Default.PrefixSource + loc;
+            return loc;
         }
         /// <summary>creates reference designation codestructure ref string</summary>
         /// <param name="c"></param>
@@ -278,18 +278,18 @@ namespace CodeTracker
             }
             s += compClass;
 
-            GetSafeString(c.RefCompTypeNo1, out string no11);
-            if (!string.IsNullOrEmpty(no11))
+            GetSafeString(c.RefCompTypeNo1, out string typeNo1);
+            if (!string.IsNullOrEmpty(typeNo1))
             {
-                no11 = "." + no11;
+                typeNo1 = "." + typeNo1;
             }
-            GetSafeString(c.RefCompTypeNo2, out string no22);
-            if (!string.IsNullOrEmpty(no22))
+            GetSafeString(c.RefCompTypeNo2, out string typeNo2);
+            if (!string.IsNullOrEmpty(typeNo2))
             {
-                no22 = "." + no22;
+                typeNo2 = "." + typeNo2;
             }
 
-            s = s + no11 + no22 + c.PostRefString;
+            s = s + typeNo1 + typeNo2 + c.PostRefString;
             return s;
         }
 
@@ -299,8 +299,8 @@ namespace CodeTracker
         public static string CreateRefPriSysOcc(CodeStructure c)
         {
             string s = "";
-            bool isPriSysComp = string.IsNullOrEmpty(c.Settings.IdRefPriSysComp.ParameterKey);
-            if (!isPriSysComp && GetSafeString(c.RefPriSysComp, out string comp))
+            bool noPriSysComp = string.IsNullOrEmpty(c.Settings.IdRefPriSysComp.ParameterKey);
+            if (!noPriSysComp && GetSafeString(c.RefPriSysComp, out string comp))
             {
                 s += comp;
             }
@@ -369,21 +369,21 @@ namespace CodeTracker
         {
             string s = "";
 
-            if (!GetSafeString(c.RefCompClass, out string s1))
+            if (!GetSafeString(c.RefCompClass, out string compClass))
             {
                 return "";
             }
-            s += s1;
+            s += compClass;
 
-            if (!GetSafeString(c.RefCompTypeNo1, out string type1))
+            if (!GetSafeString(c.RefCompTypeNo1, out string typeNo1))
             {
                 return "";
             }
-            s = s + Settings.Default.SeparatePartOcc + type1;
+            s = s + Settings.Default.SeparatePartOcc + typeNo1;
 
-            if (GetSafeString(c.RefCompTypeNo2, out string type2))
+            if (GetSafeString(c.RefCompTypeNo2, out string typeNo2))
             {
-                s = s + Settings.Default.SeparatePartOcc + type2;
+                s = s + Settings.Default.SeparatePartOcc + typeNo2;
             }
 
             return s;
@@ -392,18 +392,18 @@ namespace CodeTracker
         public static string RefCompType2b(CodeStructure c)
         {
             string s = string.Empty;
-            if (!GetSafeString(c.RefCompClass2b, out string clas2b))
+            if (!GetSafeString(c.RefCompClass2b, out string class2b))
             {
                 return "";
             }
-            s += clas2b;
+            s += class2b;
 
-            if (!GetSafeString(c.RefCompTypeNo1, out string Type1))
+            if (!GetSafeString(c.RefCompTypeNo1, out string typeNo1))
             {
                 return "";
             }
 
-            s = s + Settings.Default.SeparatePartOcc + Type1;
+            s = s + Settings.Default.SeparatePartOcc + typeNo1;
 
             return s;
         }
@@ -414,61 +414,61 @@ namespace CodeTracker
         /// <returns></returns>
         public static string RefStringHist1(CodeStructure c)
         {
-            string s;
-            GetSafeString(c.RefPriSysLocPA, out s);
-            string s2 = s;
+            string loc;
+            GetSafeString(c.RefPriSysLocPA, out loc);
+            string result = loc;
             if (!GetSafeString(c.RefPriSysClassPA, out string class1))
             {
                 return "";
             }
 
-            s2 += Settings.Default.PrefixComp + class1;
+            result += Settings.Default.PrefixComp + class1;
             if (!GetSafeString(c.RefPriSysNo1, out string no1))
             {
                 return "";
             }
-            s2 = s2 + Settings.Default.SeparatePartOcc + no1;
+            result = result + Settings.Default.SeparatePartOcc + no1;
             GetSafeString(c.RefPriSysCompPA, out string comp);
-            s2 = s2 + Settings.Default.PrefixComp + comp;
+            result = result + Settings.Default.PrefixComp + comp;
             if (GetSafeString(c.RefPriSysNo2, out string no2))
             {
-                s2 += no2;
+                result += no2;
             }
-            return s2;
+            return result;
         }
 
         public static string RefStringHist2(CodeStructure c)
         {
-            GetSafeString(c.RefPriSysLocPA, out string s);
-            string s2 = s;
+            GetSafeString(c.RefPriSysLocPA, out string loc);
+            string result = loc;
             if (!GetSafeString(c.RefPriSysClassPA, out string class1))
             {
                 return "";
             }
-            s2 += Settings.Default.PrefixComp + class1;
+            result += Settings.Default.PrefixComp + class1;
             if (!GetSafeString(c.RefPriSysNo1, out string no1))
             {
                 return "";
             }
-            s2 = s2 + Settings.Default.SeparatePartOcc + no1;
+            result = result + Settings.Default.SeparatePartOcc + no1;
 
             if (!GetSafeString(c.RefCompClass2b, out string class2b))
             {
                 return "";
             }
-            s2 = s2 + Settings.Default.PrefixComp + class2b;
+            result = result + Settings.Default.PrefixComp + class2b;
 
             if (!GetSafeString(c.RefCompTypeNo1, out string typeNo1))
             {
                 return "";
             }
-            s2 += typeNo1;
+            result += typeNo1;
 
             if (c.Settings.IdRefCompTypeNo1.Name == _Auto)
             {
-                s2 += Settings.Default.WildChar;
+                result += Settings.Default.WildChar;
             }
-            return s2;
+            return result;
         }
 
         /// <summary>returns property s as out if it is not empty or null</summary>
@@ -834,19 +834,19 @@ namespace CodeTracker
         /// </summary>
         /// <param name="a"></param>
         /// <returns></returns>
-        static bool HasMatchingEntry(string a)
+        static bool HasMatchingEntry(string text)
         {
-            return CodeItemSelectors2.RuleSetCodeMap.Where(t => t.Value.Contains(a)).Any();
+            return CodeItemSelectors2.RuleSetCodeMap.Where(t => t.Value.Contains(text)).Any();
         }
 
-        static string TrimTrailingSeparator(string a)
+        static string TrimTrailingSeparator(string value)
         {
-            a = a.Trim();
-            if (a.EndsWith(Settings.Default.SeparatePartOcc))
+            value = value.Trim();
+            if (value.EndsWith(Settings.Default.SeparatePartOcc))
             {
-                a = a.Remove(a.Length - 1, 1);
+                value = value.Remove(value.Length - 1, 1);
             }
-            return a;
+            return value;
         }
 
         public static string ReplaceIllegalCharacters(string stringWithIllegalChar, string illegalChars)
