@@ -14,28 +14,28 @@ namespace CodeTracker
         {
             parameterId = null;
 
-            ParameterData _p = parameterData;
+            ParameterData current = parameterData;
 
-            while (_p != null)
+            while (current != null)
             {
-                string pk = _p.ParameterKey;
-                if (string.IsNullOrEmpty(pk))
+                string key = current.ParameterKey;
+                if (string.IsNullOrEmpty(key))
                     return false;
-                if (!ParseValue(pk, out object pv))
+                if (!ParseValue(key, out object value))
                     return false;
-                if (pv is Guid guid)
+                if (value is Guid guid)
                 {
-                    SharedParameterElement sel = SharedParameterElement.Lookup(doc, guid);
-                    if (sel == null || sel.Id == null)
+                    SharedParameterElement shared = SharedParameterElement.Lookup(doc, guid);
+                    if (shared == null || shared.Id == null)
                         return false;
-                    parameterId = sel.Id;
+                    parameterId = shared.Id;
                     return true;
                 }
-                else if (pv is ElementId eid && eid.IntegerValue < 0)
+                else if (value is ElementId eid && eid.IntegerValue < 0)
                 {
-                    if (System.Enum.TryParse(eid.IntegerValue.ToString(), true, out BuiltInParameter biTypeParam))
+                    if (System.Enum.TryParse(eid.IntegerValue.ToString(), true, out BuiltInParameter bip))
                     {
-                        if (System.Enum.IsDefined(typeof(BuiltInParameter), biTypeParam))
+                        if (System.Enum.IsDefined(typeof(BuiltInParameter), bip))
                         {
                             parameterId = eid;
                             return true;
@@ -59,16 +59,16 @@ namespace CodeTracker
 
             if (parameterValue is Guid guid)
             {
-                SharedParameterElement sel = SharedParameterElement.Lookup(doc, guid);
-                if (sel == null || sel.Id == null)
+                SharedParameterElement shared = SharedParameterElement.Lookup(doc, guid);
+                if (shared == null || shared.Id == null)
                     return false;
-                parameterId = sel.Id;
+                parameterId = shared.Id;
             }
             else if (parameterValue is ElementId eid && eid.IntegerValue < 0)
             {
-                if (System.Enum.TryParse(eid.IntegerValue.ToString(), true, out BuiltInParameter biTypeParam))
+                if (System.Enum.TryParse(eid.IntegerValue.ToString(), true, out BuiltInParameter bip))
                 {
-                    if (System.Enum.IsDefined(typeof(BuiltInParameter), biTypeParam))
+                    if (System.Enum.IsDefined(typeof(BuiltInParameter), bip))
                     {
                         parameterId = eid;
                     }
@@ -88,17 +88,17 @@ namespace CodeTracker
                 return false;
             if (parameterValue is Guid guid)
             {
-                SharedParameterElement sel = SharedParameterElement.Lookup(elem.Document, guid);
-                if (sel == null)
+                SharedParameterElement shared = SharedParameterElement.Lookup(elem.Document, guid);
+                if (shared == null)
                     return false;
-                parameter = elem.get_Parameter(sel.GuidValue);
+                parameter = elem.get_Parameter(shared.GuidValue);
             }
             else if (parameterValue is ElementId eid && eid.IntegerValue < 0)
             {
-                if (System.Enum.TryParse(eid.IntegerValue.ToString(), true, out BuiltInParameter biTypeParam))
+                if (System.Enum.TryParse(eid.IntegerValue.ToString(), true, out BuiltInParameter bip))
                 {
-                    if (System.Enum.IsDefined(typeof(BuiltInParameter), biTypeParam))
-                        parameter = elem.get_Parameter(biTypeParam);
+                    if (System.Enum.IsDefined(typeof(BuiltInParameter), bip))
+                        parameter = elem.get_Parameter(bip);
                 } 
             }
 
@@ -109,10 +109,10 @@ namespace CodeTracker
         {
             parameterId = null;
 
-            SharedParameterElement sel = SharedParameterElement.Lookup(doc, guid);
-            if (sel == null || sel.Id == null)
+            SharedParameterElement shared = SharedParameterElement.Lookup(doc, guid);
+            if (shared == null || shared.Id == null)
                 return false;
-            parameterId = sel.Id;
+            parameterId = shared.Id;
 
             return parameterId != null;
         }
@@ -181,12 +181,12 @@ namespace CodeTracker
 
                     return SharedParameterFactory.SetStringParameter(elem.Name, parameter);
                 }
-                if (activevalue is double cvm)
+                if (activevalue is double length)
                 {
                     FormatOptions formatoptions = element.Document.GetUnits().GetFormatOptions(SpecTypeId.Length);
-                    double feet = UnitUtils.ConvertFromInternalUnits(cvm, formatoptions.GetUnitTypeId());
-                    feet = Math.Round(feet, 0);
-                    return SharedParameterFactory.SetStringParameter(feet.ToString(), parameter);
+                    double displayValue = UnitUtils.ConvertFromInternalUnits(length, formatoptions.GetUnitTypeId());
+                    displayValue = Math.Round(displayValue, 0);
+                    return SharedParameterFactory.SetStringParameter(displayValue.ToString(), parameter);
                 }
 
                 return SharedParameterFactory.SetStringParameter(activevalue.ToString(), parameter);
@@ -227,17 +227,17 @@ namespace CodeTracker
                     //非内置项
                     if (id.IntegerValue >= 0)
                     {
-                        bool rb = false;
+                        bool isSet = false;
                         try
                         {
-                            rb = SharedParameterFactory.SetElementIdParameter(id, parameter);
+                            isSet = SharedParameterFactory.SetElementIdParameter(id, parameter);
                         }
                         catch
                         {
                             return false;
                         }
 
-                        return rb;
+                        return isSet;
                     }
 
                     return false;
@@ -265,12 +265,12 @@ namespace CodeTracker
 
                     return SharedParameterFactory.SetStringParameter(elem.Name, p);
                 }
-                if (value is double cvm)
+                if (value is double length)
                 {
                     FormatOptions formatoptions = p.Element.Document.GetUnits().GetFormatOptions(SpecTypeId.Length);
-                    double feet = UnitUtils.ConvertFromInternalUnits(cvm, formatoptions.GetUnitTypeId());
-                    feet = Math.Round(feet, 0);
-                    return SharedParameterFactory.SetStringParameter(feet.ToString(), p);
+                    double displayValue = UnitUtils.ConvertFromInternalUnits(length, formatoptions.GetUnitTypeId());
+                    displayValue = Math.Round(displayValue, 0);
+                    return SharedParameterFactory.SetStringParameter(displayValue.ToString(), p);
                 }
 
                 return SharedParameterFactory.SetStringParameter(value.ToString(), p);
@@ -311,17 +311,17 @@ namespace CodeTracker
                     //非内置项
                     if (id.IntegerValue >= 0)
                     {
-                        bool rb = false;
+                        bool isSet = false;
                         try
                         {
-                            rb = SharedParameterFactory.SetElementIdParameter(id, p);
+                            isSet = SharedParameterFactory.SetElementIdParameter(id, p);
                         }
                         catch
                         {
                             return false;
                         }
 
-                        return rb;
+                        return isSet;
                     }
 
                     return false;
@@ -417,26 +417,26 @@ namespace CodeTracker
             if (compoundStructure == null)
                 return false;
 
-            CompoundStructureLayer cLayer = null;
+            CompoundStructureLayer coreLayer = null;
 
-            double _width = 0;
+            double maxWidth = 0;
             for (int i = 0; i < compoundStructure.LayerCount; i++)
             {
                 if (compoundStructure.IsCoreLayer(i))
                 {
                     CompoundStructureLayer layer = compoundStructure.GetLayers()[i];
-                    if (layer.Width > _width)
+                    if (layer.Width > maxWidth)
                     {
-                        cLayer = layer;
-                        _width = layer.Width;
+                        coreLayer = layer;
+                        maxWidth = layer.Width;
                     }
                 }
             }
 
-            if (cLayer == null)
+            if (coreLayer == null)
                 return false;
 
-            Material material = elem.Document.GetElement(cLayer.MaterialId) as Material;
+            Material material = elem.Document.GetElement(coreLayer.MaterialId) as Material;
 
             name = material == null ? elem.Name : material.Name;
 
@@ -511,11 +511,11 @@ namespace CodeTracker
             if (elem == null)
                 return "";
 
-            Parameter oparam = elem.get_Parameter(BuiltInParameter.ELEM_FAMILY_AND_TYPE_PARAM);
+            Parameter familyAndType = elem.get_Parameter(BuiltInParameter.ELEM_FAMILY_AND_TYPE_PARAM);
 
-            if (oparam == null)
+            if (familyAndType == null)
                 return elem.Name;
-            string result = oparam.AsValueString();
+            string result = familyAndType.AsValueString();
 
             if (!string.IsNullOrEmpty(result))
                 return result;
@@ -530,12 +530,12 @@ namespace CodeTracker
             }
             if (item.Element != null)
             {
-                Parameter oparam = item.Element.get_Parameter(BuiltInParameter.ELEM_FAMILY_AND_TYPE_PARAM);
+                Parameter familyAndType = item.Element.get_Parameter(BuiltInParameter.ELEM_FAMILY_AND_TYPE_PARAM);
 
-                if (oparam == null)
+                if (familyAndType == null)
                     return item.Element.Name;
 
-                string result = oparam.AsValueString();
+                string result = familyAndType.AsValueString();
 
                 if (!string.IsNullOrEmpty(result))
                     return result;
