@@ -19,8 +19,7 @@ namespace CodeTracker
 		public static bool GetMaterialNames(CodeStructure item, out List<string> materialNames)
 		{
 			materialNames = new List<string>();
-			bool hasLayers = GetCompoundStructureLayers(item.ElementType, out IList<CompoundStructureLayer> layers);
-			if (hasLayers == true)
+			if (GetCompoundStructureLayers(item.ElementType, out IList<CompoundStructureLayer> layers))
 			{
 				List<CompoundStructureLayer> structLayers = layers.Where(x => x.MaterialId != ElementId.InvalidElementId).ToList();
 				if (structLayers == null)
@@ -153,8 +152,7 @@ namespace CodeTracker
 			{
 				return true;
 			}
-			bool booll = IsParameterTrue(elem.LookupParameter(ResourceStrings.LookupString(122203)));
-			if (booll)
+			if (IsParameterTrue(elem.LookupParameter(ResourceStrings.LookupString(122203))))
 			{
 				return true;
 			}
@@ -208,8 +206,7 @@ namespace CodeTracker
 				{
 					return true;
 				}
-				bool isExternalt = IsParameterTrue(item.ElementType?.LookupParameter(ResourceStrings.LookupString(122203)));
-				if (isExternalt)
+				if (IsParameterTrue(item.ElementType?.LookupParameter(ResourceStrings.LookupString(122203))))
 				{
 					return true;
 				}
@@ -217,13 +214,11 @@ namespace CodeTracker
 			}
 			if (item.Element is DirectShape)
 			{
-				bool isExternal = IsParameterTrue(item.Element.LookupParameter(ResourceStrings.LookupString(122182)));
-				if (isExternal)
+				if (IsParameterTrue(item.Element.LookupParameter(ResourceStrings.LookupString(122182))))
 				{
 					return true;
 				}
-				bool isExternalMaybe = IsParameterTrue(item.Element.LookupParameter(ResourceStrings.LookupString(122147)));
-				if (isExternalMaybe)
+				if (IsParameterTrue(item.Element.LookupParameter(ResourceStrings.LookupString(122147))))
 				{
 					return true;
 				}
@@ -240,13 +235,13 @@ namespace CodeTracker
 			Element elem = item.Element;
 			if (elem != null)
 			{
-				bool structuralB = IsParameterTrue(item.Element.get_Parameter(BuiltInParameter.WALL_STRUCTURAL_SIGNIFICANT));
-				if (structuralB)
+				bool structural = IsParameterTrue(item.Element.get_Parameter(BuiltInParameter.WALL_STRUCTURAL_SIGNIFICANT));
+				if (structural)
 				{
 					return true;
 				}
-				structuralB = IsParameterTrue(item.Element.LookupParameter(ResourceStrings.LookupString(122357)));
-				if (structuralB)
+				structural = IsParameterTrue(item.Element.LookupParameter(ResourceStrings.LookupString(122357)));
+				if (structural)
 				{
 					return true;
 				}
@@ -661,8 +656,7 @@ namespace CodeTracker
 		public static void SetLocationData(CodeStructure item, string globalValue)
 		{
 			string complexValue;
-			bool getc = GetNonEmptyParameterString(item.Element.get_Parameter(ParameterIds.RefComplex), out complexValue);
-			if (getc == true)
+			if (GetNonEmptyParameterString(item.Element.get_Parameter(ParameterIds.RefComplex), out complexValue))
 			{
 				item.RefComplex = complexValue;
 			}
@@ -672,8 +666,7 @@ namespace CodeTracker
 				return;
 			}
 			string locVal;
-			bool getp = GetNonEmptyParameterString(item.Element.get_Parameter(ParameterIds.RefPriSysLoc), out locVal);
-			if (getp == true)
+			if (GetNonEmptyParameterString(item.Element.get_Parameter(ParameterIds.RefPriSysLoc), out locVal))
 			{
 				item.RefPriSysLoc = locVal;
 			}
