@@ -61,7 +61,7 @@ namespace CodeTracker
 			{
 				return false;
 			}
-			Autodesk.Revit.DB.PlanarFace bottomFace = Utils.GetBottomFace(elementSolids.OrderBy((Autodesk.Revit.DB.Solid x) => x.GetBoundingBox().Min.Z).First<Autodesk.Revit.DB.Solid>());
+			Autodesk.Revit.DB.PlanarFace bottomFace = Utils.GetBottomFace(elementSolids.OrderBy(x => x.GetBoundingBox().Min.Z).First());
 			if (bottomFace == null)
 			{
 				return false;
@@ -88,7 +88,7 @@ namespace CodeTracker
 				View = uIDocument.ActiveGraphicalView,
 				IncludeNonVisibleObjects = true
 			});
-			IList<Autodesk.Revit.DB.CurveLoop> edgesAsCurveLoops = ((geometryElement?.Where((GeometryObject go) => go is Solid).FirstOrDefault<GeometryObject>() as Solid)?.Faces[0] as Autodesk.Revit.DB.PlanarFace)?.GetEdgesAsCurveLoops();
+			IList<Autodesk.Revit.DB.CurveLoop> edgesAsCurveLoops = ((geometryElement?.Where(go => go is Solid).FirstOrDefault() as Solid)?.Faces[0] as Autodesk.Revit.DB.PlanarFace)?.GetEdgesAsCurveLoops();
 			if (edgesAsCurveLoops != null && edgesAsCurveLoops.Count > 0)
 			{
 				out_curveLoop = edgesAsCurveLoops[0];
@@ -266,7 +266,7 @@ namespace CodeTracker
 
 		public static void PopulateMEPSystems(Autodesk.Revit.DB.Document Doc, List<CodeStructure> items, bool isMEPSystem, bool isWire)
 		{
-			IEnumerable<Autodesk.Revit.DB.MEPSystem> allSystems = (isMEPSystem ? items.Select((CodeStructure x) => x.Element as Autodesk.Revit.DB.MEPSystem) : new Autodesk.Revit.DB.FilteredElementCollector(Doc).OfClass(typeof(Autodesk.Revit.DB.MEPSystem)).Cast<Autodesk.Revit.DB.MEPSystem>());
+			IEnumerable<Autodesk.Revit.DB.MEPSystem> allSystems = (isMEPSystem ? items.Select(x => x.Element as Autodesk.Revit.DB.MEPSystem) : new Autodesk.Revit.DB.FilteredElementCollector(Doc).OfClass(typeof(Autodesk.Revit.DB.MEPSystem)).Cast<Autodesk.Revit.DB.MEPSystem>());
 			Dictionary<Autodesk.Revit.DB.MEPSystem, IEnumerable<Autodesk.Revit.DB.ElementId>> allElementSystems = new Dictionary<Autodesk.Revit.DB.MEPSystem, IEnumerable<Autodesk.Revit.DB.ElementId>>();
 			foreach (Autodesk.Revit.DB.MEPSystem system in allSystems)
 			{
@@ -274,13 +274,13 @@ namespace CodeTracker
 				switch (system)
 				{
 				case Autodesk.Revit.DB.Mechanical.MechanicalSystem mechanicalSystem:
-					memberIds = mechanicalSystem.DuctNetwork.Cast<Autodesk.Revit.DB.Element>().Select((Autodesk.Revit.DB.Element element) => element.Id).ToList();
+					memberIds = mechanicalSystem.DuctNetwork.Cast<Autodesk.Revit.DB.Element>().Select(element => element.Id).ToList();
 					break;
 				case Autodesk.Revit.DB.Plumbing.PipingSystem pipingSystem:
-					memberIds = pipingSystem.PipingNetwork.Cast<Autodesk.Revit.DB.Element>().Select((Autodesk.Revit.DB.Element element) => element.Id).ToList();
+					memberIds = pipingSystem.PipingNetwork.Cast<Autodesk.Revit.DB.Element>().Select(element => element.Id).ToList();
 					break;
 				case Autodesk.Revit.DB.Electrical.ElectricalSystem electricalSystem:
-					memberIds = electricalSystem.Elements.Cast<Autodesk.Revit.DB.Element>().Select((Autodesk.Revit.DB.Element element) => element.Id).ToList();
+					memberIds = electricalSystem.Elements.Cast<Autodesk.Revit.DB.Element>().Select(element => element.Id).ToList();
 					break;
 				}
 				allElementSystems.Add(system, memberIds);
@@ -310,9 +310,9 @@ namespace CodeTracker
 					else
 					{
 						IEnumerable<Autodesk.Revit.DB.MEPSystem> systems = from x in allElementSystems
-							where x.Value.Contains<Autodesk.Revit.DB.ElementId>(items[i].Element.Id)
+							where x.Value.Contains(items[i].Element.Id)
 							select x.Key;
-						if (systems.Any<Autodesk.Revit.DB.MEPSystem>())
+						if (systems.Any())
 						{
 							items[i].MEPSystems = systems.ToList();
 						}

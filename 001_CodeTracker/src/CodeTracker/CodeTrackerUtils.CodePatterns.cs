@@ -589,7 +589,7 @@ namespace CodeTracker
                         ParameterKey = shared.GuidValue.ToString(),
                         Instance = binding is InstanceBinding,
                         ParameterType = interDef.GetDataType(),
-                        Categories = categoryIds.Select((ElementId assignedCategoryId) => assignedCategoryId.IntegerValue)
+                        Categories = categoryIds.Select(assignedCategoryId => assignedCategoryId.IntegerValue)
                             .ToList()
                     };
                     list.Add(parameterData);
@@ -613,7 +613,7 @@ namespace CodeTracker
                 IEnumerable<ElementId> categoryIds = from cat in elementBinding.Categories.Cast<Category>()
                                                     where cat != null
                                                     select cat.Id;
-                if (!categoryIds.Any((ElementId assignedCategoryId) => categoriesToUse.Contains(assignedCategoryId)))
+                if (!categoryIds.Any(assignedCategoryId => categoriesToUse.Contains(assignedCategoryId)))
                 {
                     continue;
                 }
@@ -630,7 +630,7 @@ namespace CodeTracker
                     ParameterKey = shared.GuidValue.ToString(),
                     Instance = elementBinding is InstanceBinding,
                     ParameterType = interDef.GetDataType(),
-                    Categories = categoryIds.Select((ElementId assignedCategoryId) => assignedCategoryId.IntegerValue)
+                    Categories = categoryIds.Select(assignedCategoryId => assignedCategoryId.IntegerValue)
                         .ToList()
                 };
                 list.Add(parameterData);
@@ -668,7 +668,7 @@ namespace CodeTracker
                 List<ElementId> boundCategoryIds = (from cat in elementBinding.Categories.Cast<Category>()
                                          where cat != null
                                          select cat.Id).ToList();
-                if (boundCategoryIds.Count() == 0 || !boundCategoryIds.Any((ElementId assignedCategoryId) => categoryIds.Contains(assignedCategoryId)))
+                if (boundCategoryIds.Count() == 0 || !boundCategoryIds.Any(assignedCategoryId => categoryIds.Contains(assignedCategoryId)))
                 {
                     continue;
                 }
