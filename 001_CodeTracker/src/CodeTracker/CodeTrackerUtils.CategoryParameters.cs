@@ -24,8 +24,7 @@ namespace CodeTracker
       List<BuiltInCategory> idcategories = new List<BuiltInCategory>();
 
       int catID = value;
-      int biAll = -1;
-      if (catID < biAll)
+      if (catID < -1)
       {
         if (Enum.TryParse(value.ToString(), true, out BuiltInCategory builtCategory) && Enum.IsDefined(typeof(BuiltInCategory), builtCategory))
         {
@@ -322,8 +321,7 @@ namespace CodeTracker
       foreach (Autodesk.Revit.DB.Parameter x in elem.GetOrderedParameters())
       {
         string strKey = "";
-        int biAll = 0;
-        if (x.Id.IntegerValue > biAll)
+        if (x.Id.IntegerValue > 0)
         {
           Autodesk.Revit.DB.SharedParameterElement pe = elem.Document.GetElement(x.Id) as Autodesk.Revit.DB.SharedParameterElement;
           if (pe is null)

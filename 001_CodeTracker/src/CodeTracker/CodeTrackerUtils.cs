@@ -338,12 +338,11 @@ namespace CodeTracker
 
         public static bool GetHost(Element element, out Element host)
         {
-            Element result = null;
-            host = result;
+            host = null;
             switch (element)
             {
                 case null:
-                    host = result;
+                    host = null;
                     return false;
 
                 case Panel p:
@@ -420,12 +419,11 @@ namespace CodeTracker
         public static bool GetRebarHost(Element elem, out Element host)
         {
             var doc = elem.Document;
-            Element result = null;
-            host = result;
+            host = null;
             switch (elem)
             {
                 case null:
-                    host = result;
+                    host = null;
                     break;
                 case Rebar rebar:
                     host = doc.GetElement(rebar.GetHostId());
