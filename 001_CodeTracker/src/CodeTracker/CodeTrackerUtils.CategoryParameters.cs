@@ -86,12 +86,12 @@ namespace CodeTracker
       if (bic == BuiltInCategory.OST_Doors 
         || bic == BuiltInCategory.OST_Windows)
       {
-        var ss = colElems.Where(t => t is FamilyInstance)
+        var mepInstances = colElems.Where(t => t is FamilyInstance)
                     .Cast<FamilyInstance>()
                     .Where(fin => fin.MEPModel != null);
-        if (ss.Any())
+        if (mepInstances.Any())
         {
-          tempElem = ss.First();
+          tempElem = mepInstances.First();
         }
         else
         {

@@ -271,10 +271,10 @@ namespace CodeTracker
 
             var ids = pfe.GetCategories();
 
-            foreach (var lid in ids)
+            foreach (var categoryId in ids)
             {
-                var iidLong = lid.IntegerValue;
-                var bic = (BuiltInCategory) iidLong;
+                var categoryValue = categoryId.IntegerValue;
+                var bic = (BuiltInCategory) categoryValue;
                 if (!ValidCategories.Contains(bic))
                 {
                     continue;
