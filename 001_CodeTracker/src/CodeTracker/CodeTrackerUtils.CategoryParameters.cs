@@ -24,8 +24,7 @@ namespace CodeTracker
       List<BuiltInCategory> idcategories = new List<BuiltInCategory>();
 
       int catID = value;
-      int biAll = -1;
-      if (catID < biAll)
+      if (catID < -1)
       {
         if (Enum.TryParse(value.ToString(), true, out BuiltInCategory builtCategory) && Enum.IsDefined(typeof(BuiltInCategory), builtCategory))
         {
@@ -87,12 +86,12 @@ namespace CodeTracker
       if (bic == BuiltInCategory.OST_Doors 
         || bic == BuiltInCategory.OST_Windows)
       {
-        var ss = colElems.Where(t => t is FamilyInstance)
+        var mepInstances = colElems.Where(t => t is FamilyInstance)
                     .Cast<FamilyInstance>()
                     .Where(fin => fin.MEPModel != null);
-        if (ss.Any())
+        if (mepInstances.Any())
         {
-          tempElem = ss.First();
+          tempElem = mepInstances.First();
         }
         else
         {
@@ -109,19 +108,19 @@ namespace CodeTracker
       ElementType tempElemType = doc.GetElement(tempElem.GetTypeId()) as ElementType;
       GetParameters(dataParam, tempElemType);
 
-      int intRefPriSysClass = -1002050;
-      string keyRefPriSysClass = intRefPriSysClass.ToString();
-      if (!dataParam.Where(t => t.ParameterKey == keyRefPriSysClass).Any())
+      BuiltInParameter typeParam = BuiltInParameter.ELEM_TYPE_PARAM;
+      string typeParamKey = ((int)typeParam).ToString();
+      if (!dataParam.Where(t => t.ParameterKey == typeParamKey).Any())
       {
-        ParameterData data = GetBuiltInData((BuiltInParameter)intRefPriSysClass, false, Autodesk.Revit.DB.SpecTypeId.String.Text);
+        ParameterData data = GetBuiltInData(typeParam, false, Autodesk.Revit.DB.SpecTypeId.String.Text);
         dataParam.Add(data);
       }
 
-      int intRefPriSysCode = -1002051;
-      string keyRefPriSysCode = intRefPriSysCode.ToString();
-      if (!dataParam.Where(t => t.ParameterKey == keyRefPriSysCode).Any())
+      BuiltInParameter familyParam = BuiltInParameter.ELEM_FAMILY_PARAM;
+      string familyParamKey = ((int)familyParam).ToString();
+      if (!dataParam.Where(t => t.ParameterKey == familyParamKey).Any())
       {
-        ParameterData data = GetBuiltInData((BuiltInParameter)intRefPriSysCode, false, Autodesk.Revit.DB.SpecTypeId.String.Text);
+        ParameterData data = GetBuiltInData(familyParam, false, Autodesk.Revit.DB.SpecTypeId.String.Text);
         dataParam.Add(data);
       }
 
@@ -292,16 +291,16 @@ namespace CodeTracker
       ElementType tempElemType = Doc.GetElement(tempElem.GetTypeId()) as ElementType;
       GetParameters(dataParam, tempElemType);
 
-      ParameterData pdRefPriSysClass = GetBuiltInData((BuiltInParameter)(-1002050), false, Autodesk.Revit.DB.SpecTypeId.String.Text);
-      if (!dataParam.Where(t => t.ParameterKey == pdRefPriSysClass.ParameterKey).Any())
+      ParameterData pdTypeParam = GetBuiltInData(BuiltInParameter.ELEM_TYPE_PARAM, false, Autodesk.Revit.DB.SpecTypeId.String.Text);
+      if (!dataParam.Where(t => t.ParameterKey == pdTypeParam.ParameterKey).Any())
       {
-        dataParam.Add(pdRefPriSysClass);
+        dataParam.Add(pdTypeParam);
       }
 
-      ParameterData pdRefPriSysCode = GetBuiltInData((BuiltInParameter)(-1002051), false, Autodesk.Revit.DB.SpecTypeId.String.Text);
-      if (!dataParam.Where(t => t.ParameterKey == pdRefPriSysCode.ParameterKey).Any())
+      ParameterData pdFamilyParam = GetBuiltInData(BuiltInParameter.ELEM_FAMILY_PARAM, false, Autodesk.Revit.DB.SpecTypeId.String.Text);
+      if (!dataParam.Where(t => t.ParameterKey == pdFamilyParam.ParameterKey).Any())
       {
-        dataParam.Add(pdRefPriSysCode);
+        dataParam.Add(pdFamilyParam);
       }
 
       return dataParam.OrderBy(x => x.Name).ToList();
@@ -322,8 +321,7 @@ namespace CodeTracker
       foreach (Autodesk.Revit.DB.Parameter x in elem.GetOrderedParameters())
       {
         string strKey = "";
-        int biAll = 0;
-        if (x.Id.IntegerValue > biAll)
+        if (x.Id.IntegerValue > 0)
         {
           Autodesk.Revit.DB.SharedParameterElement pe = elem.Document.GetElement(x.Id) as Autodesk.Revit.DB.SharedParameterElement;
           if (pe is null)
@@ -372,9 +370,9 @@ namespace CodeTracker
       List<ElementId> lstCategoryId = new List<ElementId>();
       if (idParameter == ElementId.InvalidElementId)
       {
-        lstCategoryId.Add(new ElementId((BuiltInCategory)(-2000011)));
-        lstCategoryId.Add(new ElementId((BuiltInCategory)(-2001060)));
-        lstCategoryId.Add(new ElementId((BuiltInCategory)(-2008013)));
+        lstCategoryId.Add(new ElementId(BuiltInCategory.OST_Walls));
+        lstCategoryId.Add(new ElementId(BuiltInCategory.OST_ElectricalFixtures));
+        lstCategoryId.Add(new ElementId(BuiltInCategory.OST_DuctTerminal));
       }
 
       foreach (ElementId idCat in ParameterFilterUtilities.GetAllFilterableCategories())
@@ -412,9 +410,9 @@ namespace CodeTracker
       {
         if (idParameter == ElementId.InvalidElementId)
         {
-          lstCategoryId.Add(new ElementId((BuiltInCategory)(-2000011)));
-          lstCategoryId.Add(new ElementId((BuiltInCategory)(-2001060)));
-          lstCategoryId.Add(new ElementId((BuiltInCategory)(-2008013)));
+          lstCategoryId.Add(new ElementId(BuiltInCategory.OST_Walls));
+          lstCategoryId.Add(new ElementId(BuiltInCategory.OST_ElectricalFixtures));
+          lstCategoryId.Add(new ElementId(BuiltInCategory.OST_DuctTerminal));
         }
 
         foreach (ElementId idCat in ParameterFilterUtilities.GetAllFilterableCategories())
@@ -468,11 +466,11 @@ namespace CodeTracker
           if (rvtLinkType.IsExternalFileReference())
           {
             LinkedFileStatus status = rvtLinkType.GetExternalFileReference().GetLinkedFileStatus();
-            if (status.Equals((LinkedFileStatus)3))
+            if (status.Equals(LinkedFileStatus.NotFound))
             {
               continue;
             }
-            if (status.Equals((LinkedFileStatus)1))
+            if (status.Equals(LinkedFileStatus.Unloaded))
             {
               continue;
             }
