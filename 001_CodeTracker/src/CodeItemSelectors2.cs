@@ -11,12 +11,11 @@ internal partial class CodeItemSelectors2
 	{
 		get
 		{
-			bool flag = CodeItemSelectors2.firstCodeLookup == null;
-			if (flag)
+			if (CodeItemSelectors2.ruleSetCodeMap == null)
 			{
-				CodeItemSelectors2.firstCodeLookup = ruleSetItems.ToDictionary(item => item.Code, item => item.ShortDescription);
+				CodeItemSelectors2.ruleSetCodeMap = ruleSetItems.ToDictionary(item => item.Code, item => item.ShortDescription);
 			}
-			return CodeItemSelectors2.firstCodeLookup;
+			return CodeItemSelectors2.ruleSetCodeMap;
 		}
 	}
 
@@ -24,12 +23,11 @@ internal partial class CodeItemSelectors2
 	{
 		get
 		{
-			bool flag = CodeItemSelectors2.secondCodeLookup == null;
-			if (flag)
+			if (CodeItemSelectors2.builtInCodeMap == null)
 			{
-				CodeItemSelectors2.secondCodeLookup = builtInItems.ToDictionary(item => item.Code, item => item.ShortDescription);
+				CodeItemSelectors2.builtInCodeMap = builtInItems.ToDictionary(item => item.Code, item => item.ShortDescription);
 			}
-			return CodeItemSelectors2.secondCodeLookup;
+			return CodeItemSelectors2.builtInCodeMap;
 		}
 	}
 
@@ -134,8 +132,7 @@ internal partial class CodeItemSelectors2
 		this.Document = doc;
 		RuleSetStorageEx ruleSetStorageEx = new RuleSetStorageEx(this.Document);
 		this.UseRuleSetDetection = CodeTrackerUtils.UseRuleSetDetection(mode);
-		bool flag = this.UseRuleSetDetection;
-		if (flag)
+		if (this.UseRuleSetDetection)
 		{
 			this.Rules = ruleSetStorageEx.GetComponentRuleSet(doc, structuralCategories);
 		}
@@ -150,8 +147,7 @@ internal partial class CodeItemSelectors2
 		this.Document = doc;
 		RuleSetStorageEx ruleSetStorageEx = new RuleSetStorageEx(this.Document);
 		this.UseRuleSetDetection = CodeTrackerUtils.UseRuleSetDetection(mode);
-		bool flag = this.UseRuleSetDetection;
-		if (flag)
+		if (this.UseRuleSetDetection)
 		{
 			this.Rules = ruleSetStorageEx.GetComponentRuleSet(doc, elements);
 		}
@@ -163,128 +159,106 @@ internal partial class CodeItemSelectors2
 
 	public void ApplySystemParameters(CodeStructure cs)
 	{
-		string text = string.Empty;
-		bool flag = CodeTrackerUtils.GetParameterDataValue(cs, this.Storage.IdRefPriSysComp, out text);
-		if (flag)
+		string value = string.Empty;
+		if (CodeTrackerUtils.GetParameterDataValue(cs, this.Storage.IdRefPriSysComp, out value))
 		{
-			string text2;
-			string text3;
-			string text4;
-			bool flag2 = CodeTrackerUtils.DecomposeString(text, out text2, out text3, out text4);
-			if (flag2)
+			string firstPart;
+			string secondPart;
+			string thirdPart;
+			if (CodeTrackerUtils.DecomposeString(value, out firstPart, out secondPart, out thirdPart))
 			{
-				bool flag3 = CodeItemSelectors2.RuleSetCodeMap.ContainsKey(text2);
-				if (flag3)
+				if (CodeItemSelectors2.RuleSetCodeMap.ContainsKey(firstPart))
 				{
-					cs.RefPriSysComp = text2;
+					cs.RefPriSysComp = firstPart;
 					cs.ParameterStatus.RefPriSysCompLocked = true;
 				}
 			}
 		}
-		bool refCompClassOverride = CodeTrackerUtils.GetRefCompClassOverride(cs);
-		if (refCompClassOverride)
+		if (CodeTrackerUtils.GetRefCompClassOverride(cs))
 		{
 			cs.ComponentIsOverriden = true;
 		}
 		else
 		{
-			bool flag4 = CodeTrackerUtils.GetParameterDataValue(cs, this.Storage.IdRefCompOccNo, out text);
-			if (flag4)
+			if (CodeTrackerUtils.GetParameterDataValue(cs, this.Storage.IdRefCompOccNo, out value))
 			{
-				cs.RefCompOccNo = text;
+				cs.RefCompOccNo = value;
 				cs.ParameterStatus.RefCompOccNoLocked = true;
 			}
-			bool flag5 = this.IsTargetCategory(this.Storage.CategoryItem.SelectionId);
-			if (flag5)
+			if (this.IsTargetCategory(this.Storage.CategoryItem.SelectionId))
 			{
-				Element element = cs.Element;
-				bool flag6 = this.TryGetHostElement(cs.Element, out element);
-				if (flag6)
+				Element host = cs.Element;
+				if (this.TryGetHostElement(cs.Element, out host))
 				{
-					bool ifNullOrEmpty = this.Storage.IdRefPriSysComp.Name == CodeTrackerUtils._Auto;
-					if (ifNullOrEmpty)
+					if (this.Storage.IdRefPriSysComp.Name == CodeTrackerUtils._Auto)
 					{
-						string text2;
-						bool flag7 = CodeTrackerUtils.GetNonEmptyParameterString(element.get_Parameter(BuiltInParameter.ALL_MODEL_MODEL), out text2);
-						if (flag7)
+						string hostComp;
+						if (CodeTrackerUtils.GetNonEmptyParameterString(host.get_Parameter(BuiltInParameter.ALL_MODEL_MODEL), out hostComp))
 						{
-							cs.RefPriSysComp = text2;
+							cs.RefPriSysComp = hostComp;
 							cs.ParameterStatus.RefPriSysCompLocked = true;
 						}
 					}
-					string text3;
-					bool flag8 = CodeTrackerUtils.GetNonEmptyParameterString(element.get_Parameter(BuiltInParameter.ALL_MODEL_TYPE_COMMENTS), out text3);
-					if (flag8)
+					string hostClass;
+					if (CodeTrackerUtils.GetNonEmptyParameterString(host.get_Parameter(BuiltInParameter.ALL_MODEL_TYPE_COMMENTS), out hostClass))
 					{
-						cs.RefPriSysClass = text3;
+						cs.RefPriSysClass = hostClass;
 						cs.ParameterStatus.RefPriSysClassLocked = true;
 					}
-					bool ifNullOrEmpty2 = this.Storage.IdRefPriSysNo1.Name == CodeTrackerUtils._Auto;
-					if (ifNullOrEmpty2)
+					if (this.Storage.IdRefPriSysNo1.Name == CodeTrackerUtils._Auto)
 					{
-						string text4;
-						bool flag9 = CodeTrackerUtils.GetNonEmptyParameterString(element.get_Parameter(BuiltInParameter.ALL_MODEL_URL), out text4);
-						if (flag9)
+						string hostNo1;
+						if (CodeTrackerUtils.GetNonEmptyParameterString(host.get_Parameter(BuiltInParameter.ALL_MODEL_URL), out hostNo1))
 						{
-							cs.RefPriSysNo1 = text4;
+							cs.RefPriSysNo1 = hostNo1;
 							cs.ParameterStatus.RefPriSysNo1Locked = true;
 						}
 					}
 				}
 			}
 			CodeTrackerUtils.GetRefCompType(cs, this.Storage, this.Settings.IdDoorFireRating);
-			bool flag10 = string.IsNullOrEmpty(cs.RefCompTypeNo1);
-			if (flag10)
+			if (string.IsNullOrEmpty(cs.RefCompTypeNo1))
 			{
-				bool flag11 = CodeTrackerUtils.GetParameterDataValue(cs, this.Storage.IdRefCompTypeNo1, out text);
-				if (flag11)
+				if (CodeTrackerUtils.GetParameterDataValue(cs, this.Storage.IdRefCompTypeNo1, out value))
 				{
-					string text5 = null;
-					string text6 = null;
-					string text4;
-					bool flag12 = this.Storage.IdRefCompTypeNo1.Name == CodeTrackerUtils._SubDivision && CodeTrackerUtils.DecomposeString(text, out text5, out text6, out text4);
-					if (flag12)
+					string typeNo1 = null;
+					string typeNo2 = null;
+					string remainder;
+					if (this.Storage.IdRefCompTypeNo1.Name == CodeTrackerUtils._SubDivision && CodeTrackerUtils.DecomposeString(value, out typeNo1, out typeNo2, out remainder))
 					{
-						bool flag13 = text5 != null && text5.Length <= 5;
-						if (flag13)
+						if (typeNo1 != null && typeNo1.Length <= 5)
 						{
-							cs.RefCompTypeNo1 = text5;
+							cs.RefCompTypeNo1 = typeNo1;
 							cs.ParameterStatus.RefCompTypeNo1Locked = true;
 						}
-						bool flag14 = this.Storage.IdRefCompTypeNo2.Name == CodeTrackerUtils._SubDivision && text6 != null && text6.Length <= 5;
-						if (flag14)
+						if (this.Storage.IdRefCompTypeNo2.Name == CodeTrackerUtils._SubDivision && typeNo2 != null && typeNo2.Length <= 5)
 						{
-							cs.RefCompTypeNo2 = text6;
+							cs.RefCompTypeNo2 = typeNo2;
 							cs.ParameterStatus.RefCompTypeNo2Locked = true;
 						}
 					}
 					else
 					{
-						bool flag15 = text.Length <= 12;
-						if (flag15)
+						if (value.Length <= 12)
 						{
-							cs.RefCompTypeNo1 = text;
+							cs.RefCompTypeNo1 = value;
 							cs.ParameterStatus.RefCompTypeNo1Locked = true;
 						}
 					}
 				}
 			}
-			bool flag16 = CodeTrackerUtils.GetParameterDataValue(cs, this.Storage.IdRefCompTypeNo2, out text);
-			if (flag16)
+			if (CodeTrackerUtils.GetParameterDataValue(cs, this.Storage.IdRefCompTypeNo2, out value))
 			{
-				cs.RefCompTypeNo2 = text;
-				cs.ParameterStatus.RefCompTypeNo2Locked = !string.IsNullOrEmpty(text);
+				cs.RefCompTypeNo2 = value;
+				cs.ParameterStatus.RefCompTypeNo2Locked = !string.IsNullOrEmpty(value);
 			}
-			bool flag17 = cs.Element.Category.Id == new ElementId(BuiltInCategory.OST_Doors);
-			if (flag17)
+			if (cs.Element.Category.Id == new ElementId(BuiltInCategory.OST_Doors))
 			{
-				bool flag18 = cs.RefCompClass == ResourceStrings.LookupString(36576);
-				if (flag18)
+				if (cs.RefCompClass == ResourceStrings.LookupString(36576))
 				{
 					cs.RefCompClass = ResourceStrings.LookupString(179799);
 				}
-				bool flag19 = cs.RefCompClass == ResourceStrings.LookupString(179803);
-				if (flag19)
+				if (cs.RefCompClass == ResourceStrings.LookupString(179803))
 				{
 					cs.RefCompClass = ResourceStrings.LookupString(179806);
 				}
@@ -295,19 +269,16 @@ internal partial class CodeItemSelectors2
 	public bool TryClassifyComponent(CodeStructure cs)
 	{
 		string refCompClass;
-		bool flag = Rule.Evaluate(this.Rules, cs, out refCompClass);
-		if (flag)
+		if (Rule.Evaluate(this.Rules, cs, out refCompClass))
 		{
 			cs.RefCompClass = refCompClass;
 			return true;
 		}
 		Material significantMaterial = cs.SignificantMaterial;
-		bool flag3 = significantMaterial != null;
-		if (flag3)
+		if (significantMaterial != null)
 		{
-			string text = ((Element)significantMaterial).Name.ToUpper();
-			bool flag2 = Rule.Evaluate(this.Rules, text, out refCompClass);
-			if (flag2)
+			string materialName = ((Element)significantMaterial).Name.ToUpper();
+			if (Rule.Evaluate(this.Rules, materialName, out refCompClass))
 			{
 				cs.RefCompClass = refCompClass;
 				return true;
@@ -331,8 +302,7 @@ internal partial class CodeItemSelectors2
 
 	public bool IsTargetCategory(int categoryId)
 	{
-		bool flag = categoryId <= -1;
-		if (flag)
+		if (categoryId <= -1)
 		{
 			BuiltInCategory builtInCategory = (BuiltInCategory)categoryId;
 			return builtInCategory == BuiltInCategory.OST_Rebar || builtInCategory == BuiltInCategory.OST_FabricReinforcement || builtInCategory == BuiltInCategory.OST_FabricAreas || builtInCategory == BuiltInCategory.OST_AreaRein;
@@ -343,24 +313,19 @@ internal partial class CodeItemSelectors2
 	private bool TryGetHostElement(Element elem, out Element hostElem)
 	{
 		hostElem = null;
-		bool flag0 = elem == null;
-		if (flag0)
+		if (elem == null)
 		{
 			return false;
 		}
 		Panel panel = elem as Panel;
-		bool flag = panel != null;
-		if (flag)
+		if (panel != null)
 		{
-			Element host = panel.Host;
-			hostElem = host;
+			hostElem = panel.Host;
 			return hostElem != null;
 		}
-		bool flag2 = elem is Rebar || elem is RebarInSystem || elem is AreaReinforcement || elem is FabricSheet;
-		if (flag2)
+		if (elem is Rebar || elem is RebarInSystem || elem is AreaReinforcement || elem is FabricSheet)
 		{
-			bool flag3 = this.TryGetRebarHost(elem, out hostElem);
-			if (flag3)
+			if (this.TryGetRebarHost(elem, out hostElem))
 			{
 				return true;
 			}
@@ -370,65 +335,56 @@ internal partial class CodeItemSelectors2
 
 	private string ReadSystemCodes(CodeStructure cs)
 	{
-		string text = "";
-		Element element;
-		bool flag = this.TryGetRebarHost(cs.Element, out element);
-		if (flag)
+		string systemClass = "";
+		Element host;
+		if (this.TryGetRebarHost(cs.Element, out host))
 		{
-			string text2;
-			bool flag2 = CodeTrackerUtils.GetNonEmptyParameterString(element.get_Parameter(BuiltInParameter.ALL_MODEL_TYPE_COMMENTS), out text2);
-			if (flag2)
+			string hostClass;
+			if (CodeTrackerUtils.GetNonEmptyParameterString(host.get_Parameter(BuiltInParameter.ALL_MODEL_TYPE_COMMENTS), out hostClass))
 			{
-				cs.RefPriSysClass = text2;
-				text = text2;
+				cs.RefPriSysClass = hostClass;
+				systemClass = hostClass;
 			}
-			string text3;
-			bool flag3 = CodeTrackerUtils.GetNonEmptyParameterString(element.get_Parameter(BuiltInParameter.ALL_MODEL_URL), out text3);
-			if (flag3)
+			string hostNo1;
+			if (CodeTrackerUtils.GetNonEmptyParameterString(host.get_Parameter(BuiltInParameter.ALL_MODEL_URL), out hostNo1))
 			{
-				cs.RefPriSysNo1 = text3;
+				cs.RefPriSysNo1 = hostNo1;
 			}
-			string text4;
-			bool flag4 = CodeTrackerUtils.GetNonEmptyParameterString(element.get_Parameter(BuiltInParameter.ALL_MODEL_DESCRIPTION), out text4);
-			if (flag4)
+			string hostNo2;
+			if (CodeTrackerUtils.GetNonEmptyParameterString(host.get_Parameter(BuiltInParameter.ALL_MODEL_DESCRIPTION), out hostNo2))
 			{
-				cs.RefPriSysNo2 = text4;
+				cs.RefPriSysNo2 = hostNo2;
 			}
 		}
-		return text;
+		return systemClass;
 	}
 
 	private bool TryGetRebarHost(Element elem, out Element hostElem)
 	{
 		hostElem = null;
 		Rebar rebar = elem as Rebar;
-		Rebar rebar2 = rebar;
-		bool flag = rebar2 != null;
-		if (flag)
+		if (rebar != null)
 		{
-			hostElem = this.Document.GetElement(rebar2.GetHostId());
+			hostElem = this.Document.GetElement(rebar.GetHostId());
 		}
 		else
 		{
 			RebarInSystem rebarInSystem = elem as RebarInSystem;
-			bool flag2 = rebarInSystem != null;
-			if (flag2)
+			if (rebarInSystem != null)
 			{
 				hostElem = this.Document.GetElement(rebarInSystem.GetHostId());
 			}
 			else
 			{
 				AreaReinforcement areaReinforcement = elem as AreaReinforcement;
-				bool flag3 = areaReinforcement != null;
-				if (flag3)
+				if (areaReinforcement != null)
 				{
 					hostElem = this.Document.GetElement(areaReinforcement.GetHostId());
 				}
 				else
 				{
 					FabricSheet fabricSheet = elem as FabricSheet;
-					bool flag4 = fabricSheet != null;
-					if (flag4)
+					if (fabricSheet != null)
 					{
 						hostElem = this.Document.GetElement(fabricSheet.HostId);
 					}
@@ -440,69 +396,51 @@ internal partial class CodeItemSelectors2
 
 	private string GetComponentClass(Element elem)
 	{
-		string text = "";
+		string componentClass = "";
 		Element element = elem;
-		bool flag = element != null;
-		string text2;
-		if (flag)
+		if (element != null)
 		{
 			ElementType elementType = this.Document.GetElement(elem.GetTypeId()) as ElementType;
 			CodeStructure codeStructure = new CodeStructure(this.Storage, element, elementType);
-			bool flag2 = !string.IsNullOrEmpty(codeStructure.RefPriSysClass);
-			if (flag2)
+			if (!string.IsNullOrEmpty(codeStructure.RefPriSysClass))
 			{
-				text2 = codeStructure.RefPriSysClass;
-				return text2;
+				return codeStructure.RefPriSysClass;
 			}
-			bool flag3 = elem is Wall;
-			if (flag3)
+			if (elem is Wall)
 			{
-				bool flag4 = CodeTrackerUtils.IsExterior(elem);
-				if (flag4)
+				if (CodeTrackerUtils.IsExterior(elem))
 				{
-					text2 = ResourceStrings.LookupString(120992);
-					return text2;
+					return ResourceStrings.LookupString(120992);
 				}
-				text2 = ResourceStrings.LookupString(121006);
-				return text2;
+				return ResourceStrings.LookupString(121006);
 			}
 			else if (elem is Floor)
 			{
-				text2 = ResourceStrings.LookupString(122852);
-				return text2;
+				return ResourceStrings.LookupString(122852);
 			}
-			bool flag5 = elem.Category.Id == new ElementId(BuiltInCategory.OST_StructuralColumns);
-			if (flag5)
+			if (elem.Category.Id == new ElementId(BuiltInCategory.OST_StructuralColumns))
 			{
-				text2 = ResourceStrings.LookupString(122650);
-				return text2;
+				return ResourceStrings.LookupString(122650);
 			}
-			bool flag6 = elem.Category.Id == new ElementId(BuiltInCategory.OST_StructuralFraming);
-			if (flag6)
+			if (elem.Category.Id == new ElementId(BuiltInCategory.OST_StructuralFraming))
 			{
-				text2 = ResourceStrings.LookupString(122655);
-				return text2;
+				return ResourceStrings.LookupString(122655);
 			}
-			bool flag7 = elem is SlabEdge;
-			if (flag7)
+			if (elem is SlabEdge)
 			{
-				text2 = ResourceStrings.LookupString(122852);
-				return text2;
+				return ResourceStrings.LookupString(122852);
 			}
-			bool flag8 = elem is WallFoundation;
-			if (flag8)
+			if (elem is WallFoundation)
 			{
-				text2 = ResourceStrings.LookupString(120992);
-				return text2;
+				return ResourceStrings.LookupString(120992);
 			}
 		}
-		text2 = text;
-		return text2;
+		return componentClass;
 	}
 
-	private static Dictionary<string, string> firstCodeLookup;
+	private static Dictionary<string, string> ruleSetCodeMap;
 
-	private static Dictionary<string, string> secondCodeLookup;
+	private static Dictionary<string, string> builtInCodeMap;
 
 	private string codeText = string.Empty;
 
