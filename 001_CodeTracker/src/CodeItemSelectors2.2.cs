@@ -21,19 +21,19 @@ internal partial class CodeItemSelectors2
         var parameterStatus = codeStructure.ParameterStatus;
         parameterStatus.RefCompClassLocked = false;
         CodeText = string.Empty;
-        var elementId1 = codeStructure.ElementType == null
+        var categoryId = codeStructure.ElementType == null
             ? codeStructure.Element.Category.Id
             : codeStructure.ElementType.Category.Id;
-        if (elementId1 == new ElementId(BuiltInCategory.OST_Doors))
+        if (categoryId == new ElementId(BuiltInCategory.OST_Doors))
         {
-            if (CodeTrackerUtils.GetParameterDataValue(codeStructure, Settings.IdDoorFireRating, out var source1) &&
-                source1.Count(c => c == ':') > 1)
+            if (CodeTrackerUtils.GetParameterDataValue(codeStructure, Settings.IdDoorFireRating, out var fireRating) &&
+                fireRating.Count(c => c == ':') > 1)
             {
                 codeStructure.RefCompClass = ResourceStrings.LookupString(114863);
                 return true;
             }
 
-            if (CodeTrackerUtils.GetFireRating(codeStructure, out var source2))
+            if (CodeTrackerUtils.GetFireRating(codeStructure, out var fireRatingValue))
             {
                 codeStructure.RefCompClass = ResourceStrings.LookupString(114863);
                 return true;
@@ -41,15 +41,15 @@ internal partial class CodeItemSelectors2
         }
         else
         {
-            var elementType = codeStructure.ElementType as WallType;
-            if (elementType != null)
+            var wallType = codeStructure.ElementType as WallType;
+            if (wallType != null)
             {
-                if (elementType.Kind == WallKind.Basic &&
-                    UnitUtils.ConvertToInternalUnits(65.0, UnitTypeId.Millimeters) > elementType.Width)
+                if (wallType.Kind == WallKind.Basic &&
+                    UnitUtils.ConvertToInternalUnits(65.0, UnitTypeId.Millimeters) > wallType.Width)
                 {
-                    var str2 = elementType.Name.ToUpper();
-                    if (str2.Contains(ResourceStrings.LookupString(32958)) ||
-                        str2.Contains(ResourceStrings.LookupString(179778)))
+                    var typeName = wallType.Name.ToUpper();
+                    if (typeName.Contains(ResourceStrings.LookupString(32958)) ||
+                        typeName.Contains(ResourceStrings.LookupString(179778)))
                     {
                         codeStructure.RefCompClass = ResourceStrings.LookupString(179783);
                     }
@@ -122,19 +122,19 @@ internal partial class CodeItemSelectors2
             return true;
         }
 
-        var str3 = codeStructure.FamilyAndType?.ToUpper();
-        if (string.IsNullOrEmpty(str3))
+        var familyAndType = codeStructure.FamilyAndType?.ToUpper();
+        if (string.IsNullOrEmpty(familyAndType))
         {
-            str3 = "";
+            familyAndType = "";
         }
 
-        if (str3.Contains(ResourceStrings.LookupString(179775)))
+        if (familyAndType.Contains(ResourceStrings.LookupString(179775)))
         {
             codeStructure.RefCompClass = ResourceStrings.LookupString(179783);
             return true;
         }
 
-        var integerValue = elementId1.IntegerValue;
+        var integerValue = categoryId.IntegerValue;
         switch (integerValue)
         {
             case -2009017:
@@ -162,20 +162,20 @@ internal partial class CodeItemSelectors2
             case -2001350:
             case -2001060:
             case -2001040:
-                CodeText = ClassifyFromName(str3);
+                CodeText = ClassifyFromName(familyAndType);
                 break;
             case -2008050:
                 CodeText = ResourceStrings.LookupString(179936);
                 break;
             case -2008049:
             case -2008044:
-                if (str3.Contains(ResourceStrings.LookupString(35803)))
+                if (familyAndType.Contains(ResourceStrings.LookupString(35803)))
                 {
                     CodeText = ResourceStrings.LookupString(179912);
                     break;
                 }
 
-                if (str3.Contains(ResourceStrings.LookupString(179916)))
+                if (familyAndType.Contains(ResourceStrings.LookupString(179916)))
                 {
                     CodeText = ResourceStrings.LookupString(179896);
                     break;
@@ -249,9 +249,9 @@ internal partial class CodeItemSelectors2
                 CodeText = ResourceStrings.LookupString(179964);
                 break;
             case -2001354:
-                if (str3.Contains(ResourceStrings.LookupString(122812)) ||
-                    str3.Contains(ResourceStrings.LookupString(122785)) ||
-                    str3.Contains(ResourceStrings.LookupString(122794)))
+                if (familyAndType.Contains(ResourceStrings.LookupString(122812)) ||
+                    familyAndType.Contains(ResourceStrings.LookupString(122785)) ||
+                    familyAndType.Contains(ResourceStrings.LookupString(122794)))
                 {
                     CodeText = ResourceStrings.LookupString(179932);
                 }
@@ -272,39 +272,39 @@ internal partial class CodeItemSelectors2
                 CodeText = ClassifySiteElement(codeStructure);
                 break;
             case -2001160:
-                if (str3.Contains(ResourceStrings.LookupString(34480)) ||
-                    str3.Contains(ResourceStrings.LookupString(34487)) ||
-                    str3.Contains(ResourceStrings.LookupString(34453)) ||
-                    str3.Contains(ResourceStrings.LookupString(34495)) ||
-                    str3.Contains(ResourceStrings.LookupString(34470)))
+                if (familyAndType.Contains(ResourceStrings.LookupString(34480)) ||
+                    familyAndType.Contains(ResourceStrings.LookupString(34487)) ||
+                    familyAndType.Contains(ResourceStrings.LookupString(34453)) ||
+                    familyAndType.Contains(ResourceStrings.LookupString(34495)) ||
+                    familyAndType.Contains(ResourceStrings.LookupString(34470)))
                 {
                     CodeText = ResourceStrings.LookupString(179872);
                 }
 
-                if (str3.Contains(ResourceStrings.LookupString(34460)) ||
-                    str3.Contains(ResourceStrings.LookupString(34436)) ||
-                    str3.Contains(ResourceStrings.LookupString(34683)) ||
-                    str3.Contains(ResourceStrings.LookupString(34687)))
+                if (familyAndType.Contains(ResourceStrings.LookupString(34460)) ||
+                    familyAndType.Contains(ResourceStrings.LookupString(34436)) ||
+                    familyAndType.Contains(ResourceStrings.LookupString(34683)) ||
+                    familyAndType.Contains(ResourceStrings.LookupString(34687)))
                 {
                     CodeText = ResourceStrings.LookupString(179876);
                 }
 
-                if (str3.Contains(ResourceStrings.LookupString(34656)) ||
-                    str3.Contains(ResourceStrings.LookupString(34661)) ||
-                    str3.Contains(ResourceStrings.LookupString(34642)))
+                if (familyAndType.Contains(ResourceStrings.LookupString(34656)) ||
+                    familyAndType.Contains(ResourceStrings.LookupString(34661)) ||
+                    familyAndType.Contains(ResourceStrings.LookupString(34642)))
                 {
                     CodeText = ResourceStrings.LookupString(179880);
                 }
 
-                if (str3.Contains(ResourceStrings.LookupString(179884)) ||
-                    str3.Contains(ResourceStrings.LookupString(179857)))
+                if (familyAndType.Contains(ResourceStrings.LookupString(179884)) ||
+                    familyAndType.Contains(ResourceStrings.LookupString(179857)))
                 {
                     CodeText = ResourceStrings.LookupString(179867);
                 }
 
                 break;
             case -2001120:
-                CodeText = ClassifyFromName(str3);
+                CodeText = ClassifyFromName(familyAndType);
                 if (!string.IsNullOrEmpty(CodeText))
                 {
                     break;
@@ -316,7 +316,7 @@ internal partial class CodeItemSelectors2
             case -2001043:
             case -2001000:
             case -2000080:
-                CodeText = ClassifyByKeyword(str3);
+                CodeText = ClassifyByKeyword(familyAndType);
                 break;
             case -2000948:
             case -2000947:
@@ -343,11 +343,11 @@ internal partial class CodeItemSelectors2
                 CodeText = ResourceStrings.LookupString(179720);
                 break;
             case -2000170:
-                var parameters = codeStructure.Element.GetMaterialIds(false);
+                var materialIds = codeStructure.Element.GetMaterialIds(false);
                 CodeText = ResourceStrings.LookupString(179712);
-                foreach (var id2 in parameters)
+                foreach (var materialId in materialIds)
                 {
-                    if (Document.GetElement(id2) is Material material && material.Transparency > 0)
+                    if (Document.GetElement(materialId) is Material material && material.Transparency > 0)
                     {
                         CodeText = ResourceStrings.LookupString(179716);
                         break;
@@ -364,14 +364,14 @@ internal partial class CodeItemSelectors2
                 CodeText = ResourceStrings.LookupString(179752);
                 break;
             case -2000038:
-                if (CodeTrackerUtils.IsDimensionalFormat(str3) ||
-                    str3.Contains(ResourceStrings.LookupString(122857)) ||
-                    str3.Contains(ResourceStrings.LookupString(122832)))
+                if (CodeTrackerUtils.IsDimensionalFormat(familyAndType) ||
+                    familyAndType.Contains(ResourceStrings.LookupString(122857)) ||
+                    familyAndType.Contains(ResourceStrings.LookupString(122832)))
                 {
                     CodeText = ResourceStrings.LookupString(179732);
                 }
-                else if (str3.Contains(ResourceStrings.LookupString(122845)) ||
-                         str3.Contains(ResourceStrings.LookupString(122624)))
+                else if (familyAndType.Contains(ResourceStrings.LookupString(122845)) ||
+                         familyAndType.Contains(ResourceStrings.LookupString(122624)))
                 {
                     CodeText = ResourceStrings.LookupString(179736);
                 }
@@ -745,7 +745,7 @@ internal partial class CodeItemSelectors2
 
     private string ClassifyWallByFunction(CodeStructure codeStructure)
     {
-        var familyAndType = "";
+        var typeName = "";
         if (codeStructure.RefPriSysClass == ResourceStrings.LookupString(120992))
         {
             return ResourceStrings.LookupString(180106);
@@ -773,60 +773,60 @@ internal partial class CodeItemSelectors2
 
         var elementType = codeStructure.ElementType;
         var function = WallFunction.Interior;
-        string str;
-        if (elementType is WallType wallType1)
+        string functionText;
+        if (elementType is WallType wallType)
         {
-            familyAndType = wallType1.Name.ToUpper();
-            function = wallType1.Function;
+            typeName = wallType.Name.ToUpper();
+            function = wallType.Function;
         }
         else if (codeStructure.ElementType != null)
         {
-            familyAndType = codeStructure.ElementType.Name.ToUpper();
+            typeName = codeStructure.ElementType.Name.ToUpper();
             if (SharedParameterFactory.GetStringValueStringSafe(codeStructure.ElementType,
-                    BuiltInParameter.FUNCTION_PARAM, out str))
+                    BuiltInParameter.FUNCTION_PARAM, out functionText))
             {
-                function = (WallFunction) Enum.Parse(typeof(WallFunction), str);
+                function = (WallFunction) Enum.Parse(typeof(WallFunction), functionText);
             }
         }
 
-        var isStructural = string.Empty;
+        var compClass = string.Empty;
         if (elementType is WallType curtainType && curtainType.Kind == WallKind.Curtain)
         {
             if (function == WallFunction.Exterior)
             {
-                isStructural = ResourceStrings.LookupString(179932);
+                compClass = ResourceStrings.LookupString(179932);
             }
             else
             {
-                isStructural = ResourceStrings.LookupString(178290);
+                compClass = ResourceStrings.LookupString(178290);
             }
         }
         else if (function.Equals(WallFunction.Foundation))
         {
-            isStructural = ResourceStrings.LookupString(179952);
+            compClass = ResourceStrings.LookupString(179952);
         }
         else if (function.Equals(WallFunction.Retaining))
         {
-            isStructural = ResourceStrings.LookupString(180106);
+            compClass = ResourceStrings.LookupString(180106);
         }
-        else if (familyAndType.Contains(ResourceStrings.LookupString(121055)))
+        else if (typeName.Contains(ResourceStrings.LookupString(121055)))
         {
-            isStructural = ResourceStrings.LookupString(180106);
+            compClass = ResourceStrings.LookupString(180106);
         }
-        else if (familyAndType.Contains(ResourceStrings.LookupString(35131)))
+        else if (typeName.Contains(ResourceStrings.LookupString(35131)))
         {
-            isStructural = ResourceStrings.LookupString(179932);
-        }
-
-        if (!string.IsNullOrEmpty(isStructural))
-        {
-            return isStructural;
+            compClass = ResourceStrings.LookupString(179932);
         }
 
-        var isStructural1 = CodeTrackerUtils.WallIsStructural(codeStructure.Element as Wall);
-        if (!isStructural1)
+        if (!string.IsNullOrEmpty(compClass))
         {
-            var battern = new List<string>
+            return compClass;
+        }
+
+        var isStructural = CodeTrackerUtils.WallIsStructural(codeStructure.Element as Wall);
+        if (!isStructural)
+        {
+            var structuralKeywords = new List<string>
             {
                 ResourceStrings.LookupString(35165),
                 ResourceStrings.LookupString(121031),
@@ -835,20 +835,20 @@ internal partial class CodeItemSelectors2
                 ResourceStrings.LookupString(121019),
                 ResourceStrings.LookupString(35140)
             };
-            if (CodeTrackerUtils.MatchName(battern, familyAndType, ""))
+            if (CodeTrackerUtils.MatchName(structuralKeywords, typeName, ""))
             {
-                isStructural1 = true;
+                isStructural = true;
             }
         }
 
         if (function == WallFunction.Exterior || function == WallFunction.Soffit)
         {
-            return isStructural1
+            return isStructural
                 ? ResourceStrings.LookupString(180106)
                 : ResourceStrings.LookupString(179932);
         }
 
-        return isStructural1
+        return isStructural
             ? ResourceStrings.LookupString(180110)
             : ResourceStrings.LookupString(178290);
     }
