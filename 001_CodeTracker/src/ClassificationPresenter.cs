@@ -350,7 +350,7 @@ internal class ClassificationPresenter
     IDictionary<string, CodeTrackerStorageEx> settings;
     if (!CodeTrackerStorageEx.GetAllSettings(this.ActiveDocument, out settings))
       return;
-    this.SettingNames = Enumerable.ToList<string>((IEnumerable<string>) Enumerable.Where<string>((IEnumerable<string>) settings.Keys, (Func<string, bool>) (name => name != CodeTrackerUtils._Global)));
+    this.SettingNames = settings.Keys.Where(name => name != CodeTrackerUtils._Global).ToList();
     if (settings.ContainsKey(this.CurrentCategory.Name))
     {
       this.Storage = settings[this.CurrentCategory.Name];
@@ -379,7 +379,7 @@ internal class ClassificationPresenter
     if (CodeTrackerUtils.GetCategories(this.ActiveDocument, this.Storage, out activeCategories))
     {
       this.ActiveCategories = activeCategories;
-      if (activeCategories.Count == 1 && Enumerable.First<Autodesk.Revit.DB.BuiltInCategory>((IEnumerable<Autodesk.Revit.DB.BuiltInCategory>) activeCategories) == Autodesk.Revit.DB.BuiltInCategory.OST_CurtainWallPanels)
+      if (activeCategories.Count == 1 && activeCategories.First() == Autodesk.Revit.DB.BuiltInCategory.OST_CurtainWallPanels)
       {
         string labelFor = LabelUtils.GetLabelFor(Autodesk.Revit.DB.BuiltInCategory.OST_CurtainWallPanels);
         if (!this.SettingNames.Contains(labelFor))
@@ -415,55 +415,55 @@ internal class ClassificationPresenter
           projectClassificationParameter = stringParameter;
         ParameterWriter writer = new ParameterWriter(ActiveDocument, Storage);
         List<ElementId> categoryElementIds       = GetFilteredElementIds();
-        var datax = CollectStructures(Storage, categoryElementIds);
-        for (int index1 = 0; index1 < Enumerable.Count<CodeStructure>((IEnumerable<CodeStructure>) datax); ++index1)
+        var structures = CollectStructures(Storage, categoryElementIds);
+        for (int systemIndex = 0; systemIndex < structures.Count(); ++systemIndex)
         {
           if (this.Storage.IncludeDependents)
           {
             if (this.Storage.CategoryItem.SelectionId == -2008037)
             {
-              ElectricalSystem electricalSystem = datax[index1].Element as ElectricalSystem;
+              ElectricalSystem electricalSystem = structures[systemIndex].Element as ElectricalSystem;
               if (!categoryElementIds.Contains(electricalSystem.Id))
               {
-                List<Autodesk.Revit.DB.Element> list = Enumerable.ToList<Autodesk.Revit.DB.Element>(Enumerable.Select<Autodesk.Revit.DB.Element, Autodesk.Revit.DB.Element>(Enumerable.Cast<Autodesk.Revit.DB.Element>((System.Collections.IEnumerable) electricalSystem.Elements), (Func<Autodesk.Revit.DB.Element, Autodesk.Revit.DB.Element>) (element => element)));
-                List<CodeStructure> Elements = this.BuildStructures(categoryElementIds, list, true);
-                datax[index1].Members = Elements;
-                datax[index1].Members.ForEach((Action<CodeStructure>) (member => member.IsMember = true));
-                datax[index1].Members.ForEach((Action<CodeStructure>) (member => member.System = datax[index1]));
+                List<Autodesk.Revit.DB.Element> list = electricalSystem.Elements.Cast<Autodesk.Revit.DB.Element>().Select(element => element).ToList();
+                List<CodeStructure> members = this.BuildStructures(categoryElementIds, list, true);
+                structures[systemIndex].Members = members;
+                structures[systemIndex].Members.ForEach(member => member.IsMember = true);
+                structures[systemIndex].Members.ForEach(member => member.System = structures[systemIndex]);
               }
             }
             else
             {
-              IList<ElementId> dependentElements = datax[index1].Element.GetDependentElements((ElementFilter) new ElementMulticategoryFilter((ICollection<Autodesk.Revit.DB.BuiltInCategory>) CodeTrackerUtils.DependentCategories));
-              if (Enumerable.Any<ElementId>((IEnumerable<ElementId>) dependentElements))
+              IList<ElementId> dependentElements = structures[systemIndex].Element.GetDependentElements(new ElementMulticategoryFilter(CodeTrackerUtils.DependentCategories));
+              if (dependentElements.Any())
               {
-                List<Autodesk.Revit.DB.Element> list = Enumerable.ToList<Autodesk.Revit.DB.Element>(Enumerable.Where<Autodesk.Revit.DB.Element>((IEnumerable<Autodesk.Revit.DB.Element>) new FilteredElementCollector(this.ActiveDocument, (ICollection<ElementId>) dependentElements).WhereElementIsNotElementType(), (Func<Autodesk.Revit.DB.Element, bool>) (element => element.Id != datax[index1].Element.Id)));
-                List<CodeStructure> Elements = this.BuildStructures(categoryElementIds, list, true);
-                datax[index1].Members = Elements;
-                datax[index1].Members.ForEach((Action<CodeStructure>) (member => member.IsMember = true));
-                datax[index1].Members.ForEach((Action<CodeStructure>) (member => member.System = datax[index1]));
+                List<Autodesk.Revit.DB.Element> list = new FilteredElementCollector(this.ActiveDocument, dependentElements).WhereElementIsNotElementType().Where(element => element.Id != structures[systemIndex].Element.Id).ToList();
+                List<CodeStructure> members = this.BuildStructures(categoryElementIds, list, true);
+                structures[systemIndex].Members = members;
+                structures[systemIndex].Members.ForEach(member => member.IsMember = true);
+                structures[systemIndex].Members.ForEach(member => member.System = structures[systemIndex]);
               }
             }
           }
         }
-        Progress.ProgressMax       = datax.Count;
+        Progress.ProgressMax       = structures.Count;
         Progress.ProgressText      = ResourceStrings.LookupString(110671);
-        for (int index = 0; index < Enumerable.Count<CodeStructure>((IEnumerable<CodeStructure>) datax); ++index)
+        for (int index = 0; index < structures.Count(); ++index)
         {
-          CodeTrackerUtils.SetLocationData(datax[index], projectClassificationParameter);
-          ClassifySystem(datax[index]);
-          ClassifyComponent(datax[index]);
-          for (int index2 = 0; index2 < Enumerable.Count<CodeStructure>((IEnumerable<CodeStructure>) datax[index].Members); ++index2)
+          CodeTrackerUtils.SetLocationData(structures[index], projectClassificationParameter);
+          ClassifySystem(structures[index]);
+          ClassifyComponent(structures[index]);
+          for (int memberIndex = 0; memberIndex < structures[index].Members.Count(); ++memberIndex)
           {
             if (Progress.CancelPending)
               return false;
-            datax[index].Members[index2].RefPriSysLoc = datax[index].RefPriSysLoc;
-            datax[index].Members[index2].RefPriSysClass = datax[index].RefPriSysClass;
-            datax[index].Members[index2].RefPriSysNo1 = datax[index].RefPriSysNo1;
-            datax[index].Members[index2].RefPriSysComp = datax[index].RefPriSysComp;
+            structures[index].Members[memberIndex].RefPriSysLoc = structures[index].RefPriSysLoc;
+            structures[index].Members[memberIndex].RefPriSysClass = structures[index].RefPriSysClass;
+            structures[index].Members[memberIndex].RefPriSysNo1 = structures[index].RefPriSysNo1;
+            structures[index].Members[memberIndex].RefPriSysComp = structures[index].RefPriSysComp;
             if (Storage.CategoryItem.SelectionId == -2008037)
-              datax[index].Members[index2].RefPriSysNo2 = datax[index].RefPriSysNo2;
-            ClassifyComponent(datax[index].Members[index2]);
+              structures[index].Members[memberIndex].RefPriSysNo2 = structures[index].RefPriSysNo2;
+            ClassifyComponent(structures[index].Members[memberIndex]);
           }
           Progress.ProgressText = ResourceStrings.LookupString(110648);
           Progress.ProgressIncrement(1);
@@ -472,26 +472,26 @@ internal class ClassificationPresenter
           return false;
         if (CodeView.ResetAll)
         {
-          writer.NumberAll(datax);
-          writer.NumberAll(Enumerable.SelectMany<CodeStructure, CodeStructure>((IEnumerable<CodeStructure>) datax, (Func<CodeStructure, IEnumerable<CodeStructure>>) (structure => structure.Members)));
+          writer.NumberAll(structures);
+          writer.NumberAll(structures.SelectMany(structure => structure.Members));
         }
         else
         {
-          writer.NumberSystems(datax, CodeView.ResetAll);
-          writer.NumberSystems(Enumerable.SelectMany<CodeStructure, CodeStructure>((IEnumerable<CodeStructure>) datax, (Func<CodeStructure, IEnumerable<CodeStructure>>) (structure => structure.Members)), CodeView.ResetAll);
-          writer.NumberComponents(datax, CodeView.ResetAll);
-          writer.NumberComponents(Enumerable.SelectMany<CodeStructure, CodeStructure>((IEnumerable<CodeStructure>) datax, (Func<CodeStructure, IEnumerable<CodeStructure>>) (structure => structure.Members)), CodeView.ResetAll);
+          writer.NumberSystems(structures, CodeView.ResetAll);
+          writer.NumberSystems(structures.SelectMany(structure => structure.Members), CodeView.ResetAll);
+          writer.NumberComponents(structures, CodeView.ResetAll);
+          writer.NumberComponents(structures.SelectMany(structure => structure.Members), CodeView.ResetAll);
         }
-        IEnumerable<CodeStructure> list1 = Enumerable.AsEnumerable<CodeStructure>((IEnumerable<CodeStructure>) datax);
-        IEnumerable<CodeStructure> collection = Enumerable.SelectMany<CodeStructure, CodeStructure>((IEnumerable<CodeStructure>) datax, (Func<CodeStructure, IEnumerable<CodeStructure>>) (structure => structure.Members));
-        IEnumerable<CodeStructure> castStructures = Enumerable.Union<CodeStructure>(list1, collection);
+        IEnumerable<CodeStructure> systemStructures = structures.AsEnumerable();
+        IEnumerable<CodeStructure> memberStructures = structures.SelectMany(structure => structure.Members);
+        IEnumerable<CodeStructure> allStructures = systemStructures.Union(memberStructures);
         using (Autodesk.Revit.DB.Transaction transaction = new Autodesk.Revit.DB.Transaction(ActiveDocument, ResourceStrings.LookupString(110629)))
         {
           transaction.Start();
-          WriteParameters(writer, castStructures);
+          WriteParameters(writer, allStructures);
           transaction.Commit();
         }
-        FillGrid(castStructures);
+        FillGrid(allStructures);
       }
       catch (Exception ex)
       {
@@ -549,19 +549,19 @@ internal class ClassificationPresenter
     CodeTrackerUtils.GetRefPriCompClassPA(structure);
   }
 
-  private void FillGrid(IEnumerable<CodeStructure> Structures)
+  private void FillGrid(IEnumerable<CodeStructure> structures)
   {
     DataGridViewRowCollection rows = this.ResultGrid.Rows;
     rows.Clear();
-    IEnumerable<CodeStructure> source = Structures;
+    IEnumerable<CodeStructure> source = structures;
     if (this.Storage.IncludeDependents)
     {
-      foreach (DataGridViewColumn column in (BaseCollection) this.CodeView.dataGridView1.Columns)
+      foreach (DataGridViewColumn column in this.CodeView.dataGridView1.Columns)
         column.SortMode = DataGridViewColumnSortMode.NotSortable;
     }
     else
     {
-      foreach (DataGridViewColumn column in (BaseCollection) this.CodeView.dataGridView1.Columns)
+      foreach (DataGridViewColumn column in this.CodeView.dataGridView1.Columns)
         column.SortMode = DataGridViewColumnSortMode.Automatic;
       source = CodeTrackerUtils.SortData(source);
     }
@@ -574,13 +574,13 @@ internal class ClassificationPresenter
     this.RefCompClassColumnIndex = CodeTrackerUtils.GetDataGridColumnIndex(this.ResultGrid, ResourceStrings.LookupString(107235));
     this.RefCompTypeNo1ColumnIndex = CodeTrackerUtils.GetDataGridColumnIndex(this.ResultGrid, ResourceStrings.LookupString(107230));
     this.RefCompTypeNo2ColumnIndex = CodeTrackerUtils.GetDataGridColumnIndex(this.ResultGrid, ResourceStrings.LookupString(107193));
-    IEnumerable<IGrouping<ElementId, CodeStructure>> source1 = Enumerable.GroupBy<CodeStructure, ElementId>(source, (Func<CodeStructure, ElementId>) (structure => structure.System.IdInstance));
-    for (int index1 = 0; index1 < Enumerable.Count<IGrouping<ElementId, CodeStructure>>(source1); ++index1)
+    IEnumerable<IGrouping<ElementId, CodeStructure>> groups = source.GroupBy(structure => structure.System.IdInstance);
+    for (int groupIndex = 0; groupIndex < groups.Count(); ++groupIndex)
     {
-      CodeStructure structure = Enumerable.ElementAt<CodeStructure>(source, index1);
+      CodeStructure structure = source.ElementAt(groupIndex);
       this.AddRow(structure);
-      for (int index2 = 0; index2 < structure.Members.Count; ++index2)
-        this.AddRow(structure.Members[index2]);
+      for (int memberIndex = 0; memberIndex < structure.Members.Count; ++memberIndex)
+        this.AddRow(structure.Members[memberIndex]);
     }
     this.ResultGrid.Refresh();
   }
@@ -629,9 +629,9 @@ internal class ClassificationPresenter
     string[] values = this.GetRowValues(structure);
     DataGridViewRow newRow = new DataGridViewRow()
     {
-      Tag = (object) structure
+      Tag = structure
     };
-    newRow.CreateCells((DataGridView) this.ResultGrid, (object[]) values);
+    newRow.CreateCells(this.ResultGrid, values);
     return newRow;
   }
 
@@ -642,9 +642,7 @@ internal class ClassificationPresenter
     stringList.Add(structure.RefString);
     if (this.Storage.IdRefPriSysComp.Name != CodeTrackerUtils._None)
     {
-      List<string> stringList1 = stringList;
-      string priSysCompVisible = structure.RefPriSysCompVisible;
-      stringList1.Add(priSysCompVisible);
+      stringList.Add(structure.RefPriSysCompVisible);
     }
     stringList.Add(structure.RefPriSysVisible);
     if (this.Storage.IdRefPriSysNo1.Name != CodeTrackerUtils._None)
@@ -671,14 +669,14 @@ internal class ClassificationPresenter
     }
     else
     {
-      Material material = (Material) null;
+      Material material = null;
       if (structure.ElementType is WallType || structure.ElementType is FloorType)
       {
-        ElementId idFromPtp;
-        if (CodeTrackerUtils.GetParameterValueAsElementId(structure.ElementType, SignificantMaterialParameter, out idFromPtp) && this.ActiveDocument.GetElement(idFromPtp) is Material element)
+        ElementId materialId;
+        if (CodeTrackerUtils.GetParameterValueAsElementId(structure.ElementType, SignificantMaterialParameter, out materialId) && this.ActiveDocument.GetElement(materialId) is Material parameterMaterial)
         {
-          structure.SignificantMaterial = element;
-          this.MaterialCache.Add(structure.ElementType.Id, element);
+          structure.SignificantMaterial = parameterMaterial;
+          this.MaterialCache.Add(structure.ElementType.Id, parameterMaterial);
           return;
         }
       }
@@ -717,9 +715,9 @@ internal class ClassificationPresenter
       if (count == 1 && this.ActiveCategories.Contains(Autodesk.Revit.DB.BuiltInCategory.OST_CurtaSystem))
       {
         ElementCategoryFilter elementFilter = new ElementCategoryFilter(Autodesk.Revit.DB.BuiltInCategory.OST_Roofs);
-        foreach (Autodesk.Revit.DB.Element container in new FilteredElementCollector(this.ActiveDocument).WhereElementIsNotElementType().WherePasses((ElementFilter) elementFilter))
+        foreach (Autodesk.Revit.DB.Element container in new FilteredElementCollector(this.ActiveDocument).WhereElementIsNotElementType().WherePasses(elementFilter))
         {
-          if (this.ActiveDocument.GetElement(container.GetTypeId()) is RoofType roofType && ((Autodesk.Revit.DB.ElementType) roofType).FamilyName == ResourceStrings.LookupString(35227))
+          if (this.ActiveDocument.GetElement(container.GetTypeId()) is RoofType roofType && roofType.FamilyName == ResourceStrings.LookupString(35227))
             source.Add(container);
         }
         foreach (Autodesk.Revit.DB.Element element in new FilteredElementCollector(this.ActiveDocument).WhereElementIsNotElementType().OfCategoryId(new ElementId(Autodesk.Revit.DB.BuiltInCategory.OST_CurtaSystem)))
@@ -728,22 +726,22 @@ internal class ClassificationPresenter
       else if (this.ActiveCategories.Count == 1 && this.ActiveCategories.Contains(Autodesk.Revit.DB.BuiltInCategory.OST_Roofs))
       {
         ElementCategoryFilter elementFilter = new ElementCategoryFilter(Autodesk.Revit.DB.BuiltInCategory.OST_Roofs);
-        foreach (Autodesk.Revit.DB.Element container in new FilteredElementCollector(this.ActiveDocument).WhereElementIsNotElementType().WherePasses((ElementFilter) elementFilter))
+        foreach (Autodesk.Revit.DB.Element container in new FilteredElementCollector(this.ActiveDocument).WhereElementIsNotElementType().WherePasses(elementFilter))
         {
-          if (this.ActiveDocument.GetElement(container.GetTypeId()) is RoofType roofType && ((Autodesk.Revit.DB.ElementType) roofType).FamilyName != ResourceStrings.LookupString(35227))
+          if (this.ActiveDocument.GetElement(container.GetTypeId()) is RoofType roofType && roofType.FamilyName != ResourceStrings.LookupString(35227))
             source.Add(container);
         }
       }
       else if (settings.CategoryItem.SelectionId == -2008037)
       {
-        string[] array = Enumerable.ToArray<string>((IEnumerable<string>) this.Storage.CategoryItem.Name.Split(':', '.'));
-        string pipingSystemName = Enumerable.Count<string>((IEnumerable<string>) array) == 2 ? array[1].Trim() : string.Empty;
-        source = this.GetElectricalSystems(pipingSystemName);
+        string[] nameParts = this.Storage.CategoryItem.Name.Split(':', '.').ToArray();
+        string systemTypeName = nameParts.Count() == 2 ? nameParts[1].Trim() : string.Empty;
+        source = this.GetElectricalSystems(systemTypeName);
       }
       else
       {
-        ElementMulticategoryFilter elementFilter = new ElementMulticategoryFilter((ICollection<Autodesk.Revit.DB.BuiltInCategory>) this.ActiveCategories);
-        source = Enumerable.ToList<Autodesk.Revit.DB.Element>((IEnumerable<Autodesk.Revit.DB.Element>) new FilteredElementCollector(this.ActiveDocument).WhereElementIsNotElementType().WherePasses((ElementFilter) elementFilter));
+        ElementMulticategoryFilter elementFilter = new ElementMulticategoryFilter(this.ActiveCategories);
+        source = new FilteredElementCollector(this.ActiveDocument).WhereElementIsNotElementType().WherePasses(elementFilter).ToList();
       }
     }
     return this.BuildStructures(excludedIds, source);
@@ -755,7 +753,7 @@ internal class ClassificationPresenter
     using (Autodesk.Revit.DB.Transaction transaction = new Autodesk.Revit.DB.Transaction(this.ActiveDocument, ResourceStrings.LookupString(110595)))
     {
       transaction.Start();
-      foreach (Autodesk.Revit.DB.Element element in (IEnumerable<Autodesk.Revit.DB.Element>) elements)
+      foreach (Autodesk.Revit.DB.Element element in elements)
       {
         if (!excludedIds.Contains(element.Id))
         {
@@ -767,27 +765,27 @@ internal class ClassificationPresenter
           {
             if (element.DesignOption != null && !element.DesignOption.IsPrimary || this.IsIgnoredCurtainPanel(element))
               continue;
-            bool flag1 = CodeTrackerUtils.IsCurtainMember(element);
-            bool flag2 = this.SettingNames.Contains(element.Category.Name);
+            bool isCurtainMember = CodeTrackerUtils.IsCurtainMember(element);
+            bool hasOwnSettings = this.SettingNames.Contains(element.Category.Name);
             if (asMembers)
             {
-              if (flag2)
+              if (hasOwnSettings)
                 continue;
             }
-            else if (flag1 && !flag2)
+            else if (isCurtainMember && !hasOwnSettings)
               continue;
-            if (element is Autodesk.Revit.DB.Wall && !flag1)
+            if (element is Autodesk.Revit.DB.Wall && !isCurtainMember)
             {
-              bool flag3 = false;
+              bool isCurtainWall = false;
               Autodesk.Revit.DB.Wall wall = element as Autodesk.Revit.DB.Wall;
               if (wall != null && WallKind.Curtain == wall.WallType.Kind)
-                flag3 = true;
+                isCurtainWall = true;
               if (this.CurrentCategory.Name == CodeTrackerUtils._CurtainWalls)
               {
-                if (flag3)
+                if (isCurtainWall)
                   source.Add(element);
               }
-              else if (!flag3)
+              else if (!isCurtainWall)
                 source.Add(element);
             }
             else
@@ -797,11 +795,11 @@ internal class ClassificationPresenter
                 if (element is FamilyInstance && this.CurrentCategory.Name == CodeTrackerUtils._CurtainWalls)
                   continue;
               }
-              else if (Enumerable.First<Autodesk.Revit.DB.BuiltInCategory>((IEnumerable<Autodesk.Revit.DB.BuiltInCategory>) this.ActiveCategories) == Autodesk.Revit.DB.BuiltInCategory.OST_CurtainWallPanels)
+              else if (this.ActiveCategories.First() == Autodesk.Revit.DB.BuiltInCategory.OST_CurtainWallPanels)
               {
                 if (!(element is Autodesk.Revit.DB.Panel) && !(element is Autodesk.Revit.DB.Wall) && !(element is DirectShape))
                   continue;
-                if (this.ActiveDocument.GetElement(element.GetTypeId()) is Autodesk.Revit.DB.ElementType element2 && element2.FamilyName == ResourceStrings.LookupString(106603))
+                if (this.ActiveDocument.GetElement(element.GetTypeId()) is Autodesk.Revit.DB.ElementType elementType && elementType.FamilyName == ResourceStrings.LookupString(106603))
                   continue;
               }
               source.Add(element);
@@ -811,19 +809,19 @@ internal class ClassificationPresenter
       }
       transaction.Commit();
     }
-    return Enumerable.ToList<CodeStructure>(Enumerable.Select<Autodesk.Revit.DB.Element, CodeStructure>((IEnumerable<Autodesk.Revit.DB.Element>) source, new Func<Autodesk.Revit.DB.Element, CodeStructure>(this.CreateStructure)));
+    return source.Select(this.CreateStructure).ToList();
   }
 
   private bool IsIgnoredCurtainPanel(Autodesk.Revit.DB.Element element)
   {
     if (element == null || element.Category.Id != new ElementId(Autodesk.Revit.DB.BuiltInCategory.OST_CurtainWallPanels))
       return false;
-    Autodesk.Revit.DB.ElementType ptpElementType = this.ActiveDocument.GetElement(element.GetTypeId()) as Autodesk.Revit.DB.ElementType;
-    if (ptpElementType == null)
+    Autodesk.Revit.DB.ElementType elementType = this.ActiveDocument.GetElement(element.GetTypeId()) as Autodesk.Revit.DB.ElementType;
+    if (elementType == null)
       return false;
-    if (ptpElementType.FamilyName == ResourceStrings.LookupString(106603))
+    if (elementType.FamilyName == ResourceStrings.LookupString(106603))
       return true;
-    return ((Autodesk.Revit.DB.Element) ptpElementType).Name == ResourceStrings.LookupString(110604);
+    return elementType.Name == ResourceStrings.LookupString(110604);
   }
 
   private List<ElementId> GetFilteredElementIds()
@@ -832,7 +830,7 @@ internal class ClassificationPresenter
     IDictionary<string, CodeTrackerStorageEx> settings;
     if (CodeTrackerStorageEx.GetAllSettings(this.ActiveDocument, out settings))
     {
-      foreach (KeyValuePair<string, CodeTrackerStorageEx> keyValuePair in Enumerable.Where<KeyValuePair<string, CodeTrackerStorageEx>>((IEnumerable<KeyValuePair<string, CodeTrackerStorageEx>>) settings, (Func<KeyValuePair<string, CodeTrackerStorageEx>, bool>) (entry => entry.Key.StartsWith(CodeTrackerUtils._FilterPrefix))))
+      foreach (KeyValuePair<string, CodeTrackerStorageEx> keyValuePair in settings.Where(entry => entry.Key.StartsWith(CodeTrackerUtils._FilterPrefix)))
       {
         if (!(keyValuePair.Key == this.Storage.CategoryItem.Name) && keyValuePair.Value.CategoryItem != null)
         {
@@ -840,27 +838,27 @@ internal class ClassificationPresenter
           ParameterFilterElement parameterFilter;
           if (CodeTrackerUtils.GetFilterCategories(this.ActiveDocument, keyValuePair.Value.CategoryItem.SelectionId, out builtInCategories, out parameterFilter))
           {
-            ElementMulticategoryFilter categoryFilter = new ElementMulticategoryFilter((ICollection<Autodesk.Revit.DB.BuiltInCategory>) builtInCategories);
-            LogicalAndFilter combinedFilter = new LogicalAndFilter(parameterFilter.GetElementFilter(), (ElementFilter) categoryFilter);
-            FilteredElementCollector collector = new FilteredElementCollector(this.ActiveDocument).WhereElementIsNotElementType().WherePasses((ElementFilter) combinedFilter);
-            if (Enumerable.Any<Autodesk.Revit.DB.Element>((IEnumerable<Autodesk.Revit.DB.Element>) collector))
-              elementIdList.AddRange((IEnumerable<ElementId>) collector.ToElementIds());
+            ElementMulticategoryFilter categoryFilter = new ElementMulticategoryFilter(builtInCategories);
+            LogicalAndFilter combinedFilter = new LogicalAndFilter(parameterFilter.GetElementFilter(), categoryFilter);
+            FilteredElementCollector collector = new FilteredElementCollector(this.ActiveDocument).WhereElementIsNotElementType().WherePasses(combinedFilter);
+            if (collector.Any())
+              elementIdList.AddRange(collector.ToElementIds());
           }
         }
       }
-      elementIdList = Enumerable.ToList<ElementId>(Enumerable.Distinct<ElementId>((IEnumerable<ElementId>) elementIdList));
+      elementIdList = elementIdList.Distinct().ToList();
     }
-    List<Autodesk.Revit.DB.BuiltInCategory> builtInCategories1;
+    List<Autodesk.Revit.DB.BuiltInCategory> globalCategories;
     ParameterFilterElement globalFilter;
-    if (CodeTrackerUtils.GetFilterCategories(this.ActiveDocument, this.GlobalSettings.IdElementFilter, out builtInCategories1, out globalFilter))
+    if (CodeTrackerUtils.GetFilterCategories(this.ActiveDocument, this.GlobalSettings.IdElementFilter, out globalCategories, out globalFilter))
     {
-      ElementMulticategoryFilter categoryFilter = new ElementMulticategoryFilter((ICollection<Autodesk.Revit.DB.BuiltInCategory>) builtInCategories1);
+      ElementMulticategoryFilter categoryFilter = new ElementMulticategoryFilter(globalCategories);
       ElementFilter elementFilter = globalFilter.GetElementFilter();
-      FilteredElementCollector collector = new FilteredElementCollector(this.ActiveDocument).WhereElementIsNotElementType().WherePasses((ElementFilter) categoryFilter).WherePasses(elementFilter);
-      if (Enumerable.Any<Autodesk.Revit.DB.Element>((IEnumerable<Autodesk.Revit.DB.Element>) collector))
-        elementIdList.AddRange((IEnumerable<ElementId>) collector.ToElementIds());
+      FilteredElementCollector collector = new FilteredElementCollector(this.ActiveDocument).WhereElementIsNotElementType().WherePasses(categoryFilter).WherePasses(elementFilter);
+      if (collector.Any())
+        elementIdList.AddRange(collector.ToElementIds());
     }
-    return Enumerable.ToList<ElementId>(Enumerable.Distinct<ElementId>((IEnumerable<ElementId>) elementIdList));
+    return elementIdList.Distinct().ToList();
   }
 
   private void ClearParameters(Autodesk.Revit.DB.Element element)
@@ -875,9 +873,9 @@ internal class ClassificationPresenter
   private List<Autodesk.Revit.DB.Element> GetElectricalSystems(string systemTypeName)
   {
     Autodesk.Revit.DB.Electrical.ElectricalSystemType systemType;
-    if (System.Enum.TryParse<Autodesk.Revit.DB.Electrical.ElectricalSystemType>(systemTypeName, true, out systemType) && System.Enum.IsDefined(typeof (Autodesk.Revit.DB.Electrical.ElectricalSystemType), (object) systemType) && systemType != Autodesk.Revit.DB.Electrical.ElectricalSystemType.UndefinedSystemType)
-      return Enumerable.ToList<Autodesk.Revit.DB.Element>(Enumerable.Select<Autodesk.Revit.DB.Electrical.ElectricalSystem, Autodesk.Revit.DB.Element>(Enumerable.Where<Autodesk.Revit.DB.Electrical.ElectricalSystem>((IEnumerable<Autodesk.Revit.DB.Electrical.ElectricalSystem>) Enumerable.Cast<Autodesk.Revit.DB.Electrical.ElectricalSystem>((System.Collections.IEnumerable) new FilteredElementCollector(this.ActiveUIDocument.Document).WhereElementIsNotElementType().OfClass(typeof (Autodesk.Revit.DB.Electrical.ElectricalSystem))), (Func<Autodesk.Revit.DB.Electrical.ElectricalSystem, bool>) (system => system.SystemType == systemType)), (Func<Autodesk.Revit.DB.Electrical.ElectricalSystem, Autodesk.Revit.DB.Element>) (system => system)));
-    return Enumerable.ToList<Autodesk.Revit.DB.Element>(Enumerable.Select<Autodesk.Revit.DB.Electrical.ElectricalSystem, Autodesk.Revit.DB.Element>((IEnumerable<Autodesk.Revit.DB.Electrical.ElectricalSystem>) Enumerable.Cast<Autodesk.Revit.DB.Electrical.ElectricalSystem>((System.Collections.IEnumerable) new FilteredElementCollector(this.ActiveUIDocument.Document).WhereElementIsNotElementType().OfClass(typeof (Autodesk.Revit.DB.Electrical.ElectricalSystem))), (Func<Autodesk.Revit.DB.Electrical.ElectricalSystem, Autodesk.Revit.DB.Element>) (system => system)));
+    if (System.Enum.TryParse<Autodesk.Revit.DB.Electrical.ElectricalSystemType>(systemTypeName, true, out systemType) && System.Enum.IsDefined(typeof (Autodesk.Revit.DB.Electrical.ElectricalSystemType), systemType) && systemType != Autodesk.Revit.DB.Electrical.ElectricalSystemType.UndefinedSystemType)
+      return new FilteredElementCollector(this.ActiveUIDocument.Document).WhereElementIsNotElementType().OfClass(typeof (Autodesk.Revit.DB.Electrical.ElectricalSystem)).Cast<Autodesk.Revit.DB.Electrical.ElectricalSystem>().Where(system => system.SystemType == systemType).Select<Autodesk.Revit.DB.Electrical.ElectricalSystem, Autodesk.Revit.DB.Element>(system => system).ToList();
+    return new FilteredElementCollector(this.ActiveUIDocument.Document).WhereElementIsNotElementType().OfClass(typeof (Autodesk.Revit.DB.Electrical.ElectricalSystem)).Cast<Autodesk.Revit.DB.Electrical.ElectricalSystem>().Select<Autodesk.Revit.DB.Electrical.ElectricalSystem, Autodesk.Revit.DB.Element>(system => system).ToList();
   }
 
   private CodeStructure CreateStructure(Autodesk.Revit.DB.Element element)
