@@ -9,14 +9,14 @@ internal partial class RevitDocumentContext
     /// </summary>
     private partial class ParameterDefinition
     {
-        private string description = string.Empty;
+        private string name = string.Empty;
         private ForgeTypeId dataType = SpecTypeId.String.Text;
         private Guid guid = Guid.Empty;
         private List<ElementId> categories = new List<ElementId>();
-        private string description2 = string.Empty;
-        private bool showInSchedule = true;
-        private bool isShared = true;
-        private bool allowExport = true;
+        private string description = string.Empty;
+        private bool userModifiable = true;
+        private bool visible = true;
+        private bool allowVaryBetweenGroups = true;
         private bool isInstance = true;
         private BuiltInParameterGroup parameterGroup = BuiltInParameterGroup.PG_DATA;
 

@@ -20,11 +20,11 @@ internal partial class RevitDocumentContext
         {
             get
             {
-                return description;
+                return name;
             }
             set
             {
-                description = value;
+                name = value;
             }
         }
 
@@ -68,11 +68,11 @@ internal partial class RevitDocumentContext
         {
             get
             {
-                return description2;
+                return description;
             }
             set
             {
-                description2 = value;
+                description = value;
             }
         }
 
@@ -80,11 +80,11 @@ internal partial class RevitDocumentContext
         {
             get
             {
-                return showInSchedule;
+                return userModifiable;
             }
             set
             {
-                showInSchedule = value;
+                userModifiable = value;
             }
         }
 
@@ -104,11 +104,11 @@ internal partial class RevitDocumentContext
         {
             get
             {
-                return isShared;
+                return visible;
             }
             set
             {
-                isShared = value;
+                visible = value;
             }
         }
 
@@ -116,11 +116,11 @@ internal partial class RevitDocumentContext
         {
             get
             {
-                return allowExport;
+                return allowVaryBetweenGroups;
             }
             set
             {
-                allowExport = value;
+                allowVaryBetweenGroups = value;
             }
         }
 
