@@ -34,11 +34,11 @@ internal class ZoneProcessor
             new ElementId(BuiltInCategory.OST_StructuralFoundation),
             new ElementId(BuiltInCategory.OST_StructuralColumns),
             new ElementId(BuiltInCategory.OST_StructuralFraming),
-            new ElementId((BuiltInCategory)(-2001392)),
+            new ElementId(BuiltInCategory.OST_EdgeSlab),
             new ElementId(BuiltInCategory.OST_Floors),
             new ElementId(BuiltInCategory.OST_Stairs),
-            new ElementId((BuiltInCategory)(-2000919)),
-            new ElementId((BuiltInCategory)(-2000980)),
+            new ElementId(BuiltInCategory.OST_StairsRuns),
+            new ElementId(BuiltInCategory.OST_MultistoryStairs),
         };
 
     private readonly List<ElementId> _excludedCategories = new List<ElementId>
@@ -46,8 +46,8 @@ internal class ZoneProcessor
             new ElementId(BuiltInCategory.OST_CurtainWallMullions),
             new ElementId(BuiltInCategory.OST_CurtainWallPanels),
             new ElementId(BuiltInCategory.OST_Rebar),
-            new ElementId((BuiltInCategory)(-2009016)),
-            new ElementId((BuiltInCategory)(-2009017)),
+            new ElementId(BuiltInCategory.OST_FabricReinforcement),
+            new ElementId(BuiltInCategory.OST_FabricAreas),
         };
 
     private ProgressDialog _progressDialog;
@@ -111,7 +111,7 @@ internal class ZoneProcessor
                 new ElementId(BuiltInCategory.OST_CurtainWallMullions),
                 new ElementId(BuiltInCategory.OST_CurtainWallPanels),
                 new ElementId(BuiltInCategory.OST_Rebar),
-                new ElementId((BuiltInCategory)(-2000181)),
+                new ElementId(BuiltInCategory.OST_Cornices),
             });
             HasRebar = new FilteredElementCollector(ActiveDocument).OfClass(typeof(Rebar)).Any();
             HasWallSweeps = new FilteredElementCollector(ActiveDocument).OfClass(typeof(WallSweep)).Any();
@@ -1228,10 +1228,10 @@ internal class ZoneProcessor
         var categoryFilter = new ElementMulticategoryFilter(
             new List<BuiltInCategory>
             {
-                (BuiltInCategory)(-2009030),
-                (BuiltInCategory)(-2001336),
-                (BuiltInCategory)(-2000095),
-                (BuiltInCategory)(-2001370)
+                BuiltInCategory.OST_StructConnections,
+                BuiltInCategory.OST_StructuralTruss,
+                BuiltInCategory.OST_IOSModelGroups,
+                BuiltInCategory.OST_Entourage
             });
         return new FilteredElementCollector(ActiveDocument).WherePasses(categoryFilter).WherePasses(outlineFilter);
     }
