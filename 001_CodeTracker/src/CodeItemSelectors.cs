@@ -211,7 +211,7 @@ internal partial class CodeItemSelectors
             case (int)BuiltInCategory.OST_StructuralFraming:
                 result = ResourceStrings.LookupString(122655);
                 break;
-            case -2001327:
+            case (int)BuiltInCategory.OST_StructuralFramingSystem:
                 result = ResourceStrings.LookupString(122655);
                 break;
             case (int)BuiltInCategory.OST_Walls:
@@ -311,19 +311,19 @@ internal partial class CodeItemSelectors
             case (int)BuiltInCategory.OST_Roofs:
                 result = GetCurtainSystemLabel(tagged);
                 break;
-            case -2001393:
+            case (int)BuiltInCategory.OST_RoofSoffit:
                 result = ResourceStrings.LookupString(122824);
                 break;
-            case -2001390:
+            case (int)BuiltInCategory.OST_Fascia:
                 result = ResourceStrings.LookupString(122824);
                 break;
-            case -2001392:
+            case (int)BuiltInCategory.OST_EdgeSlab:
                 result = ResourceStrings.LookupString(122829);
                 break;
             case (int)BuiltInCategory.OST_Furniture:
                 result = ClassifyKeywords(tagged.FamilyAndType.ToUpper());
                 break;
-            case -2001043:
+            case (int)BuiltInCategory.OST_FoodServiceEquipment:
                 result = ClassifyKeywords(tagged.FamilyAndType.ToUpper());
                 break;
             case (int)BuiltInCategory.OST_Casework:
@@ -335,28 +335,28 @@ internal partial class CodeItemSelectors
             case (int)BuiltInCategory.OST_Stairs:
                 result = GetExteriorLabel(tagged);
                 break;
-            case -2000919:
+            case (int)BuiltInCategory.OST_StairsRuns:
                 result = GetExteriorLabel(tagged);
                 break;
-            case -2000920:
+            case (int)BuiltInCategory.OST_StairsLandings:
                 result = GetExteriorLabel(tagged);
                 break;
-            case -2000175:
+            case (int)BuiltInCategory.OST_Railings:
                 result = GetDefaultLabel(tagged);
                 break;
-            case -2000948:
+            case (int)BuiltInCategory.OST_RailingSupport:
                 result = GetDefaultLabel(tagged);
                 break;
-            case -2000947:
+            case (int)BuiltInCategory.OST_RailingHandRail:
                 result = ResourceStrings.LookupString(122811);
                 break;
-            case -2000946:
+            case (int)BuiltInCategory.OST_RailingTopRail:
                 result = ResourceStrings.LookupString(122811);
                 break;
             case (int)BuiltInCategory.OST_StairsRailing:
                 result = GetDefaultLabel(tagged);
                 break;
-            case -2000123:
+            case (int)BuiltInCategory.OST_StairsStringerCarriage:
                 result = GetDefaultLabel(tagged);
                 break;
             case (int)BuiltInCategory.OST_StructuralStiffener:
@@ -368,10 +368,10 @@ internal partial class CodeItemSelectors
                 }
 
                 break;
-            case -2001391:
+            case (int)BuiltInCategory.OST_Gutter:
                 result = ResourceStrings.LookupString(122770);
                 break;
-            case -2001263:
+            case (int)BuiltInCategory.OST_BuildingPad:
                 result = ResourceStrings.LookupString(122775);
                 break;
             case (int)BuiltInCategory.OST_Planting:
@@ -380,14 +380,14 @@ internal partial class CodeItemSelectors
             case (int)BuiltInCategory.OST_Rebar:
             case (int)BuiltInCategory.OST_AreaRein:
             case (int)BuiltInCategory.OST_FabricReinforcement:
-            case -2009017:
+            case (int)BuiltInCategory.OST_FabricAreas:
                 result = ReadRebarHostParameters(tagged);
                 break;
             case (int)BuiltInCategory.OST_CableTray:
             case (int)BuiltInCategory.OST_CableTrayFitting:
             case (int)BuiltInCategory.OST_Conduit:
             case (int)BuiltInCategory.OST_ConduitFitting:
-            case -2008149:
+            case (int)BuiltInCategory.OST_ConduitRun:
                 if (CodeTrackerUtils.MatchName(new List<string> { ResourceStrings.LookupString(122781), ResourceStrings.LookupString(122758) },
                         f_type, ""))
                 {
@@ -402,16 +402,16 @@ internal partial class CodeItemSelectors
             case (int)BuiltInCategory.OST_Site:
                 result = ResourceStrings.LookupString(120959);
                 break;
-            case -2009030:
+            case (int)BuiltInCategory.OST_StructConnections:
                 result = ResourceStrings.LookupString(120928);
                 break;
             case (int)BuiltInCategory.OST_StructuralTruss:
                 result = ResourceStrings.LookupString(120933);
                 break;
-            case -2001036:
+            case (int)BuiltInCategory.OST_Hardscape:
                 result = ResourceStrings.LookupString(122775);
                 break;
-            case -2001052:
+            case (int)BuiltInCategory.OST_VerticalCirculation:
                 result = ResourceStrings.LookupString(120942);
                 break;
             case (int)BuiltInCategory.OST_Topography:

@@ -137,38 +137,38 @@ internal partial class CodeItemSelectors2
         var integerValue = categoryId.IntegerValue;
         switch (integerValue)
         {
-            case -2009017:
-            case -2009016:
-            case -2009000:
+            case (int)BuiltInCategory.OST_FabricAreas:
+            case (int)BuiltInCategory.OST_FabricReinforcement:
+            case (int)BuiltInCategory.OST_Rebar:
                 CodeText = ResourceStrings.LookupString(179928);
                 break;
-            case -2008149:
-            case -2008132:
-            case -2008128:
+            case (int)BuiltInCategory.OST_ConduitRun:
+            case (int)BuiltInCategory.OST_Conduit:
+            case (int)BuiltInCategory.OST_ConduitFitting:
                 CodeText = ResourceStrings.LookupString(179908);
                 break;
-            case -2008130:
-            case -2008126:
+            case (int)BuiltInCategory.OST_CableTray:
+            case (int)BuiltInCategory.OST_CableTrayFitting:
                 CodeText = ResourceStrings.LookupString(179904);
                 break;
-            case -2008099:
+            case (int)BuiltInCategory.OST_Sprinklers:
                 CodeText = ResourceStrings.LookupString(179900);
                 break;
-            case -2008087:
-            case -2008085:
-            case -2008083:
-            case -2008081:
-            case -2008079:
-            case -2001350:
-            case -2001060:
-            case -2001040:
+            case (int)BuiltInCategory.OST_LightingDevices:
+            case (int)BuiltInCategory.OST_FireAlarmDevices:
+            case (int)BuiltInCategory.OST_DataDevices:
+            case (int)BuiltInCategory.OST_CommunicationDevices:
+            case (int)BuiltInCategory.OST_SecurityDevices:
+            case (int)BuiltInCategory.OST_SpecialityEquipment:
+            case (int)BuiltInCategory.OST_ElectricalFixtures:
+            case (int)BuiltInCategory.OST_ElectricalEquipment:
                 CodeText = ClassifyFromName(familyAndType);
                 break;
-            case -2008050:
+            case (int)BuiltInCategory.OST_FlexPipeCurves:
                 CodeText = ResourceStrings.LookupString(179936);
                 break;
-            case -2008049:
-            case -2008044:
+            case (int)BuiltInCategory.OST_PipeFitting:
+            case (int)BuiltInCategory.OST_PipeCurves:
                 if (familyAndType.Contains(ResourceStrings.LookupString(35803)))
                 {
                     CodeText = ResourceStrings.LookupString(179912);
@@ -183,7 +183,7 @@ internal partial class CodeItemSelectors2
 
                 CodeText = ResourceStrings.LookupString(179936);
                 break;
-            case -2008043:
+            case (int)BuiltInCategory.OST_PipingSystem:
                 if (codeStructure.Element is PipingSystem pipingSystem)
                 {
                     if (pipingSystem.SystemType != PipeSystemType.FireProtectDry)
@@ -196,7 +196,7 @@ internal partial class CodeItemSelectors2
                 }
 
                 break;
-            case -2008039:
+            case (int)BuiltInCategory.OST_Wire:
                 if (codeStructure.Element is Wire wire && wire.MEPSystem != null)
                 {
                     CodeText = CodeTrackerUtils.GetWireRefPriSysComp(wire.MEPSystem);
@@ -207,7 +207,7 @@ internal partial class CodeItemSelectors2
                 }
 
                 break;
-            case -2008037:
+            case (int)BuiltInCategory.OST_ElectricalCircuit:
                 if (codeStructure.Element is ElectricalSystem electricalSystem)
                 {
                     if (electricalSystem.SystemType == ElectricalSystemType.Data ||
@@ -222,12 +222,12 @@ internal partial class CodeItemSelectors2
                 }
 
                 break;
-            case -2008020:
-            case -2008010:
-            case -2008000:
+            case (int)BuiltInCategory.OST_FlexDuctCurves:
+            case (int)BuiltInCategory.OST_DuctFitting:
+            case (int)BuiltInCategory.OST_DuctCurves:
                 CodeText = ResourceStrings.LookupString(179956);
                 break;
-            case -2008015:
+            case (int)BuiltInCategory.OST_DuctSystem:
                 if (codeStructure.Element is MechanicalSystem mechanicalSystem &&
                     mechanicalSystem.SystemType != DuctSystemType.OtherAir)
                 {
@@ -235,20 +235,20 @@ internal partial class CodeItemSelectors2
                 }
 
                 break;
-            case -2001393:
-            case -2001390:
+            case (int)BuiltInCategory.OST_RoofSoffit:
+            case (int)BuiltInCategory.OST_Fascia:
                 CodeText = ResourceStrings.LookupString(179724);
                 break;
-            case -2001392:
+            case (int)BuiltInCategory.OST_EdgeSlab:
                 CodeText = ResourceStrings.LookupString(179952);
                 break;
-            case -2001391:
+            case (int)BuiltInCategory.OST_Gutter:
                 CodeText = ResourceStrings.LookupString(179924);
                 break;
-            case -2001360:
+            case (int)BuiltInCategory.OST_Planting:
                 CodeText = ResourceStrings.LookupString(179964);
                 break;
-            case -2001354:
+            case (int)BuiltInCategory.OST_StructuralStiffener:
                 if (familyAndType.Contains(ResourceStrings.LookupString(122812)) ||
                     familyAndType.Contains(ResourceStrings.LookupString(122785)) ||
                     familyAndType.Contains(ResourceStrings.LookupString(122794)))
@@ -257,21 +257,21 @@ internal partial class CodeItemSelectors2
                 }
 
                 break;
-            case -2001340:
-            case -2001263:
+            case (int)BuiltInCategory.OST_Topography:
+            case (int)BuiltInCategory.OST_BuildingPad:
                 CodeText = ResourceStrings.LookupString(179960);
                 break;
-            case -2001330:
+            case (int)BuiltInCategory.OST_StructuralColumns:
                 CodeText = ResourceStrings.LookupString(179748);
                 break;
-            case -2001327:
-            case -2001320:
+            case (int)BuiltInCategory.OST_StructuralFramingSystem:
+            case (int)BuiltInCategory.OST_StructuralFraming:
                 CodeText = ResourceStrings.LookupString(179756);
                 break;
-            case -2001300:
+            case (int)BuiltInCategory.OST_StructuralFoundation:
                 CodeText = ClassifySiteElement(codeStructure);
                 break;
-            case -2001160:
+            case (int)BuiltInCategory.OST_PlumbingFixtures:
                 if (familyAndType.Contains(ResourceStrings.LookupString(34480)) ||
                     familyAndType.Contains(ResourceStrings.LookupString(34487)) ||
                     familyAndType.Contains(ResourceStrings.LookupString(34453)) ||
@@ -303,7 +303,7 @@ internal partial class CodeItemSelectors2
                 }
 
                 break;
-            case -2001120:
+            case (int)BuiltInCategory.OST_LightingFixtures:
                 CodeText = ClassifyFromName(familyAndType);
                 if (!string.IsNullOrEmpty(CodeText))
                 {
@@ -312,37 +312,37 @@ internal partial class CodeItemSelectors2
 
                 CodeText = ResourceStrings.LookupString(179871);
                 break;
-            case -2001100:
-            case -2001043:
-            case -2001000:
-            case -2000080:
+            case (int)BuiltInCategory.OST_FurnitureSystems:
+            case (int)BuiltInCategory.OST_FoodServiceEquipment:
+            case (int)BuiltInCategory.OST_Casework:
+            case (int)BuiltInCategory.OST_Furniture:
                 CodeText = ClassifyByKeyword(familyAndType);
                 break;
-            case -2000948:
-            case -2000947:
-            case -2000946:
-            case -2000175:
-            case -2000126:
+            case (int)BuiltInCategory.OST_RailingSupport:
+            case (int)BuiltInCategory.OST_RailingHandRail:
+            case (int)BuiltInCategory.OST_RailingTopRail:
+            case (int)BuiltInCategory.OST_Railings:
+            case (int)BuiltInCategory.OST_StairsRailing:
                 CodeText = ResourceStrings.LookupString(179948);
                 break;
-            case -2000920:
+            case (int)BuiltInCategory.OST_StairsLandings:
                 CodeText = ResourceStrings.LookupString(179920);
                 break;
-            case -2000919:
-            case -2000123:
-            case -2000120:
+            case (int)BuiltInCategory.OST_StairsRuns:
+            case (int)BuiltInCategory.OST_StairsStringerCarriage:
+            case (int)BuiltInCategory.OST_Stairs:
                 CodeText = ResourceStrings.LookupString(179944);
                 break;
-            case -2000340:
+            case (int)BuiltInCategory.OST_CurtaSystem:
                 CodeText = ResourceStrings.LookupString(179716);
                 break;
-            case -2000180:
+            case (int)BuiltInCategory.OST_Ramps:
                 CodeText = ResourceStrings.LookupString(179940);
                 break;
-            case -2000171:
+            case (int)BuiltInCategory.OST_CurtainWallMullions:
                 CodeText = ResourceStrings.LookupString(179720);
                 break;
-            case -2000170:
+            case (int)BuiltInCategory.OST_CurtainWallPanels:
                 var materialIds = codeStructure.Element.GetMaterialIds(false);
                 CodeText = ResourceStrings.LookupString(179712);
                 foreach (var materialId in materialIds)
@@ -360,10 +360,10 @@ internal partial class CodeItemSelectors2
                 }
 
                 break;
-            case -2000100:
+            case (int)BuiltInCategory.OST_Columns:
                 CodeText = ResourceStrings.LookupString(179752);
                 break;
-            case -2000038:
+            case (int)BuiltInCategory.OST_Ceilings:
                 if (CodeTrackerUtils.IsDimensionalFormat(familyAndType) ||
                     familyAndType.Contains(ResourceStrings.LookupString(122857)) ||
                     familyAndType.Contains(ResourceStrings.LookupString(122832)))
@@ -401,10 +401,10 @@ internal partial class CodeItemSelectors2
                 }
 
                 break;
-            case -2000035:
+            case (int)BuiltInCategory.OST_Roofs:
                 CodeText = GetSystemLabel(codeStructure);
                 break;
-            case -2000032:
+            case (int)BuiltInCategory.OST_Floors:
                 if (codeStructure.ElementType is FloorType slabType && slabType.IsFoundationSlab)
                 {
                     CodeText = ResourceStrings.LookupString(179728);
@@ -413,11 +413,11 @@ internal partial class CodeItemSelectors2
 
                 CodeText = ClassifyName(codeStructure.FamilyAndType);
                 break;
-            case -2000023:
-            case -2000014:
+            case (int)BuiltInCategory.OST_Doors:
+            case (int)BuiltInCategory.OST_Windows:
                 CodeText = GetFamilyLabel(codeStructure);
                 break;
-            case -2000011:
+            case (int)BuiltInCategory.OST_Walls:
                 CodeText = ClassifyWallByFunction(codeStructure);
                 break;
         }

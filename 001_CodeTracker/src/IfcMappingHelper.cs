@@ -218,7 +218,7 @@ internal partial class IfcMappingHelper
                     codeStructure.IfcPredefinedEnum = ResourceStrings.LookupString(35432);
                     break;
                 }
-            case -2000947:
+            case (int)BuiltInCategory.OST_RailingHandRail:
                 {
                     codeStructure.IfcProductType = ResourceStrings.LookupString(35415);
                     codeStructure.IfcPredefinedEnum = ResourceStrings.LookupString(35398);
@@ -272,7 +272,7 @@ internal partial class IfcMappingHelper
                     }
                     break;
                 }
-            case -2001392:
+            case (int)BuiltInCategory.OST_EdgeSlab:
                 {
                     codeStructure.IfcProductType = ResourceStrings.LookupString(35020);
                     codeStructure.IfcPredefinedEnum = ResourceStrings.LookupString(35007);
