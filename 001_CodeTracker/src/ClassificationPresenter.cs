@@ -420,7 +420,7 @@ internal class ClassificationPresenter
         {
           if (this.Storage.IncludeDependents)
           {
-            if (this.Storage.CategoryItem.SelectionId == -2008037)
+            if (this.Storage.CategoryItem.SelectionId == (int)Autodesk.Revit.DB.BuiltInCategory.OST_ElectricalCircuit)
             {
               ElectricalSystem electricalSystem = structures[systemIndex].Element as ElectricalSystem;
               if (!categoryElementIds.Contains(electricalSystem.Id))
@@ -461,7 +461,7 @@ internal class ClassificationPresenter
             structures[index].Members[memberIndex].RefPriSysClass = structures[index].RefPriSysClass;
             structures[index].Members[memberIndex].RefPriSysNo1 = structures[index].RefPriSysNo1;
             structures[index].Members[memberIndex].RefPriSysComp = structures[index].RefPriSysComp;
-            if (Storage.CategoryItem.SelectionId == -2008037)
+            if (Storage.CategoryItem.SelectionId == (int)Autodesk.Revit.DB.BuiltInCategory.OST_ElectricalCircuit)
               structures[index].Members[memberIndex].RefPriSysNo2 = structures[index].RefPriSysNo2;
             ClassifyComponent(structures[index].Members[memberIndex]);
           }
@@ -511,8 +511,8 @@ internal class ClassificationPresenter
 
   private bool IsHierarchyShown()
   {
-    if (this.Storage.CategoryItem.SelectionId != -2000120 && this.Storage.CategoryItem.SelectionId != -2000180 && (this.Storage.CategoryItem.Name != CodeTrackerUtils._CurtainWalls && this.Storage.CategoryItem.SelectionId != -2000340))
-      return this.Storage.CategoryItem.SelectionId == -2008037 && this.Storage.IncludeDependents;
+    if (this.Storage.CategoryItem.SelectionId != (int)Autodesk.Revit.DB.BuiltInCategory.OST_Stairs && this.Storage.CategoryItem.SelectionId != (int)Autodesk.Revit.DB.BuiltInCategory.OST_Ramps && (this.Storage.CategoryItem.Name != CodeTrackerUtils._CurtainWalls && this.Storage.CategoryItem.SelectionId != (int)Autodesk.Revit.DB.BuiltInCategory.OST_CurtaSystem))
+      return this.Storage.CategoryItem.SelectionId == (int)Autodesk.Revit.DB.BuiltInCategory.OST_ElectricalCircuit && this.Storage.IncludeDependents;
     return this.Storage.IncludeDependents;
   }
 
@@ -732,7 +732,7 @@ internal class ClassificationPresenter
             source.Add(container);
         }
       }
-      else if (settings.CategoryItem.SelectionId == -2008037)
+      else if (settings.CategoryItem.SelectionId == (int)Autodesk.Revit.DB.BuiltInCategory.OST_ElectricalCircuit)
       {
         string[] nameParts = this.Storage.CategoryItem.Name.Split(':', '.').ToArray();
         string systemTypeName = nameParts.Count() == 2 ? nameParts[1].Trim() : string.Empty;
