@@ -223,8 +223,7 @@ internal class ZoneProcessor
                                     }
 
                                     AssignZoneParameters(zones, zoneIndex, element);
-                                    var flag1 = TryGetDependentElements(element, dependentFilter, out var dependentIds);
-                                    if (flag1)
+                                    if (TryGetDependentElements(element, dependentFilter, out var dependentIds))
                                     {
                                         foreach (var dependentId in dependentIds)
                                         {
@@ -259,8 +258,7 @@ internal class ZoneProcessor
                         for (var targetIndex = 0; targetIndex < TargetStorage.Parameters.Count; targetIndex++)
                         {
                             var targetItem = TargetStorage.Parameters[targetIndex];
-                            var flag1 = CodeTrackerUtils.GetParameter(unassignedElement, targetItem.ParameterKey, out var targetParameter);
-                            if (flag1)
+                            if (CodeTrackerUtils.GetParameter(unassignedElement, targetItem.ParameterKey, out var targetParameter))
                             {
                                 CodeTrackerUtils.ReSetParameter(targetParameter);
                             }
@@ -314,8 +312,7 @@ internal class ZoneProcessor
                 continue;
             }
 
-            var flag1 = CodeTrackerUtils.SetParameterItem(element, zones[zoneIndex], pairIndex);
-            if (!flag1)
+            if (!CodeTrackerUtils.SetParameterItem(element, zones[zoneIndex], pairIndex))
             {
                 continue;
             }
@@ -615,8 +612,7 @@ internal class ZoneProcessor
         boundary = null;
         if (ZoneStorage.ElementFilter == -1)
         {
-            var flag1 = BoundingBoxUtil.GetScopeBoxFootprint(element, out boundary);
-            if (flag1)
+            if (BoundingBoxUtil.GetScopeBoxFootprint(element, out boundary))
             {
                 return true;
             }
