@@ -13,9 +13,8 @@ internal class IfcParameterExporter
 
 	public static bool WriteElementValues(UIDocument uiDocument, IEnumerable<Element> elements, bool useExportId, bool instanceGuid, List<string> errors)
 	{
-		int num = 0;
+		int writtenCount = 0;
 		ElementId parameterId = new ElementId(instanceGuid ? BuiltInParameter.IFC_GUID : BuiltInParameter.IFC_TYPE_GUID);
-		ElementId id = parameterId;
 		using (Transaction transaction = new Transaction(uiDocument.Document, ResourceStrings.LookupString(36244)))
 		{
 			TransactionStatus transactionStatus = transaction.Start();
@@ -25,9 +24,9 @@ internal class IfcParameterExporter
 				{
 					continue;
 				}
-				if (!SharedParameterFactory.ElementIsAvailable(elements.ElementAt(i), out string text))
+				if (!SharedParameterFactory.ElementIsAvailable(elements.ElementAt(i), out string availabilityMessage))
 				{
-					errors.Add(text);
+					errors.Add(availabilityMessage);
 					continue;
 				}
 				string value;
@@ -42,14 +41,14 @@ internal class IfcParameterExporter
 				}
 				try
 				{
-					ExporterIFCUtils.AddValueString(elements.ElementAt(i), id, value);
+					ExporterIFCUtils.AddValueString(elements.ElementAt(i), parameterId, value);
 				}
 				catch
 				{
 					errors.Add(ResourceStrings.LookupString(36231) + elements.ElementAt(i).Id);
 					continue;
 				}
-				num++;
+				writtenCount++;
 			}
 			transaction.Commit();
 			return true;
@@ -58,7 +57,7 @@ internal class IfcParameterExporter
 
 	public static bool TryWriteElementValue(Element element, bool useExportId, bool instanceGuid)
 	{
-		int num = 0;
+		int writtenCount = 0;
 		BuiltInParameter parameter = (instanceGuid ? BuiltInParameter.IFC_GUID : BuiltInParameter.IFC_TYPE_GUID);
 		ElementId parameterId = new ElementId(parameter);
 		if (!SharedParameterFactory.ElementIsAvailable(element, out var _))
@@ -82,7 +81,7 @@ internal class IfcParameterExporter
 				subTransaction.RollBack();
 				return false;
 			}
-			num++;
+			writtenCount++;
 			subTransaction.Commit();
 		}
 		return true;
@@ -224,28 +223,28 @@ internal class IfcParameterExporter
 			return string.Empty;
 		}
 		int integerValue = elementId.IntegerValue;
-		string text;
+		string valueText;
 		if (integerValue >= 0)
 		{
 			Element element = document.GetElement(elementId);
-			text = element?.Name;
-			if (!string.IsNullOrEmpty(text))
+			valueText = element?.Name;
+			if (!string.IsNullOrEmpty(valueText))
 			{
 				string familyName = ((!(element is ElementType)) ? (document.GetElement(element.GetTypeId()) as ElementType) : (element as ElementType))?.FamilyName;
 				if (!string.IsNullOrEmpty(familyName))
 				{
-					text = familyName + ResourceStrings.LookupString(36419) + text;
+					valueText = familyName + ResourceStrings.LookupString(36419) + valueText;
 				}
 			}
 		}
 		else
 		{
-			text = parameter.AsValueString();
+			valueText = parameter.AsValueString();
 		}
-		if (string.IsNullOrEmpty(text))
+		if (string.IsNullOrEmpty(valueText))
 		{
-			text = elementId.ToString();
+			valueText = elementId.ToString();
 		}
-		return text;
+		return valueText;
 	}
 }
