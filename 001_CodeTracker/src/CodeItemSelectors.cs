@@ -81,19 +81,19 @@ internal partial class CodeItemSelectors
     /// <summary>
     /// operation of uploading code tracker parameters on model structures
     /// </summary>
-    /// <param name="documentOld">Target Document whose parameters will be tagged</param>
-    /// <param name="cls">Info for accessing code tracker configuration like shared parameters</param>
+    /// <param name="document">Target Document whose parameters will be tagged</param>
+    /// <param name="storage">Info for accessing code tracker configuration like shared parameters</param>
     /// <param name="categories">the BuildInCategories whose elements will be tagged</param>
     /// <param name="classificationMode">Tagging Mode</param>
-    public CodeItemSelectors(Document documentOld, CodeTrackerStorageEx cls, List<BuiltInCategory> categories,
+    public CodeItemSelectors(Document document, CodeTrackerStorageEx storage, List<BuiltInCategory> categories,
         ClassificationMode classificationMode)
     {
         rules = new List<Rule>();
-        Storage = cls;
+        Storage = storage;
 
         //read project information
 
-        Document = documentOld;
+        Document = document;
 
         RuleSetStorageEx ruleSetStorage = new RuleSetStorageEx(Document);
 
@@ -102,7 +102,7 @@ internal partial class CodeItemSelectors
         UsesRuleSetDetection = CodeTrackerUtils.UseRuleSetDetection(classificationMode);
         if (UsesRuleSetDetection)
         {
-            Rules = ruleSetStorage.GetSystemRuleSet(documentOld, categories);
+            Rules = ruleSetStorage.GetSystemRuleSet(document, categories);
         }
 
         UsesBuiltInDetection = CodeTrackerUtils.UseBuiltInDetection(classificationMode);
