@@ -21,19 +21,19 @@ internal partial class CodeItemSelectors2
         var parameterStatus = codeStructure.ParameterStatus;
         parameterStatus.RefCompClassLocked = false;
         CodeText = string.Empty;
-        var elementId1 = codeStructure.ElementType == null
+        var categoryId = codeStructure.ElementType == null
             ? codeStructure.Element.Category.Id
             : codeStructure.ElementType.Category.Id;
-        if (elementId1 == new ElementId(BuiltInCategory.OST_Doors))
+        if (categoryId == new ElementId(BuiltInCategory.OST_Doors))
         {
-            if (CodeTrackerUtils.GetParameterDataValue(codeStructure, Settings.IdDoorFireRating, out var source1) &&
-                source1.Count(c => c == ':') > 1)
+            if (CodeTrackerUtils.GetParameterDataValue(codeStructure, Settings.IdDoorFireRating, out var fireRating) &&
+                fireRating.Count(c => c == ':') > 1)
             {
                 codeStructure.RefCompClass = ResourceStrings.LookupString(114863);
                 return true;
             }
 
-            if (CodeTrackerUtils.GetFireRating(codeStructure, out var source2))
+            if (CodeTrackerUtils.GetFireRating(codeStructure, out var fireRatingValue))
             {
                 codeStructure.RefCompClass = ResourceStrings.LookupString(114863);
                 return true;
@@ -41,15 +41,15 @@ internal partial class CodeItemSelectors2
         }
         else
         {
-            var elementType = codeStructure.ElementType as WallType;
-            if (elementType != null)
+            var wallType = codeStructure.ElementType as WallType;
+            if (wallType != null)
             {
-                if (elementType.Kind == WallKind.Basic &&
-                    UnitUtils.ConvertToInternalUnits(65.0, UnitTypeId.Millimeters) > elementType.Width)
+                if (wallType.Kind == WallKind.Basic &&
+                    UnitUtils.ConvertToInternalUnits(65.0, UnitTypeId.Millimeters) > wallType.Width)
                 {
-                    var str2 = elementType.Name.ToUpper();
-                    if (str2.Contains(ResourceStrings.LookupString(32958)) ||
-                        str2.Contains(ResourceStrings.LookupString(179778)))
+                    var typeName = wallType.Name.ToUpper();
+                    if (typeName.Contains(ResourceStrings.LookupString(32958)) ||
+                        typeName.Contains(ResourceStrings.LookupString(179778)))
                     {
                         codeStructure.RefCompClass = ResourceStrings.LookupString(179783);
                     }
@@ -122,60 +122,60 @@ internal partial class CodeItemSelectors2
             return true;
         }
 
-        var str3 = codeStructure.FamilyAndType?.ToUpper();
-        if (string.IsNullOrEmpty(str3))
+        var familyAndType = codeStructure.FamilyAndType?.ToUpper();
+        if (string.IsNullOrEmpty(familyAndType))
         {
-            str3 = "";
+            familyAndType = "";
         }
 
-        if (str3.Contains(ResourceStrings.LookupString(179775)))
+        if (familyAndType.Contains(ResourceStrings.LookupString(179775)))
         {
             codeStructure.RefCompClass = ResourceStrings.LookupString(179783);
             return true;
         }
 
-        var integerValue = elementId1.IntegerValue;
+        var integerValue = categoryId.IntegerValue;
         switch (integerValue)
         {
-            case -2009017:
-            case -2009016:
-            case -2009000:
+            case (int)BuiltInCategory.OST_FabricAreas:
+            case (int)BuiltInCategory.OST_FabricReinforcement:
+            case (int)BuiltInCategory.OST_Rebar:
                 CodeText = ResourceStrings.LookupString(179928);
                 break;
-            case -2008149:
-            case -2008132:
-            case -2008128:
+            case (int)BuiltInCategory.OST_ConduitRun:
+            case (int)BuiltInCategory.OST_Conduit:
+            case (int)BuiltInCategory.OST_ConduitFitting:
                 CodeText = ResourceStrings.LookupString(179908);
                 break;
-            case -2008130:
-            case -2008126:
+            case (int)BuiltInCategory.OST_CableTray:
+            case (int)BuiltInCategory.OST_CableTrayFitting:
                 CodeText = ResourceStrings.LookupString(179904);
                 break;
-            case -2008099:
+            case (int)BuiltInCategory.OST_Sprinklers:
                 CodeText = ResourceStrings.LookupString(179900);
                 break;
-            case -2008087:
-            case -2008085:
-            case -2008083:
-            case -2008081:
-            case -2008079:
-            case -2001350:
-            case -2001060:
-            case -2001040:
-                CodeText = ClassifyFromName(str3);
+            case (int)BuiltInCategory.OST_LightingDevices:
+            case (int)BuiltInCategory.OST_FireAlarmDevices:
+            case (int)BuiltInCategory.OST_DataDevices:
+            case (int)BuiltInCategory.OST_CommunicationDevices:
+            case (int)BuiltInCategory.OST_SecurityDevices:
+            case (int)BuiltInCategory.OST_SpecialityEquipment:
+            case (int)BuiltInCategory.OST_ElectricalFixtures:
+            case (int)BuiltInCategory.OST_ElectricalEquipment:
+                CodeText = ClassifyFromName(familyAndType);
                 break;
-            case -2008050:
+            case (int)BuiltInCategory.OST_FlexPipeCurves:
                 CodeText = ResourceStrings.LookupString(179936);
                 break;
-            case -2008049:
-            case -2008044:
-                if (str3.Contains(ResourceStrings.LookupString(35803)))
+            case (int)BuiltInCategory.OST_PipeFitting:
+            case (int)BuiltInCategory.OST_PipeCurves:
+                if (familyAndType.Contains(ResourceStrings.LookupString(35803)))
                 {
                     CodeText = ResourceStrings.LookupString(179912);
                     break;
                 }
 
-                if (str3.Contains(ResourceStrings.LookupString(179916)))
+                if (familyAndType.Contains(ResourceStrings.LookupString(179916)))
                 {
                     CodeText = ResourceStrings.LookupString(179896);
                     break;
@@ -183,7 +183,7 @@ internal partial class CodeItemSelectors2
 
                 CodeText = ResourceStrings.LookupString(179936);
                 break;
-            case -2008043:
+            case (int)BuiltInCategory.OST_PipingSystem:
                 if (codeStructure.Element is PipingSystem pipingSystem)
                 {
                     if (pipingSystem.SystemType != PipeSystemType.FireProtectDry)
@@ -196,7 +196,7 @@ internal partial class CodeItemSelectors2
                 }
 
                 break;
-            case -2008039:
+            case (int)BuiltInCategory.OST_Wire:
                 if (codeStructure.Element is Wire wire && wire.MEPSystem != null)
                 {
                     CodeText = CodeTrackerUtils.GetWireRefPriSysComp(wire.MEPSystem);
@@ -207,7 +207,7 @@ internal partial class CodeItemSelectors2
                 }
 
                 break;
-            case -2008037:
+            case (int)BuiltInCategory.OST_ElectricalCircuit:
                 if (codeStructure.Element is ElectricalSystem electricalSystem)
                 {
                     if (electricalSystem.SystemType == ElectricalSystemType.Data ||
@@ -222,12 +222,12 @@ internal partial class CodeItemSelectors2
                 }
 
                 break;
-            case -2008020:
-            case -2008010:
-            case -2008000:
+            case (int)BuiltInCategory.OST_FlexDuctCurves:
+            case (int)BuiltInCategory.OST_DuctFitting:
+            case (int)BuiltInCategory.OST_DuctCurves:
                 CodeText = ResourceStrings.LookupString(179956);
                 break;
-            case -2008015:
+            case (int)BuiltInCategory.OST_DuctSystem:
                 if (codeStructure.Element is MechanicalSystem mechanicalSystem &&
                     mechanicalSystem.SystemType != DuctSystemType.OtherAir)
                 {
@@ -235,76 +235,76 @@ internal partial class CodeItemSelectors2
                 }
 
                 break;
-            case -2001393:
-            case -2001390:
+            case (int)BuiltInCategory.OST_RoofSoffit:
+            case (int)BuiltInCategory.OST_Fascia:
                 CodeText = ResourceStrings.LookupString(179724);
                 break;
-            case -2001392:
+            case (int)BuiltInCategory.OST_EdgeSlab:
                 CodeText = ResourceStrings.LookupString(179952);
                 break;
-            case -2001391:
+            case (int)BuiltInCategory.OST_Gutter:
                 CodeText = ResourceStrings.LookupString(179924);
                 break;
-            case -2001360:
+            case (int)BuiltInCategory.OST_Planting:
                 CodeText = ResourceStrings.LookupString(179964);
                 break;
-            case -2001354:
-                if (str3.Contains(ResourceStrings.LookupString(122812)) ||
-                    str3.Contains(ResourceStrings.LookupString(122785)) ||
-                    str3.Contains(ResourceStrings.LookupString(122794)))
+            case (int)BuiltInCategory.OST_StructuralStiffener:
+                if (familyAndType.Contains(ResourceStrings.LookupString(122812)) ||
+                    familyAndType.Contains(ResourceStrings.LookupString(122785)) ||
+                    familyAndType.Contains(ResourceStrings.LookupString(122794)))
                 {
                     CodeText = ResourceStrings.LookupString(179932);
                 }
 
                 break;
-            case -2001340:
-            case -2001263:
+            case (int)BuiltInCategory.OST_Topography:
+            case (int)BuiltInCategory.OST_BuildingPad:
                 CodeText = ResourceStrings.LookupString(179960);
                 break;
-            case -2001330:
+            case (int)BuiltInCategory.OST_StructuralColumns:
                 CodeText = ResourceStrings.LookupString(179748);
                 break;
-            case -2001327:
-            case -2001320:
+            case (int)BuiltInCategory.OST_StructuralFramingSystem:
+            case (int)BuiltInCategory.OST_StructuralFraming:
                 CodeText = ResourceStrings.LookupString(179756);
                 break;
-            case -2001300:
+            case (int)BuiltInCategory.OST_StructuralFoundation:
                 CodeText = ClassifySiteElement(codeStructure);
                 break;
-            case -2001160:
-                if (str3.Contains(ResourceStrings.LookupString(34480)) ||
-                    str3.Contains(ResourceStrings.LookupString(34487)) ||
-                    str3.Contains(ResourceStrings.LookupString(34453)) ||
-                    str3.Contains(ResourceStrings.LookupString(34495)) ||
-                    str3.Contains(ResourceStrings.LookupString(34470)))
+            case (int)BuiltInCategory.OST_PlumbingFixtures:
+                if (familyAndType.Contains(ResourceStrings.LookupString(34480)) ||
+                    familyAndType.Contains(ResourceStrings.LookupString(34487)) ||
+                    familyAndType.Contains(ResourceStrings.LookupString(34453)) ||
+                    familyAndType.Contains(ResourceStrings.LookupString(34495)) ||
+                    familyAndType.Contains(ResourceStrings.LookupString(34470)))
                 {
                     CodeText = ResourceStrings.LookupString(179872);
                 }
 
-                if (str3.Contains(ResourceStrings.LookupString(34460)) ||
-                    str3.Contains(ResourceStrings.LookupString(34436)) ||
-                    str3.Contains(ResourceStrings.LookupString(34683)) ||
-                    str3.Contains(ResourceStrings.LookupString(34687)))
+                if (familyAndType.Contains(ResourceStrings.LookupString(34460)) ||
+                    familyAndType.Contains(ResourceStrings.LookupString(34436)) ||
+                    familyAndType.Contains(ResourceStrings.LookupString(34683)) ||
+                    familyAndType.Contains(ResourceStrings.LookupString(34687)))
                 {
                     CodeText = ResourceStrings.LookupString(179876);
                 }
 
-                if (str3.Contains(ResourceStrings.LookupString(34656)) ||
-                    str3.Contains(ResourceStrings.LookupString(34661)) ||
-                    str3.Contains(ResourceStrings.LookupString(34642)))
+                if (familyAndType.Contains(ResourceStrings.LookupString(34656)) ||
+                    familyAndType.Contains(ResourceStrings.LookupString(34661)) ||
+                    familyAndType.Contains(ResourceStrings.LookupString(34642)))
                 {
                     CodeText = ResourceStrings.LookupString(179880);
                 }
 
-                if (str3.Contains(ResourceStrings.LookupString(179884)) ||
-                    str3.Contains(ResourceStrings.LookupString(179857)))
+                if (familyAndType.Contains(ResourceStrings.LookupString(179884)) ||
+                    familyAndType.Contains(ResourceStrings.LookupString(179857)))
                 {
                     CodeText = ResourceStrings.LookupString(179867);
                 }
 
                 break;
-            case -2001120:
-                CodeText = ClassifyFromName(str3);
+            case (int)BuiltInCategory.OST_LightingFixtures:
+                CodeText = ClassifyFromName(familyAndType);
                 if (!string.IsNullOrEmpty(CodeText))
                 {
                     break;
@@ -312,42 +312,42 @@ internal partial class CodeItemSelectors2
 
                 CodeText = ResourceStrings.LookupString(179871);
                 break;
-            case -2001100:
-            case -2001043:
-            case -2001000:
-            case -2000080:
-                CodeText = ClassifyByKeyword(str3);
+            case (int)BuiltInCategory.OST_FurnitureSystems:
+            case (int)BuiltInCategory.OST_FoodServiceEquipment:
+            case (int)BuiltInCategory.OST_Casework:
+            case (int)BuiltInCategory.OST_Furniture:
+                CodeText = ClassifyByKeyword(familyAndType);
                 break;
-            case -2000948:
-            case -2000947:
-            case -2000946:
-            case -2000175:
-            case -2000126:
+            case (int)BuiltInCategory.OST_RailingSupport:
+            case (int)BuiltInCategory.OST_RailingHandRail:
+            case (int)BuiltInCategory.OST_RailingTopRail:
+            case (int)BuiltInCategory.OST_Railings:
+            case (int)BuiltInCategory.OST_StairsRailing:
                 CodeText = ResourceStrings.LookupString(179948);
                 break;
-            case -2000920:
+            case (int)BuiltInCategory.OST_StairsLandings:
                 CodeText = ResourceStrings.LookupString(179920);
                 break;
-            case -2000919:
-            case -2000123:
-            case -2000120:
+            case (int)BuiltInCategory.OST_StairsRuns:
+            case (int)BuiltInCategory.OST_StairsStringerCarriage:
+            case (int)BuiltInCategory.OST_Stairs:
                 CodeText = ResourceStrings.LookupString(179944);
                 break;
-            case -2000340:
+            case (int)BuiltInCategory.OST_CurtaSystem:
                 CodeText = ResourceStrings.LookupString(179716);
                 break;
-            case -2000180:
+            case (int)BuiltInCategory.OST_Ramps:
                 CodeText = ResourceStrings.LookupString(179940);
                 break;
-            case -2000171:
+            case (int)BuiltInCategory.OST_CurtainWallMullions:
                 CodeText = ResourceStrings.LookupString(179720);
                 break;
-            case -2000170:
-                var parameters = codeStructure.Element.GetMaterialIds(false);
+            case (int)BuiltInCategory.OST_CurtainWallPanels:
+                var materialIds = codeStructure.Element.GetMaterialIds(false);
                 CodeText = ResourceStrings.LookupString(179712);
-                foreach (var id2 in parameters)
+                foreach (var materialId in materialIds)
                 {
-                    if (Document.GetElement(id2) is Material material && material.Transparency > 0)
+                    if (Document.GetElement(materialId) is Material material && material.Transparency > 0)
                     {
                         CodeText = ResourceStrings.LookupString(179716);
                         break;
@@ -360,18 +360,18 @@ internal partial class CodeItemSelectors2
                 }
 
                 break;
-            case -2000100:
+            case (int)BuiltInCategory.OST_Columns:
                 CodeText = ResourceStrings.LookupString(179752);
                 break;
-            case -2000038:
-                if (CodeTrackerUtils.IsDimensionalFormat(str3) ||
-                    str3.Contains(ResourceStrings.LookupString(122857)) ||
-                    str3.Contains(ResourceStrings.LookupString(122832)))
+            case (int)BuiltInCategory.OST_Ceilings:
+                if (CodeTrackerUtils.IsDimensionalFormat(familyAndType) ||
+                    familyAndType.Contains(ResourceStrings.LookupString(122857)) ||
+                    familyAndType.Contains(ResourceStrings.LookupString(122832)))
                 {
                     CodeText = ResourceStrings.LookupString(179732);
                 }
-                else if (str3.Contains(ResourceStrings.LookupString(122845)) ||
-                         str3.Contains(ResourceStrings.LookupString(122624)))
+                else if (familyAndType.Contains(ResourceStrings.LookupString(122845)) ||
+                         familyAndType.Contains(ResourceStrings.LookupString(122624)))
                 {
                     CodeText = ResourceStrings.LookupString(179736);
                 }
@@ -401,10 +401,10 @@ internal partial class CodeItemSelectors2
                 }
 
                 break;
-            case -2000035:
+            case (int)BuiltInCategory.OST_Roofs:
                 CodeText = GetSystemLabel(codeStructure);
                 break;
-            case -2000032:
+            case (int)BuiltInCategory.OST_Floors:
                 if (codeStructure.ElementType is FloorType slabType && slabType.IsFoundationSlab)
                 {
                     CodeText = ResourceStrings.LookupString(179728);
@@ -413,11 +413,11 @@ internal partial class CodeItemSelectors2
 
                 CodeText = ClassifyName(codeStructure.FamilyAndType);
                 break;
-            case -2000023:
-            case -2000014:
+            case (int)BuiltInCategory.OST_Doors:
+            case (int)BuiltInCategory.OST_Windows:
                 CodeText = GetFamilyLabel(codeStructure);
                 break;
-            case -2000011:
+            case (int)BuiltInCategory.OST_Walls:
                 CodeText = ClassifyWallByFunction(codeStructure);
                 break;
         }
@@ -745,7 +745,7 @@ internal partial class CodeItemSelectors2
 
     private string ClassifyWallByFunction(CodeStructure codeStructure)
     {
-        var familyAndType = "";
+        var typeName = "";
         if (codeStructure.RefPriSysClass == ResourceStrings.LookupString(120992))
         {
             return ResourceStrings.LookupString(180106);
@@ -773,60 +773,60 @@ internal partial class CodeItemSelectors2
 
         var elementType = codeStructure.ElementType;
         var function = WallFunction.Interior;
-        string str;
-        if (elementType is WallType wallType1)
+        string functionText;
+        if (elementType is WallType wallType)
         {
-            familyAndType = wallType1.Name.ToUpper();
-            function = wallType1.Function;
+            typeName = wallType.Name.ToUpper();
+            function = wallType.Function;
         }
         else if (codeStructure.ElementType != null)
         {
-            familyAndType = codeStructure.ElementType.Name.ToUpper();
+            typeName = codeStructure.ElementType.Name.ToUpper();
             if (SharedParameterFactory.GetStringValueStringSafe(codeStructure.ElementType,
-                    BuiltInParameter.FUNCTION_PARAM, out str))
+                    BuiltInParameter.FUNCTION_PARAM, out functionText))
             {
-                function = (WallFunction) Enum.Parse(typeof(WallFunction), str);
+                function = (WallFunction) Enum.Parse(typeof(WallFunction), functionText);
             }
         }
 
-        var isStructural = string.Empty;
+        var compClass = string.Empty;
         if (elementType is WallType curtainType && curtainType.Kind == WallKind.Curtain)
         {
             if (function == WallFunction.Exterior)
             {
-                isStructural = ResourceStrings.LookupString(179932);
+                compClass = ResourceStrings.LookupString(179932);
             }
             else
             {
-                isStructural = ResourceStrings.LookupString(178290);
+                compClass = ResourceStrings.LookupString(178290);
             }
         }
         else if (function.Equals(WallFunction.Foundation))
         {
-            isStructural = ResourceStrings.LookupString(179952);
+            compClass = ResourceStrings.LookupString(179952);
         }
         else if (function.Equals(WallFunction.Retaining))
         {
-            isStructural = ResourceStrings.LookupString(180106);
+            compClass = ResourceStrings.LookupString(180106);
         }
-        else if (familyAndType.Contains(ResourceStrings.LookupString(121055)))
+        else if (typeName.Contains(ResourceStrings.LookupString(121055)))
         {
-            isStructural = ResourceStrings.LookupString(180106);
+            compClass = ResourceStrings.LookupString(180106);
         }
-        else if (familyAndType.Contains(ResourceStrings.LookupString(35131)))
+        else if (typeName.Contains(ResourceStrings.LookupString(35131)))
         {
-            isStructural = ResourceStrings.LookupString(179932);
-        }
-
-        if (!string.IsNullOrEmpty(isStructural))
-        {
-            return isStructural;
+            compClass = ResourceStrings.LookupString(179932);
         }
 
-        var isStructural1 = CodeTrackerUtils.WallIsStructural(codeStructure.Element as Wall);
-        if (!isStructural1)
+        if (!string.IsNullOrEmpty(compClass))
         {
-            var battern = new List<string>
+            return compClass;
+        }
+
+        var isStructural = CodeTrackerUtils.WallIsStructural(codeStructure.Element as Wall);
+        if (!isStructural)
+        {
+            var structuralKeywords = new List<string>
             {
                 ResourceStrings.LookupString(35165),
                 ResourceStrings.LookupString(121031),
@@ -835,20 +835,20 @@ internal partial class CodeItemSelectors2
                 ResourceStrings.LookupString(121019),
                 ResourceStrings.LookupString(35140)
             };
-            if (CodeTrackerUtils.MatchName(battern, familyAndType, ""))
+            if (CodeTrackerUtils.MatchName(structuralKeywords, typeName, ""))
             {
-                isStructural1 = true;
+                isStructural = true;
             }
         }
 
         if (function == WallFunction.Exterior || function == WallFunction.Soffit)
         {
-            return isStructural1
+            return isStructural
                 ? ResourceStrings.LookupString(180106)
                 : ResourceStrings.LookupString(179932);
         }
 
-        return isStructural1
+        return isStructural
             ? ResourceStrings.LookupString(180110)
             : ResourceStrings.LookupString(178290);
     }
