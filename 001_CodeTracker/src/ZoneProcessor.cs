@@ -169,8 +169,7 @@ internal class ZoneProcessor
                         var elementsInZone = new List<ElementData>();
                         foreach (var candidate in candidates)
                         {
-                            var flag = IsInsideZone(candidate, zones[zoneIndex], out var locationPoint);
-                            if (flag)
+                            if (IsInsideZone(candidate, zones[zoneIndex], out var locationPoint))
                             {
                                 var raisedPoint = locationPoint.Add(new XYZ(0, 0, ActiveDocument.Application.ShortCurveTolerance));
                                 elementsInZone.Add(new ElementData(candidate, raisedPoint));
@@ -181,8 +180,7 @@ internal class ZoneProcessor
                             for (var sourceIndex = 0; sourceIndex < ZoneStorage.Parameters.Count; sourceIndex++)
                             {
                                 var sourceItem = ZoneStorage.Parameters[sourceIndex];
-                                var flag = CodeTrackerUtils.GetParameter(zones[zoneIndex].Zone, sourceItem.ParameterKey, out var sourceParameter);
-                                if (flag)
+                                if (CodeTrackerUtils.GetParameter(zones[zoneIndex].Zone, sourceItem.ParameterKey, out var sourceParameter))
                                 {
                                     CodeTrackerUtils.GetParameterValue(ActiveDocument, sourceParameter, worksetTable, out var sourceValue);
                                     sourceItem.Value = sourceValue;
@@ -209,8 +207,7 @@ internal class ZoneProcessor
                                             break;
                                         }
                                         var targetItem = TargetStorage.Parameters[targetIndex];
-                                        var flag = CodeTrackerUtils.GetParameter(element, targetItem.ParameterKey, out var targetParameter);
-                                        if (flag)
+                                        if (CodeTrackerUtils.GetParameter(element, targetItem.ParameterKey, out var targetParameter))
                                         {
                                             targetItem.StorageType = targetParameter.StorageType;
                                         }
@@ -252,8 +249,7 @@ internal class ZoneProcessor
                 foreach (var unassignedId in UnassignedElementIds)
                 {
                     var unassignedElement = ActiveDocument.GetElement(unassignedId);
-                    var flag = SharedParameterFactory.ElementIsAvailable(unassignedElement, out _);
-                    if (flag)
+                    if (SharedParameterFactory.ElementIsAvailable(unassignedElement, out _))
                     {
                         for (var targetIndex = 0; targetIndex < TargetStorage.Parameters.Count; targetIndex++)
                         {
@@ -306,8 +302,7 @@ internal class ZoneProcessor
     {
         for (var pairIndex = 0; pairIndex < zones[zoneIndex].ParameterPair.Count(); pairIndex++)
         {
-            var flag = SharedParameterFactory.ElementIsAvailable(element, out _);
-            if (!flag)
+            if (!SharedParameterFactory.ElementIsAvailable(element, out _))
             {
                 continue;
             }
@@ -627,8 +622,7 @@ internal class ZoneProcessor
                     boundaryOptions.SpatialElementBoundaryLocation = SpatialElementBoundaryLocation.Center;
                 }
 
-                var flag = TryGetSpatialBoundary(spatialElement, boundaryOptions, out boundary);
-                if (flag)
+                if (TryGetSpatialBoundary(spatialElement, boundaryOptions, out boundary))
                 {
                     return true;
                 }
@@ -1015,8 +1009,7 @@ internal class ZoneProcessor
                         continue;
                     }
 
-                    var flag = IsSolidContained(zoneSolid, spatialSolid, VolumeTolerance);
-                    if (!flag)
+                    if (!IsSolidContained(zoneSolid, spatialSolid, VolumeTolerance))
                     {
                         continue;
                     }
@@ -1031,8 +1024,7 @@ internal class ZoneProcessor
                     return new List<Element>();
                 }
                 IncrementProgress(progressDialog);
-                var flag = IsRebarInside(rebarElement, zoneSolid, outline);
-                if (flag)
+                if (IsRebarInside(rebarElement, zoneSolid, outline))
                 {
                     found.Add(rebarElement);
                 }
