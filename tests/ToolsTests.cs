@@ -20,6 +20,8 @@ namespace Tests
         private static readonly Guid RefPriSysClass = new Guid("933beed3-d1a1-4e37-bf3d-861d982d06b1");
         private static readonly Guid Checked = new Guid("84b163f4-83f1-4321-b004-b74999d75892");
         private static readonly Guid Manual = new Guid("3e2579df-0dc7-4882-8961-7f5f7f847ab1");
+        private static readonly Guid Excluded = new Guid("034189ba-6475-4cb0-9dde-0f5940fcbfb2");
+        private static readonly Guid ExcludedTypes = new Guid("600168af-7172-4bac-ae85-ee5a13bb37be");
 
         private static string ModelPath([CallerFilePath] string source = "")
         {
@@ -123,6 +125,12 @@ namespace Tests
             Assert.Equal(11, fields.Count);   // the two above, the eight TFM values, the count
             Assert.StartsWith("Count", fields.Last());
             Assert.Equal(2, (int)saved.Element("Sort").Attribute("field"));
+
+            // a model without the TFM parameters gets them bound under their shared-parameter names
+            Document bare = ModelFile.Parse("<Model><Element id='10' class='Wall' category='OST_Walls' name='W'/></Model>");
+            Assert.Equal(Result.Succeeded, Run(new CreateTFMSchedules(), bare, ""));
+            Assert.Equal("TFM_Excluded", SharedParameterElement.Lookup(bare, Excluded).Name);
+            Assert.Equal("TFM_Excluded_Types", SharedParameterElement.Lookup(bare, ExcludedTypes).Name);
         }
 
         [Fact]
